@@ -1,0 +1,160 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+
+public static partial class DataAccess
+{
+	public partial struct RecordState
+	{
+		private int id;
+
+		private int typeId;
+
+		public RecordHelpers.MixedRecord Owner;
+
+		public long ReferenceNumber;
+
+		private string code;
+
+		private DateTime startTime;
+
+		private DateTime endTime;
+
+		private DateTime lastUpdate;
+
+		private int count;
+
+		private DateTime confirmTime;
+
+		private int total;
+
+		private int status;
+
+		private bool isConfirmed;
+
+		private bool hasReferenceNumber;
+
+		private DateTime createdAt;
+
+		private DateTime modifiedAt;
+
+		private string note;
+	}
+
+	/// <summary>
+	/// The record is passed by ref so that the start and end times written back by the procedure
+	/// reach the caller's struct, not a copy. Any exception gives false, and the finally block
+	/// releases the connection on every path.
+	/// </summary>
+	public static bool SaveRecord(ref RecordState record)
+	{
+		SqlConnection connection = null;
+		try
+		{
+			connection = SqlConnectionManager.GetConnection2();
+			SqlCommand sqlCommand2 = new SqlCommand(StringTable.LookupString(1125033277), connection);
+			sqlCommand2.CommandType = CommandType.StoredProcedure;
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033312), record.GetId());
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033334), record.Owner.ToDbValue());
+			// A record with no reference number sends DBNull, so the procedure gets NULL rather
+			// than a default 0.
+			if (record.HasReferenceNumber())
+			{
+				sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033629), record.ReferenceNumber);
+			}
+			else
+			{
+				sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033629), DBNull.Value);
+			}
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033718), record.GetCode());
+			SqlParameter sqlParameter = new SqlParameter();
+			sqlParameter.ParameterName = StringTable.LookupString(1125033288);
+			sqlParameter.SqlDbType = SqlDbType.DateTime;
+			// Both times are InputOutput because the procedure may change them. Their values are
+			// read back only after ExecuteNonQuery.
+			sqlParameter.Direction = ParameterDirection.InputOutput;
+			sqlParameter.Value = record.GetStartTime();
+			sqlCommand2.Parameters.Add(sqlParameter);
+			SqlParameter sqlParameter2 = new SqlParameter();
+			sqlParameter2.ParameterName = StringTable.LookupString(1125033311);
+			sqlParameter2.SqlDbType = SqlDbType.DateTime;
+			sqlParameter2.Direction = ParameterDirection.InputOutput;
+			sqlParameter2.Value = record.GetEndTime();
+			sqlCommand2.Parameters.Add(sqlParameter2);
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033128), record.GetCount());
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033151), record.GetTotal());
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033100), record.GetCount());
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033187), record.GetTotal());
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033200), record.GetStatus());
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033166), record.GetTypeId());
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125032992), record.IsConfirmed());
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033013), record.GetNote());
+			sqlCommand2.ExecuteNonQuery();
+			if (sqlParameter.Value != null)
+			{
+				record.SetStartTime((DateTime)sqlParameter.Value);
+			}
+			if (sqlParameter2.Value != null)
+			{
+				record.SetEndTime((DateTime)sqlParameter2.Value);
+			}
+		}
+		catch (Exception ex)
+		{
+			ex.ToString();
+			return false;
+		}
+		finally
+		{
+			SqlConnectionManager.ReleaseConnection();
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// Returns true only when a row is read and resultCode is 0. The out values are assigned before
+	/// the try block, so they hold their defaults (DateTime default and 0) when an exception is
+	/// caught.
+	/// </summary>
+	public static bool TryLoadRecord(uint id, string code, string name, out DateTime timestamp, out int resultCode)
+	{
+		bool result = false;
+		SqlDataReader sqlDataReader = null;
+		timestamp = default(DateTime);
+		resultCode = 0;
+		try
+		{
+			SqlCommand sqlCommand = new SqlCommand(StringTable.LookupString(1125032962))
+			{
+				CommandType = CommandType.StoredProcedure,
+				Connection = SqlConnectionManager.GetConnection2()
+			};
+			// The unsigned id is sent as its decimal string, not as a number.
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033629), id.ToString());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033718), code);
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033675), name);
+			SqlParameter sqlParameter = new SqlParameter();
+			sqlParameter.ParameterName = StringTable.LookupString(1125033384);
+			sqlParameter.SqlDbType = SqlDbType.Int;
+			sqlParameter.Direction = ParameterDirection.Output;
+			sqlCommand.Parameters.Add(sqlParameter);
+			sqlDataReader = sqlCommand.ExecuteReader();
+			if (sqlParameter.Value != null)
+			{
+				resultCode = (int)sqlParameter.Value;
+			}
+			// A nonzero resultCode leaves timestamp at its default even when a row came back.
+			if (sqlDataReader.Read() && resultCode == 0)
+			{
+				timestamp = SqlConnectionManager.GetDateTime(ref sqlDataReader, StringTable.LookupString(1125033064));
+				result = true;
+			}
+			SqlConnectionManager.ReleaseConnection();
+		}
+		catch (Exception ex)
+		{
+			ex.ToString();
+		}
+		return result;
+	}
+}

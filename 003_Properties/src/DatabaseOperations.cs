@@ -1,0 +1,151 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+
+public static partial class DatabaseOperations
+{
+	public static bool ValidateUser(string userName, string password, out int userId)
+	{
+		userId = 0;
+		bool flag = false;
+		try
+		{
+			SqlCommand sqlCommand = new SqlCommand(StringTable.LookupString(1125033087))
+			{
+				CommandType = CommandType.StoredProcedure,
+				Connection = SqlConnectionManager.GetConnection()
+			};
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033718), userName);
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033675), password);
+			SqlParameter sqlParameter = new SqlParameter();
+			sqlParameter.ParameterName = StringTable.LookupString(1125032879);
+			sqlParameter.SqlDbType = SqlDbType.Bit;
+			sqlParameter.Direction = ParameterDirection.Output;
+			sqlCommand.Parameters.Add(sqlParameter);
+			SqlParameter sqlParameter1 = new SqlParameter()
+			{
+				ParameterName = StringTable.LookupString(1125033312),
+				SqlDbType = SqlDbType.Int,
+				Direction = ParameterDirection.Output
+			};
+			sqlCommand.Parameters.Add(sqlParameter1);
+			sqlCommand.ExecuteNonQuery();
+			if (sqlParameter.Value != null && sqlParameter1.Value != null && (bool)sqlParameter.Value && int.TryParse(sqlParameter1.Value.ToString(), out userId))
+			{
+				flag = true;
+			}
+		}
+		catch (Exception exception)
+		{
+			exception.ToString();
+			return false;
+		}
+		finally
+		{
+			SqlConnectionManager.CloseConnection();
+		}
+		return flag;
+	}
+
+	public static bool SaveProfile(ref DatabaseOperations.ProfileRecord rec)
+	{
+		bool flag = false;
+		int num;
+		try
+		{
+			SqlCommand sqlCommand = new SqlCommand(StringTable.LookupString(1125032890))
+			{
+				CommandType = CommandType.StoredProcedure,
+				Connection = SqlConnectionManager.GetConnection()
+			};
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032849), rec.GetText01());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032935), rec.GetText02());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032950), rec.GetText03());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032903), rec.GetText04());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032916), rec.GetText05());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032740), rec.GetText06());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032756), rec.GetText07());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032708), rec.GetText08());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032726), rec.GetNumber01().ToString());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033675), rec.GetText09());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032805), rec.GetText10());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032820), rec.GetText11());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032775), rec.GetNumber02().ToString());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032799), rec.GetNumber03().ToString());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033166), rec.GetNumber04().ToString());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032631), rec.GetFlag().ToString());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033128), rec.GetNumber05().ToString());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033794), rec.GetText12());
+			SqlParameter sqlParameter = new SqlParameter();
+			sqlParameter.ParameterName = StringTable.LookupString(1125032576);
+			sqlParameter.SqlDbType = SqlDbType.Int;
+			sqlParameter.Direction = ParameterDirection.Output;
+			sqlCommand.Parameters.Add(sqlParameter);
+			sqlCommand.ExecuteNonQuery();
+			if (sqlParameter.Value != null && int.TryParse(sqlParameter.Value.ToString(), out num))
+			{
+				rec.SetId(num);
+				flag = true;
+			}
+		}
+		catch (Exception exception)
+		{
+			exception.ToString();
+			return false;
+		}
+		finally
+		{
+			SqlConnectionManager.CloseConnection();
+		}
+		return flag;
+	}
+
+	public partial struct ProfileRecord
+	{
+		private int _guid;
+
+		private string _guidStr;
+
+		private string _description;
+
+		private string _descriptionShort;
+
+		private string _version;
+
+		private string _versionShort;
+
+		private string _period1;
+
+		private string _period2;
+
+		private string _period3;
+
+		private int _cfgCount;
+
+		private string _cfgCounter;
+
+		private string _cfgAddress;
+
+		private string _status;
+
+		private int _percent;
+
+		private bool _statusIsOk;
+
+		private int _errorCode;
+
+		private int _flags;
+
+		private int _duplicateFlags;
+
+		private int _harmsFlags;
+
+		private bool _needsSetup;
+
+		private int _weeks;
+
+		private int _work;
+
+		private string _extra;
+	}
+}
