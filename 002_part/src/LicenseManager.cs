@@ -96,7 +96,7 @@ public static partial class LicenseManager
         try
         {
             Microsoft.Win32.RegistryKey currentUser = Microsoft.Win32.Registry.CurrentUser;
-            Microsoft.Win32.RegistryKey settingsKey = currentUser.CreateSubKey(StringTable.fv(186367143) + SystemInfo.gj() + StringTable.fv(186367127) + SystemInfo.gl() + StringTable.fv(186366946));
+            Microsoft.Win32.RegistryKey settingsKey = currentUser.CreateSubKey(StringTable.fv(186367143) + LocalizedResources.GetString07() + StringTable.fv(186367127) + LocalizedResources.GetString16() + StringTable.fv(186366946));
             // GetValue returns null when the value is absent, so ToString throws and the catch
             // supplies the fallback time.
             string storedValue = settingsKey.GetValue(StringTable.fv(186366923)).ToString();
@@ -117,7 +117,7 @@ public static partial class LicenseManager
         try
         {
             Microsoft.Win32.RegistryKey currentUser = Microsoft.Win32.Registry.CurrentUser;
-            Microsoft.Win32.RegistryKey settingsKey = currentUser.CreateSubKey(StringTable.fv(186367143) + SystemInfo.gj() + StringTable.fv(186367127) + SystemInfo.gl() + StringTable.fv(186366946));
+            Microsoft.Win32.RegistryKey settingsKey = currentUser.CreateSubKey(StringTable.fv(186367143) + LocalizedResources.GetString07() + StringTable.fv(186367127) + LocalizedResources.GetString16() + StringTable.fv(186366946));
             settingsKey.SetValue(StringTable.fv(186366923), DateTime.Now.ToString());
             currentUser.Close();
             settingsKey.Close();
@@ -131,8 +131,8 @@ public static partial class LicenseManager
 
     public static bool IsServerReachable()
     {
-        // When AppSettings.ec is set, no lookup is made and the server counts as reachable.
-        if( AppSettings.ec )
+        // When MainForm.offlineMode is set, no lookup is made and the server counts as reachable.
+        if( MainForm.offlineMode )
         {
             return true;
         }
@@ -156,13 +156,13 @@ public static partial class LicenseManager
         resultCode = 0;
         errorMessage = string.Empty;
 
-        if (!AppSettings.ec)
+        if (!MainForm.offlineMode)
         {
             SqlDataReader reader = null;
 
             try
             {
-                SqlCommand command = new SqlCommand(StringTable.fv(186366877)) { CommandType = CommandType.StoredProcedure, Connection = DataAccess.dh() };
+                SqlCommand command = new SqlCommand(StringTable.fv(186366877)) { CommandType = CommandType.StoredProcedure, Connection = SqlConnectionManager.GetConnection() };
 
                 // A null connection gives result code 7 and false without running the command.
                 if (command.Connection == null)
@@ -197,20 +197,20 @@ public static partial class LicenseManager
                     while( reader.Read() )
                     {
                         LicenseRecord record = new LicenseRecord();
-                        record.fi(DataAccess.gx(ref reader, StringTable.fv(186366502)));
-                        record.fi(DataAccess.gy(ref reader, StringTable.fv(186366495)));
-                        record.fj(( int ) DataAccess.gv(ref reader, StringTable.fv(186366473)));
-                        record.fk(( int ) DataAccess.gv(ref reader, StringTable.fv(186366719)));
-                        record.fj(DataAccess.gy(ref reader, StringTable.fv(186366700)));
-                        record.fi(DataAccess.gz(ref reader, StringTable.fv(186366681)));
-                        record.fl(( int ) DataAccess.gv(ref reader, StringTable.fv(186366669)));
+                        record.fi(SqlConnectionManager.GetInt(ref reader, StringTable.fv(186366502)));
+                        record.fi(SqlConnectionManager.GetString(ref reader, StringTable.fv(186366495)));
+                        record.fj(( int ) SqlConnectionManager.GetLong(ref reader, StringTable.fv(186366473)));
+                        record.fk(( int ) SqlConnectionManager.GetLong(ref reader, StringTable.fv(186366719)));
+                        record.fj(SqlConnectionManager.GetString(ref reader, StringTable.fv(186366700)));
+                        record.fi(SqlConnectionManager.GetDateTime(ref reader, StringTable.fv(186366681)));
+                        record.fl(( int ) SqlConnectionManager.GetLong(ref reader, StringTable.fv(186366669)));
                         record.fi(false);
                         list.Add(record);
                     }
                 }
 
                 reader.Close();
-                DataAccess.gu();
+                SqlConnectionManager.CloseConnection();
             }
             catch( Exception ex )
             {
@@ -235,21 +235,22 @@ public static partial class LicenseManager
                 catch
                 {
                 }
-                DataAccess.gu();
+                SqlConnectionManager.CloseConnection();
             }
         }
 
-        // This is a separate check rather than an else. When AppSettings.ec is set, the SQL block
-        // is skipped and exactly one locally built record is returned.
-        if (AppSettings.ec)
+        // This is a separate check rather than an else. When MainForm.offlineMode is set, the SQL
+        // block is skipped and exactly one locally built record is returned.
+        if (MainForm.offlineMode)
         {
             LicenseRecord demoRecord = new LicenseRecord();
             demoRecord.fi(0);
 
-            // Falls back to a fixed string when SystemInfo.gr returns null or empty.
-            if (SystemInfo.gr() != null && SystemInfo.gr().Length > 0)
+            // Falls back to a fixed string when LocalizedResources.GetString09 returns null or
+            // empty.
+            if (LocalizedResources.GetString09() != null && LocalizedResources.GetString09().Length > 0)
             {
-                demoRecord.fi(SystemInfo.gr());
+                demoRecord.fi(LocalizedResources.GetString09());
             }
             else
             {
@@ -259,7 +260,7 @@ public static partial class LicenseManager
             demoRecord.fi(demoRecord.hh() + StringTable.fv(186366606));
             demoRecord.fj(0);
             demoRecord.fk(3);
-            demoRecord.fj(SystemInfo.gq());
+            demoRecord.fj(LocalizedResources.GetString19());
             demoRecord.fi(DateTime.Now);
             demoRecord.fl(1);
             demoRecord.fi(false);
@@ -272,14 +273,14 @@ public static partial class LicenseManager
 
     public static bool ValidateCode( int code )
     {
-        if( !AppSettings.ec )
+        if( !MainForm.offlineMode )
         {
             try
             {
                 SqlCommand command = new SqlCommand( StringTable.fv( 186366285 ) )
                 {
                     CommandType = CommandType.StoredProcedure,
-                    Connection = DataAccess.dh()
+                    Connection = SqlConnectionManager.GetConnection()
                 };
                 command.Parameters.AddWithValue( StringTable.fv( 186366243 ), code.ToString() );
                 SqlParameter returnParameter = new SqlParameter();
@@ -298,14 +299,14 @@ public static partial class LicenseManager
                             // non-integer value gives false.
                             if( result != 0 )
                             {
-                                DataAccess.gu();
+                                SqlConnectionManager.CloseConnection();
                                 return true;
                             }
                         }
                     }
                 }
 
-                DataAccess.gu();
+                SqlConnectionManager.CloseConnection();
                 return false;
             }
             catch( Exception ex )
@@ -315,21 +316,21 @@ public static partial class LicenseManager
             }
             finally
             {
-                DataAccess.gu();
+                SqlConnectionManager.CloseConnection();
             }
         }
 
-        // When AppSettings.ec is set, every code is accepted without a server call.
+        // When MainForm.offlineMode is set, every code is accepted without a server call.
         return true;
     }
 
     private static bool LoadRegistration()
     {
         Boolean bExistingRegKeyValues = false;
-        registeredUser = ConfigReader.ha();
-        registeredKey = ConfigReader.dm();
-        registeredOption1 = ConfigReader.dq();
-        registeredOption2 = ConfigReader.dp();
+        registeredUser = RegistrySettings.LoadServerName();
+        registeredKey = RegistrySettings.LoadDatabaseName();
+        registeredOption1 = RegistrySettings.LoadUserName();
+        registeredOption2 = RegistrySettings.LoadAuthToken();
 
         // User and key must both be non-empty. The two options may be empty.
         if (registeredUser.Length > 0 && registeredKey.Length > 0)

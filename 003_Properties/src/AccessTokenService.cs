@@ -178,6 +178,85 @@ public static class AccessTokenService
   }
 
   /// <summary>
+  /// Asks the server for the towbar tokens to apply: the towbar counterpart of
+  /// RequestPincodeToken. resultValue 0 means the server answered; 7 means no connection and 6 an
+  /// exception, with its message in errorString.
+  /// </summary>
+  public static bool jq(UInt32 ucid, DeviceCommands.DeviceType model, string CIStatus, string IMSI, string MSISDN, byte currentTokens, out int resultValue, out string errorString, out MemoryManagement.SubscriptionType subscription, out byte addedTokens, byte[] subscriptionData, out byte[] tokenData)
+  {
+    resultValue = 0;
+    errorString = string.Empty;
+    subscription = MemoryManagement.SubscriptionType.None;
+    addedTokens = 0;
+    tokenData = new byte[0];
+
+    try
+    {
+      SqlCommand command = new SqlCommand("p_SILENT_CALLBACK_GetTowbarTokens");
+      command.CommandType = System.Data.CommandType.StoredProcedure;
+      command.Connection = SqlConnectionManager.GetConnection();
+
+      if (command.Connection == null)
+      {
+        resultValue = 7;
+        return false;
+      }
+
+      command.Parameters.AddWithValue("@ucid", ucid.ToString());
+      command.Parameters.AddWithValue("@model", (int)(byte)model);
+      command.Parameters.AddWithValue("@ciStatus", CIStatus);
+      command.Parameters.AddWithValue("@imsi", IMSI);
+      command.Parameters.AddWithValue("@msisdn", MSISDN);
+      command.Parameters.AddWithValue("@currentTokens", currentTokens);
+      command.Parameters.AddWithValue("@subscriptionData", new System.Data.SqlTypes.SqlBinary(subscriptionData));
+
+      SqlParameter subscriptionParam = new SqlParameter("@subscription", System.Data.SqlDbType.Int);
+      subscriptionParam.Direction = System.Data.ParameterDirection.Output;
+      command.Parameters.Add(subscriptionParam);
+      SqlParameter tokensParam = new SqlParameter("@addedTokens", System.Data.SqlDbType.Int);
+      tokensParam.Direction = System.Data.ParameterDirection.Output;
+      command.Parameters.Add(tokensParam);
+      SqlParameter tokenDataParam = new SqlParameter("@tokenData", System.Data.SqlDbType.VarBinary, 8000);
+      tokenDataParam.Direction = System.Data.ParameterDirection.Output;
+      command.Parameters.Add(tokenDataParam);
+      SqlParameter resultParam = new SqlParameter("@resultValue", System.Data.SqlDbType.Int);
+      resultParam.Direction = System.Data.ParameterDirection.Output;
+      command.Parameters.Add(resultParam);
+
+      command.ExecuteNonQuery();
+
+      if (resultParam.Value != null && resultParam.Value != DBNull.Value)
+      {
+        resultValue = (int)resultParam.Value;
+      }
+      if (resultValue == 0)
+      {
+        if (subscriptionParam.Value != null && subscriptionParam.Value != DBNull.Value)
+        {
+          subscription = (MemoryManagement.SubscriptionType)(byte)(int)subscriptionParam.Value;
+        }
+        if (tokensParam.Value != null && tokensParam.Value != DBNull.Value)
+        {
+          addedTokens = (byte)((int)tokensParam.Value & 0x000000ff);
+        }
+        if (tokenDataParam.Value != null && tokenDataParam.Value != DBNull.Value)
+        {
+          tokenData = (byte[])tokenDataParam.Value;
+        }
+      }
+
+      SqlConnectionManager.CloseConnection();
+      return true;
+    }
+    catch (Exception eRROR)
+    {
+      errorString = eRROR.Message;
+      resultValue = 6;
+      return false;
+    }
+  }
+
+  /// <summary>
   /// Get the sat nav tokens from server
   /// </summary>
   /// <param name="memory">Interface to SPi_DLL</param>

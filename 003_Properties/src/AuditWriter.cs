@@ -13,7 +13,7 @@ public static class AuditWriter
 		{
 			SqlCommand sqlCommand = new SqlCommand(StringTable.LookupString(1125039554));
 			sqlCommand.CommandType = CommandType.StoredProcedure;
-			sqlCommand.Connection = SqlConnectionManager.GetConnection2();
+			sqlCommand.Connection = SqlConnectionManager.GetConnection();
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033629), id.ToString());
 			// The device type is narrowed to a byte and then widened, so the parameter is always
 			// sent as an int in the range 0 to 255.
@@ -29,7 +29,7 @@ public static class AuditWriter
 				sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125039421), extra);
 			}
 			sqlCommand.ExecuteNonQuery();
-			SqlConnectionManager.ReleaseConnection();
+			SqlConnectionManager.CloseConnection();
 		}
 		catch (Exception ex)
 		{

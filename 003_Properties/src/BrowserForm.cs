@@ -76,17 +76,17 @@ public sealed class BrowserForm : BaseForm
 	private void ApplyTheme()
 	{
 		ApplyBaseTheme();
-		closeLabel.BackgroundImage = LocalizedResources.GetButtonImage();
-		closeLabel.SetTextColor(Color.FromName(LocalizedResources.GetButtonColorName()));
+		closeLabel.BackgroundImage = LocalizedResources.GetImage02();
+		closeLabel.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
 	}
 
 	private void ApplyLocalization()
 	{
-		SetTitle(Localizer.Localize(StringTable.LookupString(1125041003), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-		backButton.Text = Localizer.Localize(StringTable.LookupString(1125024263), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-		forwardButton.Text = Localizer.Localize(StringTable.LookupString(1125024285), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-		pageButton.Text = Localizer.Localize(StringTable.LookupString(1125024376), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-		closeLabel.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+		SetTitle(Localizer.Localize(StringTable.LookupString(1125041003), MainForm.resourceManager, MainForm.cultureInfo));
+		backButton.Text = Localizer.Localize(StringTable.LookupString(1125024263), MainForm.resourceManager, MainForm.cultureInfo);
+		forwardButton.Text = Localizer.Localize(StringTable.LookupString(1125024285), MainForm.resourceManager, MainForm.cultureInfo);
+		pageButton.Text = Localizer.Localize(StringTable.LookupString(1125024376), MainForm.resourceManager, MainForm.cultureInfo);
+		closeLabel.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.resourceManager, MainForm.cultureInfo));
 	}
 
 	private void ApplyFonts()
@@ -115,14 +115,14 @@ public sealed class BrowserForm : BaseForm
 	{
 		if (hasUnsavedChanges)
 		{
-			string btn = Localizer.Localize(StringTable.LookupString(1125024338), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-			string titolo = Localizer.Localize(StringTable.LookupString(1125024164), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+			string btn = Localizer.Localize(StringTable.LookupString(1125024338), MainForm.resourceManager, MainForm.cultureInfo);
+			string titolo = Localizer.Localize(StringTable.LookupString(1125024164), MainForm.resourceManager, MainForm.cultureInfo);
 			if (new MessageDialog(base.Parent, titolo, btn, MessageBoxButtons.YesNo).ShowDialog() == DialogResult.No)
 			{
 				return;
 			}
 		}
-		CloseView();
+		RaiseFailed();
 	}
 
 	private void CompleteButton_Click(object sender, EventArgs e)
@@ -134,14 +134,14 @@ public sealed class BrowserForm : BaseForm
 	{
 		if (hasUnsavedChanges)
 		{
-			string btn = Localizer.Localize(StringTable.LookupString(1125024338), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-			string titolo = Localizer.Localize(StringTable.LookupString(1125024164), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+			string btn = Localizer.Localize(StringTable.LookupString(1125024338), MainForm.resourceManager, MainForm.cultureInfo);
+			string titolo = Localizer.Localize(StringTable.LookupString(1125024164), MainForm.resourceManager, MainForm.cultureInfo);
 			if (new MessageDialog(base.Parent, titolo, btn, MessageBoxButtons.YesNo).ShowDialog() == DialogResult.No)
 			{
 				return;
 			}
 		}
-		CompleteView();
+		RaiseCompleted();
 	}
 
 	private void WebView_NavigationStarting(object sender, CoreWebView2NavigationStartingEventArgs e)
@@ -155,13 +155,13 @@ public sealed class BrowserForm : BaseForm
 		if (!e.Uri.StartsWith(StringTable.LookupString(1125024129)))
 		{
 			pageButton.Image = ImageResources.GetBitmap15();
-			pageButton.Text = Localizer.Localize(StringTable.LookupString(1125024376), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+			pageButton.Text = Localizer.Localize(StringTable.LookupString(1125024376), MainForm.resourceManager, MainForm.cultureInfo);
 			isStartPage = false;
 		}
 		else
 		{
 			pageButton.Image = ImageResources.GetBitmap16();
-			pageButton.Text = Localizer.Localize(StringTable.LookupString(1125024146), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+			pageButton.Text = Localizer.Localize(StringTable.LookupString(1125024146), MainForm.resourceManager, MainForm.cultureInfo);
 			isStartPage = true;
 		}
 		progressBar.Style = ProgressBarStyle.Marquee;

@@ -43,7 +43,7 @@ public sealed class BrowserForm2 : BaseForm
 
   private void SetupColours()
   {
-    SetupTextAlignments();
+    ApplyBaseTheme();
 
     returnButton.BackgroundImage = LocalizedResources.GetImage02();
     returnButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
@@ -51,7 +51,7 @@ public sealed class BrowserForm2 : BaseForm
 
   private void SetupContent()
   {
-    SetHeaderText(Localizer.Localize(StringTable.LookupString(1125043439), MainForm.resourceManager, MainForm.cultureInfo));
+    SetTitle(Localizer.Localize(StringTable.LookupString(1125043439), MainForm.resourceManager, MainForm.cultureInfo));
 
     previousButton.Text = Localizer.Localize(StringTable.LookupString(1125024263), MainForm.resourceManager, MainForm.cultureInfo);
     nextButton.Text = Localizer.Localize(StringTable.LookupString(1125024285), MainForm.resourceManager, MainForm.cultureInfo);
@@ -413,7 +413,7 @@ public sealed class BrowserForm2 : BaseForm
     Controls.Add(returnButton);
     Controls.Add(browserPanel);
     Name = StringTable.LookupString(1125031701);
-    SetHeaderText(StringTable.LookupString(1125049787));
+    SetTitle(StringTable.LookupString(1125049787));
     Controls.SetChildIndex(browserPanel, 0);
     Controls.SetChildIndex(returnButton, 0);
     Controls.SetChildIndex(toolStrip, 0);

@@ -70,7 +70,7 @@ public sealed class BrowserForm3 : BaseForm
 
     private void SetUpControls()
     {
-        this.ApplyModuleLayout();
+        this.ApplyBaseTheme();
 
         this.lblOk.BackgroundImage = LocalizedResources.GetImage02();
         this.lblOk.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
@@ -78,7 +78,7 @@ public sealed class BrowserForm3 : BaseForm
 
     private void SetUpLocale()
     {
-        this.SetModuleTitle(Localizer.Localize(StringTable.LookupString(1125026093), MainForm.resourceManager, MainForm.cultureInfo));
+        this.SetTitle(Localizer.Localize(StringTable.LookupString(1125026093), MainForm.resourceManager, MainForm.cultureInfo));
         this.btnGoBack.Text = Localizer.Localize(StringTable.LookupString(1125024263), MainForm.resourceManager, MainForm.cultureInfo);
         this.btnGoForward.Text = Localizer.Localize(StringTable.LookupString(1125024285), MainForm.resourceManager, MainForm.cultureInfo);
         this.btnGoStart.Text = Localizer.Localize(StringTable.LookupString(1125024376), MainForm.resourceManager, MainForm.cultureInfo);
@@ -116,7 +116,7 @@ public sealed class BrowserForm3 : BaseForm
             if (dlg.ShowDialog() == DialogResult.No) return;
         }
 
-        this.CloseModule();
+        this.RaiseFailed();
     }
 
     private void webBrowser_NavigationStarting(object sender, CoreWebView2NavigationStartingEventArgs e)
@@ -359,7 +359,7 @@ public sealed class BrowserForm3 : BaseForm
         this.Controls.Add(this.pnlMain);
         this.Name = StringTable.LookupString(1125031701);
         
-        this.SetModuleTitle(StringTable.LookupString(1125031778));
+        this.SetTitle(StringTable.LookupString(1125031778));
         
         this.Controls.SetChildIndex(this.pnlMain, 0);
         this.Controls.SetChildIndex(this.lblOk, 0);

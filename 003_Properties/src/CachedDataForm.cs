@@ -76,27 +76,27 @@ public sealed class CachedDataForm : BaseForm
 
     private void ApplyTexts()
     {
-        firstFilterLabel.Text = Localizer.Localize(StringTable.LookupString(1125026381), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125026224), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        secondFilterLabel.Text = Localizer.Localize(StringTable.LookupString(1125026192), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        thirdFilterLabel.Text = Localizer.Localize(StringTable.LookupString(1125026290), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        serverLabel.Text = Localizer.Localize(StringTable.LookupString(1125026253), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        bch(Localizer.Localize(StringTable.LookupString(1125026093), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-        resetButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125026063), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-        backButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-        column1.HeaderText = Localizer.Localize(StringTable.LookupString(1125026381), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column2.HeaderText = Localizer.Localize(StringTable.LookupString(1125026192), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column3.HeaderText = Localizer.Localize(StringTable.LookupString(1125026290), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column4.HeaderText = Localizer.Localize(StringTable.LookupString(1125026118), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column5.HeaderText = Localizer.Localize(StringTable.LookupString(1125025958), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column6.HeaderText = Localizer.Localize(StringTable.LookupString(1125025921), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column7.HeaderText = Localizer.Localize(StringTable.LookupString(1125026022), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column8.HeaderText = Localizer.Localize(StringTable.LookupString(1125025985), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column9.HeaderText = Localizer.Localize(StringTable.LookupString(1125025830), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column10.HeaderText = Localizer.Localize(StringTable.LookupString(1125025799), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column11.HeaderText = Localizer.Localize(StringTable.LookupString(1125025888), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        column12.HeaderText = Localizer.Localize(StringTable.LookupString(1125025857), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        allItemsText = StringTable.LookupString(1125025697) + Localizer.Localize(StringTable.LookupString(1125025705), MainForm.DefaultLanguage, MainForm.FallbackLanguage) +
+        firstFilterLabel.Text = Localizer.Localize(StringTable.LookupString(1125026381), MainForm.resourceManager, MainForm.cultureInfo);
+        statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125026224), MainForm.resourceManager, MainForm.cultureInfo);
+        secondFilterLabel.Text = Localizer.Localize(StringTable.LookupString(1125026192), MainForm.resourceManager, MainForm.cultureInfo);
+        thirdFilterLabel.Text = Localizer.Localize(StringTable.LookupString(1125026290), MainForm.resourceManager, MainForm.cultureInfo);
+        serverLabel.Text = Localizer.Localize(StringTable.LookupString(1125026253), MainForm.resourceManager, MainForm.cultureInfo);
+        SetTitle(Localizer.Localize(StringTable.LookupString(1125026093), MainForm.resourceManager, MainForm.cultureInfo));
+        resetButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125026063), MainForm.resourceManager, MainForm.cultureInfo));
+        backButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.resourceManager, MainForm.cultureInfo));
+        column1.HeaderText = Localizer.Localize(StringTable.LookupString(1125026381), MainForm.resourceManager, MainForm.cultureInfo);
+        column2.HeaderText = Localizer.Localize(StringTable.LookupString(1125026192), MainForm.resourceManager, MainForm.cultureInfo);
+        column3.HeaderText = Localizer.Localize(StringTable.LookupString(1125026290), MainForm.resourceManager, MainForm.cultureInfo);
+        column4.HeaderText = Localizer.Localize(StringTable.LookupString(1125026118), MainForm.resourceManager, MainForm.cultureInfo);
+        column5.HeaderText = Localizer.Localize(StringTable.LookupString(1125025958), MainForm.resourceManager, MainForm.cultureInfo);
+        column6.HeaderText = Localizer.Localize(StringTable.LookupString(1125025921), MainForm.resourceManager, MainForm.cultureInfo);
+        column7.HeaderText = Localizer.Localize(StringTable.LookupString(1125026022), MainForm.resourceManager, MainForm.cultureInfo);
+        column8.HeaderText = Localizer.Localize(StringTable.LookupString(1125025985), MainForm.resourceManager, MainForm.cultureInfo);
+        column9.HeaderText = Localizer.Localize(StringTable.LookupString(1125025830), MainForm.resourceManager, MainForm.cultureInfo);
+        column10.HeaderText = Localizer.Localize(StringTable.LookupString(1125025799), MainForm.resourceManager, MainForm.cultureInfo);
+        column11.HeaderText = Localizer.Localize(StringTable.LookupString(1125025888), MainForm.resourceManager, MainForm.cultureInfo);
+        column12.HeaderText = Localizer.Localize(StringTable.LookupString(1125025857), MainForm.resourceManager, MainForm.cultureInfo);
+        allItemsText = StringTable.LookupString(1125025697) + Localizer.Localize(StringTable.LookupString(1125025705), MainForm.resourceManager, MainForm.cultureInfo) +
             StringTable.LookupString(1125025669);
         thirdFilterComboBox.Text = allItemsText;
         secondFilterComboBox.Text = allItemsText;
@@ -105,11 +105,11 @@ public sealed class CachedDataForm : BaseForm
 
     private void ApplyColors()
     {
-        bcl();
-        resetButton.BackgroundImage = (Image)LocalizedResources.GetButtonImage();
-        resetButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonColorName()));
-        backButton.BackgroundImage = (Image)LocalizedResources.GetButtonImage();
-        backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonColorName()));
+        ApplyBaseTheme();
+        resetButton.BackgroundImage = (Image)LocalizedResources.GetImage02();
+        resetButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        backButton.BackgroundImage = (Image)LocalizedResources.GetImage02();
+        backButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
         firstFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
         secondFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
         serverLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
@@ -130,8 +130,8 @@ public sealed class CachedDataForm : BaseForm
 
     private void ChangeContext(Context context)
     {
-        bcj(context);
-        __n0a64e0878632a203101cf52c();
+        SetNextContext(context);
+        RaiseCompleted();
     }
 
     protected override void Dispose(bool disposing)
@@ -154,9 +154,9 @@ public sealed class CachedDataForm : BaseForm
         base.Dispose(disposing);
     }
 
-    public override void ApplyHeaderStyle()
+    public override void Initialise()
     {
-        base.ApplyHeaderStyle();
+        base.Initialise();
         DataGridViewCellStyle dataGridViewCellStyle = new DataGridViewCellStyle();
         dataGridViewCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         dataGridViewCellStyle.BackColor = SystemColors.Control;
@@ -218,7 +218,7 @@ public sealed class CachedDataForm : BaseForm
                 // bar is hidden; the failure text stays visible.
                 if (!flag)
                 {
-                    statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125025677), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+                    statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125025677), MainForm.resourceManager, MainForm.cultureInfo);
                     progressBar.Visible = false;
                 }
             }
@@ -246,7 +246,7 @@ public sealed class CachedDataForm : BaseForm
         firstFilterComboBox.Enabled = false;
         secondFilterComboBox.Enabled = false;
         thirdFilterComboBox.Enabled = false;
-        statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125025776), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+        statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125025776), MainForm.resourceManager, MainForm.cultureInfo);
         statusLabel.Visible = true;
         if (!isFirstLoad)
         {
@@ -600,7 +600,7 @@ public sealed class CachedDataForm : BaseForm
 
     private void OnBackButtonClick(object sender, EventArgs e)
     {
-        __n5708b63ec1157ef117f07c8d();
+        RaiseFailed();
     }
 
     private void OnColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
@@ -886,7 +886,7 @@ public sealed class CachedDataForm : BaseForm
         Controls.Add(thirdFilterComboBox);
         Controls.Add(firstFilterComboBox);
         Name = StringTable.LookupString(1125024777);
-        bch(StringTable.LookupString(1125024867));
+        SetTitle(StringTable.LookupString(1125024867));
         Load += new EventHandler(OnFormLoad);
         Controls.SetChildIndex(firstFilterComboBox, 0);
         Controls.SetChildIndex(thirdFilterComboBox, 0);

@@ -83,7 +83,7 @@ public sealed class CodeEntryForm : BaseForm
 
   private void ApplyColors()
   {
-    this.ApplyTheme();
+    this.ApplyBaseTheme();
     this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
     this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
     this.auxiliaryButton.BackgroundImage = LocalizedResources.GetImage02();
@@ -114,36 +114,36 @@ public sealed class CodeEntryForm : BaseForm
     this.dashLabel2.Font = LocalizedResources.GetFont03();
   }
 
-  public override void UpdateView()
+  public override void OnLoad()
   {
-    base.UpdateView();
+    base.OnLoad();
   }
 
-  public override void OnCancelled()
+  public override void RaiseFailed()
   {
     // With no subscriber, the outcome is not reported at all.
     if (this.validatedHandler != null)
     {
-      this.validatedHandler(this, new TextElement(GetTitle(), GetCancelledResult(), this.enteredCode));
+      this.validatedHandler(this, new TextElement(GetCurrentContext(), GetPreviousContext(), this.enteredCode));
     }
   }
 
-  public override void OnConfirmed()
+  public override void RaiseCompleted()
   {
     if (this.validatedHandler != null)
     {
-      this.validatedHandler(this, new TextElement(GetTitle(), GetConfirmedResult(), this.enteredCode));
+      this.validatedHandler(this, new TextElement(GetCurrentContext(), GetNextContext(), this.enteredCode));
     }
   }
 
   private void okButton_Click(object sender, EventArgs e)
   {
-    this.OnConfirmed();
+    this.RaiseCompleted();
   }
 
   private void cancelButton_Click(object sender, EventArgs e)
   {
-    this.OnCancelled();
+    this.RaiseFailed();
   }
 
   /// <summary>

@@ -30,13 +30,13 @@ public sealed class ConfirmationForm : BaseForm
 		// values.
 		InitializeComponent ();
 		pin = pinText;
-		labelTitle.Text = Localizer.Localize ("BlockPin", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-		panelButtonRight.SetCaption (Localizer.Localize ("OK", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-		label2.Text = Localizer.Localize ("AlertText", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+		labelTitle.Text = Localizer.Localize ("BlockPin", MainForm.resourceManager, MainForm.cultureInfo);
+		panelButtonRight.SetCaption (Localizer.Localize ("OK", MainForm.resourceManager, MainForm.cultureInfo));
+		label2.Text = Localizer.Localize ("AlertText", MainForm.resourceManager, MainForm.cultureInfo);
 		// The "Text" template is localized first, then handed back to Localize with the PIN to
 		// build the message.
-		label3.Text = Localizer.Localize (Localizer.Localize ("Text", MainForm.DefaultLanguage, MainForm.FallbackLanguage), StringTable.LookupString (1125039631), pin);
-		bch (Localizer.Localize ("Help", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+		label3.Text = Localizer.Localize (Localizer.Localize ("Text", MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString (1125039631), pin);
+		SetTitle (Localizer.Localize ("Help", MainForm.resourceManager, MainForm.cultureInfo));
 		mm = memory;
 
 	}
@@ -116,7 +116,7 @@ public sealed class ConfirmationForm : BaseForm
 		this.Controls.Add (panelButtonRight);
 		this.Controls.Add (labelTitle);
 		this.Name = StringTable.LookupString (1125006861);
-		bch (StringTable.LookupString (1125006957));
+		SetTitle (StringTable.LookupString (1125006957));
 		// Each call puts a control at index 0, the front of the z-order; label3, set last, ends on
 		// top.
 		this.Controls.SetChildIndex (labelTitle, 0);

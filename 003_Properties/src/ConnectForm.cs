@@ -62,9 +62,9 @@ public sealed class ConnectForm : BaseForm
 
   private List<DataFile> media_clusters = new List<DataFile>();
 
-  private List<RecordEntry> sdOdomFITs = new List<RecordEntry>();
+  private List<TextRecord> sdOdomFITs = new List<TextRecord>();
 
-  private List<RecordEntry> sdEodFITs = new List<RecordEntry>();
+  private List<TextRecord> sdEodFITs = new List<TextRecord>();
 
   private List<ArchiveRecord> rb_eod_fits = new List<ArchiveRecord>();
 
@@ -90,7 +90,7 @@ this.SetupContent();
 
 this.SetupFonts();
 
-this.EnableButtons(false);
+this.SetNavigationEnabled(false);
 
 this.okToMoveOn.Clear();
 
@@ -141,14 +141,14 @@ while ((object) comparand != (object) current);
 
   private void SetupColors()
   {
-this.SetupTextAlignments();
+this.ApplyBaseTheme();
 
 this.busyLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
   }
 
   private void SetupContent()
   {
-this.SetHeaderText(Localizer.Localize(StringTable.LookupString(1125055254), MainForm.resourceManager, MainForm.cultureInfo));
+this.SetTitle(Localizer.Localize(StringTable.LookupString(1125055254), MainForm.resourceManager, MainForm.cultureInfo));
 
 this.busyLabel.Text = Localizer.Localize(StringTable.LookupString(1125055350), MainForm.resourceManager, MainForm.cultureInfo);
   }
@@ -216,7 +216,7 @@ try
 {
   if (this.device_connected != null)
 
-    this.device_connected((object) this, new ConnectionResult(this.Uid(), this.GetNextContext(), this.EODVersions, this.handset_serial_number, this.handset_match_code, this.handset_fw_major, this.handset_fw_minor, this.handset_fw_build, this.match_code_string, this.database_index, this.rom_file_version, this.handset_cam_shell, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, this.rom_file_index, (string[]) null, 0, this.data_archive_variant, this.is_vip_handset, this.update_menu_states, this.source_menu_states, this.extra_information));
+    this.device_connected((object) this, new ConnectionResult(this.GetCurrentContext(), this.GetNextContext(), this.EODVersions, this.handset_serial_number, this.handset_match_code, this.handset_fw_major, this.handset_fw_minor, this.handset_fw_build, this.match_code_string, this.database_index, this.rom_file_version, this.handset_cam_shell, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, this.rom_file_index, (ProfileSettings[]) null, 0, this.data_archive_variant, this.is_vip_handset, this.update_menu_states, this.source_menu_states, this.extra_information));
 }
 catch (Exception ex)
 {
@@ -232,7 +232,7 @@ try
 
   // A failure result carries serial 0, version 0.0.0, UNKNOWN type, an empty shell and rom index
   // 65535, and it returns to the previous context.
-  this.device_connected((object) this, new ConnectionResult(this.Uid(), this.GetPreviousContext(), this.EODVersions, 0U, DeviceCommands.DeviceType.UNKNOWN, (ushort) 0, (ushort) 0, (ushort) 0, this.match_code_string, this.database_index, this.rom_file_version, string.Empty, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, 65535U, (string[]) null, 0, this.data_archive_variant, this.is_vip_handset, this.update_menu_states, this.source_menu_states, this.extra_information));
+  this.device_connected((object) this, new ConnectionResult(this.GetCurrentContext(), this.GetPreviousContext(), this.EODVersions, 0U, DeviceCommands.DeviceType.UNKNOWN, (ushort) 0, (ushort) 0, (ushort) 0, this.match_code_string, this.database_index, this.rom_file_version, string.Empty, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, 65535U, (ProfileSettings[]) null, 0, this.data_archive_variant, this.is_vip_handset, this.update_menu_states, this.source_menu_states, this.extra_information));
 }
 catch (Exception ex)
 {
@@ -461,9 +461,9 @@ try
 
       this.mcPtr.Disconnect();
     }
-    // An UNRECOGNISED type is treated as the first supported type, so it always passes the check
+    // An UNKNOWN type is treated as the first supported type, so it always passes the check
     // below.
-    if (this.handset_match_code == DeviceCommands.DeviceType.UNRECOGNISED)
+    if (this.handset_match_code == DeviceCommands.DeviceType.UNKNOWN)
 
       this.handset_match_code = this.okToMoveOn[0];
 
@@ -523,7 +523,7 @@ this.Controls.Add((Control) this.busyProgressBar);
 
 this.Name = StringTable.LookupString(1125054732);
 
-this.SetHeaderText(StringTable.LookupString(1125054826));
+this.SetTitle(StringTable.LookupString(1125054826));
 
 this.Controls.SetChildIndex((Control) this.busyProgressBar, 0);
 

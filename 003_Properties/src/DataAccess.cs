@@ -51,7 +51,7 @@ public static partial class DataAccess
 		SqlConnection connection = null;
 		try
 		{
-			connection = SqlConnectionManager.GetConnection2();
+			connection = SqlConnectionManager.GetConnection();
 			SqlCommand sqlCommand2 = new SqlCommand(StringTable.LookupString(1125033277), connection);
 			sqlCommand2.CommandType = CommandType.StoredProcedure;
 			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033312), record.GetId());
@@ -66,7 +66,7 @@ public static partial class DataAccess
 			{
 				sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033629), DBNull.Value);
 			}
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033718), record.GetCode());
+			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033718), record.GetProjectName());
 			SqlParameter sqlParameter = new SqlParameter();
 			sqlParameter.ParameterName = StringTable.LookupString(1125033288);
 			sqlParameter.SqlDbType = SqlDbType.DateTime;
@@ -106,7 +106,7 @@ public static partial class DataAccess
 		}
 		finally
 		{
-			SqlConnectionManager.ReleaseConnection();
+			SqlConnectionManager.CloseConnection();
 		}
 		return true;
 	}
@@ -127,7 +127,7 @@ public static partial class DataAccess
 			SqlCommand sqlCommand = new SqlCommand(StringTable.LookupString(1125032962))
 			{
 				CommandType = CommandType.StoredProcedure,
-				Connection = SqlConnectionManager.GetConnection2()
+				Connection = SqlConnectionManager.GetConnection()
 			};
 			// The unsigned id is sent as its decimal string, not as a number.
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033629), id.ToString());
@@ -149,7 +149,7 @@ public static partial class DataAccess
 				timestamp = SqlConnectionManager.GetDateTime(ref sqlDataReader, StringTable.LookupString(1125033064));
 				result = true;
 			}
-			SqlConnectionManager.ReleaseConnection();
+			SqlConnectionManager.CloseConnection();
 		}
 		catch (Exception ex)
 		{

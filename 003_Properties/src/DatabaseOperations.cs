@@ -67,9 +67,9 @@ public static partial class DatabaseOperations
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032756), rec.GetText07());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032708), rec.GetText08());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032726), rec.GetNumber01().ToString());
-			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033675), rec.GetText09());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033675), rec.GetSiteName());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032805), rec.GetText10());
-			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032820), rec.GetText11());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032820), rec.GetLocationName());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032775), rec.GetNumber02().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032799), rec.GetNumber03().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033166), rec.GetNumber04().ToString());

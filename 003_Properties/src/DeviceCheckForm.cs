@@ -87,7 +87,7 @@ public sealed class DeviceCheckForm : BaseForm
 
     private void ApplyDynamicStyling()
     {
-        ApplyCommonLayout();
+        ApplyBaseTheme();
         this.loadingLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
     }
 
@@ -143,7 +143,7 @@ public sealed class DeviceCheckForm : BaseForm
                 }
                 else
                 {
-                    if (RMA == DeviceCommands.DeviceType.Any)
+                    if (RMA == DeviceCommands.DeviceType.UNKNOWN)
                     {
                         RMA = lstValidRMAs[0];
                     }
@@ -188,10 +188,10 @@ public sealed class DeviceCheckForm : BaseForm
         MessageDialog choice = new MessageDialog(this.Parent, Localizer.Localize("No Internet!", MainForm.resourceManager, MainForm.cultureInfo), warning, MessageBoxButtons.OKCancel);
         if (choice.ShowDialog() == DialogResult.OK)
         {
-            this.setNextPage(Context.NoConnection);
+            this.SetPreviousContext(Context.NoConnection);
         }
         
-        RaiseFinished();
+        RaiseFailed();
     }
 
     private void FlaggedDeviceChoice()
@@ -199,16 +199,16 @@ public sealed class DeviceCheckForm : BaseForm
         String message = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125054792), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125054868), cartSerial.ToString());
         MessageDialog choice = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125054642), MainForm.resourceManager, MainForm.cultureInfo), message, MessageBoxButtons.OK);
         choice.ShowDialog();
-        this.setNextPage(Context.DeviceLocked);
-        RaiseFinished();
+        this.SetPreviousContext(Context.DeviceLocked);
+        RaiseFailed();
     }
 
     private void DeviceNotFoundChoice()
     {
         MessageDialog choice = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125054642), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125054611), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
         choice.ShowDialog();
-        this.setNextPage(Context.NoConnection);
-        RaiseFinished();
+        this.SetPreviousContext(Context.NoConnection);
+        RaiseFailed();
     }
 
     private void UnsupportedDeviceChoice()
@@ -217,7 +217,7 @@ public sealed class DeviceCheckForm : BaseForm
         message = Localizer.Localize(message, StringTable.LookupString(1125054868), cartSerial.ToString());
         MessageDialog choice = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125054642), MainForm.resourceManager, MainForm.cultureInfo), message, MessageBoxButtons.OK);
         choice.ShowDialog();
-        RaiseFinished();
+        RaiseFailed();
     }
 
     private void CartUpdateChoice()
@@ -228,7 +228,7 @@ public sealed class DeviceCheckForm : BaseForm
             MessageDialog exitChoice = new MessageDialog(this.Parent, Localizer.Localize("Restarting...", MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize("Software closing", MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
             exitChoice.ShowDialog();
             System.Diagnostics.Process.Start(exePath);
-            AppCleanup.ResetFile();
+            AppCleanup.Cleanup();
             SetCancelled(true);
             MainForm.exitCode = 1;
             System.Windows.Forms.Application.Exit();
@@ -238,8 +238,8 @@ public sealed class DeviceCheckForm : BaseForm
             MessageDialog dontUpdateChoice = new MessageDialog(this.Parent, Localizer.Localize("Restart required", MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize("The application will now close", MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
             dontUpdateChoice.ShowDialog();
         }
-        this.setNextPage(Context.Exit);
-        RaiseFinished();
+        this.SetPreviousContext(Context.Exit);
+        RaiseFailed();
     }
 
     private void FailedUpdateChoice()
@@ -250,16 +250,16 @@ public sealed class DeviceCheckForm : BaseForm
     {
         if (sp != null)
         {
-            sp(this, new JobCompletedArgs(GetToPage(), GetBackPage(), sp2, spo, tspp));
+            sp(this, new JobCompletedArgs(GetCurrentContext(), GetNextContext(), sp2, spo, tspp));
         }
     }
-    public override void RaiseFinished()
+    public override void RaiseFailed()
     {
         try
         {
             if (sp != null)
             {
-                sp(this, new JobCompletedArgs(GetToPage(), GetFromPage(), sp2, spo, tspp));
+                sp(this, new JobCompletedArgs(GetCurrentContext(), GetPreviousContext(), sp2, spo, tspp));
             }
         }
         catch

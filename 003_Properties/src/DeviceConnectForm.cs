@@ -8,7 +8,7 @@ using SPiComms;
 
 /// <summary>
 /// Waiting dialog that connects to the device on a worker thread and reports the outcome through
-/// stateChanged: RaiseConnected on success, RaiseFailed on a failed connection or unknown device.
+/// stateChanged: RaiseCompleted on success, RaiseFailed on a failed connection or unknown device.
 /// </summary>
 public sealed class DeviceConnectForm : BaseForm
 {
@@ -20,7 +20,7 @@ public sealed class DeviceConnectForm : BaseForm
         InitializeHardcoded();
         InitializeDynamicText();
 
-        this.SetLoading(false);
+        this.SetNavigationEnabled(false);
         // The form keeps its own reference. ReadAccessToken may reassign this field through ref,
         // which does not change the caller's variable.
         this.commsDevice = device;
@@ -67,7 +67,7 @@ public sealed class DeviceConnectForm : BaseForm
     // Private methods
     private void InitializeHardcoded()
     {
-        this.BackgroundHardcoded();
+        this.ApplyBaseTheme();
 
         // Update hardcoded strings for this dialog only.
         lblMessage.ForeColor = Color.FromName(LocalizedResources.GetString36());
@@ -111,7 +111,7 @@ public sealed class DeviceConnectForm : BaseForm
         this.workerThread.Start();
     }
 
-    public override void RaiseConnected()
+    public override void RaiseCompleted()
     {
         try
         {
@@ -119,7 +119,7 @@ public sealed class DeviceConnectForm : BaseForm
             {
                 // Fields this form never sets go out with their initial values: empty lists,
                 // DateTime.MaxValue, 65535 for the result code and for the revision.
-                this.stateChanged(this, new ConnectionResult(base.GetContext(), base.GetSuccessCode(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.deviceRevision, this.deviceName, this.deviceCode, this.deviceDescription, this.mediaId, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.resultCode, null, 0, this.accessLevel, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
+                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetNextContext(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.deviceRevision, this.deviceName, this.deviceCode, this.deviceDescription, this.mediaId, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.resultCode, null, 0, this.accessLevel, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
             }
         }
         catch { }
@@ -133,7 +133,7 @@ public sealed class DeviceConnectForm : BaseForm
             {
                 // Failure clears the device identity: serial 0, type UNKNOWN, firmware 0.0, empty
                 // media id, result code 65535.
-                this.stateChanged(this, new ConnectionResult(base.GetContext(), base.GetFailureCode(), this.headers, 0, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, this.deviceName, this.deviceCode, this.deviceDescription, string.Empty, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, UInt16.MaxValue, null, 0, this.accessLevel, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
+                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetPreviousContext(), this.headers, 0, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, this.deviceName, this.deviceCode, this.deviceDescription, string.Empty, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, UInt16.MaxValue, null, 0, this.accessLevel, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
             }
         }
         catch { }
@@ -245,7 +245,7 @@ public sealed class DeviceConnectForm : BaseForm
                 this.hasAccessToken = AccessTokenService.ReadAccessToken(ref this.commsDevice, this.deviceCode, out this.accessLevel);
 
                 this.commsDevice.Disconnect();
-                this.RaiseConnected();
+                this.RaiseCompleted();
             }
         }
         catch(Exception ex) {
@@ -334,8 +334,8 @@ public sealed class DeviceConnectForm : BaseForm
     private string deviceDescription;
     private string deviceName;
     private List<DataFile> dataFiles = new List<DataFile>();
-    private List<RecordEntry> entries = new List<RecordEntry>();
-    private List<RecordEntry> otherEntries = new List<RecordEntry>();
+    private List<TextRecord> entries = new List<TextRecord>();
+    private List<TextRecord> otherEntries = new List<TextRecord>();
     private List<ArchiveRecord> archives = new List<ArchiveRecord>();
     private List<ImportRecord> imports = new List<ImportRecord>();
     private List<DataFile> extraFiles = new List<DataFile>();

@@ -37,9 +37,9 @@ public sealed class DeviceConnectForm2 : BaseForm {
 
 	private System.Collections.Generic.List<DataFile> dataFiles = new System.Collections.Generic.List<DataFile>();
 
-	private System.Collections.Generic.List<RecordEntry> recordEntries = new System.Collections.Generic.List<RecordEntry>();
+	private System.Collections.Generic.List<TextRecord> recordEntries = new System.Collections.Generic.List<TextRecord>();
 
-	private System.Collections.Generic.List<RecordEntry> secondaryEntries = new System.Collections.Generic.List<RecordEntry>();
+	private System.Collections.Generic.List<TextRecord> secondaryEntries = new System.Collections.Generic.List<TextRecord>();
 
 	private System.Collections.Generic.List<ImportRecord> importRecords = new System.Collections.Generic.List<ImportRecord>();
 
@@ -71,8 +71,8 @@ public sealed class DeviceConnectForm2 : BaseForm {
 		InitializeComponent();
 		ApplyStyle();
 		LocalizeTexts();
-		// Navigation stays off during connection. The page only leaves through CompletePage or
-		// CancelPage.
+		// Navigation stays off during connection. The page only leaves through RaiseCompleted or
+		// RaiseFailed.
 		SetNavigationEnabled(false);
 		allowedDeviceTypes.Clear();
 		memoryManagement = memory;
@@ -111,7 +111,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 
 	private void ApplyStyle()
 	{
-		ApplyTheme();
+		ApplyBaseTheme();
 		statusLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
 	}
 
@@ -143,9 +143,9 @@ public sealed class DeviceConnectForm2 : BaseForm {
 		base.Dispose(disposing);
 	}
 
-	public override void StartPage()
+	public override void OnLoad()
 	{
-		base.StartPage();
+		base.OnLoad();
 		// Each of the five settings that parses as a byte adds one allowed type. Non-numeric or
 		// out-of-range values are skipped, and duplicates are kept.
 		if (byte.TryParse(LocalizedResources.GetString17(), out var result))
@@ -172,7 +172,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 		connectThread.Start();
 	}
 
-	public override void CompletePage()
+	public override void RaiseCompleted()
 	{
 		try
 		{
@@ -188,7 +188,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 		}
 	}
 
-	public override void CancelPage()
+	public override void RaiseFailed()
 	{
 		try
 		{
@@ -266,7 +266,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			}
 			this.Invoke(new System.Windows.Forms.MethodInvoker(ShowConnectedStatus));
 			System.Threading.Thread.Sleep(500);
-			this.Invoke(new System.Windows.Forms.MethodInvoker(CompletePage));
+			this.Invoke(new System.Windows.Forms.MethodInvoker(RaiseCompleted));
 		}
 		else
 		{
@@ -393,7 +393,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 				System.Threading.Thread.Sleep(2000);
 				this.Invoke(new System.Windows.Forms.MethodInvoker(ShowRebootDone));
 			}
-			// An UNKNOWN type takes the first configured allowed type. This needs StartPage to
+			// An UNKNOWN type takes the first configured allowed type. This needs OnLoad to
 			// have added at least one, or the index throws into the catch below.
 			if (deviceType == DeviceCommands.DeviceType.UNKNOWN)
 			{
@@ -418,7 +418,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 				MessageDialog toAdd = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125001889), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125048086), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName), System.Windows.Forms.MessageBoxButtons.OK);
 				toAdd.ShowDialog();
 				SetPreviousContext(Context.InvalidConnection);
-				CancelPage();
+				RaiseFailed();
 				return;
 			}
 			if (activationState == 0)
@@ -427,7 +427,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 				MessageDialog toAdd2 = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125001904), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125001872), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName), System.Windows.Forms.MessageBoxButtons.OK);
 				toAdd2.ShowDialog();
 				SetPreviousContext(Context.InvalidConnection);
-				CancelPage();
+				RaiseFailed();
 				return;
 			}
 			if (deviceModel == 15)
@@ -440,7 +440,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 				{
 					memoryManagement.Disconnect();
 					SetPreviousContext(Context.NetworkNotInactive);
-					CancelPage();
+					RaiseFailed();
 					return;
 				}
 			}
@@ -466,7 +466,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			if (deviceModel == 15)
 			{
 				networkState = memoryManagement.ReadDebugFunction(19);
-				// uint.MaxValue is folded to 65535, the same network value CancelPage reports.
+				// uint.MaxValue is folded to 65535, the same network value RaiseFailed reports.
 				// Models other than 15 leave networkState at 0.
 				if (networkState == uint.MaxValue)
 				{
@@ -550,14 +550,14 @@ public sealed class DeviceConnectForm2 : BaseForm {
 	{
 		MessageDialog toAdd = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125055137), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125055108), errorMessage), System.Windows.Forms.MessageBoxButtons.OK);
 		toAdd.ShowDialog();
-		CancelPage();
+		RaiseFailed();
 	}
 
 	private void ShowUnknownDeviceError()
 	{
 		MessageDialog toAdd = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125055132), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125055169), MainForm.resourceManager, MainForm.cultureInfo), System.Windows.Forms.MessageBoxButtons.OK);
 		toAdd.ShowDialog();
-		CancelPage();
+		RaiseFailed();
 	}
 
 	private void RebootDevice()
@@ -590,32 +590,32 @@ public sealed class DeviceConnectForm2 : BaseForm {
 		statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125001760), MainForm.resourceManager, MainForm.cultureInfo);
 	}
 
-	private System.Collections.Generic.List<RecordEntry> LoadRecordEntries(System.Collections.Generic.List<FolderInfo> folders)
+	private System.Collections.Generic.List<TextRecord> LoadRecordEntries(System.Collections.Generic.List<FolderInfo> folders)
 	{
-		System.Collections.Generic.List<RecordEntry> list = new System.Collections.Generic.List<RecordEntry>();
+		System.Collections.Generic.List<TextRecord> list = new System.Collections.Generic.List<TextRecord>();
 		foreach (FolderInfo item in folders)
 		{
 			if ((item.Folder.Attributes & 4) == 0 && item.Folder.FileName.StartsWith(StringTable.LookupString(1125001736), System.StringComparison.InvariantCulture))
 			{
-				list.AddRange(RecordEntry.LoadFromFile(item.Path, ref memoryManagement));
+				list.AddRange(TextRecord.LoadFile(item.Path, ref memoryManagement));
 			}
 			// The two prefix checks are independent, so a name matching both loads the file twice.
 			if ((item.Folder.Attributes & 4) == 0 && item.Folder.FileName.StartsWith(StringTable.LookupString(1125001754), System.StringComparison.InvariantCulture))
 			{
-				list.AddRange(RecordEntry.LoadFromFile(item.Path, ref memoryManagement));
+				list.AddRange(TextRecord.LoadFile(item.Path, ref memoryManagement));
 			}
 		}
 		return list;
 	}
 
-	private System.Collections.Generic.List<RecordEntry> LoadSecondaryEntries(System.Collections.Generic.List<FolderInfo> folders)
+	private System.Collections.Generic.List<TextRecord> LoadSecondaryEntries(System.Collections.Generic.List<FolderInfo> folders)
 	{
-		System.Collections.Generic.List<RecordEntry> list = new System.Collections.Generic.List<RecordEntry>();
+		System.Collections.Generic.List<TextRecord> list = new System.Collections.Generic.List<TextRecord>();
 		foreach (FolderInfo item in folders)
 		{
 			if ((item.Folder.Attributes & 4) == 0 && item.Folder.FileName.StartsWith(StringTable.LookupString(1125001829), System.StringComparison.InvariantCulture))
 			{
-				list.AddRange(RecordEntry.LoadFromFile(item.Path, ref memoryManagement));
+				list.AddRange(TextRecord.LoadFile(item.Path, ref memoryManagement));
 			}
 		}
 		return list;

@@ -72,33 +72,33 @@ public sealed class DiagnosticsForm : BaseForm   // View
         memory = memoryManagement;
     }
 
-    public override void RefreshView() {
-        base.RefreshView();
+    public override void OnLoad() {
+        base.OnLoad();
     }
 
     private void ApplyColours() {
-        ApplyStyle();
+        ApplyBaseTheme();
 
-        closeButton.BackgroundImage = LocalizedResources.GetButtonImage();
-        closeButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonColorName()));
-        copyButton.BackgroundImage = LocalizedResources.GetButtonImage();
-        copyButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonColorName()));
-        runButton.BackgroundImage = LocalizedResources.GetButtonImage();
-        runButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonColorName()));
-        resetButton.BackgroundImage = LocalizedResources.GetButtonImage();
-        resetButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonColorName()));
+        closeButton.BackgroundImage = LocalizedResources.GetImage02();
+        closeButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        copyButton.BackgroundImage = LocalizedResources.GetImage02();
+        copyButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        runButton.BackgroundImage = LocalizedResources.GetImage02();
+        runButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        resetButton.BackgroundImage = LocalizedResources.GetImage02();
+        resetButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
 
         resetLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
     }
 
     private void ApplyText() {
-        SetTitle(Localizer.Localize(StringTable.LookupString(1125040828), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        SetTitle(Localizer.Localize(StringTable.LookupString(1125040828), MainForm.resourceManager, MainForm.cultureInfo));
 
-        closeButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-        runButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125040780), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-        copyButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125040866), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-        resetButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125040881), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-        resetLabel.Text = Localizer.Localize(StringTable.LookupString(1125040839), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+        closeButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.resourceManager, MainForm.cultureInfo));
+        runButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125040780), MainForm.resourceManager, MainForm.cultureInfo));
+        copyButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125040866), MainForm.resourceManager, MainForm.cultureInfo));
+        resetButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125040881), MainForm.resourceManager, MainForm.cultureInfo));
+        resetLabel.Text = Localizer.Localize(StringTable.LookupString(1125040839), MainForm.resourceManager, MainForm.cultureInfo);
     }
 
     private void ApplyFonts() {
@@ -110,7 +110,7 @@ public sealed class DiagnosticsForm : BaseForm   // View
     }
 
     private void CloseButton_Click(object sender, System.EventArgs e) {
-        CloseView();
+        RaiseFailed();
         return;
     }
 
@@ -137,17 +137,17 @@ public sealed class DiagnosticsForm : BaseForm   // View
         // finds a serial port in use.
         HideResetControls(); // hide serial port reset button
 
-        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040857), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040857), MainForm.resourceManager, MainForm.cultureInfo));
         outputTextBox.AppendText(StringTable.LookupString(1125034190) + DateTime.UtcNow.ToString(StringTable.LookupString(1125040691), System.Globalization.CultureInfo.InvariantCulture) + StringTable.LookupString(1125040649));
         outputTextBox.AppendText(StringTable.LookupString(1125040662));
-        outputTextBox.AppendText(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125040739), MainForm.DefaultLanguage, MainForm.FallbackLanguage), StringTable.LookupString(1125040756), appSoftwareVersion.ToString() + StringTable.LookupString(1125033602) + resourceSoftwareVersion.ToString(StringTable.LookupString(1125026856))));
+        outputTextBox.AppendText(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125040739), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125040756), appSoftwareVersion.ToString() + StringTable.LookupString(1125033602) + resourceSoftwareVersion.ToString(StringTable.LookupString(1125026856))));
         outputTextBox.AppendText(StringTable.LookupString(1125040708));
         outputTextBox.AppendText(StringTable.LookupString(1125040723) + Environment.Version.ToString() + StringTable.LookupString(1125040708));
         outputTextBox.AppendText(StringTable.LookupString(1125040735) + Environment.OSVersion.ToString() + StringTable.LookupString(1125040708));
         outputTextBox.AppendText(StringTable.LookupString(1125040548) + Environment.UserName + StringTable.LookupString(1125040708));
 
 
-        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125051238), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125051238), MainForm.resourceManager, MainForm.cultureInfo));
         outputTextBox.AppendText(StringTable.LookupString(1125034190));
         string authToken = RegistrySettings.LoadAuthToken();
         if (!string.IsNullOrEmpty(authToken)) {
@@ -166,16 +166,16 @@ public sealed class DiagnosticsForm : BaseForm   // View
         LoadDatabaseSettings(); // load the server and database names
 
 
-        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040560), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190) + serverName + StringTable.LookupString(1125034190) + databaseName + StringTable.LookupString(1125040662));
+        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040560), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190) + serverName + StringTable.LookupString(1125034190) + databaseName + StringTable.LookupString(1125040662));
 
 
-        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040522), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190));
+        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040522), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190));
         if (this.CanPing(StringTable.LookupString(1125040613))) {
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040632), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040632), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
         }
         else {
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040522), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040662));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040522), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040662));
         }
 
         System.Collections.Generic.List<string> hidDevices;
@@ -192,24 +192,24 @@ public sealed class DiagnosticsForm : BaseForm   // View
             // no-op
         }
 
-        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040435), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190));
+        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040435), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190));
         // A true flag is what later allows the audit entry. A false flag marks the product not
         // functional and runs a direct TCP probe to MainForm.appFooterKey, so the report shows the
         // socket error.
         if (ProcedureRunner.QueryFlag()) {
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040632), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040632), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
             progressRecordWritten = true;
         }
         else {
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
             productIsFunctional = false;
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040399), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040399), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190));
             if (!this.CanConnectTcp(MainForm.appFooterKey, out outputString)) {
-                outputTextBox.AppendText(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125040484), MainForm.DefaultLanguage, MainForm.FallbackLanguage), StringTable.LookupString(1125040448), outputString) + StringTable.LookupString(1125040708));
-                outputTextBox.AppendText(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125040464), MainForm.DefaultLanguage, MainForm.FallbackLanguage), StringTable.LookupString(1125027747), MainForm.appFooterKey) + StringTable.LookupString(1125040708));
+                outputTextBox.AppendText(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125040484), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125040448), outputString) + StringTable.LookupString(1125040708));
+                outputTextBox.AppendText(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125040464), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125027747), MainForm.appFooterKey) + StringTable.LookupString(1125040708));
             }
             else {
-                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040632), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040632), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
             }
         }
 
@@ -221,13 +221,13 @@ public sealed class DiagnosticsForm : BaseForm   // View
         outputTextBox.AppendText(FormatDeviceList(hidDevices));
 
 
-        outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125040268), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125040268), MainForm.resourceManager, MainForm.cultureInfo));
         outputTextBox.AppendText(GetSerialPortList());
 
-        outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125040363), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125040363), MainForm.resourceManager, MainForm.cultureInfo));
         outputTextBox.AppendText(GetInstalledPortList());
 
-        outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125040327), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125040327), MainForm.resourceManager, MainForm.cultureInfo));
         outputTextBox.AppendText(GetConnectedPortList());
 
         if (SPiComms.MemoryManagement.isSerialPortInUse()) {
@@ -240,9 +240,9 @@ public sealed class DiagnosticsForm : BaseForm   // View
         // Disconnect below is called whether or not this connect succeeds.
         if (!memory.Connect(out outputMsg)) {
 
-            outputTextBox.AppendText(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125040175), MainForm.DefaultLanguage, MainForm.FallbackLanguage), StringTable.LookupString(1125055108), outputMsg) + StringTable.LookupString(1125040708));
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040139), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040234), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125040175), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125055108), outputMsg) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040139), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040234), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
             // Only serialNumber is reset on a failed connect. deviceType, deviceFamily,
             // accessToken and accessTokenRead are fields and keep whatever an earlier run left in
             // them, and those values reach the audit call below.
@@ -250,15 +250,15 @@ public sealed class DiagnosticsForm : BaseForm   // View
             productIsFunctional = false;
         }
         else {
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040192), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040192), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
 
 
-            outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125040212), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190));
+            outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125040212), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190));
             if (memory.GetSerialNumber(out serialNumber)) {
                 outputTextBox.AppendText((serialNumber.ToString()));
             }
             else {
-                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.resourceManager, MainForm.cultureInfo));
             }
             outputTextBox.AppendText(StringTable.LookupString(1125040708));
 
@@ -269,10 +269,10 @@ public sealed class DiagnosticsForm : BaseForm   // View
                 outputTextBox.AppendText(deviceType.ToString() + StringTable.LookupString(1125048199) + deviceFamily.ToString() + StringTable.LookupString(1125048206));
             }
             else {
-                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.resourceManager, MainForm.cultureInfo));
             }
 
-            outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048212), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190) + memory.GetFirmwareVersionMajor().ToString() + StringTable.LookupString(1125033602) + memory.GetFirmwareVersionMinor().ToString(StringTable.LookupString(1125026856)) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048212), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190) + memory.GetFirmwareVersionMajor().ToString() + StringTable.LookupString(1125033602) + memory.GetFirmwareVersionMinor().ToString(StringTable.LookupString(1125026856)) + StringTable.LookupString(1125040708));
 
             // specific to the hardware
             if (deviceFamily == 15) {
@@ -281,10 +281,10 @@ public sealed class DiagnosticsForm : BaseForm   // View
                 // tested value come from separate calls. Any state other than 1 or 9 marks the
                 // product not functional. Units of other families skip the card check and cannot
                 // fail it.
-                outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048306), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125048199) + memory.GetSDCardState().ToString() + StringTable.LookupString(1125048257));
+                outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048306), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125048199) + memory.GetSDCardState().ToString() + StringTable.LookupString(1125048257));
                 sdType = memory.GetSDCardState();
                 if (sdType == 1) {
-                    outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048264), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+                    outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048264), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
                     byte[] serialPBytes = memory.GetSDSerialNumber();
 
                     sdCardSerialNumberDecription = string.Empty;
@@ -309,10 +309,10 @@ public sealed class DiagnosticsForm : BaseForm   // View
                         errorByteNumber++;
                     }
 
-                    outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048098), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190) + sdCardSerialNumberDecription + StringTable.LookupString(1125040708));
+                    outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048098), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190) + sdCardSerialNumberDecription + StringTable.LookupString(1125040708));
                 }
                 else if (sdType == 9) {
-                    outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048121), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+                    outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048121), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
                     byte[] serialPBytes = memory.GetSDSerialNumber();
 
                     sdCardSerialNumberDecription = string.Empty;
@@ -331,29 +331,29 @@ public sealed class DiagnosticsForm : BaseForm   // View
                         errorByteNumber++;
                     }
 
-                    outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048098), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190) + sdCardSerialNumberDecription + StringTable.LookupString(1125040708));
+                    outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048098), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190) + sdCardSerialNumberDecription + StringTable.LookupString(1125040708));
                 }
                 else {
-                    outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
-                    outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048086), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+                    outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
+                    outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048086), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
                     productIsFunctional = false;
                 }
             }
 
 
-            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048183), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190));
+            outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048183), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190));
             // The clock result is reported but never changes the overall verdict. Because memory
             // is passed by ref, the callee can replace the instance held in the field.
             if (RtcClockSync.SyncRtc(ref memory)) {
-                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040632), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040632), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
             }
             else {
-                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040591), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
             }
 
             accessTokenRead = AccessTokenService.ReadAccessToken(ref memory, deviceFamily, out accessToken);
             if (accessTokenRead) {
-                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048145), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125034190) + accessToken.ToString());
+                outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048145), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190) + accessToken.ToString());
                 outputTextBox.AppendText(StringTable.LookupString(1125040708));
             }
 
@@ -363,12 +363,12 @@ public sealed class DiagnosticsForm : BaseForm   // View
 
 
         if (productIsFunctional) {
-            outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125047991), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125047991), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
         }
         else {
-            outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125047945), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+            outputTextBox.AppendText(StringTable.LookupString(1125040708) + Localizer.Localize(StringTable.LookupString(1125047945), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
             if (!progressRecordWritten) {
-                outputTextBox.AppendText(StringTable.LookupString(1125040662) + Localizer.Localize(StringTable.LookupString(1125047964), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708));
+                outputTextBox.AppendText(StringTable.LookupString(1125040662) + Localizer.Localize(StringTable.LookupString(1125047964), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
                 outputTextBox.AppendText(LocalizedResources.GetString27() + StringTable.LookupString(1125040708));
             }
         }
@@ -480,7 +480,7 @@ public sealed class DiagnosticsForm : BaseForm   // View
         NetworkInterface[] nics = NetworkInterface.GetAllNetworkInterfaces();
 
         if (nics == null || nics.Length < 1) {
-            gatewayIPAddresses += Localizer.Localize(StringTable.LookupString(1125048030), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+            gatewayIPAddresses += Localizer.Localize(StringTable.LookupString(1125048030), MainForm.resourceManager, MainForm.cultureInfo);
             return gatewayIPAddresses;
         }
 
@@ -510,7 +510,7 @@ public sealed class DiagnosticsForm : BaseForm   // View
         NetworkInterface[] nics = NetworkInterface.GetAllNetworkInterfaces();
 
         if (nics == null || nics.Length < 1) {
-            localNetworkData = localNetworkData + Localizer.Localize(StringTable.LookupString(1125048030), MainForm.DefaultLanguage, MainForm.FallbackLanguage) + StringTable.LookupString(1125040708);
+            localNetworkData = localNetworkData + Localizer.Localize(StringTable.LookupString(1125048030), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708);
             return localNetworkData;
         }
 
@@ -682,7 +682,7 @@ public sealed class DiagnosticsForm : BaseForm   // View
     private void ResetButton_Click(object sender, System.EventArgs e) {
 
         outputTextBox.Clear();
-        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125047266), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125047266), MainForm.resourceManager, MainForm.cultureInfo));
         // The confirmation text below is appended only if RegistryDelete returns without throwing.
         SPiComms.MemoryManagement.RegistryDelete();
         outputTextBox.AppendText(StringTable.LookupString(1125047292));

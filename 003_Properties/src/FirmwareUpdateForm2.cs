@@ -126,9 +126,9 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		this.LoadAds();
 		
 		// With subtype 15 and firmware enabled, the screen after this one is SourceGUI.
-		if (m_DeviceSubType == 15 && firmware.IsEnabled)
+		if (m_DeviceSubType == 15 && firmware.IsEnabled())
 		{
-			SetNextScreen(SourceGUI);
+			SetNextContext(SourceGUI);
 		}
 		
 		m_CommsEngine = CommsEngine;
@@ -203,7 +203,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	
 	private void ApplyColours()
 	{
-		SetBackgroundImage();
+		ApplyBaseTheme();
 		
 		this.OperationLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.FileInfo.ForeColor = Color.FromName(LocalizedResources.GetString36());
@@ -284,13 +284,13 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		this.FileHeader.Clear();
 		this.FileHeader.Visible = true;
 		this.FileHeader.SelectionFont = HighlightedFontSmall;
-		this.FileHeader.AppendText(m_NewFilesToCopy[m_iCurrentFileIndex].Label + StringTable.LookupString(1125044592));
+		this.FileHeader.AppendText(m_NewFilesToCopy[m_iCurrentFileIndex].Label() + StringTable.LookupString(1125044592));
 		this.FileHeader.SelectionFont = NormalFontTiny;
 		this.FileHeader.AppendText(StringTable.LookupString(1124999782));
 		this.FileHeader.SelectionFont = NormalFontSmall;
-		this.FileHeader.AppendText(m_NewFilesToCopy[m_iCurrentFileIndex].Created.ToString() + StringTable.LookupString(1125044592));
+		this.FileHeader.AppendText(m_NewFilesToCopy[m_iCurrentFileIndex].Created().ToString() + StringTable.LookupString(1125044592));
 		this.FileHeader.SelectionFont = NormalFontSmall;
-		this.FileHeader.AppendText(m_NewFilesToCopy[m_iCurrentFileIndex].Description);
+		this.FileHeader.AppendText(m_NewFilesToCopy[m_iCurrentFileIndex].Description());
 		this.FileHeader.SelectionStart = 0;
 		this.FileHeader.SelectionLength = 0;
 	}
@@ -371,7 +371,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		}
 
 		// User has requested a firmware update operation
-		if (m_Firmware.IsEnabled)
+		if (m_Firmware.IsEnabled())
 		{
 			// Add a step for the firmware to the progress bar
 			m_iTotalFileCount += 1;
@@ -429,7 +429,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 					
 					this.Invoke(new MethodInvoker(FirmwareFailure));
 					// Complete OnClosing event of the Window and close down
-					this.Invoke(new MethodInvoker(OnFinishedFail));
+					this.Invoke(new MethodInvoker(RaiseFailed));
 					return;
 				}
 			}
@@ -439,7 +439,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 				m_CommsEngine.Disconnect();
 				
 				// If Invoke itself fails, the form is assumed gone and the thread returns without
-				// calling OnFinishedFail.
+				// calling RaiseFailed.
 				try
 				{
 					this.Invoke(new MethodInvoker(FirmwareFailure));
@@ -450,7 +450,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 				}
 				
 				// Complete OnClosing event of the Window and close down
-				this.Invoke(new MethodInvoker(OnFinishedFail));
+				this.Invoke(new MethodInvoker(RaiseFailed));
 				return;
 			}
 
@@ -460,7 +460,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 			// Subtype 15 stops after the firmware; no files, groups or artwork are processed.
 			if (m_DeviceSubType == 15)
 			{
-				this.Invoke(new MethodInvoker(Finish));
+				this.Invoke(new MethodInvoker(RaiseCompleted));
 				return;
 			}
 		}
@@ -492,11 +492,11 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 				m_iCurrentFileCount += 1;
 				uiSpacerCount += 1;
 				m_iCurrentFileIndex = i;
-				m_sCurrentLabelText = m_NewFilesToCopy[i].FilePath;
+				m_sCurrentLabelText = m_NewFilesToCopy[i].FilePath();
 				byte ucAttributeMask;
-				m_sCurrentDetailText = m_NewFilesToCopy[i].Created.ToShortDateString() + StringTable.LookupString(1125034190);
+				m_sCurrentDetailText = m_NewFilesToCopy[i].Created().ToShortDateString() + StringTable.LookupString(1125034190);
 				
-				if (m_NewFilesToCopy[i].IsReadOnly)
+				if (m_NewFilesToCopy[i].IsReadOnly())
 					m_bIsReadOnlyFile = true;
 				
 				this.Invoke(new MethodInvoker(SetInactiveStatusMessageToBigLabel));
@@ -517,35 +517,35 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 				{
 					// Read-only entries are not written. Any copy on the device is deleted and its
 					// entry is dropped from the stored records.
-					if (m_NewFilesToCopy[i].IsReadOnly)
+					if (m_NewFilesToCopy[i].IsReadOnly())
 					{
-						if (m_CommsEngine.FileExists(m_NewFilesToCopy[i].FilePath))
+						if (m_CommsEngine.FileExists(m_NewFilesToCopy[i].FilePath()))
 						{
-							if (m_CommsEngine.DeleteFile(m_NewFilesToCopy[i].FilePath) != 1)
+							if (m_CommsEngine.DeleteFile(m_NewFilesToCopy[i].FilePath()) != 1)
 							{
 								Invoke(new MethodInvoker(CopyFailure));
 								// Complete OnClosing event of the Window and close down
-								Invoke(new MethodInvoker(OnFinishedFail));
+								Invoke(new MethodInvoker(RaiseFailed));
 								return;
 							}
 							// Pauses 250 ms after the delete before the next device command.
 							Thread.Sleep(250);
 						}
 						
-						FileStore.RemoveByName(ref StoredFiles, m_NewFilesToCopy[i].FilePath);
+						FileStore.RemoveByName(ref StoredFiles, m_NewFilesToCopy[i].FilePath());
 					}
 					else
 					{
 						try
 						{
-							if (m_CommsEngine.FileExists(m_NewFilesToCopy[i].FilePath))
+							if (m_CommsEngine.FileExists(m_NewFilesToCopy[i].FilePath()))
 							{			
 								// The first choice is to empty the existing file in place and
 								// reuse it. bSameName is never set back to true, so after one
 								// fallback every later file is deleted and recreated instead.
 								if (bSameName == true)
 								{
-									if (m_CommsEngine.OpenFile(m_NewFilesToCopy[i].FilePath) == true)
+									if (m_CommsEngine.OpenFile(m_NewFilesToCopy[i].FilePath()) == true)
 									{
 										if (m_CommsEngine.ClearFileContents() == true)
 										{
@@ -569,7 +569,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 											{
 												Invoke(new MethodInvoker(CopyFailure));
 												// Complete OnClosing event of the Window and close down
-												Invoke(new MethodInvoker(OnFinishedFail));
+												Invoke(new MethodInvoker(RaiseFailed));
 												return;
 											}
 										}
@@ -578,14 +578,14 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 									{
 										Invoke(new MethodInvoker(CopyFailure));
 										// Complete OnClosing event of the Window and close down
-										Invoke(new MethodInvoker(OnFinishedFail));
+										Invoke(new MethodInvoker(RaiseFailed));
 										return;
 									}
 								}
 								if (bSameName == false)
 								{
 									// As a backup plan we will delete the named file explicitly on the device
-									if (m_CommsEngine.DeleteFile(m_NewFilesToCopy[i].FilePath) == 1)
+									if (m_CommsEngine.DeleteFile(m_NewFilesToCopy[i].FilePath()) == 1)
 									{
 										bOverwriteFile = true;
 									}
@@ -593,7 +593,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 									{
 										Invoke(new MethodInvoker(CopyFailure));
 										// Complete OnClosing event of the Window and close down
-										Invoke(new MethodInvoker(OnFinishedFail));
+										Invoke(new MethodInvoker(RaiseFailed));
 										return;
 									}
 								}
@@ -609,7 +609,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 							// true.
 							if (bOverwriteFile == true)
 							{
-								iResult = m_CommsEngine.CreateFile(m_NewFilesToCopy[i].FilePath);
+								iResult = m_CommsEngine.CreateFile(m_NewFilesToCopy[i].FilePath());
 							}
 							else
 							{
@@ -627,29 +627,29 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 									{
 										Invoke(new MethodInvoker(CopyFailure));
 										// Complete OnClosing event of the Window and close down
-										Invoke(new MethodInvoker(OnFinishedFail));
+										Invoke(new MethodInvoker(RaiseFailed));
 										return;
 									}
 								}
 								
-								iResult = m_CommsEngine.CreateFile(m_NewFilesToCopy[i].FilePath);
+								iResult = m_CommsEngine.CreateFile(m_NewFilesToCopy[i].FilePath());
 							}
 							
 							if (iResult == 1)
 							{
-								if (m_CommsEngine.OpenFile(m_NewFilesToCopy[i].FilePath))
+								if (m_CommsEngine.OpenFile(m_NewFilesToCopy[i].FilePath()))
 								{
 									m_StartTime = DateTime.Now;
 									m_bShowTimeRemaining = false;
 									this.Invoke(new MethodInvoker(UpdateDetails));
 									m_bShowTimeRemaining = true;
 									
-									if (!m_CommsEngine.SDWriteFile(0u, m_NewFilesToCopy[i].Payload))
+									if (!m_CommsEngine.SDWriteFile(0u, m_NewFilesToCopy[i].Payload()))
 									{
 										m_CommsEngine.CloseFile();
 										Invoke(new MethodInvoker(CopyFailure));
 										// Complete OnClosing event of the Window and close down
-										Invoke(new MethodInvoker(OnFinishedFail));
+										Invoke(new MethodInvoker(RaiseFailed));
 										return;
 									}
 									
@@ -659,27 +659,27 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 									// The mask 192 covers bits 128 and 64. Priority 1 sets 128,
 									// priority 2 sets 64, and any other priority clears both.
 									ucAttributeMask = 192;
-									if (m_NewFilesToCopy[i].Priority == 1)
+									if (m_NewFilesToCopy[i].Priority() == 1)
 									{
 										ucAttributes = 128;
 									}
-									else if (m_NewFilesToCopy[i].Priority == 2)
+									else if (m_NewFilesToCopy[i].Priority() == 2)
 									{
 										ucAttributes = 64;
 									}
 									
-									if (m_CommsEngine.SetFileAttributes(m_NewFilesToCopy[i].FilePath, ucAttributes, ucAttributeMask) != 1)
+									if (m_CommsEngine.SetFileAttributes(m_NewFilesToCopy[i].FilePath(), ucAttributes, ucAttributeMask) != 1)
 									{
 										Invoke(new MethodInvoker(CopyFailure));
 										// Complete OnClosing event of the Window and close down
-										Invoke(new MethodInvoker(OnFinishedFail));
+										Invoke(new MethodInvoker(RaiseFailed));
 										return;
 									}
 									
 									this.Invoke(new MethodInvoker(HideBytesTransferred));
 									// The CRC is recorded only after the write and the attribute
 									// update have both succeeded.
-									FileStore.SetValueByName(ref StoredFiles, m_NewFilesToCopy[i].FilePath, m_NewFilesToCopy[i].Crc);
+									FileStore.SetValueByName(ref StoredFiles, m_NewFilesToCopy[i].FilePath(), m_NewFilesToCopy[i].Crc());
 									
 									// The record list is rewritten on the device after every 51
 									// files, so a broken-off transfer still leaves a recent list.
@@ -695,7 +695,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 								{
 									Invoke(new MethodInvoker(CopyFailure));
 									// Complete OnClosing event of the Window and close down
-									Invoke(new MethodInvoker(OnFinishedFail));
+									Invoke(new MethodInvoker(RaiseFailed));
 									return;
 								}
 							}
@@ -703,7 +703,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 							{
 								Invoke(new MethodInvoker(CopyFailure));
 								// Complete OnClosing event of the Window and close down
-								Invoke(new MethodInvoker(OnFinishedFail));
+								Invoke(new MethodInvoker(RaiseFailed));
 								return;
 							}
 						}
@@ -723,7 +723,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 							}
 							
 							// Complete OnClosing event of the Window and close down
-							this.Invoke(new MethodInvoker(OnFinishedFail));
+							this.Invoke(new MethodInvoker(RaiseFailed));
 							return;
 						}
 					}
@@ -796,16 +796,16 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		// checked.
 		foreach (ArchiveRecord ac in m_ArtworkToCopy)
 		{
-			if (ac.IsLoaded)
+			if (ac.IsLoaded())
 			{
 				m_szOperationLabelText = StringTable.LookupString(1124999669);
-				m_sCurrentLabelText = ac.FilePath;
+				m_sCurrentLabelText = ac.FilePath();
 				
 				this.Invoke(new MethodInvoker(UpdateStepText));
 				
-				if(m_CommsEngine.FileExists(ac.FilePath))
+				if(m_CommsEngine.FileExists(ac.FilePath()))
 				{
-					m_CommsEngine.DeleteFile(ac.FilePath);
+					m_CommsEngine.DeleteFile(ac.FilePath());
 				}
 			}
 		}
@@ -820,7 +820,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 			m_CommsEngine.DeleteFile(szDefaultSystemTileFilePath);
 		}
 		
-		// The device is disconnected before Finish runs on the UI thread.
+		// The device is disconnected before RaiseCompleted runs on the UI thread.
 		m_CommsEngine.Disconnect();
 		
 		// The total counts only firmware and file steps, so a run that only activates groups or
@@ -830,10 +830,10 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		{
 			this.Invoke(new MethodInvoker(ShowNoneMessage));
 			
-			SetNextScreen(Context.Options);
+			SetNextContext(Context.Options);
 		}
 		
-		this.Invoke(new MethodInvoker(Finish)); // Complete OnClosing event of the Window and close down
+		this.Invoke(new MethodInvoker(RaiseCompleted)); // Complete OnClosing event of the Window and close down
 		
 		// Reset the thread execution state
 		SetThreadExecutionState(ThreadExecutionState.Continuous);
@@ -1064,7 +1064,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		
 		foreach (ProfileSettings taLoop in ataUser)
 		{
-			if (taTile.FilePath == taLoop.FilePath)
+			if (taTile.FilePath() == taLoop.FilePath())
 			{
 				bFound = true;
 			}

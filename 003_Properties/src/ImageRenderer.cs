@@ -22,11 +22,11 @@ public sealed class ImageRenderer : ILayoutEngine {
         alignment = align;
     }
 
-    public float Render(HeaderFooterPrintDocument document, Graphics g) {
+    public float Measure(HeaderFooterPrintDocument document, Graphics g) {
         return image.Height;
     }
 
-    public void Render(HeaderFooterPrintDocument document, float yLoc, Graphics g, Rectangle bounds) {
+    public void Draw(HeaderFooterPrintDocument document, float yLoc, Graphics g, Rectangle bounds) {
         int xloc = bounds.Left;
         switch (alignment) {
             case (ImageRenderer.ImageAlignment.Left):

@@ -237,7 +237,7 @@ public sealed class ImportRecord
         {
             SqlCommand command = new SqlCommand(StringTable.LookupString(1125027240));
             command.CommandType = CommandType.StoredProcedure;
-            command.Connection = SqlConnectionManager.GetConnection2();
+            command.Connection = SqlConnectionManager.GetConnection();
             if (command.Connection == null)
             {
                 return false;
@@ -280,7 +280,7 @@ public sealed class ImportRecord
                 int.TryParse(outputParameter.Value.ToString(), out int result);
             }
 
-            SqlConnectionManager.ReleaseConnection();
+            SqlConnectionManager.CloseConnection();
             return true;
         }
         catch (Exception)

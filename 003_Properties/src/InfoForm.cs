@@ -31,23 +31,23 @@ public sealed class InfoForm : BaseForm {
         ApplyFontColor();
         // The step-number labels are not set here and keep the text assigned in
         // InitializeComponent.
-        lbNote.Text = Localizer.Localize(StringTable.LookupString(1125054719), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        lbNote1.Text = Localizer.Localize(StringTable.LookupString(1125054497), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        lbNote2.Text = Localizer.Localize(StringTable.LookupString(1125054470), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        lbNote3.Text = Localizer.Localize(StringTable.LookupString(1125054571), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        lbNote4.Text = Localizer.Localize(StringTable.LookupString(1125054536), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        btnBottom.SetCaption(Localizer.Localize(StringTable.LookupString(1125054381), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-        lbNote5.Text = Localizer.Localize(StringTable.LookupString(1125054396), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-        SetHeader(Localizer.Localize(StringTable.LookupString(1125054432), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        lbNote.Text = Localizer.Localize(StringTable.LookupString(1125054719), MainForm.resourceManager, MainForm.cultureInfo);
+        lbNote1.Text = Localizer.Localize(StringTable.LookupString(1125054497), MainForm.resourceManager, MainForm.cultureInfo);
+        lbNote2.Text = Localizer.Localize(StringTable.LookupString(1125054470), MainForm.resourceManager, MainForm.cultureInfo);
+        lbNote3.Text = Localizer.Localize(StringTable.LookupString(1125054571), MainForm.resourceManager, MainForm.cultureInfo);
+        lbNote4.Text = Localizer.Localize(StringTable.LookupString(1125054536), MainForm.resourceManager, MainForm.cultureInfo);
+        btnBottom.SetCaption(Localizer.Localize(StringTable.LookupString(1125054381), MainForm.resourceManager, MainForm.cultureInfo));
+        lbNote5.Text = Localizer.Localize(StringTable.LookupString(1125054396), MainForm.resourceManager, MainForm.cultureInfo);
+        SetTitle(Localizer.Localize(StringTable.LookupString(1125054432), MainForm.resourceManager, MainForm.cultureInfo));
         SetHeader(true);
     }
 
     public void ApplyTheme() {
         ApplyBaseTheme();
-        btnBottom.BackgroundImage = LocalizedResources.GetButtonImage();
+        btnBottom.BackgroundImage = LocalizedResources.GetImage02();
         // Color.FromName does not throw on an unknown name; it returns a colour whose ARGB value
         // is zero.
-        btnBottom.SetTextColor(Color.FromName(LocalizedResources.GetButtonColorName()));
+        btnBottom.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
     }
 
     public void ApplyFontColor() {
@@ -63,12 +63,12 @@ public sealed class InfoForm : BaseForm {
 
     #region Windows Form Designer generated code
 
-    public override void ResetState() {
-        base.ResetState();
+    public override void OnLoad() {
+        base.OnLoad();
     }
 
     private void btnBottom_Click(object sender, System.EventArgs e) {
-        HandleBottomButton();
+        RaiseCompleted();
     }
 
     /// <summary>
@@ -193,7 +193,7 @@ public sealed class InfoForm : BaseForm {
         this.Controls.Add(this.lbNote1);
         this.Controls.Add(this.lbNote);
         this.Name = StringTable.LookupString(1125053837);
-        this.SetHeader(StringTable.LookupString(1125053931));
+        this.SetTitle(StringTable.LookupString(1125053931));
         this.Controls.SetChildIndex(this.lbNote, 0);
         this.Controls.SetChildIndex(this.lbNote1, 0);
         this.Controls.SetChildIndex(this.lbStep1, 0);

@@ -66,7 +66,7 @@ public sealed class JobLogForm : BaseForm
 
     private void SetUpControls()
     {
-        this.ApplyModuleLayout();
+        this.ApplyBaseTheme();
 
         this.lblOk.BackgroundImage = LocalizedResources.GetImage02();
         this.lblOk.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
@@ -74,7 +74,7 @@ public sealed class JobLogForm : BaseForm
 
     private void SetUpLocale()
     {
-        this.SetModuleTitle(Localizer.Localize(StringTable.LookupString(1125006523), MainForm.resourceManager, MainForm.cultureInfo));
+        this.SetTitle(Localizer.Localize(StringTable.LookupString(1125006523), MainForm.resourceManager, MainForm.cultureInfo));
 
         this.lblOk.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.resourceManager, MainForm.cultureInfo));
     }
@@ -123,7 +123,7 @@ public sealed class JobLogForm : BaseForm
             if (dlg.ShowDialog() == DialogResult.No) return;
         }
 
-        this.CloseModule();
+        this.RaiseFailed();
     }
 
     /// <summary>
@@ -463,7 +463,7 @@ public sealed class JobLogForm : BaseForm
         this.Controls.Add(this.pnlMain);
         this.Name = StringTable.LookupString(1125031701);
         
-        this.SetModuleTitle(StringTable.LookupString(1125051909));
+        this.SetTitle(StringTable.LookupString(1125051909));
         
         this.Controls.SetChildIndex(this.pnlMain, 0);
         this.Controls.SetChildIndex(this.lblOk, 0);

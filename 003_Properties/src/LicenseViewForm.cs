@@ -70,7 +70,7 @@ public sealed class LicenseViewForm : BaseForm
 
     private void ApplyDynamicStyling()
     {
-        ApplyCommonLayout();
+        ApplyBaseTheme();
         nextButton.BackgroundImage = LocalizedResources.GetImage02();
 
         nextButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetString34()));
@@ -88,9 +88,9 @@ public sealed class LicenseViewForm : BaseForm
         nextButton.SetTextFont(LocalizedResources.GetFont02());
     }
 
-    public override void OnPageShown()
+    public override void OnLoad()
     {
-        base.OnPageShown();
+        base.OnLoad();
     }
 
     public override void RaiseCompleted()
@@ -99,7 +99,7 @@ public sealed class LicenseViewForm : BaseForm
         {
             if (onNext != null)
             {
-                onNext(this, new FlaggedPair(GetToPage(), GetFromPage(), true));
+                onNext(this, new FlaggedPair(GetCurrentContext(), GetPreviousContext(), true));
             }
         }
         catch

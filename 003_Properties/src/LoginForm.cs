@@ -110,7 +110,7 @@ public sealed class LoginForm : BaseForm
 		this.btnOk.SetCaption(Localizer.Localize(StringTable.LookupString(1125054381), MainForm.resourceManager, MainForm.cultureInfo));
 		this.btnCancel.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.resourceManager, MainForm.cultureInfo));
 		this.lblUserName.Text = Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo);
-		this.SetWindowsHeader(Localizer.Localize(StringTable.LookupString(1125045132), MainForm.resourceManager, MainForm.cultureInfo));
+		this.SetTitle(Localizer.Localize(StringTable.LookupString(1125045132), MainForm.resourceManager, MainForm.cultureInfo));
 		this.btnSelectServer.SetCaption(Localizer.Localize(StringTable.LookupString(1125051227), MainForm.resourceManager, MainForm.cultureInfo));
 	}
 
@@ -125,9 +125,9 @@ public sealed class LoginForm : BaseForm
 		this.btnSelectServer.SetTextFont(LocalizedResources.GetFont02());
 	}
 
-	public override void Activate()
+	public override void OnLoad()
 	{
-		base.Activate();
+		base.OnLoad();
 		if (this._autoSubmit)
 		{
 			if (!RegistrySettings.IsShowHints())
@@ -137,10 +137,10 @@ public sealed class LoginForm : BaseForm
 			}
 			if (this.LoadStoredSettings(this._userRequired))
 			{
-				this.RaiseSubmitted();
+				this.RaiseCompleted();
 				return;
 			}
-			if (this.GetLastContext() == Context.StartupLogin)
+			if (this.GetNextContext() == Context.StartupLogin)
 			{
 				this.RaiseNavigate(Context.Startup);
 				return;
@@ -155,13 +155,13 @@ public sealed class LoginForm : BaseForm
 		this.LoadSettings();
 	}
 
-	public override void RaiseSubmitted()
+	public override void RaiseCompleted()
 	{
 		try
 		{
 			if (this._resultHandler != null)
 			{
-				this._resultHandler(this, new ResultEventArgs(this.GetCurrentContext(), this.GetLastContext(), this.txtServer.Text, this.txtDatabase.Text, this.txtUserName.Text));
+				this._resultHandler(this, new bf(this.GetCurrentContext(), this.GetNextContext(), this.txtServer.Text, this.txtDatabase.Text, this.txtUserName.Text));
 			}
 		}
 		catch
@@ -169,13 +169,13 @@ public sealed class LoginForm : BaseForm
 		}
 	}
 
-	public override void RaiseSkipped()
+	public override void RaiseFailed()
 	{
 		try
 		{
 			if (this._resultHandler != null)
 			{
-				this._resultHandler(this, new ResultEventArgs(this.GetCurrentContext(), this.GetPreviousContext(), string.Empty, string.Empty, this.txtUserName.Text));
+				this._resultHandler(this, new bf(this.GetCurrentContext(), this.GetPreviousContext(), string.Empty, string.Empty, this.txtUserName.Text));
 			}
 		}
 		catch
@@ -189,7 +189,7 @@ public sealed class LoginForm : BaseForm
 		{
 			if (this._resultHandler != null)
 			{
-				this._resultHandler(this, new ResultEventArgs(this.GetCurrentContext(), context, string.Empty, string.Empty, string.Empty));
+				this._resultHandler(this, new bf(this.GetCurrentContext(), context, string.Empty, string.Empty, string.Empty));
 			}
 		}
 		catch
@@ -224,12 +224,12 @@ public sealed class LoginForm : BaseForm
 			return;
 		}
 		this.SaveSettings();
-		this.RaiseSubmitted();
+		this.RaiseCompleted();
 	}
 
 	private void btnCancel_Click(object sender, EventArgs e)
 	{
-		this.RaiseSkipped();
+		this.RaiseFailed();
 	}
 
 	private void LoadSettings()
@@ -407,7 +407,7 @@ public sealed class LoginForm : BaseForm
 		this.Controls.Add(this.lblServer);
 		this.Controls.Add(this.txtServer);
 		this.Name = StringTable.LookupString(1125045093);
-		this.SetWindowsHeader(StringTable.LookupString(1125045062));
+		this.SetTitle(StringTable.LookupString(1125045062));
 		this.Controls.SetChildIndex(this.txtServer, 0);
 		this.Controls.SetChildIndex(this.lblServer, 0);
 		this.Controls.SetChildIndex(this.lblMessage, 0);

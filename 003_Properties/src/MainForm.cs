@@ -46,8 +46,8 @@ public sealed class MainForm : System.Windows.Forms.Form
     private DatabaseOperations.ProfileRecord kXAuthorizationKey;
     private DataAccess.RecordState analyzerConfig;
     private List<DataFile> dateConfigurationList;
-    private List<RecordEntry> eventLogDateRange;
-    private List<RecordEntry> eventListOverview;
+    private List<TextRecord> eventLogDateRange;
+    private List<TextRecord> eventListOverview;
     private List<ArchiveRecord> faultListOverview;
     private List<ImportRecord> fileMenuOptions;
     private List<DataFile> dateConfigurationList_Old;
@@ -95,6 +95,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         memory = new SPiComms.MemoryManagement();
         memory.SetLanguage(cultureInfo);
         dateConfigurationList = new List<DataFile>();
+        ShowDefaultControl();
 
         if (!checkip())
         {
@@ -109,7 +110,6 @@ public sealed class MainForm : System.Windows.Forms.Form
         debugMode = RegistrySettings.IsAutoStartEnabled();
         trialMode = RegistrySettings.IsLoggingEnabled();
         demoMode = RegistrySettings.IsDebugModeEnabled();
-        ShowDefaultControl();
         UpdateTitle();
 
         // Protection against already in use Serial Port
@@ -363,13 +363,13 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm(newControlToLoad, Context.Licence, Context.Connect, ref memory);
                 break;
             case Context.Licence:
-                CurrentControl = new LicenceForm(newControlToLoad, Context.LicenceBrowser, Context.Connect, 1, 116, configDiagKeyCode, configDiagPortSpeed);
+                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.LicenceBrowser, Context.Connect, 1, 116, configDiagKeyCode, configDiagPortSpeed);
                 break;
             case Context.LicenceBrowser:
                 CurrentControl = new BrowserForm(newControlToLoad, Context.Connect, Context.Connect, configDiagKeyCode);
                 break;
             case Context.Password:
-                CurrentControl = new PasswordForm(newControlToLoad, Context.PasswordBrowser, Context.Options, 1, 116, configDiagPortSpeed);
+                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.PasswordBrowser, Context.Options, 1, 116, configDiagPortSpeed);
                 break;
             case Context.PasswordBrowser:
                 CurrentControl = new BrowserForm2(newControlToLoad, Context.Connect, Context.Options);
@@ -420,7 +420,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 ((LoginForm)CurrentControl).AddResultHandler(new ThumbnailReadyHandler(OnControlEvent));
                 break;
             case Context.DeviceConnect:
-                ((DeviceConnectForm2)CurrentControl).AddConnectedHandler(new ValidatingHandler(OnControlEvent));
+                ((DeviceConnectForm2)CurrentControl).AddValidatingHandler(new ValidatingHandler(OnControlEvent));
                 break;
             case Context.SyncProgress:
                 ((SyncProgressForm)CurrentControl).AddCompletedHandler(new ProgressHandler(OnControlEvent));
@@ -430,14 +430,14 @@ public sealed class MainForm : System.Windows.Forms.Form
                 ((LoginForm)CurrentControl).AddResultHandler(new ThumbnailReadyHandler(OnControlEvent));
                 break;
             case Context.FirmwareConnect:
-                ((DeviceConnectForm2)CurrentControl).AddConnectedHandler(new ValidatingHandler(OnControlEvent));
+                ((DeviceConnectForm2)CurrentControl).AddValidatingHandler(new ValidatingHandler(OnControlEvent));
                 break;
             case Context.CodeQuickLogin:
             case Context.CodeLogin:
                 ((LoginForm)CurrentControl).AddResultHandler(new ThumbnailReadyHandler(OnControlEvent));
                 break;
             case Context.CodeConnect:
-                ((DeviceConnectForm2)CurrentControl).AddConnectedHandler(new ValidatingHandler(OnControlEvent));
+                ((DeviceConnectForm2)CurrentControl).AddValidatingHandler(new ValidatingHandler(OnControlEvent));
                 break;
             case Context.CodeEntry:
                 ((CodeEntryForm)CurrentControl).AddValidated(new SelectionChangedHandler(OnControlEvent));
@@ -457,7 +457,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 ((LoginForm)CurrentControl).AddResultHandler(new ThumbnailReadyHandler(OnControlEvent));
                 break;
             case Context.DownloadConnect:
-                ((DeviceConnectForm2)CurrentControl).AddConnectedHandler(new ValidatingHandler(OnControlEvent));
+                ((DeviceConnectForm2)CurrentControl).AddValidatingHandler(new ValidatingHandler(OnControlEvent));
                 break;
             case Context.RegistrationConnect:
                 ((ConnectForm)CurrentControl).AddCompleted(new ValidatingHandler(OnControlEvent));
@@ -482,10 +482,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 ((DeviceConnectForm)CurrentControl).AddStateChanged(new ValidatingHandler(OnControlEvent));
                 break;
             case Context.Licence:
-                ((LicenceForm)CurrentControl).AddCompletedHandler(new ProgressHandler(OnControlEvent));
+                ((DeviceCheckForm)CurrentControl).AddCompletedHandler(new ProgressHandler(OnControlEvent));
                 break;
             case Context.Password:
-                ((PasswordForm)CurrentControl).AddCompletedHandler(new ProgressHandler(OnControlEvent));
+                ((UpdateCheckForm)CurrentControl).AddCompletedHandler(new ProgressHandler(OnControlEvent));
                 break;
             case Context.UpdateCheck:
                 ((UpdateCheckForm)CurrentControl).AddCompletedHandler(new ProgressHandler(OnControlEvent));
@@ -495,7 +495,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 ((LoginForm)CurrentControl).AddResultHandler(new ThumbnailReadyHandler(OnControlEvent));
                 break;
             case Context.JobConnect:
-                ((DeviceConnectForm2)CurrentControl).AddConnectedHandler(new ValidatingHandler(OnControlEvent));
+                ((DeviceConnectForm2)CurrentControl).AddValidatingHandler(new ValidatingHandler(OnControlEvent));
                 break;
             case Context.JobUpdateCheck:
                 ((UpdateCheckForm)CurrentControl).AddCompletedHandler(new ProgressHandler(OnControlEvent));

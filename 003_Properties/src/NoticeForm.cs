@@ -41,7 +41,7 @@ public sealed class NoticeForm : BaseForm
 
     private void ApplyDynamicStyling()
     {
-        ApplyCommonLayout();
+        ApplyBaseTheme();
         this.BackgroundImage = LocalizedResources.GetImage04();
 
         nextButton.BackgroundImage = LocalizedResources.GetImage02();

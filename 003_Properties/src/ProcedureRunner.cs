@@ -23,7 +23,7 @@ public static class ProcedureRunner
             {
                 CommandText = StringTable.LookupString(1125038752),
                 CommandType = CommandType.StoredProcedure,
-                Connection = SqlConnectionManager.GetConnection2(),
+                Connection = SqlConnectionManager.GetConnection(),
                 CommandTimeout = 10
             };
 
@@ -87,10 +87,10 @@ public static class ProcedureRunner
                 && returnCode != 0
             )
             {
-                SqlConnectionManager.ReleaseConnection();
+                SqlConnectionManager.CloseConnection();
                 return true;
             }
-            SqlConnectionManager.ReleaseConnection();
+            SqlConnectionManager.CloseConnection();
             return false;
         }
         catch (Exception ex)
@@ -114,7 +114,7 @@ public static class ProcedureRunner
             {
                 CommandText = StringTable.LookupString(1125038606),
                 CommandType = CommandType.StoredProcedure,
-                Connection = SqlConnectionManager.GetConnection2()
+                Connection = SqlConnectionManager.GetConnection()
             };
 
             command.Parameters.AddWithValue(StringTable.LookupString(1125038741), firstId.ToString());
@@ -150,10 +150,10 @@ public static class ProcedureRunner
                 && returnCode != 0
             )
             {
-                SqlConnectionManager.ReleaseConnection();
+                SqlConnectionManager.CloseConnection();
                 return true;
             }
-            SqlConnectionManager.ReleaseConnection();
+            SqlConnectionManager.CloseConnection();
             return false;
         }
         catch (Exception ex)
@@ -178,7 +178,7 @@ public static class ProcedureRunner
             {
                 CommandText = StringTable.LookupString(1125038713),
                 CommandType = CommandType.StoredProcedure,
-                Connection = SqlConnectionManager.GetConnection2()
+                Connection = SqlConnectionManager.GetConnection()
             };
 
             command.Parameters.AddWithValue(StringTable.LookupString(1125033718), firstValue);
@@ -208,7 +208,7 @@ public static class ProcedureRunner
                 errorCode = result;
             }
 
-            SqlConnectionManager.ReleaseConnection();
+            SqlConnectionManager.CloseConnection();
             // Zero here means the procedure reported no error.
             if (result != 0)
             {
@@ -235,7 +235,7 @@ public static class ProcedureRunner
             SqlCommand command = new SqlCommand(StringTable.LookupString(1125038483))
             {
                 CommandType = CommandType.StoredProcedure,
-                Connection = SqlConnectionManager.GetConnection2()
+                Connection = SqlConnectionManager.GetConnection()
             };
 
             SqlParameter flagParameter = new SqlParameter();
@@ -252,7 +252,7 @@ public static class ProcedureRunner
             ) { flag = true; }
         }
         catch (Exception ex) { ex.ToString(); }
-        finally { SqlConnectionManager.ReleaseConnection(); }
+        finally { SqlConnectionManager.CloseConnection(); }
         return flag;
     }
 
@@ -269,7 +269,7 @@ public static class ProcedureRunner
             {
                 CommandText = StringTable.LookupString(1125038568),
                 CommandType = CommandType.StoredProcedure,
-                Connection = SqlConnectionManager.GetConnection2(),
+                Connection = SqlConnectionManager.GetConnection(),
                 CommandTimeout = 10
             };
             command.Parameters.AddWithValue(StringTable.LookupString(1125033841), id);

@@ -30,7 +30,7 @@ public static class ProcedureRunner2
 			// Stored Procedure
 			cmd = new System.Data.SqlClient.SqlCommand ("setPinForm");
 			cmd.CommandType = System.Data.CommandType.StoredProcedure;
-			cmd.Connection = SqlConnectionManager.GetConnection2 ();
+			cmd.Connection = SqlConnectionManager.GetConnection ();
 			if (cmd.Connection == null)
 			{
 				isValidPin = 7;
@@ -141,7 +141,7 @@ public static class ProcedureRunner2
 			// Closing an already closed reader has no further effect. The finally block repeats
 			// the close for the exception path.
 			sqlReader.Close ();
-			SqlConnectionManager.ReleaseConnection ();
+			SqlConnectionManager.CloseConnection ();
 			cmd.Dispose ();
 			return true;
 		}

@@ -23,26 +23,26 @@ public sealed class ReadmeForm : BaseForm {
             }
         } else {
             // A missing readme shows a localized message rather than an empty box.
-            readmeBox.Text = Localizer.Localize(StringTable.LookupString(1125028547), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+            readmeBox.Text = Localizer.Localize(StringTable.LookupString(1125028547), MainForm.resourceManager, MainForm.cultureInfo);
         }
     }
     private void ApplySkin() {
-        ApplyBaseSkin();
-        closeButton.BackgroundImage = (System.Drawing.Image)LocalizedResources.GetButtonImage();
-        closeButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonColorName()));
+        ApplyBaseTheme();
+        closeButton.BackgroundImage = (System.Drawing.Image)LocalizedResources.GetImage02();
+        closeButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetString34()));
     }
     private void ApplyLanguage() {
-        SetTitle(Localizer.Localize(StringTable.LookupString(1125028564), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-        closeButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125028637), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        SetTitle(Localizer.Localize(StringTable.LookupString(1125028564), MainForm.resourceManager, MainForm.cultureInfo));
+        closeButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125028637), MainForm.resourceManager, MainForm.cultureInfo));
     }
     private void ApplyFonts() {
         closeButton.SetTextFont(LocalizedResources.GetFont02());
     }
-    public override void RefreshView() {
-        base.RefreshView();
+    public override void OnLoad() {
+        base.OnLoad();
     }
     private void OnCloseClick(object sender, System.EventArgs e) {
-        CloseForm();
+        RaiseFailed();
     }
     private void OnLinkClicked(object sender, System.Windows.Forms.LinkClickedEventArgs e) {
         System.Uri uri;

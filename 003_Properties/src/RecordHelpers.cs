@@ -15,7 +15,7 @@ public static partial class RecordHelpers
         {
             // Unboxing throws for null or a non-MixedRecord argument. The sign of the difference
             // gives the order.
-            return this.boo() - ((MixedRecord)other).boo();
+            return this.ToDbValue() - ((MixedRecord)other).ToDbValue();
         }
     }
 }

@@ -180,7 +180,7 @@ public sealed class RegistrationForm : BaseForm
 
     private void ApplyTheme()
     {
-        this.bcl();
+        this.ApplyBaseTheme();
         this.cancelButton.BackgroundImage = (global::System.Drawing.Image)LocalizedResources.GetImage02();
         this.cancelButton.SetTextColor(global::System.Drawing.Color.FromName(LocalizedResources.GetString34()));
         this.submitButton.BackgroundImage = (global::System.Drawing.Image)LocalizedResources.GetImage02();
@@ -226,7 +226,7 @@ public sealed class RegistrationForm : BaseForm
 
     private void ApplyLocalizedText()
     {
-        this.bch(Localizer.Localize(StringTable.LookupString(1125054642), MainForm.resourceManager, MainForm.cultureInfo));
+        this.SetTitle(Localizer.Localize(StringTable.LookupString(1125054642), MainForm.resourceManager, MainForm.cultureInfo));
         this.categoryLabel.Text = Localizer.Localize(StringTable.LookupString(1125053895), MainForm.resourceManager, MainForm.cultureInfo);
         this.firstNameLabel.Text = Localizer.Localize(StringTable.LookupString(1125053739), MainForm.resourceManager, MainForm.cultureInfo);
         this.lastNameLabel.Text = Localizer.Localize(StringTable.LookupString(1125053704), MainForm.resourceManager, MainForm.cultureInfo);
@@ -282,25 +282,25 @@ public sealed class RegistrationForm : BaseForm
     /// From this form it is raised only after ValidateInput has passed and FillProfile has filled
     /// the record. With no subscriber, nothing happens.
     /// </summary>
-    public override void OnCompleted()
+    public override void RaiseCompleted()
     {
         bool flag = this.completedHandler != null;
         if (flag)
         {
-            this.completedHandler(this, new StatusException(this.bch(), this.bci(), this.recordId, this.profile));
+            this.completedHandler(this, new StatusException(this.GetCurrentContext(), this.GetNextContext(), this.recordId, this.profile));
         }
     }
 
     /// <summary>
-    /// Sends the same recordId and profile as OnCompleted. The profile stays at its default unless
+    /// Sends the same recordId and profile as RaiseCompleted. The profile stays at its default unless
     /// an earlier submit filled it.
     /// </summary>
-    public override void OnCanceled()
+    public override void RaiseFailed()
     {
         bool flag = this.completedHandler != null;
         if (flag)
         {
-            this.completedHandler(this, new StatusException(this.bch(), this.bcj(), this.recordId, this.profile));
+            this.completedHandler(this, new StatusException(this.GetCurrentContext(), this.GetPreviousContext(), this.recordId, this.profile));
         }
     }
 
@@ -314,13 +314,13 @@ public sealed class RegistrationForm : BaseForm
         if (flag)
         {
             this.FillProfile();
-            this.OnCompleted();
+            this.RaiseCompleted();
         }
     }
 
     private void OnCancelClick(object sender, EventArgs e)
     {
-        this.OnCanceled();
+        this.RaiseFailed();
     }
 
     /// <summary>
@@ -1105,7 +1105,7 @@ public sealed class RegistrationForm : BaseForm
         this.Controls.Add(this.firstNameLabel);
         this.Controls.Add(this.firstNameTextBox);
         this.Name = StringTable.LookupString(1125043644);
-        this.bch(StringTable.LookupString(1125043601));
+        this.SetTitle(StringTable.LookupString(1125043601));
         base.Controls.SetChildIndex(this.firstNameTextBox, 0);
         base.Controls.SetChildIndex(this.firstNameLabel, 0);
         base.Controls.SetChildIndex(this.titleLabel, 0);

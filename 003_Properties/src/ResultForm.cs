@@ -176,7 +176,7 @@ public sealed class ResultForm : BaseForm
 		this.Controls.Add (panelButtonRight);
 		this.Controls.Add (panelMsg);
 		this.Name = StringTable.LookupString (1125055273);
-		bch (StringTable.LookupString (1125002394));
+		SetTitle (StringTable.LookupString (1125002394));
 		// Each call moves a control to index 0, the front of the z-order, so later calls end above
 		// earlier ones: panelPin_Created draws above panelPin_Details, which is above the button
 		// and the message.
@@ -192,10 +192,10 @@ public sealed class ResultForm : BaseForm
 
 	private void SetColours()
 	{
-		bcl ();
+		ApplyBaseTheme ();
 		// Replaces the image loaded from the form resources with the localized button image.
-		panelButtonRight.BackgroundImage = (Image)LocalizedResources.GetButtonImage ();
-		panelButtonRight.SetTextColor (Color.FromName (LocalizedResources.GetButtonColorName ()));
+		panelButtonRight.BackgroundImage = (Image)LocalizedResources.GetImage02 ();
+		panelButtonRight.SetTextColor (Color.FromName (LocalizedResources.GetString34 ()));
 		panelMsg.ForeColor = Color.FromName (LocalizedResources.GetString36 ());
 		label1.ForeColor = Color.FromName (LocalizedResources.GetString36 ());
 		// Only owner code 17 reveals a panel. Any other value leaves both detail panels hidden, so
@@ -214,12 +214,12 @@ public sealed class ResultForm : BaseForm
 	{
 		// The "PinSetMsg" template is localized first, then handed back to Localize with the
 		// player name to build the final message.
-		panelMsg.Text = Localizer.Localize (Localizer.Localize ("PinSetMsg", MainForm.DefaultLanguage, MainForm.FallbackLanguage), StringTable.LookupString (1125039631), player);
-		panelButtonRight.SetCaption (Localizer.Localize ("OK", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-		labelPin_Details.Text = Localizer.Localize ("Help", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-		labelTitle_Pin_Details.Text = Localizer.Localize ("Pin_Created", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-		label1.Text = Localizer.Localize ("PinDetails", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-		bch (Localizer.Localize ("Title_Msg_Pin", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+		panelMsg.Text = Localizer.Localize (Localizer.Localize ("PinSetMsg", MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString (1125039631), player);
+		panelButtonRight.SetCaption (Localizer.Localize ("OK", MainForm.resourceManager, MainForm.cultureInfo));
+		labelPin_Details.Text = Localizer.Localize ("Help", MainForm.resourceManager, MainForm.cultureInfo);
+		labelTitle_Pin_Details.Text = Localizer.Localize ("Pin_Created", MainForm.resourceManager, MainForm.cultureInfo);
+		label1.Text = Localizer.Localize ("PinDetails", MainForm.resourceManager, MainForm.cultureInfo);
+		SetTitle (Localizer.Localize ("Title_Msg_Pin", MainForm.resourceManager, MainForm.cultureInfo));
 	}
 
 	private void SetFonts()
@@ -233,7 +233,7 @@ public sealed class ResultForm : BaseForm
 
 	private void panelButtonRight_Click (object sender, EventArgs e)
 	{
-		bcj (Context.p21);
+		SetNextContext (Context.p21);
 		// Disposal is the last step; the form and its controls must not be used after this line.
 		this.Dispose ();
 	}

@@ -32,6 +32,39 @@ public static class SqlConnectionManager
         }
     }
 
+    /// <summary>
+    /// Runs a stored procedure that returns nothing, with parameters given as name, value pairs.
+    /// False when no connection opens or the call throws.
+    /// </summary>
+    public static bool ExecuteProcedure(string procedure, params object[] parameters)
+    {
+        try
+        {
+            SqlCommand command = new SqlCommand(procedure)
+                                 {
+                                     CommandType = System.Data.CommandType.StoredProcedure,
+                                     Connection = GetConnection()
+                                 };
+            if (command.Connection == null)
+            {
+                return false;
+            }
+            for (int i = 0; i + 1 < parameters.Length; i += 2)
+            {
+                command.Parameters.AddWithValue((string)parameters[i], parameters[i + 1]);
+            }
+            command.ExecuteNonQuery();
+            CloseConnection();
+            return true;
+        }
+        catch (Exception ex)
+        {
+            ex.ToString();
+        }
+
+        return false;
+    }
+
     // Private methods
     private static SqlConnection CreateConnection()
     {

@@ -50,10 +50,10 @@ public sealed partial class StatusForm : BaseForm
         {
             btn_voltar.NormalImage = LocalizedResources.GetImage07();
             btn_voltar.Visible = true;
-            lbl_tt_custom_action_1.Text = Localizer.Localize("#A070", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+            lbl_tt_custom_action_1.Text = Localizer.Localize("#A070", MainForm.resourceManager, MainForm.cultureInfo);
             // Only the tooltip body is replaced here. ToolTipTitle still holds the #A051 label
             // text that LoadTexts copied in.
-            toolTip_custom_action_3.SetToolTip(this.lbl_tt_custom_action_1, Localizer.Localize("#A069", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+            toolTip_custom_action_3.SetToolTip(this.lbl_tt_custom_action_1, Localizer.Localize("#A069", MainForm.resourceManager, MainForm.cultureInfo));
         }
 
         // This check comes after the hints block, so compact view hides btn_voltar even when the
@@ -86,60 +86,60 @@ public sealed partial class StatusForm : BaseForm
 
     private void LoadTexts()
     {
-        lbl_tt_custom_action_1.Text = Localizer.Localize("#A051", MainForm.DefaultLanguage, MainForm.FallbackLanguage);  //  Verificar para Atualizar
+        lbl_tt_custom_action_1.Text = Localizer.Localize("#A051", MainForm.resourceManager, MainForm.cultureInfo);  //  Verificar para Atualizar
         toolTip_custom_action_3.ToolTipIcon = ToolTipIcon.Info;
         toolTip_custom_action_3.StripAmpersands = true;
         // The title is copied from the label's text, so the text must be set first. The same holds
         // for every pair of lines below.
         toolTip_custom_action_3.ToolTipTitle = lbl_tt_custom_action_1.Text;
-        toolTip_custom_action_3.SetToolTip(this.lbl_tt_custom_action_1, Localizer.Localize("#A035", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        toolTip_custom_action_3.SetToolTip(this.lbl_tt_custom_action_1, Localizer.Localize("#A035", MainForm.resourceManager, MainForm.cultureInfo));
 
-        lbl_custom_action_6.Text = Localizer.Localize(StringTable.LookupString(1125028333), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+        lbl_custom_action_6.Text = Localizer.Localize(StringTable.LookupString(1125028333), MainForm.resourceManager, MainForm.cultureInfo);
         toolTip_custom_action_2.ToolTipIcon = ToolTipIcon.Info;
         toolTip_custom_action_2.StripAmpersands = true;
         toolTip_custom_action_2.ToolTipTitle = lbl_custom_action_6.Text;
-        toolTip_custom_action_2.SetToolTip(this.lbl_custom_action_6, Localizer.Localize(StringTable.LookupString(1125028303), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        toolTip_custom_action_2.SetToolTip(this.lbl_custom_action_6, Localizer.Localize(StringTable.LookupString(1125028303), MainForm.resourceManager, MainForm.cultureInfo));
 
-        lbl_custom_action_7.Text = Localizer.Localize(StringTable.LookupString(1125028137), MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+        lbl_custom_action_7.Text = Localizer.Localize(StringTable.LookupString(1125028137), MainForm.resourceManager, MainForm.cultureInfo);
         toolTip_custom_action_1.ToolTipIcon = ToolTipIcon.Info;
         toolTip_custom_action_1.StripAmpersands = true;
         toolTip_custom_action_1.ToolTipTitle = lbl_custom_action_7.Text;
-        toolTip_custom_action_1.SetToolTip(this.lbl_custom_action_7, Localizer.Localize(StringTable.LookupString(1125028153), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        toolTip_custom_action_1.SetToolTip(this.lbl_custom_action_7, Localizer.Localize(StringTable.LookupString(1125028153), MainForm.resourceManager, MainForm.cultureInfo));
 
-        lbl_tt_custom_action_3.Text = Localizer.Localize("#A053", MainForm.DefaultLanguage, MainForm.FallbackLanguage);  // App
+        lbl_tt_custom_action_3.Text = Localizer.Localize("#A053", MainForm.resourceManager, MainForm.cultureInfo);  // App
         toolTip_custom_action_4.ToolTipIcon = ToolTipIcon.Info;
         toolTip_custom_action_4.StripAmpersands = true;
         toolTip_custom_action_4.ToolTipTitle = lbl_tt_custom_action_3.Text;
-        toolTip_custom_action_4.SetToolTip(this.lbl_tt_custom_action_3, Localizer.Localize("#A029", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        toolTip_custom_action_4.SetToolTip(this.lbl_tt_custom_action_3, Localizer.Localize("#A029", MainForm.resourceManager, MainForm.cultureInfo));
 
         // programa_designer already holds the result of LoadImages, so each branch picks a
         // different string pair for the label and its tooltip.
-        lbl_action_4.Text = Localizer.Localize(StringTable.LookupString(programa_designer ? 1125028217 : 1125028003), MainForm.DefaultLanguage, MainForm.FallbackLanguage);  //  Repor Ficheiro
+        lbl_action_4.Text = Localizer.Localize(StringTable.LookupString(programa_designer ? 1125028217 : 1125028003), MainForm.resourceManager, MainForm.cultureInfo);  //  Repor Ficheiro
         toolTip_custom_action_5.ToolTipIcon = ToolTipIcon.Info;
         toolTip_custom_action_5.StripAmpersands = true;
         toolTip_custom_action_5.ToolTipTitle = lbl_action_4.Text;
-        toolTip_custom_action_5.SetToolTip(this.lbl_action_4, Localizer.Localize(StringTable.LookupString(programa_designer ? 1125028174 : 1125028026), MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        toolTip_custom_action_5.SetToolTip(this.lbl_action_4, Localizer.Localize(StringTable.LookupString(programa_designer ? 1125028174 : 1125028026), MainForm.resourceManager, MainForm.cultureInfo));
 
-        lbl_custom_action_5.Text = Localizer.Localize("#A066", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
+        lbl_custom_action_5.Text = Localizer.Localize("#A066", MainForm.resourceManager, MainForm.cultureInfo);
         toolTip_custom_action_7.ToolTipIcon = ToolTipIcon.Info;
         toolTip_custom_action_7.StripAmpersands = true;
         toolTip_custom_action_7.ToolTipTitle = lbl_custom_action_5.Text;
-        toolTip_custom_action_7.SetToolTip(this.lbl_custom_action_5, Localizer.Localize("#A041", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        toolTip_custom_action_7.SetToolTip(this.lbl_custom_action_5, Localizer.Localize("#A041", MainForm.resourceManager, MainForm.cultureInfo));
 
-        lbl_tt_custom_action_2.Text = Localizer.Localize("#A057", MainForm.DefaultLanguage, MainForm.FallbackLanguage);  // Definições
+        lbl_tt_custom_action_2.Text = Localizer.Localize("#A057", MainForm.resourceManager, MainForm.cultureInfo);  // Definições
         toolTip_custom_action_6.ToolTipIcon = ToolTipIcon.Info;
         toolTip_custom_action_6.StripAmpersands = true;
         toolTip_custom_action_6.ToolTipTitle = lbl_tt_custom_action_2.Text;
-        toolTip_custom_action_6.SetToolTip(this.lbl_tt_custom_action_2, Localizer.Localize("#A037", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        toolTip_custom_action_6.SetToolTip(this.lbl_tt_custom_action_2, Localizer.Localize("#A037", MainForm.resourceManager, MainForm.cultureInfo));
 
-        cb_0017.SetCaption(Localizer.Localize("#A006", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
+        cb_0017.SetCaption(Localizer.Localize("#A006", MainForm.resourceManager, MainForm.cultureInfo));
     }
 
     private void LoadImages()
     {
         // These are separate ifs, not else-ifs. An id matched by more than one group gets every
         // matching block. programa_designer is only ever set to true here, never back to false.
-        LoadBaseImages();
+        ApplyBaseTheme();
 
         // Background Image
         this.BackgroundImage = LocalizedResources.GetImage08();
@@ -214,12 +214,12 @@ public sealed partial class StatusForm : BaseForm
     }
 
     /// <summary>
-    /// The context must be set before UpdateView, which redraws for the new context.
+    /// The context must be set before RaiseCompleted, which redraws for the new context.
     /// </summary>
     private void ChangeUCTo(Context id)
     {
-        SetContext(id);
-        UpdateView();
+        SetNextContext(id);
+        RaiseCompleted();
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using SPiComms;
 
 public delegate void ItemChangedHandler(object sender, StatusException e);
 
-public delegate void ItemSelectedHandler(object sender, h e);
+public delegate void ItemSelectedHandler(object sender, LicenceDataArgs e);
 
 public delegate void ErrorHandler(object sender, MessageException e);
 

@@ -62,7 +62,7 @@ public sealed class TokenUpdateForm : BaseForm
         ApplyTexts();
         ApplyFonts();
         // Elementos de la pantalla básicos
-        bch(false);
+        SetHeader(false);
 
         // Variables heredadas
         this.serialNumber = serialNumber;
@@ -87,7 +87,7 @@ public sealed class TokenUpdateForm : BaseForm
     private void ApplyStyle()
     {
         // Asigna las herramientas de trabajo para el estilo, manejo de imágenes, botones y color de letras, por defecto
-        bcl();
+        ApplyBaseTheme();
         // Color de letras del texto de estado
         this.statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
     }
@@ -97,7 +97,7 @@ public sealed class TokenUpdateForm : BaseForm
     private void ApplyTexts()
     {
         statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125031512), MainForm.resourceManager, MainForm.cultureInfo);
-        bch(Localizer.Localize(StringTable.LookupString(1125046923), MainForm.resourceManager, MainForm.cultureInfo));
+        SetTitle(Localizer.Localize(StringTable.LookupString(1125046923), MainForm.resourceManager, MainForm.cultureInfo));
     }
     #endregion ApplyTexts
 
@@ -133,14 +133,14 @@ public sealed class TokenUpdateForm : BaseForm
 
     //------------------------------------------------------------------------------------------
 
-    #region BeginWork()
+    #region OnLoad()
     /// <summary>
     /// Se produce cuando la ventana ha terminado de cargar
     /// </summary>
-    public override void BeginWork()
+    public override void OnLoad()
     {
         // Cargar la ventana base
-        base.BeginWork();
+        base.OnLoad();
 
         // Lanzar el thread de actualización de tokens
         if (LocalizedResources.GetFlag01())
@@ -161,10 +161,10 @@ public sealed class TokenUpdateForm : BaseForm
         else
         {
             // Lanzar directamente la siguiente pantalla
-            __n0a64e0878632a203101cf52c();
+            RaiseCompleted();
         }
     }
-    #endregion BeginWork()
+    #endregion OnLoad()
 
     //------------------------------------------------------------------------------------------
 
@@ -332,7 +332,7 @@ public sealed class TokenUpdateForm : BaseForm
         }
 
         // Continuar con el proceso
-        __n0a64e0878632a203101cf52c();
+        RaiseCompleted();
     }
     #endregion OnCompleted
 
@@ -347,7 +347,7 @@ public sealed class TokenUpdateForm : BaseForm
         MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125041112), MainForm.resourceManager, MainForm.cultureInfo), message, MessageBoxButtons.OK);
         dialog.ShowDialog();
         dialog.Dispose();
-        __n0a64e0878632a203101cf52c();
+        RaiseCompleted();
     }
     #endregion OnUnsupportedDevice
 
@@ -367,8 +367,8 @@ public sealed class TokenUpdateForm : BaseForm
                 break;
             case 1:
                 message += Localizer.Localize(StringTable.LookupString(1125031019), MainForm.resourceManager, MainForm.cultureInfo);
-                // Passes Context.NewSerial to bck before the dialog is shown.
-                bck(Context.NewSerial);
+                // Passes Context.NewSerial to SetNextContext before the dialog is shown.
+                SetNextContext(Context.NewSerial);
                 break;
             case 2:
                 message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030991), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
@@ -420,8 +420,8 @@ public sealed class TokenUpdateForm : BaseForm
                 break;
             case 54:
                 message += Localizer.Localize(StringTable.LookupString(1125030533), MainForm.resourceManager, MainForm.cultureInfo);
-                // After the dialog, flow goes to __n5708b63ec1157ef117f07c8d instead of
-                // __n0a64e0878632a203101cf52c.
+                // After the dialog, flow goes to RaiseFailed instead of
+                // RaiseCompleted.
                 bypass = true;
                 break;
             case 55:
@@ -456,8 +456,8 @@ public sealed class TokenUpdateForm : BaseForm
         // dropped.
         if (useScheduled)
         {
-            bcj(Context.ScheduledUsage);
-            __n0a64e0878632a203101cf52c();
+            SetNextContext(Context.ScheduledUsage);
+            RaiseCompleted();
             return;
         }
 
@@ -478,11 +478,11 @@ public sealed class TokenUpdateForm : BaseForm
 
         if (bypass)
         {
-            __n5708b63ec1157ef117f07c8d();
+            RaiseFailed();
             return;
         }
 
-        __n0a64e0878632a203101cf52c();
+        RaiseCompleted();
     }
     #endregion OnError
 
@@ -543,7 +543,7 @@ public sealed class TokenUpdateForm : BaseForm
         // 
         this.Controls.Add(this.progressPanel);
         this.Name = StringTable.LookupString(1125046911);
-        bch(StringTable.LookupString(1125046860));
+        SetTitle(StringTable.LookupString(1125046860));
         this.Controls.SetChildIndex(this.progressPanel, 0);
         this.progressPanel.ResumeLayout(false);
         this.progressPanel.PerformLayout();

@@ -26,7 +26,7 @@ public sealed class UpdateCheckForm : BaseForm
 
     private void ApplyDynamicStyling()
     {
-        ApplyCommonLayout();
+        ApplyBaseTheme();
         this.loadingLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
     }
 
@@ -66,17 +66,17 @@ public sealed class UpdateCheckForm : BaseForm
     {
         if (onLoadComplete != null)
         {
-            onLoadComplete(this, new JobCompletedArgs(GetToPage(), GetBackPage(), sp, spo, tspp));
+            onLoadComplete(this, new JobCompletedArgs(GetCurrentContext(), GetNextContext(), sp, spo, tspp));
         }
     }
 
-    public override void RaiseFinished()
+    public override void RaiseFailed()
     {
         try
         {
             if (onLoadComplete != null)
             {
-                onLoadComplete(this, new JobCompletedArgs(GetToPage(), GetFromPage(), sp, spo, tspp));
+                onLoadComplete(this, new JobCompletedArgs(GetCurrentContext(), GetPreviousContext(), sp, spo, tspp));
             }
         }
         catch
@@ -140,10 +140,10 @@ public sealed class UpdateCheckForm : BaseForm
         MessageDialog choice = new MessageDialog(this.Parent, Localizer.Localize("No Internet!", MainForm.resourceManager, MainForm.cultureInfo), warning, MessageBoxButtons.OKCancel);
         if (choice.ShowDialog() == DialogResult.OK)
         {
-            setNextPage(Context.NoConnection);
+            SetPreviousContext(Context.NoConnection);
         }
 
-        RaiseFinished();
+        RaiseFailed();
     }
 
     private void CartUpdateChoice()
@@ -154,7 +154,7 @@ public sealed class UpdateCheckForm : BaseForm
             MessageDialog exitChoice = new MessageDialog(this.Parent, Localizer.Localize("Restarting...", MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize("Software closing", MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
             exitChoice.ShowDialog();
             System.Diagnostics.Process.Start(exePath);
-            AppCleanup.ResetFile();
+            AppCleanup.Cleanup();
             SetCancelled(true);
             MainForm.exitCode = 1;
             Application.Exit();
@@ -165,8 +165,8 @@ public sealed class UpdateCheckForm : BaseForm
             dontUpdateChoice.ShowDialog();
         }
 
-        setNextPage(Context.Exit);
-        RaiseFinished();
+        SetPreviousContext(Context.Exit);
+        RaiseFailed();
     }
 
     private void FailedUpdateChoice()

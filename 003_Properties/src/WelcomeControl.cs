@@ -45,12 +45,12 @@ public sealed class WelcomeControl : BaseForm
     // replaced. Only the heading, helpOnline, text6 and text5 labels are localized here; the
     // others keep their designer text.
     this.InitializeComponent();
-    this.headingLabel.Text = Localizer.Localize("SAT_NAV_LS_LANGUAGE_WELCOME_LINE_3", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-    this.helpOnlineLabel.Text = Localizer.Localize("SAT_NAV_LS_HELP_BACKSCREEN", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-    this.text6Label.Text = Localizer.Localize("SAT_NAV_LS_LANGUAGE_WELCOME_LINE_1", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-    this.text5Label.Text = Localizer.Localize("SAT_NAV_LS_LANGUAGE_WELCOME_LINE_2", MainForm.DefaultLanguage, MainForm.FallbackLanguage);
-    this.bch(Localizer.Localize("SAT_NAV_LS_HELP_BACK", MainForm.DefaultLanguage, MainForm.FallbackLanguage));
-    this.bch(true);
+    this.headingLabel.Text = Localizer.Localize("SAT_NAV_LS_LANGUAGE_WELCOME_LINE_3", MainForm.resourceManager, MainForm.cultureInfo);
+    this.helpOnlineLabel.Text = Localizer.Localize("SAT_NAV_LS_HELP_BACKSCREEN", MainForm.resourceManager, MainForm.cultureInfo);
+    this.text6Label.Text = Localizer.Localize("SAT_NAV_LS_LANGUAGE_WELCOME_LINE_1", MainForm.resourceManager, MainForm.cultureInfo);
+    this.text5Label.Text = Localizer.Localize("SAT_NAV_LS_LANGUAGE_WELCOME_LINE_2", MainForm.resourceManager, MainForm.cultureInfo);
+    this.SetTitle(Localizer.Localize("SAT_NAV_LS_HELP_BACK", MainForm.resourceManager, MainForm.cultureInfo));
+    this.SetHeader(true);
   }
 
   /// <summary>
@@ -76,19 +76,19 @@ public sealed class WelcomeControl : BaseForm
   /// </summary>
   private void SetupLanguage()
   {
-    this.bcl();
+    this.ApplyBaseTheme();
     // The back button image and text colour come from the localized resources, so the button
     // matches the active language.
-    this.backButton.BackgroundImage = LocalizedResources.GetButtonImage();
-    this.backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonColorName()));
+    this.backButton.BackgroundImage = LocalizedResources.GetImage02();
+    this.backButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
   }
 
   /// <summary>
   /// Called once the control has been initialised
   /// </summary>
-  public override void OnInitialized()
+  public override void Initialise()
   {
-    base.OnInitialized();
+    base.Initialise();
   }
 
   /// <summary>
@@ -98,7 +98,7 @@ public sealed class WelcomeControl : BaseForm
   /// <param name="e">Event data</param>
   private void BackButton_Click(object sender, EventArgs e)
   {
-    this.__n0a64e0878632a203101cf52c();
+    this.RaiseCompleted();
   }
 
   /// <summary>
@@ -362,7 +362,7 @@ public sealed class WelcomeControl : BaseForm
     this.Controls.Add(this.text1Label);
     this.Controls.Add(this.headingLabel);
     this.Name = "WelcomeControl";
-    this.bch("-");
+    this.SetTitle("-");
     this.Controls.SetChildIndex(this.headingLabel, 0);
     this.Controls.SetChildIndex(this.text1Label, 0);
     this.Controls.SetChildIndex(this.number1Label, 0);

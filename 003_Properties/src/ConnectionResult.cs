@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Raised by the connect screens with what they read from the device.
+/// </summary>
+public sealed class ConnectionResult : JobCompletedArgs
+{
+	public uint KeyCode;
+
+	public DeviceCommands.DeviceType ConnectionType;
+
+	public ushort JobNo;
+
+	public ushort ItemNo;
+
+	public ushort FormId;
+
+	public string CommId;
+
+	public int PortSpeed;
+
+	public string PortPassword;
+
+	public string FileName;
+
+	public DateTime FromDate;
+
+	public List<TextRecord> EventLogRange;
+
+	public List<TextRecord> EventList;
+
+	public List<ImportRecord> ImportRecords;
+
+	public List<ArchiveRecord> ArchiveRecords;
+
+	public List<DataFile> DataFiles;
+
+	public uint SerialNumber;
+
+	public ProfileSettings[] SpectralSettings;
+
+	public byte StandardType;
+
+	public bool AcuType;
+
+	public List<DataFile> OldDataFiles;
+
+	public string Passcode;
+
+	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort firmwareBuild, string deviceName, int deviceModel, string deviceInfo, string extraInfo, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint state, ProfileSettings[] storedFiles, int reserved, byte accessLevel, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
+		: base(controlID, controlToLoad, entries, null, null)
+	{
+		this.KeyCode = serialNumber;
+		this.ConnectionType = deviceType;
+		this.JobNo = firmwareMajor;
+		this.ItemNo = firmwareMinor;
+		this.FormId = firmwareBuild;
+		this.CommId = deviceName;
+		this.PortSpeed = deviceModel;
+		this.PortPassword = deviceInfo;
+		this.FileName = extraInfo;
+		this.FromDate = date;
+		this.EventLogRange = entries1;
+		this.EventList = entries2;
+		this.ImportRecords = imports;
+		this.ArchiveRecords = archives;
+		this.DataFiles = dataFiles;
+		this.SerialNumber = state;
+		this.SpectralSettings = storedFiles;
+		this.StandardType = accessLevel;
+		this.AcuType = hasAccessToken;
+		this.OldDataFiles = extraFiles;
+		this.Passcode = text;
+	}
+}
