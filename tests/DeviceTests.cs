@@ -46,6 +46,13 @@ public class DeviceTests
 		Assert.Equal("1985", records[0].BirthYearText());
 		Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9), records[0].RecordDate());
 		Assert.Throws<FileLoadException>(() => ArchiveRecord.LoadFile("\\missing.met", ref memory));
+
+		// A version 4 file starts with its tag, and skips the field after the date.
+		File.WriteAllText(Path.Combine(folder, "storage", "card4.met"), "<V#4>240506 07:08:09,X,Roe,Jim,2 Road,City,CD2,90,31,FR,M");
+		ArchiveRecord tagged = ArchiveRecord.LoadFile("\\card4.met", ref memory)[0];
+		Assert.Equal(4, tagged.FormatVersion());
+		Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9), tagged.RecordDate());
+		Assert.Equal("Roe", tagged.LastName());
 	}
 
 	[Fact]

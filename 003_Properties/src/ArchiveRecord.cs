@@ -233,17 +233,17 @@ public sealed class ArchiveRecord
         try
         {
             formatVersion = 1;
-            // The version tag may appear anywhere in the text. Text without a tag is read as
-            // version 1.
+            // The version tag, for example "<V#4>", may appear anywhere in the text; the fields
+            // follow it. Text without a tag is read as version 1.
             Match versionMatch = Regex.Match(text, "<V#\\d+>", RegexOptions.None);
             if (versionMatch.Success)
             {
-                int.TryParse(versionMatch.Value.Substring(1, 2), out formatVersion);
+                int.TryParse(versionMatch.Value.Substring(3, versionMatch.Length - 4), out formatVersion);
             }
 
             if (formatVersion > 1)
             {
-                text = text.Substring(3, text.Length - 3);
+                text = text.Substring(versionMatch.Index + versionMatch.Length);
             }
 
             // Fields are positional, so a comma inside a value shifts every later field by one.

@@ -460,19 +460,19 @@ public sealed class CachedDataForm : BaseForm
         if (flag)
         {
             if (selectedFilters[0] != null && array[0].ToString() != selectedFilters[0] &&
-                selectedFilters[0] != StringTable.LookupString(1125026414))
+                selectedFilters[0] != allItemsText)
             {
                 result = false;
             }
 
             if (selectedFilters[1] != null && array[1].ToString() != selectedFilters[1] &&
-                selectedFilters[1] != StringTable.LookupString(1125026414))
+                selectedFilters[1] != allItemsText)
             {
                 result = false;
             }
 
             if (selectedFilters[2] != null && array[2].ToString() != selectedFilters[2] &&
-                selectedFilters[2] != StringTable.LookupString(1125026414))
+                selectedFilters[2] != allItemsText)
             {
                 result = false;
             }
