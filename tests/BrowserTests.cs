@@ -1,0 +1,56 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Web.WebView2.WinForms;
+using Xunit;
+
+public class BrowserTests
+{
+	private static BaseForm LicenceBrowser(out WebView2 view)
+	{
+		MainForm form = Harness.NewMainForm();
+		RegistrySettings.SaveServerName("1234567");
+		RegistrySettings.SaveDatabaseName("AB1");
+		Harness.Set(form, "configDiagKeyCode", 4711u);
+		BaseForm browser = Harness.Draw(form, Context.LicenceBrowser);
+		WebView2 webView = Harness.Get<WebView2>(browser, "webView");
+		Assert.True(Harness.WaitFor(() => webView.Text.Length > 0));
+		view = webView;
+		return browser;
+	}
+
+	[Fact]
+	public void TheLicencePageAddressCarriesTheSettingsTheRecordAndTheLanguage()
+	{
+		WebView2 view;
+		LicenceBrowser(out view);
+		Assert.Equal("http://localhost/1125041019" + "1234567" + "1125024109" + "AB1" + "1125040976" + "1125035019" + "1125040809" + "4711" + "1125043227" + "en-GB" + "1125024083", view.Source.ToString());
+	}
+
+	[Fact]
+	public void APageOutsideTheStartAddressTurnsThePageButtonBack()
+	{
+		WebView2 view;
+		BaseForm browser = LicenceBrowser(out view);
+		ToolStripButton pageButton = Harness.Get<ToolStripButton>(browser, "pageButton");
+		pageButton.Text = "start";
+		Harness.Set(browser, "isStartPage", true);
+		view.Source = new Uri("http://localhost/other");
+		Assert.True(Harness.WaitFor(() => view.Text == "http://localhost/other"));
+		Assert.Equal("1125024376", pageButton.Text);
+		Assert.False(Harness.Get<bool>(browser, "isStartPage"));
+	}
+
+	[Fact]
+	public void BackAndForwardMoveThroughThePagesSeen()
+	{
+		WebView2 view;
+		BaseForm browser = LicenceBrowser(out view);
+		string first = view.Text;
+		view.Source = new Uri("http://localhost/second");
+		Assert.True(Harness.WaitFor(() => view.Text == "http://localhost/second"));
+		Harness.Click(browser, "BackButton_Click");
+		Assert.True(Harness.WaitFor(() => view.Text == first));
+		Harness.Click(browser, "ForwardButton_Click");
+		Assert.True(Harness.WaitFor(() => view.Text == "http://localhost/second"));
+	}
+}
