@@ -8,7 +8,7 @@ public static class FileListReader
 	/// <summary>
 	/// Lists a folder on the device. A folder opened as a file reads as 54-byte entries: the name,
 	/// NUL-padded to 50 bytes, then the attribute bits little-endian in bytes 50 to 53. Each entry's
-	/// path is the folder's path, a backslash and its name.
+	/// path is the folder's path, one backslash and its name.
 	/// </summary>
 	public static List<FolderInfo> ListFiles(string path, ref MemoryManagement memory)
 	{
@@ -29,7 +29,7 @@ public static class FileListReader
 				info.Folder = new FolderList();
 				info.Folder.FileName = Encoding.ASCII.GetString(entry, 0, length < 0 ? 50 : length);
 				info.Folder.Attributes = entry[50] | entry[51] << 8 | entry[52] << 16 | entry[53] << 24;
-				info.Path = path + "\\" + info.Folder.FileName;
+				info.Path = path.TrimEnd('\\') + "\\" + info.Folder.FileName;
 				list.Add(info);
 			}
 			memory.CloseFile();
