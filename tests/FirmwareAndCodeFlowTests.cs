@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using SPiComms;
+using Xunit;
+
+public class FirmwareAndCodeFlowTests
+{
+	// Where FileDownloader keeps a download of the firmware for device type 0, MainForm's type
+	// before any connect; the separator is a hidden string, so it is its id's text here.
+	private static readonly string ImagePath = Application.UserAppDataPath + "1125033658" + "Firmware0.xml";
+
+	/// <summary>
+	/// The device as the connect screen leaves it for the next one: connected. The window gets its
+	/// handle, as when it is shown, so the screens' workers can Invoke on it.
+	/// </summary>
+	private static MainForm ConnectedMainForm()
+	{
+		MainForm form = Harness.NewMainForm();
+		Assert.NotEqual(IntPtr.Zero, form.Handle);
+		string message;
+		Assert.True(Harness.Get<MemoryManagement>(form, "memory").Connect(out message));
+		return form;
+	}
+
+	private static void SaveImage(ushort major, ushort minor, byte[] payload)
+	{
+		using (FileStream stream = new FileStream(ImagePath, FileMode.Create))
+		{
+			new XmlSerializer(typeof(Frame)).Serialize(stream, new Frame { MajorVersion = major, MinorVersion = minor, Payload = payload, Enabled = true });
+		}
+	}
+
+	[Fact]
+	public void FirmwareUpdateInstallsANewerImageShowingItsProgressThenGoesOnToTheDownloadStep()
+	{
+		string device = Harness.NewDevice("serial=123456", "model=17", "firmware_major=1", "firmware_minor=9");
+		MainForm form = ConnectedMainForm();
+		Harness.Set(form, "configDiagJobNo", (ushort)1);
+		Harness.Set(form, "configDiagItemNo", (ushort)9);
+		byte[] payload = new byte[10000];
+		new Random(8).NextBytes(payload);
+		SaveImage(2, 0, payload);
+		try
+		{
+			BaseForm screen = Harness.Draw(form, Context.FirmwareUpdate);
+			Context raised = Context.Home;
+			screen.AddPageRenderedHandler((sender, e) => raised = e.controlToLoad);
+			Assert.True(Harness.WaitFor(() => raised != Context.Home));
+			Assert.Equal(Context.FirmwareDownload, raised);
+			Assert.Equal(payload, File.ReadAllBytes(Path.Combine(device, "firmware.bin")));
+			Assert.Contains("firmware_major=2", File.ReadAllLines(Path.Combine(device, "device.ini")));
+			Assert.Equal(100, Harness.Get<ProgressBar>(screen, "progressBar").Value);
+			Assert.EndsWith(" KB", Harness.Get<Label>(screen, "bytesLabel").Text);
+		}
+		finally
+		{
+			File.Delete(ImagePath);
+		}
+	}
+
+	[Fact]
+	public void FirmwareUpdateInstallsNothingWithoutANewerImageAndSaysWhy()
+	{
+		string device = Harness.NewDevice("serial=123456", "model=17", "firmware_major=1", "firmware_minor=9");
+		File.Delete(ImagePath);
+		try
+		{
+			foreach (string expected in new[] { "The firmware for this device could not be downloaded.", "The device's firmware is up to date." })
+			{
+				MainForm form = ConnectedMainForm();
+				Harness.Set(form, "configDiagJobNo", (ushort)1);
+				Harness.Set(form, "configDiagItemNo", (ushort)9);
+				using (Dialogs dialogs = new Dialogs())
+				{
+					Harness.Draw(form, Context.FirmwareUpdate);
+					Assert.True(Harness.WaitFor(() => Harness.Current(form) is StatusForm));
+					Assert.Equal(new[] { expected }, dialogs.Messages);
+				}
+				// The next round has an image of the device's own version.
+				SaveImage(1, 9, new byte[] { 1, 2, 3 });
+			}
+			Assert.False(File.Exists(Path.Combine(device, "firmware.bin")));
+		}
+		finally
+		{
+			File.Delete(ImagePath);
+		}
+	}
+
+	[Fact]
+	public void TheEnteredCodeReachesTheDeviceAsScreenDataEncipheredForItsSerial()
+	{
+		string device = Harness.NewDevice("serial=305419896", "model=17");
+		MainForm form = ConnectedMainForm();
+		Harness.Set(form, "configDiagKeyCode", 0x12345678u);
+		Harness.Set(form, "configDiagScreenName", "000000000001");
+		BaseForm screen = Harness.Draw(form, Context.ScreenData);
+		string file = Path.Combine(device, "storage", "SCREEN.DAT");
+		Assert.True(Harness.WaitFor(() => Harness.Get<Label>(screen, "statusLabel").Text == "The screen data was written to the device."));
+
+		byte[] data = File.ReadAllBytes(file);
+		ushort[] words = new ushort[data.Length / 2];
+		for (int i = 0; i < words.Length; i++)
+		{
+			words[i] = (ushort)((data[i * 2 + 1] << 8) + data[i * 2]);
+		}
+		BlockCipher.DecryptChain(0x5678, 0x1234, words, (ushort)(words.Length * 2));
+		StringBuilder code = new StringBuilder();
+		foreach (ushort word in words)
+		{
+			code.Append((char)(word & 0xFF)).Append((char)(word >> 8));
+		}
+		Assert.Equal("000000000001", code.ToString());
+
+		Harness.Click(screen, "nextButton_Click");
+		Assert.IsType<StatusForm>(Harness.Current(form));
+	}
+
+	[Fact]
+	public void RegistrationReportsAMissingFieldAndStays()
+	{
+		MainForm form = Harness.NewMainForm();
+		BaseForm registration = Harness.Draw(form, Context.Registration);
+		Harness.Get<TextBox>(registration, "firstNameTextBox").Text = "JANE";
+		Harness.Get<TextBox>(registration, "lastNameTextBox").Text = "DOE";
+		using (Dialogs dialogs = new Dialogs())
+		{
+			Harness.Click(registration, "OnSubmitClick");
+			Assert.Equal(new[] { "1125053230" }, dialogs.Titles);
+		}
+		Assert.Same(registration, Harness.Current(form));
+	}
+
+	[Fact]
+	public void TheReportShowsTheRegistrationAndTheDeviceItWasGiven()
+	{
+		MainForm form = Harness.NewMainForm();
+		DatabaseOperations.ProfileRecord profile = new DatabaseOperations.ProfileRecord();
+		profile.ann("JANE");
+		profile.anp("ACME");
+		profile.anw("JANE@HOST");
+		Harness.Set(form, "kXAuthorizationKey", profile);
+		Harness.Set(form, "configDiagKeyCode", 123456u);
+		Harness.Set(form, "configDiagFileName", "REV B");
+		BaseForm report = Harness.Draw(form, Context.Report);
+		string[] lines = Harness.Get<RichTextBox>(report, "reportBox").Lines;
+		Assert.Contains("1125053739: JANE", lines);
+		Assert.Contains("1125053807: ACME", lines);
+		Assert.Contains("1125053529: JANE@HOST", lines);
+		Assert.Contains("Serial number: 123456", lines);
+		Assert.Contains("Revision: REV B", lines);
+	}
+
+	[Fact]
+	public void ARegistrationTheServerCannotTakeIsReportedAndGoesBack()
+	{
+		MainForm form = Harness.NewMainForm();
+		BaseForm report = Harness.Draw(form, Context.Report);
+		using (Dialogs dialogs = new Dialogs())
+		{
+			Harness.Click(report, "nextButton_Click");
+			Assert.Equal(new[] { "The registration could not be sent. Try again later." }, dialogs.Messages);
+		}
+		Assert.IsType<StatusForm>(Harness.Current(form));
+	}
+}
