@@ -80,26 +80,28 @@ public enum Context
 	TokenUpdate,
 	Verify,
 	// Raised by the screens; DrawControl has no case of its own for these.
-	ATUALIZACAO,
-	AVISOS,
 	Completed,
-	DEFINICOES,
 	DeviceLocked,
-	Exit,
-	FECHARAPP,
+	Exit,                                      // DrawControl closes the main window for it
 	Home,
 	InvalidConnection,
 	MainMenu,
 	NetworkNotInactive,
 	NewSerial,
 	NoConnection,
-	OPCAO_ADICIONAL,
-	REPORFICHEIROS,
-	REPORFICHEIROS_AVANCADO,
 	ScheduledUsage,
 	ServerList,
 	Startup,
 	StartupLogin,
-	URL_REPOSITORIO,
-	p21
+	p21,
+	// The home screen's entries (StatusForm came from another program, in Portuguese): each is the
+	// screen its caption names, so DrawControl draws that screen for it.
+	ATUALIZACAO = UpdateCheck,                 // "Verificar para Atualizar": check for updates
+	DEFINICOES = SetupMessage,                 // "Definições": settings (SetupMessage leads to Setup)
+	FECHARAPP = Exit,                          // "Fechar App": close the program
+	REPORFICHEIROS = UpgradeRestore,           // "Repor Ficheiros": restore
+	REPORFICHEIROS_AVANCADO = UpgradeRestore,
+	URL_REPOSITORIO = UpdateBrowser,           // "URL ... Repositório": the update site
+	AVISOS = CachedData,                       // warnings: the data downloaded in the display language
+	OPCAO_ADICIONAL = Menu                     // the additional option: the menu of the other tasks
 }

@@ -139,6 +139,16 @@ public sealed class MainForm : System.Windows.Forms.Form
 
     private void DrawControl(Context previousControl, Context newControlToLoad)
     {
+        // Exit closes the main window; closing asks first, and No keeps it open, on the home screen
+        if (newControlToLoad == Context.Exit)
+        {
+            this.Close();
+            if (this.IsDisposed)
+            {
+                return;
+            }
+        }
+
         // This is used to draw a new control on the main form
         this.SuspendLayout();               // Used to suspend layout smoothing the drawing process
         DiscardOldControl();                // Discard the old screen

@@ -1,0 +1,194 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// The start of the program, the home screen's entries, the menu of the other tasks, closing, and
+/// the options and settings screens, as MainForm joins them.
+/// </summary>
+public class HomeTests
+{
+	/// <summary>
+	/// Runs the program's Main until its main window is shown, and returns the screen it showed
+	/// first. The window is then closed without the exit question (as after an update).
+	/// </summary>
+	private static Type StartAndShowFirstScreen()
+	{
+		Type first = null;
+		// Windows other tests left open are not the one Main shows.
+		MainForm[] before = Application.OpenForms.OfType<MainForm>().ToArray();
+		Timer timer = new Timer();
+		timer.Interval = 100;
+		timer.Tick += delegate
+		{
+			MainForm main = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible && !before.Contains(f));
+			if (main != null)
+			{
+				timer.Stop();
+				first = Harness.Current(main).GetType();
+				MainForm.exitCode = 1;
+				main.Close();
+			}
+		};
+		timer.Start();
+		try
+		{
+			typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
+		}
+		finally
+		{
+			timer.Dispose();
+			MainForm.exitCode = 0;
+		}
+		return first;
+	}
+
+	private static BaseForm ClickAndGetScreen(MainForm form, BaseForm screen, string handler)
+	{
+		Harness.Click(screen, handler);
+		return Harness.Current(form);
+	}
+
+	[Fact]
+	public void TheProgramStartsOnTheChangeLogUntilItIsAcknowledgedAndThenAtHome()
+	{
+		Harness.NewDevice("serial=123456", "model=15");
+		Harness.Call(Harness.NewMainForm(), "switchip", false);
+		Assert.Equal(typeof(LicenseViewForm), StartAndShowFirstScreen());
+
+		MainForm form = Harness.NewMainForm();
+		Harness.Click(Harness.Current(form), "testNextButton_Click");
+		Assert.Equal(typeof(StatusForm), StartAndShowFirstScreen());
+	}
+
+	[Fact]
+	public void EachHomeEntryOpensTheScreenItsCaptionNames()
+	{
+		MainForm form = Harness.NewMainForm();
+		var entries = new[]
+		{
+			Tuple.Create("lbl_tt_custom_action_1_TextChanged", Context.UpdateCheck, typeof(UpdateCheckForm)),
+			Tuple.Create("lbl_tt_custom_action_2_TextChanged", Context.SetupMessage, typeof(MessageForm)),
+			Tuple.Create("lbl_custom_action_4_TextChanged", Context.UpgradeRestore, typeof(NoticeForm)),
+			Tuple.Create("lbl_custom_action_5_TextChanged", Context.UpdateBrowser, typeof(BrowserForm3)),
+			Tuple.Create("lbl_custom_action_6_Click", Context.Menu, typeof(MenuForm)),
+			Tuple.Create("lbl_custom_action_7_Click", Context.CachedData, typeof(CachedDataForm)),
+		};
+		foreach (var entry in entries)
+		{
+			BaseForm screen = ClickAndGetScreen(form, Harness.Draw(form, Context.Home), entry.Item1);
+			Assert.IsType(entry.Item3, screen);
+			Assert.Equal(entry.Item2, screen.GetCurrentContext());
+		}
+	}
+
+	[Fact]
+	public void ClosingTheProgramAsksFirstAndNoKeepsTheWindowAtHome()
+	{
+		MainForm form = Harness.NewMainForm();
+		Assert.NotEqual(IntPtr.Zero, form.Handle);
+		BaseForm home = Harness.Draw(form, Context.Home);
+		using (Dialogs dialogs = new Dialogs(DialogResult.No))
+		{
+			Harness.Click(home, "lbl_tt_custom_action_3_TextChanged");
+			Assert.Equal(new[] { "1125026881" }, dialogs.Titles);
+		}
+		Assert.False(form.IsDisposed);
+		Assert.IsType<StatusForm>(Harness.Current(form));
+
+		using (Dialogs dialogs = new Dialogs(DialogResult.Yes))
+		{
+			Harness.Click(Harness.Current(form), "lbl_tt_custom_action_3_TextChanged");
+			Assert.Equal(new[] { "1125026881" }, dialogs.Titles);
+		}
+		Assert.True(form.IsDisposed);
+	}
+
+	[Fact]
+	public void AScreenThatSaysTheProgramWillCloseClosesTheMainWindow()
+	{
+		MainForm form = Harness.NewMainForm();
+		Assert.NotEqual(IntPtr.Zero, form.Handle);
+		BaseForm check = Harness.Draw(form, Context.UpdateCheck);
+		// Declining the forced update: "the application will now close", then the exit question.
+		using (Dialogs dialogs = new Dialogs(DialogResult.Cancel))
+		{
+			Harness.Call(check, "CartUpdateChoice");
+			Assert.Equal(new[] { "Restart required", "Restart required", "1125026881" }, dialogs.Titles);
+		}
+		Assert.True(form.IsDisposed);
+	}
+
+	[Fact]
+	public void EachMenuEntryOpensTheFirstScreenOfItsTaskAndBackGoesHome()
+	{
+		MainForm form = Harness.NewMainForm();
+		Label[] entries = Harness.Get<Label[]>(Harness.Draw(form, Context.Menu), "entries");
+		Context[] expected = { Context.Login, Context.FirmwareLogin, Context.CodeLogin, Context.DownloadLogin, Context.UnlockLogin, Context.JobLogin, Context.RegistrationMessage, Context.ReportDetails, Context.ToolsMessage, Context.Options, Context.About };
+		Assert.Equal(expected.Length, entries.Length);
+		for (int i = 0; i < expected.Length; i++)
+		{
+			Label entry = Harness.Get<Label[]>(Harness.Draw(form, Context.Menu), "entries")[i];
+			Harness.Call(entry, "OnClick", EventArgs.Empty);
+			Assert.Equal(expected[i], Harness.Current(form).GetCurrentContext());
+		}
+		// The about screen shows the program's name and version as the window's title has them.
+		Assert.Equal(form.Text, Harness.Get<Label>(Harness.Current(form), "versionLabel").Text);
+
+		BaseForm home = ClickAndGetScreen(form, Harness.Draw(form, Context.Menu), "backButton_Click");
+		Assert.IsType<StatusForm>(home);
+	}
+
+	[Fact]
+	public void EachOptionRaisesTheKeyCodeTypedWithItsChoice()
+	{
+		MainForm form = Harness.NewMainForm();
+		var choices = new[]
+		{
+			Tuple.Create("testButton_Click", Context.ProductionTest),
+			Tuple.Create("demoButton_Click", Context.DemoLogin),
+			Tuple.Create("passwordButton_Click", Context.Password),
+			Tuple.Create("backButton_Click", Context.Connect),
+		};
+		foreach (var choice in choices)
+		{
+			OptionsForm options = (OptionsForm)Harness.Draw(form, Context.Options);
+			PageChangeEventArgs raised = null;
+			options.AddChangeHandler(delegate(object sender, PageChangeEventArgs e) { raised = e; });
+			Harness.Get<TextBox>(options, "keyCodeTextBox").Text = "123456";
+			Harness.Click(options, choice.Item1);
+			Assert.Equal(choice.Item2, raised.controlToLoad);
+			Assert.Equal(123456u, raised.KeyCode);
+			Assert.Equal(123456u, Harness.Get<uint>(form, "configDiagKeyCode"));
+		}
+		Assert.IsType<DiagnosticsForm>(ClickAndGetScreen(form, Harness.Draw(form, Context.Options), "testButton_Click"));
+	}
+
+	[Fact]
+	public void SettingsAreWrittenAndTheLanguageAppliesToTheNextScreens()
+	{
+		MainForm form = Harness.NewMainForm();
+		BaseForm setup = Harness.Draw(form, Context.Setup);
+		Assert.Equal("en-GB", Harness.Get<ComboBox>(setup, "languageComboBox").SelectedItem);
+		try
+		{
+			Harness.Get<ComboBox>(setup, "languageComboBox").SelectedItem = "fr-FR";
+			Harness.Get<NumericUpDown>(setup, "timeoutUpDown").Value = 300;
+			Harness.Get<CheckBox>(setup, "autoSaveCheckBox").Checked = false;
+			Assert.IsType<StatusForm>(ClickAndGetScreen(form, setup, "okButton_Click"));
+			Assert.Equal("fr-FR", RegistrySettings.LoadAuthToken());
+			Assert.Equal("fr-FR", MainForm.cultureInfo.Name);
+			Assert.Equal(300, RegistrySettings.LoadTimeout());
+			Assert.False(RegistrySettings.IsAutoSave());
+			Assert.False(MainForm.autoSave);
+		}
+		finally
+		{
+			RegistrySettings.SaveAuthToken("en-GB");
+			RegistrySettings.SaveTimeout(1200);
+			RegistrySettings.SetAutoSave(true);
+			MainForm.autoSave = true;
+		}
+	}
+}
