@@ -282,7 +282,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, configDiagJobNo, configDiagItemNo, ref memory, false, configDiagCommID);
                 break;
             case Context.FirmwareDownload:
-                CurrentControl = new DownloadForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, ref memory, true, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, ref memory, true, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
                 break;
             case Context.CodeQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.CodeEntry, Context.CodeLogin, true);
@@ -355,7 +355,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.DataDownload, Context.DownloadMessage, ref memory, isSimulationMode);
                 break;
             case Context.DataDownload:
-                CurrentControl = new DownloadForm(newControlToLoad, Context.Connect, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, ref memory, false, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, ref memory, false, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
                 break;
             case Context.Menu:
                 CurrentControl = new MenuForm(newControlToLoad, Context.Connect, Context.Connect);
