@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using SPiComms;
 
 /// <summary>
-/// Screen confirming that a PIN was blocked. It shows the PIN in its message and closes on OK.
+/// Screen confirming that a PIN was blocked. It shows the PIN in its message and OK goes on to the next screen.
 /// </summary>
 public sealed class ConfirmationForm : BaseForm
 {
@@ -43,8 +43,9 @@ public sealed class ConfirmationForm : BaseForm
 
 	private void panelButtonRight_Click(object sender, EventArgs e)
 	{
-		// OK disposes the form directly, with no other step before it.
-		this.Dispose ();
+		// OK leads on to the next context MainForm gave; MainForm disposes the screen when it draws
+		// that one.
+		RaiseCompleted ();
 	}
 
 	protected override void Dispose(bool disposing)

@@ -233,9 +233,9 @@ public sealed class ResultForm : BaseForm
 
 	private void panelButtonRight_Click (object sender, EventArgs e)
 	{
-		SetNextContext (Context.p21);
-		// Disposal is the last step; the form and its controls must not be used after this line.
-		this.Dispose ();
+		// OK leads on to the next context MainForm gave (the message before connecting the next
+		// device); MainForm disposes the screen when it draws that one.
+		RaiseCompleted ();
 	}
 
 	private void linkLabelHelp_LinkClicked (object sender, LinkLabelLinkClickedEventArgs e)

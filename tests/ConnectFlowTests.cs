@@ -1,0 +1,226 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using SPiComms;
+using Xunit;
+
+/// <summary>
+/// The configure flow as MainForm joins it, on the simulated device: the message, the connect
+/// screen, the synchronisation, the configuration and the upgrade with what follows it.
+/// </summary>
+public class ConnectFlowTests
+{
+	// The device's version file, as the connect screen reads it (its hidden name is its id's text).
+	private const string VersionFile = "1125055319";
+
+	/// <summary>
+	/// The main window, not shown, whose screens get their window handles as they are placed, as
+	/// on the shown window. Without one, Mono runs a worker's Invoke on the worker itself, and the
+	/// screen that worker then draws aborts it.
+	/// </summary>
+	private static MainForm NewMainForm()
+	{
+		MainForm form = Harness.NewMainForm();
+		Assert.NotEqual(IntPtr.Zero, form.Handle);
+		form.ControlAdded += (sender, e) => Assert.NotEqual(IntPtr.Zero, e.Control.Handle);
+		return form;
+	}
+
+	private static MemoryManagement Connect(MainForm form)
+	{
+		MemoryManagement memory = Harness.Get<MemoryManagement>(form, "memory");
+		string message;
+		Assert.True(memory.Connect(out message));
+		return memory;
+	}
+
+	private static byte[] VersionRecord(string name, short major, short minor)
+	{
+		byte[] data = new byte[12];
+		for (int i = 0; i < name.Length; i++)
+		{
+			data[i] = (byte)name[i];
+		}
+		BitConverter.GetBytes(major).CopyTo(data, 8);
+		BitConverter.GetBytes(minor).CopyTo(data, 10);
+		return data;
+	}
+
+	private static RecordHeader Item(string name, string path, short major, short minor)
+	{
+		RecordHeader item = default(RecordHeader);
+		item.Name = name;
+		item.Path = path;
+		item.Major = major;
+		item.Minor = minor;
+		return item;
+	}
+
+	private static T WaitForScreen<T>(MainForm form) where T : BaseForm
+	{
+		Assert.True(Harness.WaitFor(() => Harness.Current(form) is T), "still on " + Harness.Current(form).GetType().Name);
+		return (T)Harness.Current(form);
+	}
+
+	[Fact]
+	public void InTrialModeTheConnectScreenRaisesTheDevicesDataAndTheFlowGoesOnToTheConfiguration()
+	{
+		Harness.NewDevice("serial=123456", "model=17");
+		MainForm form = NewMainForm();
+		MainForm.trialMode = true;
+		try
+		{
+			BaseForm message = Harness.Draw(form, Context.ConnectMessage);
+			Harness.Click(message, "nextButton_Click");
+			Assert.IsType<DeviceConnectForm2>(Harness.Current(form));
+			// Sync, token update and check need neither server nor device in trial mode.
+			WaitForScreen<ConfigurationForm>(form);
+		}
+		finally
+		{
+			MainForm.trialMode = false;
+		}
+		// Trial mode's fixed device: serial 12345, firmware 1.90, the first allowed type (15),
+		// model 0 from the resources, and its item at version 19.3.
+		Assert.Equal(12345u, Harness.Get<uint>(form, "configDiagKeyCode"));
+		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "configDiagJobNo"));
+		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "configDiagItemNo"));
+		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "configDiagConnectionType"));
+		Assert.Equal(0, Harness.Get<int>(form, "configDiagPortSpeed"));
+		RecordHeader item = Harness.Get<RecordHeader[]>(form, "windowingConfigurationTestPostDataList").Single();
+		Assert.Equal(Harness.Get<string>(form, "configDiagCommID"), item.Name);
+		Assert.Equal(19, item.Major);
+		Assert.Equal(3, item.Minor);
+	}
+
+	[Fact]
+	public void TheSyncRaisesTheItemItReadFromTheDevice()
+	{
+		string folder = Harness.NewDevice("serial=123456", "model=17");
+		File.WriteAllBytes(Path.Combine(folder, "storage", VersionFile), VersionRecord("ITEMNAME", 19, 3));
+		MainForm form = NewMainForm();
+		Connect(form);
+		Harness.Set(form, "configDiagCommID", "device");
+		// Trial mode has no server, so the sync raises what it read.
+		MainForm.trialMode = true;
+		try
+		{
+			Assert.IsType<SyncProgressForm>(Harness.Draw(form, Context.SyncProgress));
+			WaitForScreen<ConfigurationForm>(form);
+		}
+		finally
+		{
+			MainForm.trialMode = false;
+		}
+		RecordHeader item = Harness.Get<RecordHeader[]>(form, "windowingConfigurationTestPreDataList").Single();
+		Assert.Equal(Item("device", "ITEMNAME", 19, 3), item);
+		Assert.NotNull(Harness.Get<Frame>(form, "configDiagSelectedDevice"));
+		Assert.NotNull(Harness.Get<SessionState>(form, "configDiagTransmitter"));
+		Assert.Empty(Harness.Get<ProfileSettings[]>(form, "saveConfigurationSettings"));
+		// No device item was read at connect here, so the item is one to update.
+		Assert.Equal(new[] { item }, Harness.Get<RecordHeader[]>(form, "OptionSelectDigital"));
+	}
+
+	[Fact]
+	public void TheUpgradeWritesTheChosenItemsToTheDeviceAndLeadsOnToTheNextDevice()
+	{
+		string folder = Harness.NewDevice("serial=123456", "model=17");
+		MainForm form = NewMainForm();
+		Connect(form);
+		Harness.Set(form, "configDiagPortSpeed", 17);
+		Harness.Set(form, "configDiagSelectedDevice", new Frame());
+		Harness.Set(form, "configDiagTransmitter", new SessionState());
+		Harness.Set(form, "OptionSelectDigital", new[] { Item("device", "NEWITEM", 20, 1) });
+		Harness.Set(form, "OptionSelectAnalog", new[] { Item("device", "OLDITEM", 19, 3) });
+		StatusInfo group = new StatusInfo();
+		group.Severity = 5;
+		Harness.Set(form, "configurationReports", new[] { group });
+		string versionFile = Path.Combine(folder, "storage", VersionFile);
+
+		BaseForm upgrade = Harness.Draw(form, Context.UpgradeStart);
+		Assert.IsType<UpgradeOptionsForm>(upgrade);
+		Harness.Click(upgrade, "upgradeButton_Click");
+		BaseForm result = WaitForScreen<ResultForm>(form);
+		// Only the item the device lacks is written, and only the configured group is on.
+		Assert.Equal(VersionRecord("NEWITEM", 20, 1), File.ReadAllBytes(versionFile));
+		Assert.Contains("groups=5", File.ReadAllLines(Path.Combine(folder, "device.ini")));
+		Harness.Click(result, "panelButtonRight_Click");
+		Assert.Equal(Context.ConnectMessage, WaitForScreen<MessageForm>(form).GetCurrentContext());
+
+		// Reprogramming writes every item again, the unchanged one last, and is confirmed.
+		Connect(form);
+		Harness.Click(Harness.Draw(form, Context.UpgradeStart), "reprogramButton_Click");
+		BaseForm confirmation = WaitForScreen<ConfirmationForm>(form);
+		Assert.Equal(VersionRecord("OLDITEM", 19, 3), File.ReadAllBytes(versionFile));
+		Harness.Click(confirmation, "panelButtonRight_Click");
+		Assert.Equal(Context.ConnectMessage, WaitForScreen<MessageForm>(form).GetCurrentContext());
+	}
+
+	[Fact]
+	public void FirmwareChosenInTheConfigurationIsInstalledByTheUpgradeAndSaved()
+	{
+		string folder = Harness.NewDevice("serial=123456", "model=17");
+		MainForm form = NewMainForm();
+		Connect(form);
+		Frame firmware = new Frame();
+		firmware.MajorVersion = 2;
+		firmware.MinorVersion = 5;
+		firmware.Payload = new byte[] { 1, 2, 3 };
+		Harness.Set(form, "configDiagPortSpeed", 17);
+		Harness.Set(form, "configDiagSelectedDevice", firmware);
+		Harness.Set(form, "configDiagTransmitter", new SessionState());
+		Harness.Set(form, "windowingConfigurationTestPostDataList", new[] { Item("device", "ONDEVICE", 1, 2) });
+
+		// The item list shows the device's items and comes back to the configuration.
+		Harness.Click(Harness.Draw(form, Context.Configuration), "itemsButton_Click");
+		ListView items = Harness.Get<ListView>(WaitForScreen<ItemListForm>(form), "itemList");
+		Assert.Equal(new[] { "device", "ONDEVICE", "1.2" }, items.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+		Harness.Click(Harness.Current(form), "okButton_Click");
+
+		BaseForm configuration = WaitForScreen<ConfigurationForm>(form);
+		Harness.Get<CheckBox>(configuration, "firmwareCheckBox").Checked = true;
+		Assert.True(firmware.IsEnabled());
+		Harness.Click(configuration, "nextButton_Click");
+		Harness.Click(WaitForScreen<ReadmeForm>(form), "OnCloseClick");
+		Harness.Click(WaitForScreen<UpgradeOptionsForm>(form), "upgradeButton_Click");
+		WaitForScreen<NoticeForm>(form);
+		Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(folder, "firmware.bin")));
+		Assert.Contains("firmware_major=2", File.ReadAllLines(Path.Combine(folder, "device.ini")));
+	}
+
+	[Fact]
+	public void ARefusedStepShowsItsMessageAndGoesBack()
+	{
+		string folder = Harness.NewDevice("serial=123456", "model=17");
+		MainForm form = NewMainForm();
+		using (Dialogs dialogs = new Dialogs())
+		{
+			// The device answers, but only the server knows it: the unknown-device error, and
+			// back to the message before connecting.
+			Harness.Draw(form, Context.DeviceConnect);
+			Assert.Equal(Context.ConnectMessage, WaitForScreen<MessageForm>(form).GetCurrentContext());
+			Assert.Equal(new[] { "1125055132" }, dialogs.Titles);
+			Assert.Equal(0u, Harness.Get<uint>(form, "configDiagKeyCode"));
+
+			// The server refuses the sync: home.
+			Connect(form);
+			Harness.Draw(form, Context.SyncProgress);
+			WaitForScreen<StatusForm>(form);
+			Assert.Equal("Synchronisation failed", dialogs.Titles.Last());
+
+			// The device has gone by the time it is checked, and by the time it is upgraded.
+			Harness.Set(form, "configDiagKeyCode", 123456u);
+			Connect(form);
+			File.Delete(Path.Combine(folder, "device.ini"));
+			Harness.Draw(form, Context.Verify);
+			WaitForScreen<StatusForm>(form);
+			Assert.Equal("Device not found", dialogs.Titles.Last());
+
+			Harness.Set(form, "OptionSelectDigital", new[] { Item("device", "NEWITEM", 20, 1) });
+			Harness.Click(Harness.Draw(form, Context.UpgradeStart), "upgradeButton_Click");
+			WaitForScreen<StatusForm>(form);
+			Assert.Equal("Upgrade failed", dialogs.Titles.Last());
+		}
+	}
+}
