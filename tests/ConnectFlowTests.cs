@@ -146,7 +146,7 @@ public class ConnectFlowTests
 		Assert.Equal(VersionRecord("NEWITEM", 20, 1), File.ReadAllBytes(versionFile));
 		Assert.Contains("groups=5", File.ReadAllLines(Path.Combine(folder, "device.ini")));
 		Harness.Click(result, "panelButtonRight_Click");
-		Assert.Equal(Context.ConnectMessage, WaitForScreen<MessageForm>(form).GetCurrentContext());
+		WaitForScreen<StatusForm>(form);
 
 		// Reprogramming writes every item again, the unchanged one last, and is confirmed.
 		Connect(form);

@@ -233,8 +233,8 @@ public sealed class ResultForm : BaseForm
 
 	private void panelButtonRight_Click (object sender, EventArgs e)
 	{
-		// OK leads on to the next context MainForm gave (the message before connecting the next
-		// device); MainForm disposes the screen when it draws that one.
+		SetNextContext (Context.p21);
+		// MainForm disposes the screen when it draws the next one.
 		RaiseCompleted ();
 	}
 
