@@ -14,19 +14,6 @@ public class ConnectFlowTests
 	// The device's version file, as the connect screen reads it (its hidden name is its id's text).
 	private const string VersionFile = "1125055319";
 
-	/// <summary>
-	/// The main window, not shown, whose screens get their window handles as they are placed, as
-	/// on the shown window. Without one, Mono runs a worker's Invoke on the worker itself, and the
-	/// screen that worker then draws aborts it.
-	/// </summary>
-	private static MainForm NewMainForm()
-	{
-		MainForm form = Harness.NewMainForm();
-		Assert.NotEqual(IntPtr.Zero, form.Handle);
-		form.ControlAdded += (sender, e) => Assert.NotEqual(IntPtr.Zero, e.Control.Handle);
-		return form;
-	}
-
 	private static MemoryManagement Connect(MainForm form)
 	{
 		MemoryManagement memory = Harness.Get<MemoryManagement>(form, "memory");
@@ -67,7 +54,7 @@ public class ConnectFlowTests
 	public void InTrialModeTheConnectScreenRaisesTheDevicesDataAndTheFlowGoesOnToTheConfiguration()
 	{
 		Harness.NewDevice("serial=123456", "model=17");
-		MainForm form = NewMainForm();
+		MainForm form = Harness.NewMainForm();
 		MainForm.trialMode = true;
 		try
 		{
@@ -99,7 +86,7 @@ public class ConnectFlowTests
 	{
 		string folder = Harness.NewDevice("serial=123456", "model=17");
 		File.WriteAllBytes(Path.Combine(folder, "storage", VersionFile), VersionRecord("ITEMNAME", 19, 3));
-		MainForm form = NewMainForm();
+		MainForm form = Harness.NewMainForm();
 		Connect(form);
 		Harness.Set(form, "configDiagCommID", "device");
 		// Trial mode has no server, so the sync raises what it read.
@@ -126,7 +113,7 @@ public class ConnectFlowTests
 	public void TheUpgradeWritesTheChosenItemsToTheDeviceAndLeadsOnToTheNextDevice()
 	{
 		string folder = Harness.NewDevice("serial=123456", "model=17");
-		MainForm form = NewMainForm();
+		MainForm form = Harness.NewMainForm();
 		Connect(form);
 		Harness.Set(form, "configDiagPortSpeed", 17);
 		Harness.Set(form, "configDiagSelectedDevice", new Frame());
@@ -161,7 +148,7 @@ public class ConnectFlowTests
 	public void FirmwareChosenInTheConfigurationIsInstalledByTheUpgradeAndSaved()
 	{
 		string folder = Harness.NewDevice("serial=123456", "model=17");
-		MainForm form = NewMainForm();
+		MainForm form = Harness.NewMainForm();
 		Connect(form);
 		Frame firmware = new Frame();
 		firmware.MajorVersion = 2;
@@ -193,7 +180,7 @@ public class ConnectFlowTests
 	public void ARefusedStepShowsItsMessageAndGoesBack()
 	{
 		string folder = Harness.NewDevice("serial=123456", "model=17");
-		MainForm form = NewMainForm();
+		MainForm form = Harness.NewMainForm();
 		using (Dialogs dialogs = new Dialogs())
 		{
 			// The device answers, but only the server knows it: the unknown-device error, and

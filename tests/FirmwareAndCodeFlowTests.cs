@@ -13,13 +13,11 @@ public class FirmwareAndCodeFlowTests
 	private static readonly string ImagePath = Application.UserAppDataPath + "1125033658" + "Firmware0.xml";
 
 	/// <summary>
-	/// The device as the connect screen leaves it for the next one: connected. The window gets its
-	/// handle, as when it is shown, so the screens' workers can Invoke on it.
+	/// The device as the connect screen leaves it for the next one: connected.
 	/// </summary>
 	private static MainForm ConnectedMainForm()
 	{
 		MainForm form = Harness.NewMainForm();
-		Assert.NotEqual(IntPtr.Zero, form.Handle);
 		string message;
 		Assert.True(Harness.Get<MemoryManagement>(form, "memory").Connect(out message));
 		return form;

@@ -87,7 +87,6 @@ public class HomeTests
 	public void ClosingTheProgramAsksFirstAndNoKeepsTheWindowAtHome()
 	{
 		MainForm form = Harness.NewMainForm();
-		Assert.NotEqual(IntPtr.Zero, form.Handle);
 		BaseForm home = Harness.Draw(form, Context.Home);
 		using (Dialogs dialogs = new Dialogs(DialogResult.No))
 		{
@@ -109,7 +108,6 @@ public class HomeTests
 	public void AScreenThatSaysTheProgramWillCloseClosesTheMainWindow()
 	{
 		MainForm form = Harness.NewMainForm();
-		Assert.NotEqual(IntPtr.Zero, form.Handle);
 		BaseForm check = Harness.Draw(form, Context.UpdateCheck);
 		// Declining the forced update: "the application will now close", then the exit question.
 		using (Dialogs dialogs = new Dialogs(DialogResult.Cancel))

@@ -23,11 +23,16 @@ internal static class Harness
 	}
 
 	/// <summary>
-	/// The main window as Main builds it. It is not shown, so its Load handler does not run.
+	/// The main window as Main builds it. It is not shown, so its Load handler does not run, but it
+	/// and its screens get their window handles as on the shown window: without one, Mono runs a
+	/// worker's Invoke on the worker itself.
 	/// </summary>
 	public static MainForm NewMainForm()
 	{
-		return new MainForm();
+		MainForm form = new MainForm();
+		Assert.NotEqual(IntPtr.Zero, form.Handle);
+		form.ControlAdded += (sender, e) => Assert.NotEqual(IntPtr.Zero, e.Control.Handle);
+		return form;
 	}
 
 	/// <summary>
