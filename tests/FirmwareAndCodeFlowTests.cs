@@ -150,6 +150,15 @@ public class FirmwareAndCodeFlowTests
 		Assert.Contains("1125053529: JANE@HOST", lines);
 		Assert.Contains("Serial number: 123456", lines);
 		Assert.Contains("Revision: REV B", lines);
+
+		// No printer is installed here: the print preview's document can't be made, and the
+		// screen shows why.
+		using (Dialogs dialogs = new Dialogs())
+		{
+			Harness.Click(report, "printButton_Click");
+			Assert.Equal(new[] { "Print" }, dialogs.Titles);
+		}
+		Assert.Same(report, Harness.Current(form));
 	}
 
 	[Fact]

@@ -496,7 +496,8 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 				byte ucAttributeMask;
 				m_sCurrentDetailText = m_NewFilesToCopy[i].Created().ToShortDateString() + StringTable.LookupString(1125034190);
 				
-				m_bIsReadOnlyFile = m_NewFilesToCopy[i].IsReadOnly();
+				if (m_NewFilesToCopy[i].IsReadOnly())
+					m_bIsReadOnlyFile = true;
 				
 				this.Invoke(new MethodInvoker(SetInactiveStatusMessageToBigLabel));
 				m_StartTime = DateTime.Now;
