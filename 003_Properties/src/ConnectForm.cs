@@ -55,7 +55,7 @@ public sealed class ConnectForm : BaseForm
   private RecordHeader[] EODVersions = new RecordHeader[0];
 
   /// <summary>
-  /// Supported device types, filled in OnLoad. The first entry also stands in for an UNRECOGNISED
+  /// Supported device types, filled in OnLoad. The first entry also stands in for an UNKNOWN
   /// handset.
   /// </summary>
   private List<DeviceCommands.DeviceType> okToMoveOn = new List<DeviceCommands.DeviceType>();
