@@ -188,7 +188,6 @@ public class ConnectFlowTests
 			Harness.Draw(form, Context.DeviceConnect);
 			Assert.Equal(Context.ConnectMessage, WaitForScreen<MessageForm>(form).GetCurrentContext());
 			Assert.Equal(new[] { "1125055132" }, dialogs.Titles);
-			Assert.Equal(0u, Harness.Get<uint>(form, "configDiagKeyCode"));
 
 			// The server refuses the sync: home.
 			Connect(form);

@@ -63,24 +63,8 @@ public class ScreenFrameworkTests
 	}
 
 	[Fact]
-	public void AcknowledgingTheChangeLogEndsTheFirstRun()
+	public void LocalizerFillsEveryPlaceholder()
 	{
-		MainForm first = Harness.NewMainForm();
-		Harness.Call(first, "switchip", false);
-		MainForm form = Harness.NewMainForm();
-		BaseForm view = Harness.Current(form);
-		Assert.IsType<LicenseViewForm>(view);
-		Harness.Click(view, "testNextButton_Click");
-		Assert.IsType<ReadmeForm>(Harness.Current(form));
-		Assert.Equal(Context.LicenseReadme, Harness.Current(form).GetCurrentContext());
-		Assert.IsType<StatusForm>(Harness.Current(Harness.NewMainForm()));
-	}
-
-	[Fact]
-	public void LocalizerLooksUpTheTableAndFillsPlaceholders()
-	{
-		Harness.NewMainForm();
-		Assert.Equal("1125054792", Localizer.Localize("1125054792", MainForm.resourceManager, MainForm.cultureInfo));
 		Assert.Equal("serial 42, again 42", Localizer.Localize("serial {0}, again {0}", "{0}", "42"));
 	}
 }

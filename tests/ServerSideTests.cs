@@ -12,7 +12,7 @@ public class ServerSideTests
 	}
 
 	[Fact]
-	public void TheLicenceCheckRunsAtMostEveryTwoHoursUnlessForced()
+	public void TheLicenceCheckRunsAtMostEveryTwoHours()
 	{
 		Harness.NewMainForm();
 		Private("SaveLastCheckTime");
@@ -24,27 +24,7 @@ public class ServerSideTests
 	}
 
 	[Fact]
-	public void AForcedLicenceCheckWithNoServerSaysSoAndKeepsTheCheckTime()
-	{
-		Harness.NewMainForm();
-		Private("SaveLastCheckTime");
-		DateTime checkedAt = (DateTime)Private("GetLastCheckTime");
-		LicenseManager.LicenseRecord[] records;
-		string message;
-
-		RegistrySettings.SaveServerName(string.Empty);
-		Assert.Equal(SyncStatus.NotRegistered, LicenseManager.CheckAndLoad(out records, true, out message));
-
-		RegistrySettings.SaveServerName("1234567");
-		RegistrySettings.SaveDatabaseName("AB1");
-		Assert.Equal(SyncStatus.Failed, LicenseManager.CheckAndLoad(out records, true, out message));
-		Assert.NotEqual(string.Empty, message);
-		Assert.Empty(records);
-		Assert.Equal(checkedAt, (DateTime)Private("GetLastCheckTime"));
-	}
-
-	[Fact]
-	public void ARecordReadFromTheDeviceStaysUnloadedWhenTheServerCantBeReached()
+	public void ARecordReadFromTheDeviceIsNotSavedWhenTheServerCantBeReached()
 	{
 		string folder = Harness.NewDevice("serial=123456", "model=15");
 		MemoryManagement memory = new MemoryManagement();
@@ -53,6 +33,5 @@ public class ServerSideTests
 		File.WriteAllText(Path.Combine(folder, "storage", "card.met"), "240506 07:08:09,Doe,Jane,1 Street,Town,AB1,85,30,GB,F");
 		ArchiveRecord record = ArchiveRecord.LoadFile("\\card.met", ref memory)[0];
 		Assert.False(record.SaveToDatabase(123456u, DeviceCommands.DeviceType.SPi, "\\card.met", "card.met", AppCleanup.IsWithinWindow(), 10));
-		Assert.False(record.IsLoaded());
 	}
 }

@@ -3,7 +3,7 @@ using Xunit;
 public class SettingsTests
 {
 	[Fact]
-	public void TimeoutIsKeptAndAMissingOneReadsAsTheSavedDefault()
+	public void TheTimeoutIsKeptInTheRegistry()
 	{
 		Harness.NewMainForm();
 		RegistrySettings.SaveTimeout(900);

@@ -44,9 +44,13 @@ internal static class Harness
 		return Current(form);
 	}
 
+	/// <summary>
+	/// The screen the main window shows. Until the first navigation MainForm's CurrentControl is
+	/// the blank screen it adds behind the first one, so this looks at what is placed.
+	/// </summary>
 	public static BaseForm Current(MainForm form)
 	{
-		return Get<BaseForm>(form, "CurrentControl");
+		return form.Controls.OfType<BaseForm>().First(screen => screen.GetType() != typeof(BaseForm));
 	}
 
 	public static T Get<T>(object target, string field)

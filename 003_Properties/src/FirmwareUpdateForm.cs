@@ -218,7 +218,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 	{
 		if (bytesTotal > 0)
 		{
-			this.progressBar.Value = (int)((long)bytesWritten * 100 / bytesTotal);
+			this.progressBar.Value = (int)Math.Min(100L, (long)bytesWritten * 100 / bytesTotal);
 		}
 		AppCleanup.ByteUnit unit = AppCleanup.IsWithinWindow(bytesTotal);
 		this.bytesLabel.Text = AppCleanup.IsWithinWindow((long)bytesWritten, unit, false) + StringTable.LookupString(1125040427) + AppCleanup.IsWithinWindow(bytesTotal, unit, true);

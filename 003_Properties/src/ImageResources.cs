@@ -22,17 +22,6 @@ public static class ImageResources {
         return resourceManager;
     }
     
-    /// <summary>
-    ///   Returns the culture used for every lookup of this class (null: the thread's UI culture).
-    /// </summary>
-    public static		global::System.Globalization.CultureInfo GetCulture() {
-        return resourceCulture;
-    }
-    
-    public static		void SetCulture(global::System.Globalization.CultureInfo culture) {
-        resourceCulture = culture;
-    }
-    
     public static		System.Drawing.Bitmap GetBitmap01() {
         object obj = GetResourceManager().GetObject("Bitmap01", resourceCulture);
         return ((System.Drawing.Bitmap)(obj));

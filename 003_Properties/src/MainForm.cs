@@ -95,7 +95,6 @@ public sealed class MainForm : System.Windows.Forms.Form
         memory = new SPiComms.MemoryManagement();
         memory.SetLanguage(cultureInfo);
         dateConfigurationList = new List<DataFile>();
-        ShowDefaultControl();
 
         if (!checkip())
         {
@@ -110,6 +109,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         debugMode = RegistrySettings.IsAutoStartEnabled();
         trialMode = RegistrySettings.IsLoggingEnabled();
         demoMode = RegistrySettings.IsDebugModeEnabled();
+        ShowDefaultControl();
         UpdateTitle();
 
         // Protection against already in use Serial Port
