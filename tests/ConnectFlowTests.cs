@@ -58,23 +58,28 @@ public class ConnectFlowTests
 		MainForm.trialMode = true;
 		try
 		{
-			BaseForm message = Harness.Draw(form, Context.ConnectMessage);
-			Harness.Click(message, "nextButton_Click");
-			Assert.IsType<DeviceConnectForm2>(Harness.Current(form));
-			// Sync, token update and check need neither server nor device in trial mode.
-			WaitForScreen<ConfigurationForm>(form);
+			using (Dialogs dialogs = new Dialogs())
+			{
+				BaseForm message = Harness.Draw(form, Context.ConnectMessage);
+				Harness.Click(message, "nextButton_Click");
+				Assert.IsType<DeviceConnectForm2>(Harness.Current(form));
+				// Sync and check need neither server nor device in trial mode; the token step
+				// finds no device connected, so no token support, says so and goes on.
+				WaitForScreen<ConfigurationForm>(form);
+				Assert.Equal(new[] { "1125041112" }, dialogs.Titles);
+			}
 		}
 		finally
 		{
 			MainForm.trialMode = false;
 		}
 		// Trial mode's fixed device: serial 12345, firmware 1.90, the first allowed type (15),
-		// model 0 from the resources, and its item at version 19.3.
+		// model 18 from the resources, and its item at version 19.3.
 		Assert.Equal(12345u, Harness.Get<uint>(form, "configDiagKeyCode"));
 		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "configDiagJobNo"));
 		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "configDiagItemNo"));
 		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "configDiagConnectionType"));
-		Assert.Equal(0, Harness.Get<int>(form, "configDiagPortSpeed"));
+		Assert.Equal(18, Harness.Get<int>(form, "configDiagPortSpeed"));
 		RecordHeader item = Harness.Get<RecordHeader[]>(form, "windowingConfigurationTestPostDataList").Single();
 		Assert.Equal(Harness.Get<string>(form, "configDiagCommID"), item.Name);
 		Assert.Equal(19, item.Major);
@@ -94,7 +99,7 @@ public class ConnectFlowTests
 		try
 		{
 			Assert.IsType<SyncProgressForm>(Harness.Draw(form, Context.SyncProgress));
-			WaitForScreen<ConfigurationForm>(form);
+			WaitForScreen<TokenUpdateForm>(form);
 		}
 		finally
 		{
@@ -107,6 +112,27 @@ public class ConnectFlowTests
 		Assert.Empty(Harness.Get<ProfileSettings[]>(form, "saveConfigurationSettings"));
 		// No device item was read at connect here, so the item is one to update.
 		Assert.Equal(new[] { item }, Harness.Get<RecordHeader[]>(form, "OptionSelectDigital"));
+	}
+
+	[Fact]
+	public void TheTokenStepReadsTheDevicesTokensAndReportsTheServersFailureWithoutWritingToTheDevice()
+	{
+		string folder = Harness.NewDevice("serial=123456", "model=18", "tokens=5", "token_data=77");
+		string settings = File.ReadAllText(Path.Combine(folder, "device.ini"));
+		MainForm form = Harness.NewMainForm();
+		Connect(form);
+		Harness.Set(form, "configDiagPortSpeed", 18);
+		Harness.Set(form, "configDiagKeyCode", 123456u);
+		using (Dialogs dialogs = new Dialogs())
+		{
+			BaseForm screen = Harness.Draw(form, Context.TokenUpdate);
+			WaitForScreen<ConfigurationForm>(form);
+			Assert.Equal((byte)5, Harness.Get<byte>(screen, "currentTokens"));
+			Assert.Equal("1125029361", Harness.Get<Label>(screen, "statusLabel").Text);
+			// The server can't be reached (its connection can't be built): code 6 and its text.
+			Assert.Equal("1125030335" + "6" + "1125030915" + "1125030900", dialogs.Messages.First());
+		}
+		Assert.Equal(settings, File.ReadAllText(Path.Combine(folder, "device.ini")));
 	}
 
 	[Fact]

@@ -63,6 +63,18 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void AtTheStartYesToTheQuestionAboutAPortInUseResetsItSoTheNextStartDoesNotAsk()
+	{
+		Harness.NewDevice("serial=123456", "model=15", "port_in_use=1");
+		using (Dialogs dialogs = new Dialogs(DialogResult.Yes))
+		{
+			Harness.NewMainForm();
+			Harness.NewMainForm();
+			Assert.Equal(new[] { "1125027143" }, dialogs.Titles);
+		}
+	}
+
+	[Fact]
 	public void EachHomeEntryOpensTheScreenItsCaptionNames()
 	{
 		MainForm form = Harness.NewMainForm();

@@ -41,9 +41,13 @@ namespace SPiComms
 
         #region Library-wide (static)
 
-        // Nothing to do: there is no registry state of the library here, so nothing is cleared.
+        // Clears the library's record of a serial port in use (device.ini's port_in_use=), which
+        // isSerialPortInUse reads.
         public static void RegistryDelete()
         {
+            Dictionary<string, string> changes = new Dictionary<string, string>();
+            changes["port_in_use"] = null;
+            DeviceFolder.Write(DeviceFolder.SettingsFile, changes, true);
         }
 
         // True only when the device is present and device.ini says port_in_use=1.
