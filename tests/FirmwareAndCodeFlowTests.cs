@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
@@ -150,15 +154,70 @@ public class FirmwareAndCodeFlowTests
 		Assert.Contains("1125053529: JANE@HOST", lines);
 		Assert.Contains("Serial number: 123456", lines);
 		Assert.Contains("Revision: REV B", lines);
+	}
 
-		// No printer is installed here: the print preview's document can't be made, and the
-		// screen shows why.
-		using (Dialogs dialogs = new Dialogs())
+	[Fact]
+	public void TheReportsPrintPreviewPagesALongBodyWithTheHeaderAndTheFooterOnEachPage()
+	{
+		MainForm form = Harness.NewMainForm();
+		BaseForm report = Harness.Draw(form, Context.Report);
+		HeaderFooterPrintDocument document = null;
+		using (Timer timer = new Timer())
 		{
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (PrintPreviewDialog preview in Application.OpenForms.OfType<PrintPreviewDialog>().Where(d => d.Visible).ToList())
+				{
+					document = (HeaderFooterPrintDocument)preview.Document;
+					preview.Close();
+				}
+			};
+			timer.Start();
 			Harness.Click(report, "printButton_Click");
-			Assert.Equal(new[] { "Print" }, dialogs.Titles);
 		}
-		Assert.Same(report, Harness.Current(form));
+		Assert.NotNull(document);
+
+		// Ten copies of the report make the body; an item that doesn't fit goes to the next page.
+		const int copies = 10;
+		for (int i = 1; i < copies; i++)
+		{
+			document.AddItem((IVisitor)report);
+		}
+		PreviewPrintController controller = new PreviewPrintController();
+		document.PrintController = controller;
+		document.Print();
+		PreviewPageInfo[] pages = controller.GetPreviewPageInfo();
+
+		Rectangle margins = new Rectangle(75, 75, pages[0].PhysicalSize.Width - 150, pages[0].PhysicalSize.Height - 150);
+		float line = document.bodyFont.GetHeight(Graphics.FromImage(pages[0].Image));
+		// Header and footer: a line of text and a 5-unit rule each.
+		float band = line + 5;
+		float item = Harness.Get<List<string>>(report, "lines").Count * line;
+		int perPage = (int)((margins.Height - 2 * band) / item);
+		Assert.InRange(perPage, 1, copies - 1);
+		Assert.Equal((copies + perPage - 1) / perPage, pages.Length);
+		foreach (PreviewPageInfo page in pages)
+		{
+			Bitmap image = (Bitmap)page.Image;
+			Assert.True(Inked(image, margins.Left, margins.Right, margins.Top, (int)(margins.Top + band)), "no header");
+			Assert.True(Inked(image, margins.Left, margins.Right, (int)(margins.Bottom - band), margins.Bottom), "no footer");
+		}
+	}
+
+	private static bool Inked(Bitmap image, int left, int right, int top, int bottom)
+	{
+		for (int y = top; y < bottom; y++)
+		{
+			for (int x = left; x < right; x++)
+			{
+				if (image.GetPixel(x, y).GetBrightness() < 0.5f)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
 	}
 
 	[Fact]
