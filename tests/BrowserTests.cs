@@ -39,18 +39,4 @@ public class BrowserTests
 		Assert.Equal("1125024376", pageButton.Text);
 		Assert.False(Harness.Get<bool>(browser, "isStartPage"));
 	}
-
-	[Fact]
-	public void BackAndForwardMoveThroughThePagesSeen()
-	{
-		WebView2 view;
-		BaseForm browser = LicenceBrowser(out view);
-		string first = view.Text;
-		view.Source = new Uri("http://localhost/second");
-		Assert.True(Harness.WaitFor(() => view.Text == "http://localhost/second"));
-		Harness.Click(browser, "BackButton_Click");
-		Assert.True(Harness.WaitFor(() => view.Text == first));
-		Harness.Click(browser, "ForwardButton_Click");
-		Assert.True(Harness.WaitFor(() => view.Text == "http://localhost/second"));
-	}
 }

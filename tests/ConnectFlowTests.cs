@@ -61,7 +61,7 @@ public class ConnectFlowTests
 			using (Dialogs dialogs = new Dialogs())
 			{
 				BaseForm message = Harness.Draw(form, Context.ConnectMessage);
-				Harness.Click(message, "nextButton_Click");
+				Harness.Click(message, "nextButton");
 				Assert.IsType<DeviceConnectForm2>(Harness.Current(form));
 				// Sync and check need neither server nor device in trial mode; the token step
 				// finds no device connected, so no token support, says so and goes on.
@@ -153,20 +153,20 @@ public class ConnectFlowTests
 
 		BaseForm upgrade = Harness.Draw(form, Context.UpgradeStart);
 		Assert.IsType<UpgradeOptionsForm>(upgrade);
-		Harness.Click(upgrade, "upgradeButton_Click");
+		Harness.Click(upgrade, "upgradeButton");
 		BaseForm result = WaitForScreen<ResultForm>(form);
 		// Only the item the device lacks is written, and only the configured group is on.
 		Assert.Equal(VersionRecord("NEWITEM", 20, 1), File.ReadAllBytes(versionFile));
 		Assert.Contains("groups=5", File.ReadAllLines(Path.Combine(folder, "device.ini")));
-		Harness.Click(result, "panelButtonRight_Click");
+		Harness.Click(result, "panelButtonRight");
 		WaitForScreen<StatusForm>(form);
 
 		// Reprogramming writes every item again, the unchanged one last, and is confirmed.
 		Connect(form);
-		Harness.Click(Harness.Draw(form, Context.UpgradeStart), "reprogramButton_Click");
+		Harness.Click(Harness.Draw(form, Context.UpgradeStart), "reprogramButton");
 		BaseForm confirmation = WaitForScreen<ConfirmationForm>(form);
 		Assert.Equal(VersionRecord("OLDITEM", 19, 3), File.ReadAllBytes(versionFile));
-		Harness.Click(confirmation, "panelButtonRight_Click");
+		Harness.Click(confirmation, "panelButtonRight");
 		Assert.Equal(Context.ConnectMessage, WaitForScreen<MessageForm>(form).GetCurrentContext());
 	}
 
@@ -186,17 +186,17 @@ public class ConnectFlowTests
 		Harness.Set(form, "windowingConfigurationTestPostDataList", new[] { Item("device", "ONDEVICE", 1, 2) });
 
 		// The item list shows the device's items and comes back to the configuration.
-		Harness.Click(Harness.Draw(form, Context.Configuration), "itemsButton_Click");
+		Harness.Click(Harness.Draw(form, Context.Configuration), "itemsButton");
 		ListView items = Harness.Get<ListView>(WaitForScreen<ItemListForm>(form), "itemList");
 		Assert.Equal(new[] { "device", "ONDEVICE", "1.2" }, items.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
-		Harness.Click(Harness.Current(form), "okButton_Click");
+		Harness.Click(Harness.Current(form), "okButton");
 
 		BaseForm configuration = WaitForScreen<ConfigurationForm>(form);
 		Harness.Get<CheckBox>(configuration, "firmwareCheckBox").Checked = true;
 		Assert.True(firmware.IsEnabled());
-		Harness.Click(configuration, "nextButton_Click");
-		Harness.Click(WaitForScreen<ReadmeForm>(form), "OnCloseClick");
-		Harness.Click(WaitForScreen<UpgradeOptionsForm>(form), "upgradeButton_Click");
+		Harness.Click(configuration, "nextButton");
+		Harness.Click(WaitForScreen<ReadmeForm>(form), "closeButton");
+		Harness.Click(WaitForScreen<UpgradeOptionsForm>(form), "upgradeButton");
 		WaitForScreen<NoticeForm>(form);
 		Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(folder, "firmware.bin")));
 		Assert.Contains("firmware_major=2", File.ReadAllLines(Path.Combine(folder, "device.ini")));
@@ -230,7 +230,7 @@ public class ConnectFlowTests
 			Assert.Equal("Device not found", dialogs.Titles.Last());
 
 			Harness.Set(form, "OptionSelectDigital", new[] { Item("device", "NEWITEM", 20, 1) });
-			Harness.Click(Harness.Draw(form, Context.UpgradeStart), "upgradeButton_Click");
+			Harness.Click(Harness.Draw(form, Context.UpgradeStart), "upgradeButton");
 			WaitForScreen<StatusForm>(form);
 			Assert.Equal("Upgrade failed", dialogs.Titles.Last());
 		}

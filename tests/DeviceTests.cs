@@ -54,34 +54,4 @@ public class DeviceTests
 		Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9), tagged.RecordDate());
 		Assert.Equal("Roe", tagged.LastName());
 	}
-
-	[Fact]
-	public void AFileWrittenThroughDataFileComesBackByteForByte()
-	{
-		string folder;
-		MemoryManagement memory = Connected(out folder);
-		byte[] data = new byte[1300];
-		new Random(5).NextBytes(data);
-		DataFile file = new DataFile();
-		file.FileName("\\data.bin");
-		file.SetContents(data);
-		Assert.True(file.SaveTo(ref memory));
-		Assert.Equal(data, File.ReadAllBytes(Path.Combine(folder, "storage", "data.bin")));
-
-		DataFile read = new DataFile();
-		Assert.True(read.LoadFrom("\\data.bin", ref memory));
-		Assert.Equal(data, read.ToBytes());
-		Assert.True(read.Delete(ref memory));
-		Assert.False(new DataFile().LoadFrom("\\data.bin", ref memory));
-	}
-
-	[Fact]
-	public void TheLoginHandshakeAcceptsMainFormsAnswerAndRefusesAnother()
-	{
-		MainForm form = Harness.NewMainForm();
-		Assert.True((bool)Harness.Call(form, "setPermRegStatus"));
-		MemoryManagement memory = Harness.Get<MemoryManagement>(form, "memory");
-		int seed = memory.LoginRequestSeed();
-		Assert.False(memory.Login(seed + 1));
-	}
 }

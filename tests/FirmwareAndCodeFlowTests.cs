@@ -93,6 +93,43 @@ public class FirmwareAndCodeFlowTests
 	}
 
 	[Fact]
+	public void TheDataDownloadReadsTheDevicesTowbarTokensAndReportsTheServersFailureThenGoesHome()
+	{
+		string device = Harness.NewDevice("serial=123456", "model=15", "towbar_tokens=3");
+		string settings = File.ReadAllText(Path.Combine(device, "device.ini"));
+		MainForm form = ConnectedMainForm();
+		Harness.Set(form, "configDiagPortSpeed", 15);
+		using (Dialogs dialogs = new Dialogs())
+		{
+			BaseForm screen = Harness.Draw(form, Context.DataDownload);
+			Assert.True(Harness.WaitFor(() => Harness.Current(form) is StatusForm));
+			Assert.Equal((byte)3, Harness.Get<byte>(screen, "currentTokens"));
+			// The server can't be reached (its connection can't be built): code 6 and its text.
+			Assert.Equal(new[] { "1125030335" + "6" + "1125030915" + "1125030900" }, dialogs.Messages);
+		}
+		Assert.Equal(settings, File.ReadAllText(Path.Combine(device, "device.ini")));
+	}
+
+	[Fact]
+	public void TheJobLogListsTheDevicesPendingAndStoredFilesAndReportsThatThePendingOneWasNotSent()
+	{
+		string device = Harness.NewDevice("serial=123456", "model=17");
+		File.WriteAllText(Path.Combine(device, "storage", "JOB1.TXT"), "job");
+		File.WriteAllText(Path.Combine(device, "storage", "DONE.TXT"), "done");
+		File.WriteAllLines(Path.Combine(device, "attributes.ini"), new[] { "JOB1.TXT=128", "DONE.TXT=64" });
+		MainForm form = ConnectedMainForm();
+		BaseForm screen = Harness.Draw(form, Context.JobLog);
+		RichTextBox log = Harness.Get<RichTextBox>(screen, "txtLog");
+		Assert.True(Harness.WaitFor(() => log.Text.Contains("DONE.TXT")));
+		// Start, files read, the pending file and its error (no server), the stored files: no
+		// closing success line.
+		Assert.Equal(new[] { "1125006585", "1125006556", "JOB1.TXT", "1125006490", "1125005938", "DONE.TXT", "" }, log.Lines);
+		Assert.True(File.Exists(Path.Combine(device, "storage", "JOB1.TXT")));
+		Harness.Click(screen, "lblOk");
+		Assert.IsType<StatusForm>(Harness.Current(form));
+	}
+
+	[Fact]
 	public void TheEnteredCodeReachesTheDeviceAsScreenDataEncipheredForItsSerial()
 	{
 		string device = Harness.NewDevice("serial=305419896", "model=17");
@@ -117,7 +154,7 @@ public class FirmwareAndCodeFlowTests
 		}
 		Assert.Equal("000000000001", code.ToString());
 
-		Harness.Click(screen, "nextButton_Click");
+		Harness.Click(screen, "nextButton");
 		Assert.IsType<StatusForm>(Harness.Current(form));
 	}
 
@@ -130,7 +167,7 @@ public class FirmwareAndCodeFlowTests
 		Harness.Get<TextBox>(registration, "lastNameTextBox").Text = "DOE";
 		using (Dialogs dialogs = new Dialogs())
 		{
-			Harness.Click(registration, "OnSubmitClick");
+			Harness.Click(registration, "submitButton");
 			Assert.Equal(new[] { "1125053230" }, dialogs.Titles);
 		}
 		Assert.Same(registration, Harness.Current(form));
@@ -174,7 +211,7 @@ public class FirmwareAndCodeFlowTests
 				}
 			};
 			timer.Start();
-			Harness.Click(report, "printButton_Click");
+			Harness.Click(report, "printButton");
 		}
 		Assert.NotNull(document);
 
@@ -227,7 +264,7 @@ public class FirmwareAndCodeFlowTests
 		BaseForm report = Harness.Draw(form, Context.Report);
 		using (Dialogs dialogs = new Dialogs())
 		{
-			Harness.Click(report, "nextButton_Click");
+			Harness.Click(report, "nextButton");
 			Assert.Equal(new[] { "The registration could not be sent. Try again later." }, dialogs.Messages);
 		}
 		Assert.IsType<StatusForm>(Harness.Current(form));

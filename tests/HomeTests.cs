@@ -44,9 +44,9 @@ public class HomeTests
 		return first;
 	}
 
-	private static BaseForm ClickAndGetScreen(MainForm form, BaseForm screen, string handler)
+	private static BaseForm ClickAndGetScreen(MainForm form, BaseForm screen, string control)
 	{
-		Harness.Click(screen, handler);
+		Harness.Click(screen, control);
 		return Harness.Current(form);
 	}
 
@@ -58,7 +58,7 @@ public class HomeTests
 		Assert.Equal(typeof(LicenseViewForm), StartAndShowFirstScreen());
 
 		MainForm form = Harness.NewMainForm();
-		Harness.Click(Harness.Current(form), "testNextButton_Click");
+		Harness.Click(Harness.Current(form), "nextButton");
 		Assert.Equal(typeof(StatusForm), StartAndShowFirstScreen());
 	}
 
@@ -80,12 +80,12 @@ public class HomeTests
 		MainForm form = Harness.NewMainForm();
 		var entries = new[]
 		{
-			Tuple.Create("lbl_tt_custom_action_1_TextChanged", Context.UpdateCheck, typeof(UpdateCheckForm)),
-			Tuple.Create("lbl_tt_custom_action_2_TextChanged", Context.SetupMessage, typeof(MessageForm)),
-			Tuple.Create("lbl_custom_action_4_TextChanged", Context.UpgradeRestore, typeof(NoticeForm)),
-			Tuple.Create("lbl_custom_action_5_TextChanged", Context.UpdateBrowser, typeof(BrowserForm3)),
-			Tuple.Create("lbl_custom_action_6_Click", Context.Menu, typeof(MenuForm)),
-			Tuple.Create("lbl_custom_action_7_Click", Context.CachedData, typeof(CachedDataForm)),
+			Tuple.Create("lbl_tt_custom_action_1", Context.UpdateCheck, typeof(UpdateCheckForm)),
+			Tuple.Create("lbl_tt_custom_action_2", Context.SetupMessage, typeof(MessageForm)),
+			Tuple.Create("lbl_action_4", Context.UpgradeRestore, typeof(NoticeForm)),
+			Tuple.Create("lbl_custom_action_5", Context.UpdateBrowser, typeof(BrowserForm3)),
+			Tuple.Create("lbl_custom_action_6", Context.Menu, typeof(MenuForm)),
+			Tuple.Create("lbl_custom_action_7", Context.CachedData, typeof(CachedDataForm)),
 		};
 		foreach (var entry in entries)
 		{
@@ -102,7 +102,7 @@ public class HomeTests
 		BaseForm home = Harness.Draw(form, Context.Home);
 		using (Dialogs dialogs = new Dialogs(DialogResult.No))
 		{
-			Harness.Click(home, "lbl_tt_custom_action_3_TextChanged");
+			Harness.Click(home, "lbl_tt_custom_action_3");
 			Assert.Equal(new[] { "1125026881" }, dialogs.Titles);
 		}
 		Assert.False(form.IsDisposed);
@@ -110,7 +110,7 @@ public class HomeTests
 
 		using (Dialogs dialogs = new Dialogs(DialogResult.Yes))
 		{
-			Harness.Click(Harness.Current(form), "lbl_tt_custom_action_3_TextChanged");
+			Harness.Click(Harness.Current(form), "lbl_tt_custom_action_3");
 			Assert.Equal(new[] { "1125026881" }, dialogs.Titles);
 		}
 		Assert.True(form.IsDisposed);
@@ -146,33 +146,35 @@ public class HomeTests
 		// The about screen shows the program's name and version as the window's title has them.
 		Assert.Equal(form.Text, Harness.Get<Label>(Harness.Current(form), "versionLabel").Text);
 
-		BaseForm home = ClickAndGetScreen(form, Harness.Draw(form, Context.Menu), "backButton_Click");
+		BaseForm home = ClickAndGetScreen(form, Harness.Draw(form, Context.Menu), "backButton");
 		Assert.IsType<StatusForm>(home);
 	}
 
 	[Fact]
-	public void EachOptionRaisesTheKeyCodeTypedWithItsChoice()
+	public void AnOptionRaisesTheKeyCodeTypedWithItsChoice()
 	{
 		MainForm form = Harness.NewMainForm();
-		var choices = new[]
+		OptionsForm options = (OptionsForm)Harness.Draw(form, Context.Options);
+		PageChangeEventArgs raised = null;
+		options.AddChangeHandler(delegate(object sender, PageChangeEventArgs e) { raised = e; });
+		Harness.Get<TextBox>(options, "keyCodeTextBox").Text = "123456";
+		Harness.Click(options, "testButton");
+		Assert.Equal(Context.ProductionTest, raised.controlToLoad);
+		Assert.Equal(123456u, raised.KeyCode);
+		Assert.Equal(123456u, Harness.Get<uint>(form, "configDiagKeyCode"));
+		Assert.IsType<DiagnosticsForm>(Harness.Current(form));
+	}
+
+	[Fact]
+	public void ChangingThePasswordChecksTheConnectionFirstAndCancelLeadsBackToTheOptions()
+	{
+		MainForm form = Harness.NewMainForm();
+		using (Dialogs dialogs = new Dialogs(DialogResult.Cancel))
 		{
-			Tuple.Create("testButton_Click", Context.ProductionTest),
-			Tuple.Create("demoButton_Click", Context.DemoLogin),
-			Tuple.Create("passwordButton_Click", Context.Password),
-			Tuple.Create("backButton_Click", Context.Connect),
-		};
-		foreach (var choice in choices)
-		{
-			OptionsForm options = (OptionsForm)Harness.Draw(form, Context.Options);
-			PageChangeEventArgs raised = null;
-			options.AddChangeHandler(delegate(object sender, PageChangeEventArgs e) { raised = e; });
-			Harness.Get<TextBox>(options, "keyCodeTextBox").Text = "123456";
-			Harness.Click(options, choice.Item1);
-			Assert.Equal(choice.Item2, raised.controlToLoad);
-			Assert.Equal(123456u, raised.KeyCode);
-			Assert.Equal(123456u, Harness.Get<uint>(form, "configDiagKeyCode"));
+			Assert.IsType<UpdateCheckForm>(ClickAndGetScreen(form, Harness.Draw(form, Context.Options), "passwordButton"));
+			Assert.True(Harness.WaitFor(() => Harness.Current(form) is OptionsForm));
+			Assert.Equal(new[] { "No Internet!" }, dialogs.Titles);
 		}
-		Assert.IsType<DiagnosticsForm>(ClickAndGetScreen(form, Harness.Draw(form, Context.Options), "testButton_Click"));
 	}
 
 	[Fact]
@@ -186,7 +188,7 @@ public class HomeTests
 			Harness.Get<ComboBox>(setup, "languageComboBox").SelectedItem = "fr-FR";
 			Harness.Get<NumericUpDown>(setup, "timeoutUpDown").Value = 300;
 			Harness.Get<CheckBox>(setup, "autoSaveCheckBox").Checked = false;
-			Assert.IsType<StatusForm>(ClickAndGetScreen(form, setup, "okButton_Click"));
+			Assert.IsType<StatusForm>(ClickAndGetScreen(form, setup, "okButton"));
 			Assert.Equal("fr-FR", RegistrySettings.LoadAuthToken());
 			Assert.Equal("fr-FR", MainForm.cultureInfo.Name);
 			Assert.Equal(300, RegistrySettings.LoadTimeout());

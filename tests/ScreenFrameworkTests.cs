@@ -14,7 +14,7 @@ public class ScreenFrameworkTests
 		Harness.Get<TextBox>(login, "txtUserName").Text = "someone";
 		using (Dialogs dialogs = new Dialogs())
 		{
-			Harness.Click(login, "btnOk_Click");
+			Harness.Click(login, "btnOk");
 			Assert.Equal(new[] { "1125045035" }, dialogs.Titles);
 		}
 		Assert.Same(login, Harness.Current(form));
@@ -22,7 +22,7 @@ public class ScreenFrameworkTests
 		// The e-mail must hold both hidden separators, which are their ids' text here.
 		Harness.Get<TextBox>(login, "txtServer").Text = "1234567";
 		Harness.Get<TextBox>(login, "txtUserName").Text = "name1125050922host1125033602";
-		Harness.Click(login, "btnOk_Click");
+		Harness.Click(login, "btnOk");
 		BaseForm next = Harness.Current(form);
 		Assert.IsType<MessageForm>(next);
 		Assert.Equal(Context.ConnectMessage, next.GetCurrentContext());
@@ -35,7 +35,7 @@ public class ScreenFrameworkTests
 	{
 		MainForm form = Harness.NewMainForm();
 		BaseForm login = Harness.Draw(form, Context.Login);
-		Harness.Click(login, "btnCancel_Click");
+		Harness.Click(login, "btnCancel");
 		Assert.IsType<StatusForm>(Harness.Current(form));
 	}
 
@@ -56,7 +56,7 @@ public class ScreenFrameworkTests
 		// Over eleven zeros the check stays 0, and the hidden alphabet's first character is '1'.
 		Harness.Get<TextBox>(entry, "codeTextBox3").Text = "0001";
 		Assert.True(ok.Enabled);
-		Harness.Click(entry, "okButton_Click");
+		Harness.Click(entry, "okButton");
 		Assert.IsType<MessageForm>(Harness.Current(form));
 		Assert.Equal(Context.CodeMessage, Harness.Current(form).GetCurrentContext());
 		Assert.Equal("000000000001", Harness.Get<string>(form, "configDiagScreenName"));

@@ -70,9 +70,12 @@ internal static class Harness
 		return info.Invoke(target, args);
 	}
 
-	public static void Click(object screen, string handler)
+	/// <summary>
+	/// Clicks the screen's control through its Click event, so the designer's wiring is tested too.
+	/// </summary>
+	public static void Click(object screen, string control)
 	{
-		Call(screen, handler, null, EventArgs.Empty);
+		Call(Get<Control>(screen, control), "OnClick", EventArgs.Empty);
 	}
 
 	/// <summary>
