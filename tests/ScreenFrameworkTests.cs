@@ -52,10 +52,10 @@ public class ScreenFrameworkTests
 			Harness.Get<TextBox>(entry, "codeTextBox3").Text = "0000";
 			Assert.False(ok.Enabled);
 			Assert.Equal(new[] { "1125005178" }, dialogs.Titles);
+			// Over eleven zeros the check stays 0, and the hidden alphabet's first character is '1'.
+			Harness.Get<TextBox>(entry, "codeTextBox3").Text = "0001";
+			Assert.True(ok.Enabled);
 		}
-		// Over eleven zeros the check stays 0, and the hidden alphabet's first character is '1'.
-		Harness.Get<TextBox>(entry, "codeTextBox3").Text = "0001";
-		Assert.True(ok.Enabled);
 		Harness.Click(entry, "okButton");
 		Assert.IsType<MessageForm>(Harness.Current(form));
 		Assert.Equal(Context.CodeMessage, Harness.Current(form).GetCurrentContext());
