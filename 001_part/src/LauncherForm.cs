@@ -66,19 +66,26 @@ public sealed class LauncherForm : System.Windows.Forms.Form {
             }
             string appDirectory, setupDirectory;
             if (arguments[0] == StringDecryptor.DecodeString(-633413082)) {
-                // A single failure, such as access being denied or a process already gone, ends
-                // the whole loop. Processes after it are not checked.
+                // A failure on one process, such as access being denied or a process already
+                // gone, skips that process; the processes after it are still checked.
                 try {
                     string processName;
                     foreach (System.Diagnostics.Process runningProcess in System.Diagnostics.Process.GetProcesses())
                     {
-                        processName = runningProcess.ProcessName;
-                        // ToLower and CompareTo both use the current culture, so the stored names
-                        // only match if they are already lower case.
-                        processName = processName.ToLower();
-                        if (processName.CompareTo(this.mainProcessName) == 0 || processName.CompareTo(this.variantProcessName) == 0)
+                        try
                         {
-                            runningProcess.Kill();
+                            processName = runningProcess.ProcessName;
+                            // ToLowerInvariant lowers a capital I to i in every culture; CompareTo
+                            // uses the current culture, so the stored names only match if they are
+                            // already lower case.
+                            processName = processName.ToLowerInvariant();
+                            if (processName.CompareTo(this.mainProcessName) == 0 || processName.CompareTo(this.variantProcessName) == 0)
+                            {
+                                runningProcess.Kill();
+                            }
+                        }
+                        catch
+                        {
                         }
                     }
                 }
