@@ -291,7 +291,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new LoginForm(newControlToLoad, Context.CodeEntry, Context.Connect);
                 break;
             case Context.CodeInfo:
-                CurrentControl = new InfoForm(newControlToLoad, Context.FirmwareLogin, Context.Connect);
+                CurrentControl = new InfoForm(newControlToLoad, Context.CodeLogin, Context.Connect);
                 break;
             case Context.CodeEntry:
                 CurrentControl = new CodeEntryForm(newControlToLoad, Context.CodeMessage, Context.Connect);
@@ -738,6 +738,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         {
             HatchBrush hb = new HatchBrush(HatchStyle.Percent50, Color.Black, Color.Transparent);
             e.Graphics.FillRectangle(hb, 0, 0, this.Width, this.Height);
+            hb.Dispose();
         }
     }
     #endregion
