@@ -682,7 +682,10 @@ public sealed class RegistrationForm : BaseForm
         }
         else
         {
-            this.customCategoryText = this.customCategoryTextBox.Text;
+            if (this.customCategoryTextBox.Enabled)
+            {
+                this.customCategoryText = this.customCategoryTextBox.Text;
+            }
             this.customCategoryTextBox.Text = string.Empty;
             this.customCategoryTextBox.Enabled = false;
         }
