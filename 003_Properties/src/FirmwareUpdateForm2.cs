@@ -182,6 +182,12 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 			{
 				components.Dispose();
 			}
+			HighlightedFontBig.Dispose();
+			HighlightedFontSmall.Dispose();
+			NormalFontSmall.Dispose();
+			NormalFontTiny.Dispose();
+			ExtraTinyFont.Dispose();
+			BlackBrush.Dispose();
 		}
 		
 		base.Dispose(disposing);
@@ -496,8 +502,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 				byte ucAttributeMask;
 				m_sCurrentDetailText = m_NewFilesToCopy[i].Created().ToShortDateString() + StringTable.LookupString(1125034190);
 				
-				if (m_NewFilesToCopy[i].IsReadOnly())
-					m_bIsReadOnlyFile = true;
+				m_bIsReadOnlyFile = m_NewFilesToCopy[i].IsReadOnly();
 				
 				this.Invoke(new MethodInvoker(SetInactiveStatusMessageToBigLabel));
 				m_StartTime = DateTime.Now;
