@@ -56,7 +56,7 @@ public sealed class HoverLabelControl : UserControl
     /// <summary>
     /// Raises the control's own Click, so subscribers also see clicks on the caption.
     /// </summary>
-    private void OnLabelClick(Object sender, EventArgs e) { try { OnClick(e); } catch { } }
+    private void OnLabelClick(Object sender, EventArgs e) { OnClick(e); }
 
     /// <summary>
     /// The label covers part of the control and raises its own enter and leave events, so both

@@ -89,6 +89,7 @@ public sealed class WelcomeControl : BaseForm
   public override void Initialise()
   {
     base.Initialise();
+    this.SetupLanguage();
   }
 
   /// <summary>
