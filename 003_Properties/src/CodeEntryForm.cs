@@ -201,6 +201,7 @@ public sealed class CodeEntryForm : BaseForm
     string text = Localizer.Localize(StringTable.LookupString(1125005087), MainForm.resourceManager, MainForm.cultureInfo);
     MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125005178), MainForm.resourceManager, MainForm.cultureInfo), text, MessageBoxButtons.OK);
     dialog.ShowDialog();
+    dialog.Dispose();
   }
 
   private bool ValidateCode(bool silent)

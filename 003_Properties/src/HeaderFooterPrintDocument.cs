@@ -59,11 +59,13 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 
 	public void ShowPrintPreview()
 	{
-		new PrintPreviewDialog
+		PrintPreviewDialog printPreviewDialog = new PrintPreviewDialog
 		{
 			Document = this,
 			Icon = LocalizedResources.GetIcon01()
-		}.ShowDialog();
+		};
+		printPreviewDialog.ShowDialog();
+		printPreviewDialog.Dispose();
 	}
 
 	protected override void OnBeginPrint(PrintEventArgs e)

@@ -420,6 +420,7 @@ public static class LocalizedResources {
             global::System.Drawing.FontConverter converter = new global::System.Drawing.FontConverter();
             try {
                 result = ((global::System.Drawing.Font)(converter.ConvertFromInvariantString(value)));
+                defaultFont.Dispose();
             } catch (global::System.NotSupportedException) {
                 result = defaultFont;
             }

@@ -61,6 +61,9 @@ public sealed class ReadmeForm : BaseForm {
         if (disposing && components != null) {
             components.Dispose();
         }
+        if (disposing) {
+            blackBrush.Dispose();
+        }
         base.Dispose(disposing);
     }
     private void InitializeComponent() {

@@ -16,5 +16,6 @@ public sealed class SeparatorItemPainter : ILayoutEngine
     {
         var pen = new Pen(sender.bodyBrush, 1F);
         g.DrawLine(pen, rect.Left, y+2.0f, rect.Right, y+2.0f);
+        pen.Dispose();
     }
 }
