@@ -236,6 +236,8 @@ public sealed class CachedDataForm : BaseForm
         }
         catch
         {
+            statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125025677), MainForm.resourceManager, MainForm.cultureInfo);
+            progressBar.Visible = false;
         }
     }
 
@@ -279,6 +281,7 @@ public sealed class CachedDataForm : BaseForm
         }
         catch (Exception)
         {
+            isReloading = false;
             EndWait();
             return false;
         }
@@ -619,6 +622,8 @@ public sealed class CachedDataForm : BaseForm
         }
         catch
         {
+            statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125025677), MainForm.resourceManager, MainForm.cultureInfo);
+            progressBar.Visible = false;
         }
     }
 
