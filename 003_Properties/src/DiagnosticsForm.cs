@@ -243,10 +243,12 @@ public sealed class DiagnosticsForm : BaseForm   // View
             outputTextBox.AppendText(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125040175), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125055108), outputMsg) + StringTable.LookupString(1125040708));
             outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040139), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
             outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125040234), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
-            // Only serialNumber is reset on a failed connect. deviceType, deviceFamily,
-            // accessToken and accessTokenRead are fields and keep whatever an earlier run left in
-            // them, and those values reach the audit call below.
+            // A failed connect also clears the device type and access token, so the audit call
+            // below does not record those of an earlier run.
             serialNumber = 0;
+            deviceType = DeviceCommands.DeviceType.NOT_SET;
+            accessToken = 0;
+            accessTokenRead = false;
             productIsFunctional = false;
         }
         else {
@@ -405,6 +407,9 @@ public sealed class DiagnosticsForm : BaseForm   // View
         catch (PingException) {
             return false;
         }
+        finally {
+            myPing.Dispose();
+        }
 
         // Any status other than Success, TimedOut included, counts as unreachable.
         if (reply.Status == IPStatus.Success) {
@@ -421,9 +426,10 @@ public sealed class DiagnosticsForm : BaseForm   // View
             // InterNetwork limits the probe to IPv4, so a name that resolves only to IPv6
             // addresses fails here. Only the outcome of the connect on port 1433 is reported;
             // nothing is sent.
-            System.Net.Sockets.Socket socket = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
-            socket.Connect(address, 1433);
-            socket.Disconnect(false);
+            using (System.Net.Sockets.Socket socket = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp)) {
+                socket.Connect(address, 1433);
+                socket.Disconnect(false);
+            }
         }
         catch (Exception ex) {
             exceptionMessage = ex.Message;
@@ -459,6 +465,9 @@ public sealed class DiagnosticsForm : BaseForm   // View
         }
         catch (WebException) {
             // no-op
+        }
+        finally {
+            client.Dispose();
         }
 
         global_ip = System.Net.IPAddress.None;
