@@ -90,11 +90,11 @@ public static partial class DataAccess
 			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125032992), record.IsConfirmed());
 			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033013), record.GetNote());
 			sqlCommand2.ExecuteNonQuery();
-			if (sqlParameter.Value != null)
+			if (sqlParameter.Value != null && sqlParameter.Value != DBNull.Value)
 			{
 				record.SetStartTime((DateTime)sqlParameter.Value);
 			}
-			if (sqlParameter2.Value != null)
+			if (sqlParameter2.Value != null && sqlParameter2.Value != DBNull.Value)
 			{
 				record.SetEndTime((DateTime)sqlParameter2.Value);
 			}
@@ -139,21 +139,29 @@ public static partial class DataAccess
 			sqlParameter.Direction = ParameterDirection.Output;
 			sqlCommand.Parameters.Add(sqlParameter);
 			sqlDataReader = sqlCommand.ExecuteReader();
-			if (sqlParameter.Value != null)
+			// The output parameter is filled only once the reader is closed, so the row is read
+			// before the close and resultCode after it.
+			bool hasRow = sqlDataReader.Read();
+			DateTime rowTime = hasRow ? SqlConnectionManager.GetDateTime(ref sqlDataReader, StringTable.LookupString(1125033064)) : default(DateTime);
+			sqlDataReader.Close();
+			if (sqlParameter.Value != null && sqlParameter.Value != DBNull.Value)
 			{
 				resultCode = (int)sqlParameter.Value;
 			}
 			// A nonzero resultCode leaves timestamp at its default even when a row came back.
-			if (sqlDataReader.Read() && resultCode == 0)
+			if (hasRow && resultCode == 0)
 			{
-				timestamp = SqlConnectionManager.GetDateTime(ref sqlDataReader, StringTable.LookupString(1125033064));
+				timestamp = rowTime;
 				result = true;
 			}
-			SqlConnectionManager.CloseConnection();
 		}
 		catch (Exception ex)
 		{
 			ex.ToString();
+		}
+		finally
+		{
+			SqlConnectionManager.CloseConnection();
 		}
 		return result;
 	}
