@@ -20,4 +20,14 @@ public class ServerSideTests
 		Assert.Empty(records);
 		Assert.Equal(string.Empty, message);
 	}
+
+	[Fact]
+	public void AMappedDeviceTypeGivesItsToolCategory()
+	{
+		int category;
+		Assert.True(DeviceCommands.GetToolCategory(DeviceCommands.DeviceType.SPi, out category));
+		Assert.Equal(15, category);
+		Assert.False(DeviceCommands.GetToolCategory(DeviceCommands.DeviceType.UNKNOWN, out category));
+		Assert.Equal(0, category);
+	}
 }

@@ -126,6 +126,8 @@ public sealed class DeviceCommands
             command.Parameters.Add(statusParam);
 
             reader = command.ExecuteReader();
+            // Output parameters are only filled once the reader is closed.
+            reader.Close();
 
             if (statusParam.Value != null && int.Parse(statusParam.Value.ToString()) == 1) result = true;
             if (result)
@@ -143,6 +145,7 @@ public sealed class DeviceCommands
                 if (reader != null) reader.Close();
             }
             catch { }
+            SqlConnectionManager.CloseConnection();
             obj_Exception.ToString();
             // The exception text is discarded; callers see only false and the defaults.
             result = false;
@@ -221,6 +224,8 @@ public sealed class DeviceCommands
             command.Parameters.Add(statusParam);
 
             reader = command.ExecuteReader();
+            // Output parameters are only filled once the reader is closed.
+            reader.Close();
 
             if (statusParam.Value != null && int.Parse(statusParam.Value.ToString()) == 1) result = true;
 
@@ -248,6 +253,7 @@ public sealed class DeviceCommands
                 if (reader != null) reader.Close();
             }
             catch { }
+            SqlConnectionManager.CloseConnection();
             _obj_Exception_.ToString();
             result = false;
         }
@@ -339,6 +345,7 @@ public sealed class DeviceCommands
         {
             if (reader != null)
                 reader.Close();
+            SqlConnectionManager.CloseConnection();
         }
 
         return result;
@@ -349,8 +356,8 @@ public sealed class DeviceCommands
     public static bool GetToolCategory(DeviceCommands.DeviceType deviceType, out int category)
     {
         // Maps a device type to its tool category. MAP_DESTROYED, MAP, UNKNOWN, NOT_SET and any
-        // raw value without a case leave category at 0. Many types share a category, so the
-        // category alone cannot tell the type back.
+        // raw value without a case leave category at 0 and give false. Many types share a
+        // category, so the category alone cannot tell the type back.
         bool result = false;
         category = 0;
         switch (deviceType)
@@ -494,6 +501,7 @@ public sealed class DeviceCommands
                 category = 17;
                 break;
         }
+        result = category != 0;
         return result;
     }
     #endregion
