@@ -285,6 +285,7 @@ public sealed class ImportRecord
         }
         catch (Exception)
         {
+            SqlConnectionManager.CloseConnection();
             return false;
         }
     }

@@ -69,11 +69,11 @@ public static class ProcedureRunner
             {
                 message = messageParameter.Value.ToString();
             }
-            if (firstResultParameter.Value != null)
+            if (firstResultParameter.Value != null && firstResultParameter.Value != DBNull.Value)
             {
                 firstResult = (int)firstResultParameter.Value;
             }
-            if (secondResultParameter.Value != null)
+            if (secondResultParameter.Value != null && secondResultParameter.Value != DBNull.Value)
             {
                 secondResult = (int)secondResultParameter.Value;
             }
@@ -97,6 +97,7 @@ public static class ProcedureRunner
         {
             // The exception is dropped, and the caller only sees false.
             ex.ToString();
+            SqlConnectionManager.CloseConnection();
             return false;
         }
     }
@@ -159,13 +160,14 @@ public static class ProcedureRunner
         catch (Exception ex)
         {
             ex.ToString();
+            SqlConnectionManager.CloseConnection();
             return false;
         }
     }
 
     /// <summary>
-    /// Returns true only when the procedure leaves its error output at 0. Any other value is copied
-    /// to errorCode and gives false. An exception also gives false, with errorCode at 0.
+    /// Returns true only when the procedure leaves its error output at 0 or NULL. Any other value is
+    /// copied to errorCode and gives false. An exception also gives false, with errorCode at 0.
     /// </summary>
     public static bool TryApplyChange(int firstId, int secondId, string firstValue, string secondValue, string note, string details, out int errorCode)
     {
@@ -202,7 +204,7 @@ public static class ProcedureRunner
 
             command.ExecuteNonQuery();
 
-            if (errorParameter.Value != null)
+            if (errorParameter.Value != null && errorParameter.Value != DBNull.Value)
             {
                 result = (int)errorParameter.Value;
                 errorCode = result;
@@ -219,6 +221,7 @@ public static class ProcedureRunner
         catch (Exception ex)
         {
             ex.ToString();
+            SqlConnectionManager.CloseConnection();
             return false;
         }
     }
@@ -291,6 +294,7 @@ public static class ProcedureRunner
         {
             ex.ToString();
         }
+        finally { SqlConnectionManager.CloseConnection(); }
         return result;
     }
 

@@ -149,6 +149,7 @@ public static class ProcedureRunner2
 		{
 			errorMsgGlbl = ex.Message;
 			isValidPin = 6;
+			SqlConnectionManager.CloseConnection ();
 			return false;
 		}
 		finally
