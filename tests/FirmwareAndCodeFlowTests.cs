@@ -158,6 +158,52 @@ public class FirmwareAndCodeFlowTests
 		Assert.IsType<StatusForm>(Harness.Current(form));
 	}
 
+	/// <summary>
+	/// Holds the device's version file (its hidden name is its id's text) open, so the connect
+	/// screen's read of it fails.
+	/// </summary>
+	private static FileStream HeldVersionFile(string folder)
+	{
+		string file = Path.Combine(folder, "storage", "1125055319");
+		File.WriteAllBytes(file, new byte[12]);
+		return new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.None);
+	}
+
+	[Fact]
+	public void TheRegistrationConnectReportsAFailedReadAndGoesBack()
+	{
+		MainForm form = Harness.NewMainForm();
+		using (HeldVersionFile(Harness.NewDevice("serial=123456", "model=18")))
+		using (Dialogs dialogs = new Dialogs())
+		{
+			Harness.Draw(form, Context.RegistrationConnect);
+			Assert.True(Harness.WaitFor(() => Harness.Current(form) is StatusForm));
+			Assert.Equal(new[] { "1125055137" }, dialogs.Messages);
+		}
+	}
+
+	[Fact]
+	public void TheRegistrationConnectGoesBackAfterRebootingAnUnsupportedDevice()
+	{
+		Harness.NewDevice("serial=123456", "model=18", "debug0=1");
+		MainForm form = ConnectedMainForm();
+		// Trial mode's device is model 18, as the server would give it.
+		MainForm.trialMode = true;
+		try
+		{
+			using (Dialogs dialogs = new Dialogs())
+			{
+				Harness.Draw(form, Context.RegistrationConnect);
+				Assert.True(Harness.WaitFor(() => Harness.Current(form) is StatusForm));
+				Assert.Equal(new[] { "1125055017", "1125055083" }, dialogs.Messages);
+			}
+		}
+		finally
+		{
+			MainForm.trialMode = false;
+		}
+	}
+
 	[Fact]
 	public void RegistrationReportsAMissingFieldAndStays()
 	{

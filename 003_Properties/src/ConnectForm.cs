@@ -385,6 +385,8 @@ this.busyLabel.Text = Localizer.Localize(StringTable.LookupString(1125054998), M
   private void ShowNotSupportedReboot()
   {
 new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125055083), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK).ShowDialog();
+
+this.RaiseFailed();
   }
 
   private void ShowConnected()
@@ -446,6 +448,9 @@ try
       Thread.Sleep(2000);
 
       this.Invoke((Delegate) new MethodInvoker(this.ShowNotSupportedReboot));
+
+      // The handset has been rebooted and unplugged, so nothing more is read from it.
+      return;
     }
 
     if (MainForm.trialMode)
@@ -482,6 +487,8 @@ try
 catch (Exception ex)
 {
   ex.ToString();
+
+  this.Invoke((Delegate) new MethodInvoker(this.ShowFailedToConnect));
 }
   }
 
