@@ -205,6 +205,19 @@ public class FirmwareAndCodeFlowTests
 	}
 
 	[Fact]
+	public void TheUnlockConnectReportsAFailedReadAndGoesBack()
+	{
+		MainForm form = Harness.NewMainForm();
+		using (HeldVersionFile(Harness.NewDevice("serial=123456", "model=18")))
+		using (Dialogs dialogs = new Dialogs())
+		{
+			Harness.Draw(form, Context.UnlockConnect);
+			Assert.True(Harness.WaitFor(() => Harness.Current(form) is StatusForm));
+			Assert.Equal(new[] { "1125055137" }, dialogs.Messages);
+		}
+	}
+
+	[Fact]
 	public void RegistrationReportsAMissingFieldAndStays()
 	{
 		MainForm form = Harness.NewMainForm();

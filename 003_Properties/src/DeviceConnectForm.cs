@@ -8,7 +8,8 @@ using SPiComms;
 
 /// <summary>
 /// Waiting dialog that connects to the device on a worker thread and reports the outcome through
-/// stateChanged: RaiseCompleted on success, RaiseFailed on a failed connection or unknown device.
+/// stateChanged: RaiseCompleted on success, RaiseFailed on a failed connection or read, or an
+/// unknown device.
 /// </summary>
 public sealed class DeviceConnectForm : BaseForm
 {
@@ -222,7 +223,7 @@ public sealed class DeviceConnectForm : BaseForm
     /// <summary>
     /// Order matters: the serial must be read before device details are looked up, and the access
     /// token is read before Disconnect because it needs the open connection. Any exception here is
-    /// swallowed, so neither Raise method fires on that path.
+    /// reported as a failed connection, which raises Failed.
     /// </summary>
     private void ContinueLoading()
     {
@@ -250,6 +251,7 @@ public sealed class DeviceConnectForm : BaseForm
         }
         catch(Exception ex) {
             ex.ToString();
+            this.Invoke((System.Windows.Forms.MethodInvoker) this.ShowConnectionFailed);
         }
     }
 
@@ -271,6 +273,7 @@ public sealed class DeviceConnectForm : BaseForm
     {
         MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125055132), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125055169), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
         dialog.ShowDialog();
+        dialog.Dispose();
         this.RaiseFailed();
     }
 
