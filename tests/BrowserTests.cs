@@ -39,4 +39,19 @@ public class BrowserTests
 		Assert.Equal("1125024376", pageButton.Text);
 		Assert.False(Harness.Get<bool>(browser, "isStartPage"));
 	}
+
+	[Fact]
+	public void ClosingTheLicencePageAsksFirstWhileThePageReportsUnsavedChanges()
+	{
+		MainForm form = Harness.NewMainForm();
+		BaseForm browser = Harness.Draw(form, Context.LicenceBrowser);
+		Harness.Get<WebView2>(browser, "webView").PostMessageFromPage("1125023916");
+		Application.DoEvents();
+		using (Dialogs dialogs = new Dialogs(DialogResult.No))
+		{
+			Harness.Click(browser, "closeLabel");
+			Assert.Equal(new[] { "1125024164" }, dialogs.Titles);
+		}
+		Assert.Same(browser, Harness.Current(form));
+	}
 }

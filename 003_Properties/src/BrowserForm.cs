@@ -50,6 +50,7 @@ public sealed class BrowserForm : BaseForm
 		InitializeComponent();
 		webView.NavigationStarting += WebView_NavigationStarting;
 		webView.NavigationCompleted += WebView_NavigationCompleted;
+		webView.WebMessageReceived += WebView_WebMessageReceived;
 		// This async void call is not awaited. The constructor runs on and the form is built
 		// before the browser is ready, and any failure inside it is not seen here.
 		InitializeBrowserAsync(recordId.ToString());
@@ -247,6 +248,11 @@ public sealed class BrowserForm : BaseForm
 			result = true;
 		}
 		return result;
+	}
+
+	private void WebView_WebMessageReceived(object sender, CoreWebView2WebMessageReceivedEventArgs e)
+	{
+		ProcessPageMessage(e.TryGetWebMessageAsString());
 	}
 
 	private void WebView_NavigationCompleted(object sender, CoreWebView2NavigationCompletedEventArgs e)

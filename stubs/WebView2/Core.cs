@@ -61,4 +61,19 @@ namespace Microsoft.Web.WebView2.Core
         {
         }
     }
+
+    public class CoreWebView2WebMessageReceivedEventArgs : EventArgs
+    {
+        private readonly string message;
+
+        internal CoreWebView2WebMessageReceivedEventArgs(string message)
+        {
+            this.message = message;
+        }
+
+        public string TryGetWebMessageAsString()
+        {
+            return message;
+        }
+    }
 }

@@ -30,6 +30,8 @@ namespace Microsoft.Web.WebView2.WinForms
 
         public event EventHandler<CoreWebView2NavigationCompletedEventArgs> NavigationCompleted;
 
+        public event EventHandler<CoreWebView2WebMessageReceivedEventArgs> WebMessageReceived;
+
         // Null until EnsureCoreWebView2Async (or the first Source) creates it, as in the real control.
         [Browsable(false)]
         public CoreWebView2 CoreWebView2 { get; private set; }
@@ -97,6 +99,16 @@ namespace Microsoft.Web.WebView2.WinForms
                 {
                     Show(current + 1);
                 }
+            });
+        }
+
+        // What the page's window.chrome.webview.postMessage does. No page runs here, so the caller
+        // posts in its place; as in the real control the event comes from the message loop.
+        public void PostMessageFromPage(string message)
+        {
+            Later(delegate
+            {
+                WebMessageReceived?.Invoke(this, new CoreWebView2WebMessageReceivedEventArgs(message));
             });
         }
 
