@@ -54,4 +54,12 @@ public class BrowserTests
 		}
 		Assert.Same(browser, Harness.Current(form));
 	}
+
+	[Fact]
+	public void TheUpdatePageShowsWhyItsAddressCannotBeOpened()
+	{
+		BaseForm browser = Harness.Draw(Harness.NewMainForm(), Context.UpdateBrowser);
+		ToolStripButton failure = Harness.Get<ToolStripButton>(browser, "btnFailure");
+		Assert.True(Harness.WaitFor(() => failure.Available, 1000));
+	}
 }

@@ -52,7 +52,7 @@ public sealed class BrowserForm : BaseForm
 		webView.NavigationCompleted += WebView_NavigationCompleted;
 		webView.WebMessageReceived += WebView_WebMessageReceived;
 		// This async void call is not awaited. The constructor runs on and the form is built
-		// before the browser is ready, and any failure inside it is not seen here.
+		// before the browser is ready; a failure inside it shows on the error button.
 		InitializeBrowserAsync(recordId.ToString());
 		backButton.Visible = false;
 		forwardButton.Visible = false;
@@ -64,14 +64,22 @@ public sealed class BrowserForm : BaseForm
 
 	private async void InitializeBrowserAsync(string s)
 	{
-		// The user data folder lives under the roaming application data folder.
-		string userDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + StringTable.LookupString(1125024310);
-		CoreWebView2Environment environment = await CoreWebView2Environment.CreateAsync(null, userDataFolder);
-		await webView.EnsureCoreWebView2Async(environment);
-		// Source is set only after EnsureCoreWebView2Async completes. Setting it earlier starts
-		// WebView2 with the default environment, and the call with this environment would then
-		// fail.
-		webView.Source = new Uri(BuildUrl(s.ToString()));
+		try
+		{
+			// The user data folder lives under the roaming application data folder.
+			string userDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + StringTable.LookupString(1125024310);
+			CoreWebView2Environment environment = await CoreWebView2Environment.CreateAsync(null, userDataFolder);
+			await webView.EnsureCoreWebView2Async(environment);
+			// Source is set only after EnsureCoreWebView2Async completes. Setting it earlier starts
+			// WebView2 with the default environment, and the call with this environment would then
+			// fail.
+			webView.Source = new Uri(BuildUrl(s.ToString()));
+		}
+		catch (Exception ex)
+		{
+			errorButton.Text = ex.Message;
+			errorButton.Visible = true;
+		}
 	}
 
 	private void ApplyTheme()

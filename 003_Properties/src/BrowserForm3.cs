@@ -37,8 +37,8 @@ public sealed class BrowserForm3 : BaseForm
         this.InitializeComponent();
 
         // The async void call returns at its first pending await, so the constructor carries on
-        // without waiting and never sees its exceptions. Navigation starts only when Source is set
-        // at the end of that method.
+        // without waiting; a failure inside it shows on the failure button. Navigation starts only
+        // when Source is set at the end of that method.
         this.InitializeWebViewAsync(); // Start WebView2 initialisation first, before linking UI events
         this.webBrowser.NavigationStarting  += this.webBrowser_NavigationStarting; 
         this.webBrowser.NavigationCompleted += this.webBrowser_NavigationCompleted;
@@ -59,13 +59,21 @@ public sealed class BrowserForm3 : BaseForm
     
     private async void InitializeWebViewAsync()
     {
-        // Browser profile data is kept under the roaming application data folder.
-        var userDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + StringTable.LookupString(1125024310);
-        var env            = await CoreWebView2Environment.CreateAsync(null, userDataFolder);
-        await this.webBrowser.EnsureCoreWebView2Async(env);
-        // Source is set only after EnsureCoreWebView2Async completes. Setting it earlier would
-        // start initialisation with a default environment instead of env.
-        this.webBrowser.Source = new Uri(this.BuildStartUrl());
+        try
+        {
+            // Browser profile data is kept under the roaming application data folder.
+            var userDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + StringTable.LookupString(1125024310);
+            var env            = await CoreWebView2Environment.CreateAsync(null, userDataFolder);
+            await this.webBrowser.EnsureCoreWebView2Async(env);
+            // Source is set only after EnsureCoreWebView2Async completes. Setting it earlier would
+            // start initialisation with a default environment instead of env.
+            this.webBrowser.Source = new Uri(this.BuildStartUrl());
+        }
+        catch (Exception ex)
+        {
+            this.btnFailure.Text    = ex.Message;
+            this.btnFailure.Visible = true;
+        }
     }
 
     private void SetUpControls()
