@@ -174,6 +174,7 @@ public sealed class BrowserForm : BaseForm
 			isStartPage = true;
 		}
 		progressBar.Style = ProgressBarStyle.Marquee;
+		progressBar.Visible = true;
 	}
 
 	private string BuildUrl(string s)

@@ -150,6 +150,7 @@ public sealed class BrowserForm3 : BaseForm
           this.isStartPage      = true;
         }
         this.progressBar.Style  = ProgressBarStyle.Marquee;
+        this.progressBar.Visible = true;
     }
 
     /// <summary>
