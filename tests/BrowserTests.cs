@@ -62,4 +62,46 @@ public class BrowserTests
 		ToolStripButton failure = Harness.Get<ToolStripButton>(browser, "btnFailure");
 		Assert.True(Harness.WaitFor(() => failure.Available, 1000));
 	}
+
+	/// <summary>
+	/// The password page as MainForm draws it, once its load has reported the address it cannot
+	/// open. Mono's browser control raises no events here, so the tests raise them as it would.
+	/// </summary>
+	private static BaseForm PasswordBrowser(out WebBrowser view)
+	{
+		BaseForm browser;
+		using (Dialogs dialogs = new Dialogs())
+		{
+			browser = Harness.Draw(Harness.NewMainForm(), Context.PasswordBrowser);
+			Assert.True(Harness.WaitFor(() => dialogs.Titles.Count == 1));
+		}
+		view = Harness.Get<WebBrowser>(browser, "webBrowser");
+		return browser;
+	}
+
+	[Fact]
+	public void AnExitMarkerInThePasswordPageAddressLeavesThePageOnce()
+	{
+		WebBrowser view;
+		BaseForm browser = PasswordBrowser(out view);
+		int left = 0;
+		browser.AddPageRenderedHandler((sender, e) => left++);
+		Uri address = new Uri("http://localhost/page?1125023892");
+		WebBrowserNavigatingEventArgs navigating = new WebBrowserNavigatingEventArgs(address, string.Empty);
+		Harness.Call(view, "OnNavigating", navigating);
+		if (!navigating.Cancel)
+		{
+			Harness.Call(view, "OnNavigated", new WebBrowserNavigatedEventArgs(address));
+		}
+		Assert.Equal(1, left);
+	}
+
+	[Fact]
+	public void ThePasswordPageShowsProgressPastItsMaximumAsAFullBar()
+	{
+		WebBrowser view;
+		BaseForm browser = PasswordBrowser(out view);
+		Harness.Call(view, "OnProgressChanged", new WebBrowserProgressChangedEventArgs(150, 100));
+		Assert.Equal(100, Harness.Get<ToolStripProgressBar>(browser, "progressBar").Value);
+	}
 }

@@ -149,7 +149,8 @@ public sealed class BrowserForm2 : BaseForm
 
     try
     {
-      webBrowser.Url = new Uri(url);
+      Uri uri = new Uri(url);
+      this.Invoke((MethodInvoker)delegate { webBrowser.Url = uri; });
     }
     catch (Exception ue)
     {
@@ -224,11 +225,11 @@ public sealed class BrowserForm2 : BaseForm
   private void webBrowser_ProgressChanged(object sender, WebBrowserProgressChangedEventArgs e)
   {
     // A maximum of 0 is skipped to avoid dividing by zero. For example, 30 of 120 gives 25
-    // percent.
+    // percent; progress past the maximum shows a full bar, and -1 (done) an empty one.
     if (e.MaximumProgress > 0)
     {
       var p = (double)e.CurrentProgress / e.MaximumProgress * 100;
-      progressBar.Value = (int)p;
+      progressBar.Value = Math.Max(progressBar.Minimum, Math.Min((int)p, progressBar.Maximum));
     }
   }
 
@@ -242,6 +243,7 @@ public sealed class BrowserForm2 : BaseForm
   {
     if (ProcessUrlQuery(e.Url.Query))
     {
+      e.Cancel = true;
       return;
     }
 
