@@ -158,6 +158,7 @@ public static class AccessTokenService
       errorString = eRROR.Message;
       // Result code 6 reports an exception, with its message kept in errorString.
       resultValue = 6;
+      SqlConnectionManager.CloseConnection();
       return false;
     }
     finally
@@ -252,6 +253,7 @@ public static class AccessTokenService
     {
       errorString = eRROR.Message;
       resultValue = 6;
+      SqlConnectionManager.CloseConnection();
       return false;
     }
   }

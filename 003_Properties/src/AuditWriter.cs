@@ -34,6 +34,7 @@ public static class AuditWriter
 		catch (Exception ex)
 		{
 			ex.ToString();
+			SqlConnectionManager.CloseConnection();
 			return false;
 		}
 		return true;

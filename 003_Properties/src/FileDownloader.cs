@@ -50,15 +50,17 @@ public static partial class FileDownloader
                 if (AppCleanup.IsWithinWindow(record.GetData()) == record.GetChecksum() )
                 {
                     // FileMode.Create overwrites any existing file of this name.
-                    FileStream stream = new FileStream(Application.UserAppDataPath + StringTable.LookupString(1125033658) + fileName, FileMode.Create);
-                    BinaryWriter writer = new BinaryWriter(stream);
+                    using (FileStream stream = new FileStream(Application.UserAppDataPath + StringTable.LookupString(1125033658) + fileName, FileMode.Create))
+                    {
+                        BinaryWriter writer = new BinaryWriter(stream);
 
-                    //保存
-                    writer.Write(record.GetData(), 0, record.GetData().Length);
+                        //保存
+                        writer.Write(record.GetData(), 0, record.GetData().Length);
 
-                    //关闭
-                    writer.Close();
-                    stream.Close();
+                        //关闭
+                        writer.Close();
+                        stream.Close();
+                    }
 
                     // Set only after both streams are closed.
                     success = true;
@@ -68,7 +70,7 @@ public static partial class FileDownloader
             //关闭
             SqlConnectionManager.CloseConnection();
         }
-        catch (Exception ex) { ex.ToString(); if (reader != null) { reader.Close(); } }
+        catch (Exception ex) { ex.ToString(); if (reader != null) { reader.Close(); } SqlConnectionManager.CloseConnection(); }
 
         //关闭
         if (reader != null) { reader.Close(); }

@@ -80,8 +80,8 @@ public sealed class LookupQueries
     public static List<RegionItem> LoadRegions(string language)
     {
         // On success the reader and the shared connection are closed before returning. On an
-        // exception the rows read so far are returned and the connection stays cached. Closing an
-        // already closed reader in finally has no effect.
+        // exception the rows read so far are returned and both are closed too. Closing an already
+        // closed reader in finally has no effect.
         SqlDataReader reader = null;
         List<RegionItem> result = new List<RegionItem>();
 
@@ -122,6 +122,7 @@ public sealed class LookupQueries
             catch { }
 
             ex.ToString();
+            SqlConnectionManager.CloseConnection();
         }
 
         finally
@@ -178,6 +179,7 @@ public sealed class LookupQueries
             catch { }
 
             ex.ToString();
+            SqlConnectionManager.CloseConnection();
         }
 
         finally
@@ -231,6 +233,7 @@ public sealed class LookupQueries
             catch { }
 
             ex.ToString();
+            SqlConnectionManager.CloseConnection();
         }
 
         finally
@@ -302,6 +305,7 @@ public sealed class LookupQueries
             catch { }
 
             ex.ToString();
+            SqlConnectionManager.CloseConnection();
         }
 
         finally
@@ -361,6 +365,7 @@ public sealed class LookupQueries
             catch { }
 
             ex.ToString();
+            SqlConnectionManager.CloseConnection();
         }
 
         finally

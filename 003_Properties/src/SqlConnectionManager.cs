@@ -60,6 +60,7 @@ public static class SqlConnectionManager
         catch (Exception ex)
         {
             ex.ToString();
+            CloseConnection();
         }
 
         return false;
