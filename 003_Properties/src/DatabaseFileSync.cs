@@ -104,6 +104,7 @@ public static class DatabaseFileSync
 			{
 				errorMessage = ex.Message;
 				errorCode = 6;
+				SqlConnectionManager.CloseConnection();
 				return false;
 			}
 			finally
@@ -125,7 +126,7 @@ public static class DatabaseFileSync
 			{
 				if (memory.FileExists(fileName))
 				{
-					if (memory.DeleteFile(fileName) == 1 && memory.CreateFile(fileName) != 1)
+					if (memory.DeleteFile(fileName) != 1 || memory.CreateFile(fileName) != 1)
 					{
 						errorCode = 108;
 					}
