@@ -169,14 +169,20 @@ public class FirmwareAndCodeFlowTests
 		return new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.None);
 	}
 
-	[Fact]
-	public void TheRegistrationConnectReportsAFailedReadAndGoesBack()
+	/// <summary>
+	/// The registration's connect screen (ConnectForm) and the unlock's (DeviceConnectForm) each
+	/// read the device themselves.
+	/// </summary>
+	[Theory]
+	[InlineData(Context.RegistrationConnect)]
+	[InlineData(Context.UnlockConnect)]
+	public void TheConnectScreenReportsAFailedReadAndGoesBack(Context connect)
 	{
 		MainForm form = Harness.NewMainForm();
 		using (HeldVersionFile(Harness.NewDevice("serial=123456", "model=18")))
 		using (Dialogs dialogs = new Dialogs())
 		{
-			Harness.Draw(form, Context.RegistrationConnect);
+			Harness.Draw(form, connect);
 			Assert.True(Harness.WaitFor(() => Harness.Current(form) is StatusForm));
 			Assert.Equal(new[] { "1125055137" }, dialogs.Messages);
 		}
@@ -201,19 +207,6 @@ public class FirmwareAndCodeFlowTests
 		finally
 		{
 			MainForm.trialMode = false;
-		}
-	}
-
-	[Fact]
-	public void TheUnlockConnectReportsAFailedReadAndGoesBack()
-	{
-		MainForm form = Harness.NewMainForm();
-		using (HeldVersionFile(Harness.NewDevice("serial=123456", "model=18")))
-		using (Dialogs dialogs = new Dialogs())
-		{
-			Harness.Draw(form, Context.UnlockConnect);
-			Assert.True(Harness.WaitFor(() => Harness.Current(form) is StatusForm));
-			Assert.Equal(new[] { "1125055137" }, dialogs.Messages);
 		}
 	}
 
