@@ -1,25 +1,6 @@
-// The support types of StringDecryptor and StateMachines.ThreadIterator that the source names and
+// The support members of StringDecryptor and StateMachines.ThreadIterator that the source names and
 // does not hold. They have the shape the build needs only: the decoder's key sequence and its
 // encrypted string resource are not in the source, so nothing here decodes a string.
-
-internal interface ThreadStateBase<T> {
-    ICursor<T> au();
-}
-
-internal interface IDecodeState {
-    void __ndd43d1e9c46130478d077dcc();
-}
-
-internal interface ICursor<T> : IDecodeState {
-    T ag();
-}
-
-internal interface IAdvanceable {
-    bool ag();
-}
-
-internal interface IPhaseTracker {
-}
 
 internal static class q {
     internal static long bu() {
@@ -39,19 +20,31 @@ internal static partial class StringDecryptor {
 internal static partial class StateMachines {
     internal sealed partial class ThreadIterator {
         // The key sequence is not in the source: the iterator yields nothing.
-        ICursor<int> ThreadStateBase<int>.au() {
+        System.Collections.Generic.IEnumerator<int> System.Collections.Generic.IEnumerable<int>.GetEnumerator() {
             return this;
         }
 
-        bool IAdvanceable.ag() {
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
+            return this;
+        }
+
+        bool System.Collections.IEnumerator.MoveNext() {
             return false;
         }
 
-        int ICursor<int>.ag() {
-            return this.current;
+        int System.Collections.Generic.IEnumerator<int>.Current {
+            get { return this.current; }
         }
 
-        void IDecodeState.__ndd43d1e9c46130478d077dcc() {
+        object System.Collections.IEnumerator.Current {
+            get { return this.current; }
+        }
+
+        void System.Collections.IEnumerator.Reset() {
+            throw new System.NotSupportedException();
+        }
+
+        void System.IDisposable.Dispose() {
         }
     }
 }

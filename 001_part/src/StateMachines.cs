@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 internal static partial class StateMachines {
-    internal sealed partial class ThreadIterator : ThreadStateBase<int>, IDecodeState, ICursor<int>, IPhaseTracker, IAdvanceable {
+    internal sealed partial class ThreadIterator : System.Collections.Generic.IEnumerable<int>, System.IDisposable, System.Collections.Generic.IEnumerator<int>, System.Collections.IEnumerable, System.Collections.IEnumerator {
         private int state;
         private int current;
         private int initialThreadId;

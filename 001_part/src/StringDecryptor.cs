@@ -94,7 +94,7 @@ internal static partial class StringDecryptor {
         while (true)
         {
             int header; System.Text.StringBuilder nameBuilder; byte[] decoded; int skipFrames, index, tokenIndex, checkState, keyIndex, offset; byte[] keyBytes; System.Diagnostics.StackFrame frame; int mix; System.Diagnostics.StackTrace trace; byte[] plain; bool suspicious; int charIndex; ushort keyStream; byte[] data;
-            int plainLength; byte tokenByte; byte[] redirect; ICursor<int> cursor; char[] fallbackChars; byte[] keyCopy; int frameIndex; uint state; byte previous; short keyLength; int accumulator; System.Reflection.Assembly executingAssembly; System.Reflection.MethodBase method;
+            int plainLength; byte tokenByte; byte[] redirect; System.Collections.Generic.IEnumerator<int> cursor; char[] fallbackChars; byte[] keyCopy; int frameIndex; uint state; byte previous; short keyLength; int accumulator; System.Reflection.Assembly executingAssembly; System.Reflection.MethodBase method;
             System.Reflection.Assembly assembly; short sharedKeyLength; byte cipherByte; char[] chars; byte keyByte; System.Type declaringType; int dataLength; int derivedKey; bool compressed; int modded; bool isAnsi; int iteratorSeed; int initialMix; System.Reflection.AssemblyName assemblyName;
             int step; long timestamp; byte streamByte; bool noCache;
             // On first use this opens the resource, reads the key header and derives streamKey.
@@ -180,12 +180,12 @@ internal static partial class StringDecryptor {
                 initialMix = keySeed;
                 mix = initialMix;
                 accumulator = 0; iteratorSeed = mix;
-                cursor = ((ThreadStateBase<int>)new StateMachines.ThreadIterator(-1635159752 - seedA ^ seedB) { position = (iteratorSeed) }).au();
+                cursor = ((System.Collections.Generic.IEnumerable<int>)new StateMachines.ThreadIterator(-1635159752 - seedA ^ seedB) { position = (iteratorSeed) }).GetEnumerator();
                 try
                 {
-                    while ((((IAdvanceable) (cursor)).ag()))
+                    while (cursor.MoveNext())
                     {
-                        step = cursor.ag();
+                        step = cursor.Current;
                         mix ^= (accumulator - step << 2);
                         accumulator += (mix >> 3);
                     }
@@ -193,7 +193,7 @@ internal static partial class StringDecryptor {
                 finally
                 {
                     // Runs in finally so the cursor is released even if iteration throws.
-                    if (cursor != null) cursor.__ndd43d1e9c46130478d077dcc();
+                    if (cursor != null) cursor.Dispose();
                 }
                 finalMix = mix;
                 modded = (finalMix * (439613139 + seedA + seedB) % ((-412982345 ^ seedA) - seedB));
