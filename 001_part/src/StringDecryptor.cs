@@ -38,18 +38,18 @@ internal static partial class StringDecryptor {
             frame = trace.GetFrame(frameIndex);
         }
         key = (~-~-(-~~-~(2146953111 - seedA - seedB)) ^ -~-~-~~-~(146707724 + seedA ^ seedB));
-        System.Reflection.MethodBase method = ((object) frame != null ? frame.GetMethod() : null);
+        System.Reflection.MethodBase method = (frame != null ? frame.GetMethod() : null);
         if (frame != null)
         {
             key ^= ~-~-(-~~-~(-767744434 - seedA - seedB));
         }
-        System.Type declaringType = ((object) method != null ? method.DeclaringType : null);
-        if ((object) declaringType == (object) typeof (System.RuntimeMethodHandle))
+        System.Type declaringType = (method != null ? method.DeclaringType : null);
+        if (declaringType == typeof (System.RuntimeMethodHandle))
         {
             key ^= ((seedA ^ 469315566) + seedB + skipFrames);
             flags |= StringDecryptor.DecoderFlags.Reflected;
         }
-        else if ((object) declaringType == null)
+        else if (declaringType == null)
         {
             if (IsTrustedCaller(trace, frameIndex))
             {
@@ -74,7 +74,7 @@ internal static partial class StringDecryptor {
         // Lookup and decode share one lock. Every decode in this file therefore moves the shared
         // reader's stream position from one thread at a time.
         StringDecryptor.StringCache lockTarget = cache;
-        System.Threading.Monitor.Enter((object) lockTarget);
+        System.Threading.Monitor.Enter(lockTarget);
         try
         {
             string cached = cache.Lookup(id);
@@ -84,7 +84,7 @@ internal static partial class StringDecryptor {
         }
         finally
         {
-            System.Threading.Monitor.Exit((object) lockTarget);
+            System.Threading.Monitor.Exit(lockTarget);
         }
     }
 
@@ -104,7 +104,6 @@ internal static partial class StringDecryptor {
                 executingAssembly = System.Reflection.Assembly.GetExecutingAssembly();
                 assembly = System.Reflection.Assembly.GetCallingAssembly();
                 integrityState |= (-438006692 - seedA ^ seedB);
-                System.Reflection.Assembly resourceAssembly = executingAssembly;
                 nameBuilder = new System.Text.StringBuilder();
                 charCode = (seedA + -2122928439 - seedB);
                 // Each int supplies two characters, high half first. The fourth pair is appended
@@ -120,7 +119,7 @@ internal static partial class StringDecryptor {
                 nameBuilder.Append((char) (charCode));
                 int finalMix;
                 // If the resource is absent, the stream is null and the first read below throws.
-                System.IO.Stream resourceStream = resourceAssembly.GetManifestResourceStream (nameBuilder.ToString());
+                System.IO.Stream resourceStream = executingAssembly.GetManifestResourceStream (nameBuilder.ToString());
                 skipFrames = 2; trace = new System.Diagnostics.StackTrace(skipFrames, false); integrityState ^= (-439601376 - seedA - seedB) | skipFrames;
                 skipFrames -= 2;
                 frame = trace.GetFrame(skipFrames);
@@ -131,16 +130,16 @@ internal static partial class StringDecryptor {
                     frameIndex = 1;
                     frame = trace.GetFrame(frameIndex);
                 }
-                method = ((object) frame != null ? frame.GetMethod() : null); integrityState ^= (skipFrames + ((seedA ^ 510946726) + seedB));
-                declaringType = ((object) method != null ? method.DeclaringType : null);
+                method = (frame != null ? frame.GetMethod() : null); integrityState ^= (skipFrames + ((seedA ^ 510946726) + seedB));
+                declaringType = (method != null ? method.DeclaringType : null);
                 if (frame == null)
                 {
                     integrityState ^= (1635207001 + seedA ^ seedB);
                 }
-                suspicious = (object) declaringType == (object) typeof (System.RuntimeMethodHandle); integrityState ^= ((-510946952 ^ seedA) - seedB);
+                suspicious = declaringType == typeof (System.RuntimeMethodHandle); integrityState ^= ((-510946952 ^ seedA) - seedB);
                 if (!suspicious)
                 {
-                    suspicious = (object) declaringType == null;
+                    suspicious = declaringType == null;
                     if (suspicious)
                     {
                         if (IsTrustedCaller(trace, frameIndex))
@@ -165,7 +164,7 @@ internal static partial class StringDecryptor {
                 }
                 else
                 {
-                    sharedKey = reader.ReadBytes ((int) (sharedKeyLength));
+                    sharedKey = reader.ReadBytes (sharedKeyLength);
                 }
                 assembly = executingAssembly;
                 assemblyName = GetAssemblyName (assembly);
@@ -221,7 +220,7 @@ internal static partial class StringDecryptor {
             // different key gives a different offset.
             offset = id ^ (seedA + 150077675 ^ seedB) ^ keySeed;
             offset ^= (-534785343 - seedA + seedB);
-            reader.GetStream().Position = (long) (offset);
+            reader.GetStream().Position = offset;
             if (sharedKey != null)
             {
                 keyBytes = sharedKey;
@@ -242,7 +241,7 @@ internal static partial class StringDecryptor {
                 }
                 else
                 {
-                    keyBytes = reader.ReadBytes ((int) (keyLength));
+                    keyBytes = reader.ReadBytes (keyLength);
                     // Unmasks with streamKey bytes in little-endian order. Byte i uses bits ((i &
                     // 3) * 8) upward, so byte 5 uses bits 8 to 15.
                     for (keyIndex = 0; keyIndex != keyBytes.Length; keyIndex++) keyBytes[keyIndex] ^= ((byte) (streamKey >> ((keyIndex & 3) << 3)));
@@ -263,11 +262,10 @@ internal static partial class StringDecryptor {
             // Three flag bits are taken out, and the mask below keeps the data length.
             isAnsi = ((header & (-976478758 - seedA ^ seedB)) != 0); compressed = ((header & -1586065720 + seedA - seedB) != 0); noCache = ((header & (1707875802 - seedA ^ seedB)) != 0);
             header &= (seedA + 708043301 + seedB);
-            byte[] keySource = keyBytes;
             // The key needs at least three bytes here. + binds tighter than ^, so previous is (11
             // + length) ^ (keyByte + 7). For example, a length of 5 and keyByte 2 give 16 ^ 9 =
             // 25.
-            data = reader.ReadBytes(header); keyCopy = keySource; keyByte = (keyCopy[1]); dataLength = (data.Length); previous = ((byte) (11 + dataLength ^ keyByte + 7)); state = (keyCopy[0] | (uint) keyCopy[2] << 8) + ((uint) previous << 3);
+            data = reader.ReadBytes(header); keyCopy = keyBytes; keyByte = (keyCopy[1]); dataLength = (data.Length); previous = ((byte) (11 + dataLength ^ keyByte + 7)); state = (keyCopy[0] | (uint) keyCopy[2] << 8) + ((uint) previous << 3);
             index = 0; keyStream = (0);
             for (; index < dataLength; index = 1 + index)
             {
@@ -384,8 +382,8 @@ internal static partial class StringDecryptor {
         // Looks one frame above the given index. It is accepted only with an 8-byte token whose
         // first byte is 183 and last is 137; the middle bytes are not checked.
         System.Diagnostics.StackFrame callerFrame = trace.GetFrame(frameIndex + 1);
-        System.Reflection.Assembly callerAssembly = ((object) callerFrame != null ? callerFrame.GetMethod()?.DeclaringType?.Assembly : null);
-        if ((object) callerAssembly != null)
+        System.Reflection.Assembly callerAssembly = (callerFrame != null ? callerFrame.GetMethod()?.DeclaringType?.Assembly : null);
+        if (callerAssembly != null)
         {
             System.Reflection.AssemblyName callerName = GetAssemblyName (callerAssembly);
             byte[] token = GetPublicKeyToken (callerName);
