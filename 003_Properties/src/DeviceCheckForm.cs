@@ -5,21 +5,21 @@ using System.Windows.Forms;
 
 public sealed class DeviceCheckForm : BaseForm
 {
-    ProgressHandler sp;
+    ProgressHandler completedHandler;
     uint cartSerial;
     int resultCode;
     int currCode;
-    DeviceCommands.DeviceType RMA;
-    String deviceStatus;
+    DeviceCommands.DeviceType deviceType;
+    String deviceName;
     String authToken;
     String exePath;
-    RecordHeader[] sp2 = new RecordHeader[0];
-    Frame spo = new Frame();
-    SessionState tspp = new SessionState();
-    List<DeviceCommands.DeviceType> lstValidRMAs = new List<DeviceCommands.DeviceType>();
+    RecordHeader[] entries = new RecordHeader[0];
+    Frame selectedFrame = new Frame();
+    SessionState session = new SessionState();
+    List<DeviceCommands.DeviceType> allowedDeviceTypes = new List<DeviceCommands.DeviceType>();
 
 
-    Thread thr;
+    Thread updateThread;
 
     int smmUniqueID;
 
@@ -42,24 +42,24 @@ public sealed class DeviceCheckForm : BaseForm
     }
     public void AddCompletedHandler(ProgressHandler del)
     {
-        ProgressHandler hold = sp;
+        ProgressHandler hold = completedHandler;
         ProgressHandler assume;
         do
         {
             assume = hold;
             ProgressHandler newValue = (ProgressHandler)Delegate.Combine(assume, del);
-            hold = System.Threading.Interlocked.CompareExchange(ref sp, newValue, assume);
+            hold = System.Threading.Interlocked.CompareExchange(ref completedHandler, newValue, assume);
         } while (hold != assume);
     }
     public void RemoveCompletedHandler(ProgressHandler del)
     {
-        ProgressHandler hold = sp;
+        ProgressHandler hold = completedHandler;
         ProgressHandler assume;
         do
         {
             assume = hold;
             ProgressHandler newValue = (ProgressHandler)Delegate.Remove(assume, del);
-            hold = System.Threading.Interlocked.CompareExchange(ref sp, newValue, assume);
+            hold = System.Threading.Interlocked.CompareExchange(ref completedHandler, newValue, assume);
         } while (hold != assume);
     }
 
@@ -71,12 +71,12 @@ public sealed class DeviceCheckForm : BaseForm
             components.Dispose();
         }
         base.Dispose(disposing);
-        if (thr != null)
+        if (updateThread != null)
         {
             try
             {
-                thr.Abort();
-                thr = null;
+                updateThread.Abort();
+                updateThread = null;
             }
             catch
             {
@@ -105,21 +105,21 @@ public sealed class DeviceCheckForm : BaseForm
     public override void OnLoad()
     {
         base.OnLoad();
-        byte validRMAFromOptions;
+        byte typeCode;
 
-        if (byte.TryParse(LocalizedResources.GetString17(), out validRMAFromOptions))
-            lstValidRMAs.Add(((DeviceCommands.DeviceType)validRMAFromOptions));
-        if (byte.TryParse(LocalizedResources.GetString20(), out validRMAFromOptions))
-            lstValidRMAs.Add(((DeviceCommands.DeviceType)validRMAFromOptions));
-        if (byte.TryParse(LocalizedResources.GetString21(), out validRMAFromOptions))
-            lstValidRMAs.Add(((DeviceCommands.DeviceType)validRMAFromOptions));
-        if (byte.TryParse(LocalizedResources.GetString22(), out validRMAFromOptions))
-            lstValidRMAs.Add(((DeviceCommands.DeviceType)validRMAFromOptions));
-        if (byte.TryParse(LocalizedResources.GetString23(), out validRMAFromOptions))
-            lstValidRMAs.Add(((DeviceCommands.DeviceType)validRMAFromOptions));
+        if (byte.TryParse(LocalizedResources.GetString17(), out typeCode))
+            allowedDeviceTypes.Add(((DeviceCommands.DeviceType)typeCode));
+        if (byte.TryParse(LocalizedResources.GetString20(), out typeCode))
+            allowedDeviceTypes.Add(((DeviceCommands.DeviceType)typeCode));
+        if (byte.TryParse(LocalizedResources.GetString21(), out typeCode))
+            allowedDeviceTypes.Add(((DeviceCommands.DeviceType)typeCode));
+        if (byte.TryParse(LocalizedResources.GetString22(), out typeCode))
+            allowedDeviceTypes.Add(((DeviceCommands.DeviceType)typeCode));
+        if (byte.TryParse(LocalizedResources.GetString23(), out typeCode))
+            allowedDeviceTypes.Add(((DeviceCommands.DeviceType)typeCode));
 
-        thr = new Thread(FetchUpdate);
-        thr.Start();
+        updateThread = new Thread(FetchUpdate);
+        updateThread.Start();
     }
 
     private void FetchUpdate()
@@ -137,19 +137,19 @@ public sealed class DeviceCheckForm : BaseForm
             {
                 this.Invoke(new MethodInvoker(FailedUpdateChoice));
 
-                if (!DeviceCommands.GetDeviceStatus(cartSerial, out deviceStatus, out RMA))
+                if (!DeviceCommands.GetDeviceStatus(cartSerial, out deviceName, out deviceType))
                 {
                     this.Invoke(new MethodInvoker(DeviceNotFoundChoice));
                 }
                 else
                 {
-                    if (RMA == DeviceCommands.DeviceType.UNKNOWN)
+                    if (deviceType == DeviceCommands.DeviceType.UNKNOWN)
                     {
-                        RMA = lstValidRMAs[0];
+                        deviceType = allowedDeviceTypes[0];
                     }
 
                     bool flagged;
-                    if (!lstValidRMAs.Contains(RMA))
+                    if (!allowedDeviceTypes.Contains(deviceType))
                     {
                         this.Invoke(new MethodInvoker(UnsupportedDeviceChoice));
                     }
@@ -248,18 +248,18 @@ public sealed class DeviceCheckForm : BaseForm
     }
     public override void RaiseCompleted()
     {
-        if (sp != null)
+        if (completedHandler != null)
         {
-            sp(this, new JobCompletedArgs(GetCurrentContext(), GetNextContext(), sp2, spo, tspp));
+            completedHandler(this, new JobCompletedArgs(GetCurrentContext(), GetNextContext(), entries, selectedFrame, session));
         }
     }
     public override void RaiseFailed()
     {
         try
         {
-            if (sp != null)
+            if (completedHandler != null)
             {
-                sp(this, new JobCompletedArgs(GetCurrentContext(), GetPreviousContext(), sp2, spo, tspp));
+                completedHandler(this, new JobCompletedArgs(GetCurrentContext(), GetPreviousContext(), entries, selectedFrame, session));
             }
         }
         catch
