@@ -14,7 +14,7 @@ public sealed class ConnectForm : BaseForm
 {
   private ValidatingHandler device_connected;
 
-  private MemoryManagement mcPtr;
+  private MemoryManagement memoryManagement;
 
   private uint handset_serial_number;
 
@@ -22,27 +22,27 @@ public sealed class ConnectForm : BaseForm
 
   private ushort handset_fw_minor;
 
-  private string handset_cam_shell;
+  private string handset_revision;
 
   private DateTime manufacture_date;
 
   private Thread connectThread;
 
-  private string communications_com_port;
+  private string connection_error;
 
-  private DeviceCommands.DeviceType handset_match_code;
+  private DeviceCommands.DeviceType handset_type;
 
-  private string match_code_string;
+  private string handset_name;
 
-  private int database_index;
+  private int handset_model;
 
-  private string rom_file_version;
+  private string handset_description;
 
   private string extra_information;
 
-  private byte data_archive_variant;
+  private byte access_tokens;
 
-  private bool is_vip_handset;
+  private bool has_access_token;
 
   private IContainer components;
 
@@ -58,7 +58,7 @@ public sealed class ConnectForm : BaseForm
   /// Supported device types, filled in OnLoad. The first entry also stands in for an UNKNOWN
   /// handset.
   /// </summary>
-  private List<DeviceCommands.DeviceType> okToMoveOn = new List<DeviceCommands.DeviceType>();
+  private List<DeviceCommands.DeviceType> allowedDeviceTypes = new List<DeviceCommands.DeviceType>();
 
   private List<DataFile> media_clusters = new List<DataFile>();
 
@@ -77,10 +77,10 @@ public sealed class ConnectForm : BaseForm
   private uint rom_file_index = 65535U;
 
   public ConnectForm(
-    Context prevtype,
-    Context nexttype,
-    Context currtype,
-    ref MemoryManagement mcPtr) : base(prevtype, nexttype, currtype)
+    Context current,
+    Context next,
+    Context previous,
+    ref MemoryManagement memoryManagement) : base(current, next, previous)
   {
 InitializeComponent();
 
@@ -92,9 +92,9 @@ this.SetupFonts();
 
 this.SetNavigationEnabled(false);
 
-this.okToMoveOn.Clear();
+this.allowedDeviceTypes.Clear();
 
-this.mcPtr = mcPtr;
+this.memoryManagement = memoryManagement;
   }
 
   /// <summary>
@@ -165,7 +165,7 @@ if (this.connectThread != null)
   {
     this.connectThread.Abort();
 
-    this.connectThread = (Thread) null;
+    this.connectThread = null;
   }
   catch (Exception ex)
   {
@@ -193,14 +193,14 @@ string[] allowedTypes = new string[]
 };
 
 // Entries that do not parse as a byte (0–255) are skipped. At least one must parse, because
-// okToMoveOn[0] is read later.
+// allowedDeviceTypes[0] is read later.
 foreach (string allowedType in allowedTypes)
 {
   byte typeCode;
 
   if (byte.TryParse(allowedType, out typeCode))
 
-    this.okToMoveOn.Add((DeviceCommands.DeviceType) typeCode);
+    this.allowedDeviceTypes.Add((DeviceCommands.DeviceType) typeCode);
 }
 
 // Connecting and the pauses below block, so they run off the UI thread. Every UI change goes
@@ -216,7 +216,7 @@ try
 {
   if (this.device_connected != null)
 
-    this.device_connected((object) this, new ConnectionResult(this.GetCurrentContext(), this.GetNextContext(), this.EODVersions, this.handset_serial_number, this.handset_match_code, this.handset_fw_major, this.handset_fw_minor, this.handset_fw_build, this.match_code_string, this.database_index, this.rom_file_version, this.handset_cam_shell, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, this.rom_file_index, (ProfileSettings[]) null, 0, this.data_archive_variant, this.is_vip_handset, this.update_menu_states, this.source_menu_states, this.extra_information));
+    this.device_connected(this, new ConnectionResult(this.GetCurrentContext(), this.GetNextContext(), this.EODVersions, this.handset_serial_number, this.handset_type, this.handset_fw_major, this.handset_fw_minor, this.handset_fw_build, this.handset_name, this.handset_model, this.handset_description, this.handset_revision, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, this.rom_file_index, null, 0, this.access_tokens, this.has_access_token, this.update_menu_states, this.source_menu_states, this.extra_information));
 }
 catch (Exception ex)
 {
@@ -230,9 +230,9 @@ try
   if (this.device_connected == null)
     return;
 
-  // A failure result carries serial 0, version 0.0.0, UNKNOWN type, an empty shell and rom index
+  // A failure result carries serial 0, version 0.0.0, UNKNOWN type, an empty revision and rom index
   // 65535, and it returns to the previous context.
-  this.device_connected((object) this, new ConnectionResult(this.GetCurrentContext(), this.GetPreviousContext(), this.EODVersions, 0U, DeviceCommands.DeviceType.UNKNOWN, (ushort) 0, (ushort) 0, (ushort) 0, this.match_code_string, this.database_index, this.rom_file_version, string.Empty, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, 65535U, (ProfileSettings[]) null, 0, this.data_archive_variant, this.is_vip_handset, this.update_menu_states, this.source_menu_states, this.extra_information));
+  this.device_connected(this, new ConnectionResult(this.GetCurrentContext(), this.GetPreviousContext(), this.EODVersions, 0U, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, this.handset_name, this.handset_model, this.handset_description, string.Empty, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, 65535U, null, 0, this.access_tokens, this.has_access_token, this.update_menu_states, this.source_menu_states, this.extra_information));
 }
 catch (Exception ex)
 {
@@ -241,91 +241,91 @@ catch (Exception ex)
 
   private void ConnectThreadMethod()
   {
-int num1 = 0;
+int attempts = 0;
 
-bool flag = false;
+bool connected = false;
 
 // Up to 5 attempts, each failure followed by a 5 s pause, so a handset that never answers takes
 // about 25 s of waiting.
-while (!flag && num1 < 5)
+while (!connected && attempts < 5)
 {
   if (MainForm.trialMode)
   {
-    flag = true;
+    connected = true;
 
     Thread.Sleep(2000);
   }
   else
   {
-    flag = this.mcPtr.Connect(out this.communications_com_port);
+    connected = this.memoryManagement.Connect(out this.connection_error);
   }
 
-  if (flag)
+  if (connected)
     break;
 
   Thread.Sleep(5000);
 
-  ++num1;
+  ++attempts;
 }
 
-if (flag)
+if (connected)
 {
   // The 500 ms pauses keep each status text on screen long enough to be seen before the next step
   // replaces it.
   Thread.Sleep(500);
 
-  this.Invoke((Delegate) new MethodInvoker(this.ShowConnected));
+  this.Invoke(new MethodInvoker(this.ShowConnected));
 
   Thread.Sleep(500);
 
-  this.Invoke((Delegate) new MethodInvoker(this.ReadingHandsetInformationLabel));
+  this.Invoke(new MethodInvoker(this.ReadingHandsetInformationLabel));
 
   Thread.Sleep(500);
 
-  this.Invoke((Delegate) new MethodInvoker(this.ReadingHandsetInformationProgress));
+  this.Invoke(new MethodInvoker(this.ReadingHandsetInformationProgress));
 
   Thread.Sleep(500);
 
-  this.Invoke((Delegate) new MethodInvoker(this.ShowBusy));
+  this.Invoke(new MethodInvoker(this.ShowBusy));
 }
 else
 
-  this.Invoke((Delegate) new MethodInvoker(this.ShowFailedToConnect));
+  this.Invoke(new MethodInvoker(this.ShowFailedToConnect));
   }
 
   private string GetHandsetRevision()
   {
-string s = LocalizedResources.GetString25();
+string revision = LocalizedResources.GetString25();
 
-char[] chArray = new char[8];
+char[] chars = new char[8];
 
 // The revision is read only when the file exists and is exactly 12 bytes long. Otherwise the
 // default text is returned.
-if (this.mcPtr.OpenFile(StringTable.LookupString(1125055319)) && this.mcPtr.FileSize() == 12U)
+if (this.memoryManagement.OpenFile(StringTable.LookupString(1125055319)) && this.memoryManagement.FileSize() == 12U)
 {
-  byte[] numArray2 = this.mcPtr.ReadFile(0U, 8U);
+  byte[] data = this.memoryManagement.ReadFile(0U, 8U);
 
   // Each byte becomes the char with the same code, so 0x41 becomes 'A'.
-  chArray[0] = (char) numArray2[0];
+  chars[0] = (char) data[0];
 
-  chArray[1] = (char) numArray2[1];
+  chars[1] = (char) data[1];
 
-  chArray[2] = (char) numArray2[2];
+  chars[2] = (char) data[2];
 
-  chArray[3] = (char) numArray2[3];
+  chars[3] = (char) data[3];
 
-  chArray[4] = (char) numArray2[4];
+  chars[4] = (char) data[4];
 
-  chArray[5] = (char) numArray2[5];
+  chars[5] = (char) data[5];
 
-  chArray[6] = (char) numArray2[6];
+  chars[6] = (char) data[6];
 
-  chArray[7] = (char) numArray2[7];
+  chars[7] = (char) data[7];
 
-  s = new string(chArray);
+  revision = new string(chars);
 }
 
-return s;
+return revision;
   }
 
   private DateTime GetHandsetManufactureDate()
@@ -336,11 +336,11 @@ try
 {
   // Low byte is the year after 2000 and high byte is the month. The day is the last day of that
   // month. For example 0x0315 gives year 2021, month 3, day 31.
-  ushort num1 = (ushort) this.mcPtr.ReadDebugFunction((byte) 8);
+  ushort dateCode = (ushort) this.memoryManagement.ReadDebugFunction(8);
 
-  int year = ((int) num1 & (int) byte.MaxValue) + 2000;
+  int year = (dateCode & byte.MaxValue) + 2000;
 
-  int month = (int) num1 >> 8;
+  int month = dateCode >> 8;
 
   // A month of 0 or above 12 makes DaysInMonth throw, and the date then falls back to today.
   int day = DateTime.DaysInMonth(year, month);
@@ -359,7 +359,7 @@ return manufactureDate;
 
   private void ShowFailedToConnect()
   {
-new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125055137), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125055108), this.communications_com_port), MessageBoxButtons.OK).ShowDialog();
+new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125055137), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125055108), this.connection_error), MessageBoxButtons.OK).ShowDialog();
 
 this.RaiseFailed();
   }
@@ -377,9 +377,9 @@ new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(11250
 
 this.busyLabel.Text = Localizer.Localize(StringTable.LookupString(1125054998), MainForm.resourceManager, MainForm.cultureInfo);
 
-    this.mcPtr.RebootHandset();
+    this.memoryManagement.RebootHandset();
 
-    this.mcPtr.Disconnect_Unplug();
+    this.memoryManagement.Disconnect_Unplug();
   }
 
   private void ShowNotSupportedReboot()
@@ -411,43 +411,43 @@ try
 
     this.handset_fw_minor = (ushort) 90;
 
-    this.handset_cam_shell = string.Empty;
+    this.handset_revision = string.Empty;
 
     this.manufacture_date = DateTime.Today;
   }
   else
   {
-    this.mcPtr.GetSerialNumber(out this.handset_serial_number);
+    this.memoryManagement.GetSerialNumber(out this.handset_serial_number);
 
-    this.handset_fw_major = this.mcPtr.GetFirmwareVersionMajor();
+    this.handset_fw_major = this.memoryManagement.GetFirmwareVersionMajor();
 
-    this.handset_fw_minor = this.mcPtr.GetFirmwareVersionMinor();
+    this.handset_fw_minor = this.memoryManagement.GetFirmwareVersionMinor();
 
     // The revision is read only while bit 15 (0x8000) of debug function 3 is clear. When it is
-    // set, handset_cam_shell keeps its previous value.
-    if (((int) this.mcPtr.ReadDebugFunction((byte) 3) & 32768) == 0)
+    // set, handset_revision keeps its previous value.
+    if ((this.memoryManagement.ReadDebugFunction(3) & 32768) == 0)
 
-      this.handset_cam_shell = this.GetHandsetRevision();
+      this.handset_revision = this.GetHandsetRevision();
 
     this.manufacture_date = this.GetHandsetManufactureDate();
   }
 
   // An unknown serial number disconnects and reports an invalid handset, which raises Failed.
-  if (!DeviceCommands.GetDeviceDetails(this.handset_serial_number, out this.match_code_string, out this.handset_match_code, out this.database_index, out this.rom_file_version))
+  if (!DeviceCommands.GetDeviceDetails(this.handset_serial_number, out this.handset_name, out this.handset_type, out this.handset_model, out this.handset_description))
   {
-    this.mcPtr.Disconnect();
+    this.memoryManagement.Disconnect();
 
-    this.Invoke((Delegate) new MethodInvoker(this.ShowInvalidHandset));
+    this.Invoke(new MethodInvoker(this.ShowInvalidHandset));
   }
   else
   {
-    if (this.database_index == 18 && this.mcPtr.ReadDebugFunction((byte) 0) == 1U)
+    if (this.handset_model == 18 && this.memoryManagement.ReadDebugFunction(0) == 1U)
     {
-      this.Invoke((Delegate) new MethodInvoker(this.ShowNotSupported));
+      this.Invoke(new MethodInvoker(this.ShowNotSupported));
 
       Thread.Sleep(2000);
 
-      this.Invoke((Delegate) new MethodInvoker(this.ShowNotSupportedReboot));
+      this.Invoke(new MethodInvoker(this.ShowNotSupportedReboot));
 
       // The handset has been rebooted and unplugged, so nothing more is read from it.
       return;
@@ -455,32 +455,32 @@ try
 
     if (MainForm.trialMode)
     {
-      this.data_archive_variant = (byte) 0;
+      this.access_tokens = (byte) 0;
 
-      this.is_vip_handset = false;
+      this.has_access_token = false;
     }
     else
     {
       // The access token is read over the open connection, so this must come before Disconnect.
-      this.is_vip_handset = AccessTokenService.ReadAccessToken(ref this.mcPtr, this.database_index, out this.data_archive_variant);
+      this.has_access_token = AccessTokenService.ReadAccessToken(ref this.memoryManagement, this.handset_model, out this.access_tokens);
 
-      this.mcPtr.Disconnect();
+      this.memoryManagement.Disconnect();
     }
     // An UNKNOWN type is treated as the first supported type, so it always passes the check
     // below.
-    if (this.handset_match_code == DeviceCommands.DeviceType.UNKNOWN)
+    if (this.handset_type == DeviceCommands.DeviceType.UNKNOWN)
 
-      this.handset_match_code = this.okToMoveOn[0];
+      this.handset_type = this.allowedDeviceTypes[0];
 
-    if (!this.okToMoveOn.Contains(this.handset_match_code))
+    if (!this.allowedDeviceTypes.Contains(this.handset_type))
     {
-      // ShowFailedToConnect formats communications_com_port into its message. Here that field is
+      // ShowFailedToConnect formats connection_error into its message. Here that field is
       // overwritten with text naming the serial number.
-      this.communications_com_port = Localizer.Localize(StringTable.LookupString(1125054897), MainForm.resourceManager, MainForm.cultureInfo);
+      this.connection_error = Localizer.Localize(StringTable.LookupString(1125054897), MainForm.resourceManager, MainForm.cultureInfo);
 
-      this.communications_com_port = Localizer.Localize(this.communications_com_port, StringTable.LookupString(1125054868), this.handset_serial_number.ToString());
+      this.connection_error = Localizer.Localize(this.connection_error, StringTable.LookupString(1125054868), this.handset_serial_number.ToString());
 
-      this.Invoke((Delegate) new MethodInvoker(this.ShowFailedToConnect));
+      this.Invoke(new MethodInvoker(this.ShowFailedToConnect));
     }
   }
 }
@@ -488,7 +488,7 @@ catch (Exception ex)
 {
   ex.ToString();
 
-  this.Invoke((Delegate) new MethodInvoker(this.ShowFailedToConnect));
+  this.Invoke(new MethodInvoker(this.ShowFailedToConnect));
 }
   }
 
@@ -502,7 +502,7 @@ this.SuspendLayout();
 
 this.busyLabel.AutoSize = true;
 
-this.busyLabel.Font = new Font(StringTable.LookupString(1125034428), 20f, FontStyle.Regular, GraphicsUnit.Pixel, (byte) 0);
+this.busyLabel.Font = new Font(StringTable.LookupString(1125034428), 20f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
 
 this.busyLabel.Location = new Point(119, 240);
 
@@ -524,17 +524,17 @@ this.busyProgressBar.Style = ProgressBarStyle.Marquee;
 
 this.busyProgressBar.TabIndex = 4;
 
-this.Controls.Add((Control) this.busyLabel);
+this.Controls.Add(this.busyLabel);
 
-this.Controls.Add((Control) this.busyProgressBar);
+this.Controls.Add(this.busyProgressBar);
 
 this.Name = StringTable.LookupString(1125054732);
 
 this.SetTitle(StringTable.LookupString(1125054826));
 
-this.Controls.SetChildIndex((Control) this.busyProgressBar, 0);
+this.Controls.SetChildIndex(this.busyProgressBar, 0);
 
-this.Controls.SetChildIndex((Control) this.busyLabel, 0);
+this.Controls.SetChildIndex(this.busyLabel, 0);
 
 this.ResumeLayout(false);
 
