@@ -13,8 +13,8 @@ using SPiComms;
 /// </summary>
 public sealed class DeviceConnectForm : BaseForm
 {
-    public DeviceConnectForm(Context appContext, Context formContext, Context deviceContext, ref MemoryManagement device)
-    : base(appContext, formContext, deviceContext)
+    public DeviceConnectForm(Context current, Context next, Context previous, ref MemoryManagement device)
+    : base(current, next, previous)
     {
         InitializeComponent();
 
@@ -120,7 +120,7 @@ public sealed class DeviceConnectForm : BaseForm
             {
                 // Fields this form never sets go out with their initial values: empty lists,
                 // DateTime.MaxValue, 65535 for the result code and for the revision.
-                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetNextContext(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.deviceRevision, this.deviceName, this.deviceCode, this.deviceDescription, this.mediaId, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.resultCode, null, 0, this.accessLevel, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
+                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetNextContext(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.deviceRevision, this.deviceName, this.deviceModel, this.deviceDescription, this.mediaId, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.resultCode, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
             }
         }
         catch { }
@@ -134,7 +134,7 @@ public sealed class DeviceConnectForm : BaseForm
             {
                 // Failure clears the device identity: serial 0, type UNKNOWN, firmware 0.0, empty
                 // media id, result code 65535.
-                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetPreviousContext(), this.headers, 0, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, this.deviceName, this.deviceCode, this.deviceDescription, string.Empty, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, UInt16.MaxValue, null, 0, this.accessLevel, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
+                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetPreviousContext(), this.headers, 0, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, this.deviceName, this.deviceModel, this.deviceDescription, string.Empty, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, UInt16.MaxValue, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
             }
         }
         catch { }
@@ -199,22 +199,22 @@ public sealed class DeviceConnectForm : BaseForm
         string result = LocalizedResources.GetString25();
 
         byte[] data = new byte[8];
-        char[] array = new char[8];
+        char[] chars = new char[8];
 
         if (this.commsDevice.OpenFile(StringTable.LookupString(1125055319)) && this.commsDevice.FileSize() == 12)
         {
             data = this.commsDevice.ReadFile(0, 8);
 
-            array[0] = (char) data[0];
-            array[1] = (char) data[1];
-            array[2] = (char) data[2];
-            array[3] = (char) data[3];
-            array[4] = (char) data[4];
-            array[5] = (char) data[5];
-            array[6] = (char) data[6];
-            array[7] = (char) data[7];
+            chars[0] = (char) data[0];
+            chars[1] = (char) data[1];
+            chars[2] = (char) data[2];
+            chars[3] = (char) data[3];
+            chars[4] = (char) data[4];
+            chars[5] = (char) data[5];
+            chars[6] = (char) data[6];
+            chars[7] = (char) data[7];
 
-            result = new string(array, 0, array.Length);
+            result = new string(chars, 0, chars.Length);
         }
 
         return result;
@@ -236,14 +236,14 @@ public sealed class DeviceConnectForm : BaseForm
 
             this.mediaId = ReadMediaId();
 
-            if (DeviceCommands.GetDeviceDetails(this.serialNumber, out this.deviceName, out this.deviceType, out this.deviceCode, out this.deviceDescription) == false)
+            if (DeviceCommands.GetDeviceDetails(this.serialNumber, out this.deviceName, out this.deviceType, out this.deviceModel, out this.deviceDescription) == false)
             {
                 // Error - display message.
                 this.Invoke((System.Windows.Forms.MethodInvoker) this.ShowDeviceUnknown);
             }
             else
             {
-                this.hasAccessToken = AccessTokenService.ReadAccessToken(ref this.commsDevice, this.deviceCode, out this.accessLevel);
+                this.hasAccessToken = AccessTokenService.ReadAccessToken(ref this.commsDevice, this.deviceModel, out this.accessTokens);
 
                 this.commsDevice.Disconnect();
                 this.RaiseCompleted();
@@ -333,7 +333,7 @@ public sealed class DeviceConnectForm : BaseForm
     private Thread workerThread;
     private string connectionError;
     private DeviceCommands.DeviceType deviceType;
-    private int deviceCode = 0;
+    private int deviceModel = 0;
     private string deviceDescription;
     private string deviceName;
     private List<DataFile> dataFiles = new List<DataFile>();
@@ -345,7 +345,7 @@ public sealed class DeviceConnectForm : BaseForm
     private List<DataFile> otherFiles = new List<DataFile>();
     private string statusText = string.Empty;
     private UInt32 resultCode = 65535;
-    private byte accessLevel = 0;
+    private byte accessTokens = 0;
     private bool hasAccessToken = false;
 
     // Form designer
