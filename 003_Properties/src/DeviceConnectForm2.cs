@@ -53,7 +53,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 
 	private ProfileSettings[] storedFiles = new ProfileSettings[0];
 
-	private byte accessLevel;
+	private byte accessTokens;
 
 	private bool hasAccessToken;
 
@@ -180,7 +180,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			// thread.
 			if (validatingHandler != null)
 			{
-				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetNextContext(), recordHeaders, serialNumber, deviceType, firmwareMajor, firmwareMinor, fpgaVersion, deviceName, deviceModel, deviceInfo, extraInfo, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, networkState, storedFiles, 0, accessLevel, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
+				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetNextContext(), recordHeaders, serialNumber, deviceType, firmwareMajor, firmwareMinor, fpgaVersion, deviceName, deviceModel, deviceInfo, extraInfo, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, networkState, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
 			}
 		}
 		catch
@@ -196,7 +196,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			{
 				// Cancel reports serial 0, type UNKNOWN, firmware and FPGA 0 and network 65535,
 				// and goes to the previous context.
-				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetPreviousContext(), recordHeaders, 0u, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, deviceName, deviceModel, deviceInfo, extraInfo, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, 65535u, storedFiles, 0, accessLevel, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
+				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetPreviousContext(), recordHeaders, 0u, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, deviceName, deviceModel, deviceInfo, extraInfo, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, 65535u, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
 			}
 		}
 		catch
@@ -206,16 +206,16 @@ public sealed class DeviceConnectForm2 : BaseForm {
 
 	private void ConnectThread()
 	{
-		int num = 0;
-		bool flag = false;
+		int attempts = 0;
+		bool connected = false;
 		// Up to 5 attempts with a 5 s pause after each failure, including the last, so a device
 		// that never answers gives about 25 s of sleeping plus connect time before the error
 		// dialog. Trial mode always succeeds after 2 s.
-		while (!flag && num < 5)
+		while (!connected && attempts < 5)
 		{
 			if (MainForm.trialMode)
 			{
-				flag = true;
+				connected = true;
 				System.Threading.Thread.Sleep(2000);
 			}
 			else
@@ -224,16 +224,16 @@ public sealed class DeviceConnectForm2 : BaseForm {
 				{
 					SPiComms.MemoryManagement.RegistryDelete();
 				}
-				flag = memoryManagement.Connect(out errorMessage);
+				connected = memoryManagement.Connect(out errorMessage);
 			}
-			if (flag)
+			if (connected)
 			{
 				break;
 			}
 			System.Threading.Thread.Sleep(5000);
-			num++;
+			attempts++;
 		}
-		if (flag)
+		if (connected)
 		{
 			// Each step runs on the UI thread through Invoke. The 500 ms pauses let every status
 			// text stay visible.
@@ -281,22 +281,22 @@ public sealed class DeviceConnectForm2 : BaseForm {
 	private string ReadVersionName()
 	{
 		string result = LocalizedResources.GetString25();
-		byte[] array = new byte[8];
-		char[] array2 = new char[8];
+		byte[] data = new byte[8];
+		char[] chars = new char[8];
 		if (memoryManagement.OpenFile(StringTable.LookupString(1125055319)) && memoryManagement.FileSize() == 12u)
 		{
 			// Each byte becomes one char, so this is a single-byte text. Trailing zero bytes stay
 			// in the string as '\0'.
-			array = memoryManagement.ReadFile(0u, 8u, out var _);
-			array2[0] = (char)array[0];
-			array2[1] = (char)array[1];
-			array2[2] = (char)array[2];
-			array2[3] = (char)array[3];
-			array2[4] = (char)array[4];
-			array2[5] = (char)array[5];
-			array2[6] = (char)array[6];
-			array2[7] = (char)array[7];
-			result = new string(array2);
+			data = memoryManagement.ReadFile(0u, 8u, out var _);
+			chars[0] = (char)data[0];
+			chars[1] = (char)data[1];
+			chars[2] = (char)data[2];
+			chars[3] = (char)data[3];
+			chars[4] = (char)data[4];
+			chars[5] = (char)data[5];
+			chars[6] = (char)data[6];
+			chars[7] = (char)data[7];
+			result = new string(chars);
 		}
 		return result;
 	}
@@ -304,22 +304,22 @@ public sealed class DeviceConnectForm2 : BaseForm {
 	private short ReadVersionMajor()
 	{
 		short result = short.MinValue;
-		byte[] array = new byte[2];
+		byte[] data = new byte[2];
 		if (memoryManagement.OpenFile(StringTable.LookupString(1125055319)))
 		{
 			// Two layouts: a 4-byte file holds major at offset 0 and minor at 2. A 12-byte file
 			// holds an 8-byte name, then major at 8 and minor at 10.
 			if (memoryManagement.FileSize() == 4)
 			{
-				array = memoryManagement.ReadFile(0u, 2u, out var _);
+				data = memoryManagement.ReadFile(0u, 2u, out var _);
 				// Little-endian 16-bit value: bytes 0x13, 0x00 give 19. short.MinValue stays when
 				// the file cannot be opened or is neither 4 nor 12 bytes long.
-				result = (short)((array[1] << 8) + array[0]);
+				result = (short)((data[1] << 8) + data[0]);
 			}
 			else if (memoryManagement.FileSize() == 12)
 			{
-				array = memoryManagement.ReadFile(8u, 2u, out var _);
-				result = (short)((array[1] << 8) + array[0]);
+				data = memoryManagement.ReadFile(8u, 2u, out var _);
+				result = (short)((data[1] << 8) + data[0]);
 			}
 		}
 		return result;
@@ -328,18 +328,18 @@ public sealed class DeviceConnectForm2 : BaseForm {
 	private short ReadVersionMinor()
 	{
 		short result = short.MinValue;
-		byte[] array = new byte[2];
+		byte[] data = new byte[2];
 		if (memoryManagement.OpenFile(StringTable.LookupString(1125055319)))
 		{
 			if (memoryManagement.FileSize() == 4)
 			{
-				array = memoryManagement.ReadFile(2u, 2u, out var _);
-				result = (short)((array[1] << 8) + array[0]);
+				data = memoryManagement.ReadFile(2u, 2u, out var _);
+				result = (short)((data[1] << 8) + data[0]);
 			}
 			else if (memoryManagement.FileSize() == 12)
 			{
-				array = memoryManagement.ReadFile(10u, 2u, out var _);
-				result = (short)((array[1] << 8) + array[0]);
+				data = memoryManagement.ReadFile(10u, 2u, out var _);
+				result = (short)((data[1] << 8) + data[0]);
 			}
 		}
 		return result;
@@ -347,7 +347,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 
 	private void ReadDeviceInfo()
 	{
-		bool flag = false;
+		bool readVersionFile = false;
 		try
 		{
 			if (MainForm.trialMode)
@@ -372,7 +372,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			}
 			// Expected SD card state: 1 for model 15, 0 for every other model. Any other reading
 			// below rejects the device.
-			byte b = (byte)((deviceModel == 15) ? 1 : 0);
+			byte expectedSdCardState = (byte)((deviceModel == 15) ? 1 : 0);
 			if (!MainForm.trialMode)
 			{
 				switch (deviceModel)
@@ -412,11 +412,11 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			}
 			// Each rejection disconnects first, then shows its dialog, then cancels back with
 			// InvalidConnection, so the device is released before the modal dialog blocks.
-			if (memoryManagement.GetSDCardState() != b)
+			if (memoryManagement.GetSDCardState() != expectedSdCardState)
 			{
 				memoryManagement.Disconnect();
-				MessageDialog toAdd = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125001889), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125048086), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName), System.Windows.Forms.MessageBoxButtons.OK);
-				toAdd.ShowDialog();
+				MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125001889), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125048086), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName), System.Windows.Forms.MessageBoxButtons.OK);
+				dialog.ShowDialog();
 				SetPreviousContext(Context.InvalidConnection);
 				RaiseFailed();
 				return;
@@ -424,19 +424,19 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			if (activationState == 0)
 			{
 				memoryManagement.Disconnect();
-				MessageDialog toAdd2 = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125001904), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125001872), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName), System.Windows.Forms.MessageBoxButtons.OK);
-				toAdd2.ShowDialog();
+				MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125001904), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125001872), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName), System.Windows.Forms.MessageBoxButtons.OK);
+				dialog.ShowDialog();
 				SetPreviousContext(Context.InvalidConnection);
 				RaiseFailed();
 				return;
 			}
 			if (deviceModel == 15)
 			{
-				uint num = memoryManagement.ReadDebugFunction(19);
-				uint num2 = memoryManagement.ReadDebugFunction(10);
+				uint debug19 = memoryManagement.ReadDebugFunction(19);
+				uint debug10 = memoryManagement.ReadDebugFunction(10);
 				// Model 15 is refused with NetworkNotInactive when debug function 19 reads 2 and
 				// debug function 10 is nonzero.
-				if (num == 2 && num2 != 0)
+				if (debug19 == 2 && debug10 != 0)
 				{
 					memoryManagement.Disconnect();
 					SetPreviousContext(Context.NetworkNotInactive);
@@ -473,7 +473,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 					networkState = 65535u;
 				}
 			}
-			hasAccessToken = AccessTokenService.ReadAccessToken(ref memoryManagement, deviceModel, out accessLevel);
+			hasAccessToken = AccessTokenService.ReadAccessToken(ref memoryManagement, deviceModel, out accessTokens);
 			recordHeaders = new RecordHeader[1];
 			int num3 = 0;
 			recordHeaders[num3] = default(RecordHeader);
@@ -488,11 +488,11 @@ public sealed class DeviceConnectForm2 : BaseForm {
 				// model 17. It also needs bit 15 of debug function 3 to be clear.
 				if (firmwareMajor > 1 || (firmwareMajor == 1 && firmwareMinor > 40))
 				{
-					flag = true;
+					readVersionFile = true;
 				}
 				break;
 			case 17:
-				flag = true;
+				readVersionFile = true;
 				break;
 			}
 			if (MainForm.trialMode)
@@ -500,7 +500,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 				recordHeaders[num3].Major = 19;
 				recordHeaders[num3].Minor = 3;
 			}
-			else if (flag && (memoryManagement.ReadDebugFunction(3) & 0x8000u) == 0)
+			else if (readVersionFile && (memoryManagement.ReadDebugFunction(3) & 0x8000u) == 0)
 			{
 				recordHeaders[num3].Path = ReadVersionName();
 				recordHeaders[num3].Major = ReadVersionMajor();
@@ -530,40 +530,40 @@ public sealed class DeviceConnectForm2 : BaseForm {
 
 	private void ReadDeviceFiles()
 	{
-		System.Collections.Generic.List<FolderInfo> list = FileListReader.ListFiles(StringTable.LookupString(1125001977), ref memoryManagement);
-		recordEntries = LoadRecordEntries(list);
-		secondaryEntries = LoadSecondaryEntries(list);
-		importRecords = LoadImportRecords(list);
-		archiveRecords = LoadArchiveRecords(list);
-		System.Collections.Generic.List<FolderInfo> list2 = FileListReader.ListFiles(StringTable.LookupString(1125042710), ref memoryManagement);
-		System.Collections.Generic.List<DataFile> list3 = LoadDataFiles(list2);
+		System.Collections.Generic.List<FolderInfo> folders = FileListReader.ListFiles(StringTable.LookupString(1125001977), ref memoryManagement);
+		recordEntries = LoadRecordEntries(folders);
+		secondaryEntries = LoadSecondaryEntries(folders);
+		importRecords = LoadImportRecords(folders);
+		archiveRecords = LoadArchiveRecords(folders);
+		System.Collections.Generic.List<FolderInfo> dataFolders = FileListReader.ListFiles(StringTable.LookupString(1125042710), ref memoryManagement);
+		System.Collections.Generic.List<DataFile> loadedDataFiles = LoadDataFiles(dataFolders);
 		// Data files are merged with the ones held from before. Extra and backup lists below are
 		// replaced outright.
-		dataFiles = MergeDataFiles(dataFiles, list3);
-		System.Collections.Generic.List<FolderInfo> list4 = FileListReader.ListFiles(StringTable.LookupString(1125001931), ref memoryManagement);
-		extraDataFiles = LoadDataFiles(list4);
-		System.Collections.Generic.List<FolderInfo> list5 = FileListReader.ListFiles(StringTable.LookupString(1125001942), ref memoryManagement);
-		backupDataFiles = LoadDataFiles(list5);
+		dataFiles = MergeDataFiles(dataFiles, loadedDataFiles);
+		System.Collections.Generic.List<FolderInfo> extraFolders = FileListReader.ListFiles(StringTable.LookupString(1125001931), ref memoryManagement);
+		extraDataFiles = LoadDataFiles(extraFolders);
+		System.Collections.Generic.List<FolderInfo> backupFolders = FileListReader.ListFiles(StringTable.LookupString(1125001942), ref memoryManagement);
+		backupDataFiles = LoadDataFiles(backupFolders);
 	}
 
 	private void ShowConnectionError()
 	{
-		MessageDialog toAdd = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125055137), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125055108), errorMessage), System.Windows.Forms.MessageBoxButtons.OK);
-		toAdd.ShowDialog();
+		MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125055137), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125055108), errorMessage), System.Windows.Forms.MessageBoxButtons.OK);
+		dialog.ShowDialog();
 		RaiseFailed();
 	}
 
 	private void ShowUnknownDeviceError()
 	{
-		MessageDialog toAdd = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125055132), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125055169), MainForm.resourceManager, MainForm.cultureInfo), System.Windows.Forms.MessageBoxButtons.OK);
-		toAdd.ShowDialog();
+		MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125055132), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125055169), MainForm.resourceManager, MainForm.cultureInfo), System.Windows.Forms.MessageBoxButtons.OK);
+		dialog.ShowDialog();
 		RaiseFailed();
 	}
 
 	private void RebootDevice()
 	{
-		MessageDialog toAdd = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125055017), MainForm.resourceManager, MainForm.cultureInfo), System.Windows.Forms.MessageBoxButtons.OK);
-		toAdd.ShowDialog();
+		MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125055017), MainForm.resourceManager, MainForm.cultureInfo), System.Windows.Forms.MessageBoxButtons.OK);
+		dialog.ShowDialog();
 		statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125054998), MainForm.resourceManager, MainForm.cultureInfo);
 		memoryManagement.RebootHandset();
 		memoryManagement.Disconnect_Unplug();
@@ -571,8 +571,8 @@ public sealed class DeviceConnectForm2 : BaseForm {
 
 	private void ShowRebootDone()
 	{
-		MessageDialog toAdd = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125055083), MainForm.resourceManager, MainForm.cultureInfo), System.Windows.Forms.MessageBoxButtons.OK);
-		toAdd.ShowDialog();
+		MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125027143), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125055083), MainForm.resourceManager, MainForm.cultureInfo), System.Windows.Forms.MessageBoxButtons.OK);
+		dialog.ShowDialog();
 	}
 
 	private void ShowConnectedStatus()
