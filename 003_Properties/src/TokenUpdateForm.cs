@@ -23,8 +23,8 @@ public sealed class TokenUpdateForm : BaseForm
     private MemoryManagement memoryManagement;
     private uint serialNumber;
     private DeviceCommands.DeviceType deviceType;
-    private string programName;
-    private int programValue;
+    private string deviceName;
+    private int deviceModel;
     private string programVersion;
     private string oapCode;
     private string overrideCode;
@@ -52,8 +52,8 @@ public sealed class TokenUpdateForm : BaseForm
     #region Constructors
     //------------------------------------------------------------------------------------------
 
-    public TokenUpdateForm(Context parent, Context next, Context last, uint serialNumber, DeviceCommands.DeviceType supplier, string oap, string @override, ref MemoryManagement memoryManagement, bool usage, string programName, int programValue, string programVersion)
-        : base(parent, next, last)
+    public TokenUpdateForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType deviceType, string oap, string @override, ref MemoryManagement memoryManagement, bool usage, string deviceName, int deviceModel, string programVersion)
+        : base(current, next, previous)
     {
         // Must run first, because the Apply calls below use the controls it creates. Their texts
         // also overwrite the designer ones.
@@ -66,10 +66,10 @@ public sealed class TokenUpdateForm : BaseForm
 
         // Variables heredadas
         this.serialNumber = serialNumber;
-        // supplier is kept as the device type and passed to the service and audit calls.
-        deviceType = supplier;
-        this.programName = programName;
-        this.programValue = programValue;
+        // The device type is kept and passed to the service and audit calls.
+        this.deviceType = deviceType;
+        this.deviceName = deviceName;
+        this.deviceModel = deviceModel;
         this.programVersion = programVersion;
         oapCode = oap;
         overrideCode = @override;
@@ -145,8 +145,8 @@ public sealed class TokenUpdateForm : BaseForm
         // Lanzar el thread de actualización de tokens
         if (LocalizedResources.GetFlag01())
         {
-            // Only program values 15 and 18 start a worker. Any other value starts nothing here.
-            switch (programValue)
+            // Only device models 15 and 18 start a worker. Any other value starts nothing here.
+            switch (deviceModel)
             {
                 case 15:
                     workerThread = new Thread(new ThreadStart(UpdateTowbarTokens));
@@ -216,7 +216,7 @@ public sealed class TokenUpdateForm : BaseForm
         if (addedTokens > 0 || newSubscription != currentSubscription)
         {
             // Contador despues de proceso
-            statusText = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125047010), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+            statusText = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125047010), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
             this.Invoke(new MethodInvoker(UpdateStatusText));
 
             // Actualizar los tokens dentro del Stylo
@@ -274,7 +274,7 @@ public sealed class TokenUpdateForm : BaseForm
         System.Threading.Thread.Sleep(1000);
 
         // Contador despues de proceso
-        statusText = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125029333), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+        statusText = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125029333), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
         this.Invoke(new MethodInvoker(UpdateStatusText));
 
         // Actualizar los tokens dentro del Stylo
@@ -324,7 +324,7 @@ public sealed class TokenUpdateForm : BaseForm
         if (addedTokens > 0)
         {
             string message = Localizer.Localize(StringTable.LookupString(1125046816), MainForm.resourceManager, MainForm.cultureInfo);
-            message = Localizer.Localize(message, StringTable.LookupString(1125039631), programName);
+            message = Localizer.Localize(message, StringTable.LookupString(1125039631), deviceName);
             message = Localizer.Localize(message, StringTable.LookupString(1125029146), addedTokens.ToString(CultureInfo.InvariantCulture));
             MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125046790), MainForm.resourceManager, MainForm.cultureInfo), message, MessageBoxButtons.OK);
             dialog.ShowDialog();
@@ -342,7 +342,7 @@ public sealed class TokenUpdateForm : BaseForm
         // The code here is always 63. The message ends up as the localized prefix, the code, the
         // separator, then the text.
         string message = resultCode.ToString(CultureInfo.InvariantCulture) + StringTable.LookupString(1125030915);
-        message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046883), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+        message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046883), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
         message = Localizer.Localize(StringTable.LookupString(1125030335), MainForm.resourceManager, MainForm.cultureInfo) + message;
         MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125041112), MainForm.resourceManager, MainForm.cultureInfo), message, MessageBoxButtons.OK);
         dialog.ShowDialog();
@@ -363,7 +363,7 @@ public sealed class TokenUpdateForm : BaseForm
         switch (resultCode)
         {
             case 0:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030922), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030922), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 1:
                 message += Localizer.Localize(StringTable.LookupString(1125031019), MainForm.resourceManager, MainForm.cultureInfo);
@@ -371,13 +371,13 @@ public sealed class TokenUpdateForm : BaseForm
                 SetNextContext(Context.NewSerial);
                 break;
             case 2:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030991), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030991), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 3:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030823), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030823), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 4:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030847), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030847), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 6:
                 if (serverMessage.StartsWith(StringTable.LookupString(1125030805), StringComparison.InvariantCultureIgnoreCase))
@@ -398,25 +398,25 @@ public sealed class TokenUpdateForm : BaseForm
             case 8:
                 // The Yes/No question is asked here, before any error dialog. For codes 8 and 52 a
                 // Yes means this error is never shown.
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030704), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030704), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 // Comprobar si hay un usage programado al cual pasar
                 if (AskUseScheduledTokens())
                     useScheduled = true;
                 break;
             case 50:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030673), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030673), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 51:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030765), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030765), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 52:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030732), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030732), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 // Comprobar si hay un usage programado al cual pasar
                 if (AskUseScheduledTokens())
                     useScheduled = true;
                 break;
             case 53:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030570), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030570), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 54:
                 message += Localizer.Localize(StringTable.LookupString(1125030533), MainForm.resourceManager, MainForm.cultureInfo);
@@ -434,19 +434,19 @@ public sealed class TokenUpdateForm : BaseForm
                 message += Localizer.Localize(StringTable.LookupString(1125030604), MainForm.resourceManager, MainForm.cultureInfo);
                 break;
             case 58:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030437), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030437), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 59:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030402), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030402), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 60:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030428), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030428), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 61:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030527), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030527), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
             case 62:
-                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030486), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName);
+                message += Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125030486), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName);
                 break;
 
             case 5: break;
@@ -492,7 +492,7 @@ public sealed class TokenUpdateForm : BaseForm
     private bool AskUseScheduledTokens()
     {
         // Preguntar si se quieren usar los tokens de la otra suscripcion programada
-        MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125029189), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125029030), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), programName), MessageBoxButtons.YesNo);
+        MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125029189), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125029030), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName), MessageBoxButtons.YesNo);
         // Any result other than Yes counts as No.
         DialogResult answer = dialog.ShowDialog();
         dialog.Dispose();
