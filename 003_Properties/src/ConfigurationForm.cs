@@ -26,17 +26,17 @@ public sealed class ConfigurationForm : BaseForm
 	private HoverLabelControl backButton;
 	private HoverLabelControl itemsButton;
 
-	public ConfigurationForm(Context current, Context next, Context previous, RecordHeader[] optionSelectDigital, RecordHeader[] preDataList, ProfileSettings[] settings, Frame selectedDevice, SessionState transmitter, ref MemoryManagement memory, string commId, uint keyCode, string projectName, string siteName, StatusInfo[] reports, int portSpeed, string portPassword) : base(current, next, previous)
+	public ConfigurationForm(Context current, Context next, Context previous, RecordHeader[] itemsToUpdate, RecordHeader[] items, ProfileSettings[] settings, Frame firmware, SessionState transmitter, ref MemoryManagement memory, string commId, uint keyCode, string projectName, string siteName, StatusInfo[] groups, int portSpeed, string portPassword) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplySkin();
 		ApplyLanguage();
 		ApplyFonts();
-		firmware = selectedDevice;
+		this.firmware = firmware;
 		deviceLabel.Text = commId + "  " + keyCode.ToString();
-		ListItems(optionSelectDigital ?? new RecordHeader[0], preDataList ?? new RecordHeader[0]);
+		ListItems(itemsToUpdate ?? new RecordHeader[0], items ?? new RecordHeader[0]);
 		ListFiles(settings ?? new ProfileSettings[0]);
-		ListGroups(reports ?? new StatusInfo[0]);
+		ListGroups(groups ?? new StatusInfo[0]);
 		// Only a firmware image the synchronisation brought can be installed.
 		if (firmware != null && firmware.Payload != null && firmware.Payload.Length != 0)
 		{
