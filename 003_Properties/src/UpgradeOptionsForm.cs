@@ -41,7 +41,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 	private HoverLabelControl reprogramButton;
 	private HoverLabelControl cancelButton;
 
-	public UpgradeOptionsForm(Context current, Context resultContext, Context saveContext, Context reprogramContext, Context homeContext, RecordHeader[] optionSelectDigital, RecordHeader[] optionSelectAnalog, ushort jobNo, ushort itemNo, Frame selectedDevice, ushort formId, SessionState transmitter, ref MemoryManagement memory, uint keyCode, string projectName, string siteName, string commId, DeviceCommands.DeviceType connectionType, List<DataFile> dataFiles, StatusInfo[] reports, int portSpeed, string portPassword) : base(current, resultContext, homeContext)
+	public UpgradeOptionsForm(Context current, Context resultContext, Context saveContext, Context reprogramContext, Context homeContext, RecordHeader[] itemsToUpdate, RecordHeader[] itemsUpToDate, ushort jobNo, ushort itemNo, Frame firmware, ushort formId, SessionState transmitter, ref MemoryManagement memory, uint keyCode, string projectName, string siteName, string commId, DeviceCommands.DeviceType connectionType, List<DataFile> dataFiles, StatusInfo[] groups, int portSpeed, string portPassword) : base(current, resultContext, homeContext)
 	{
 		InitializeComponent();
 		ApplySkin();
@@ -49,17 +49,17 @@ public sealed class UpgradeOptionsForm : BaseForm
 		ApplyFonts();
 		this.saveContext = saveContext;
 		this.reprogramContext = reprogramContext;
-		itemsToUpdate = optionSelectDigital ?? new RecordHeader[0];
-		itemsUpToDate = optionSelectAnalog ?? new RecordHeader[0];
-		firmware = selectedDevice;
-		groups = reports ?? new StatusInfo[0];
+		this.itemsToUpdate = itemsToUpdate ?? new RecordHeader[0];
+		this.itemsUpToDate = itemsUpToDate ?? new RecordHeader[0];
+		this.firmware = firmware;
+		this.groups = groups ?? new StatusInfo[0];
 		memoryManagement = memory;
 		deviceLabel.Text = commId + "  " + keyCode.ToString();
-		foreach (RecordHeader item in itemsToUpdate)
+		foreach (RecordHeader item in this.itemsToUpdate)
 		{
 			AddRow(item.Name + "  " + item.Path, item.Major.ToString() + "." + item.Minor.ToString(), "Update");
 		}
-		foreach (RecordHeader item in itemsUpToDate)
+		foreach (RecordHeader item in this.itemsUpToDate)
 		{
 			AddRow(item.Name + "  " + item.Path, item.Major.ToString() + "." + item.Minor.ToString(), "Up to date");
 		}
@@ -67,7 +67,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 		{
 			AddRow(Localizer.Localize("Firmware", MainForm.resourceManager, MainForm.cultureInfo), firmware.MajorVersion.ToString() + "." + firmware.MinorVersion.ToString(), "Install");
 		}
-		foreach (StatusInfo group in groups)
+		foreach (StatusInfo group in this.groups)
 		{
 			AddRow(group.Message, group.Severity.ToString(), "Activate");
 		}
