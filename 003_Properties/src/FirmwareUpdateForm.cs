@@ -144,7 +144,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 		bool installed;
 		try
 		{
-			installed = memory.InstallFirmware(image, (uint)firmware.MajorVersion, (uint)firmware.MinorVersion);
+			installed = memory.InstallFirmware(image, firmware.MajorVersion, firmware.MinorVersion);
 		}
 		catch
 		{
@@ -221,7 +221,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 			this.progressBar.Value = (int)Math.Min(100L, (long)bytesWritten * 100 / bytesTotal);
 		}
 		AppCleanup.ByteUnit unit = AppCleanup.IsWithinWindow(bytesTotal);
-		this.bytesLabel.Text = AppCleanup.IsWithinWindow((long)bytesWritten, unit, false) + StringTable.LookupString(1125040427) + AppCleanup.IsWithinWindow(bytesTotal, unit, true);
+		this.bytesLabel.Text = AppCleanup.IsWithinWindow(bytesWritten, unit, false) + StringTable.LookupString(1125040427) + AppCleanup.IsWithinWindow(bytesTotal, unit, true);
 		this.bytesLabel.Visible = true;
 	}
 
