@@ -36,7 +36,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	private static extern uint SetThreadExecutionState(ThreadExecutionState esFlags);
 	
 	private SPiComms.MemoryManagement m_CommsEngine;
-	private ushort m_iExtendedMemCapacity;
+	private ushort m_FirmwareMajor;
 	private Frame m_Firmware;
 	private SessionState m_PresetPacket;
 	private uint m_ThemeID;
@@ -44,7 +44,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	private string m_ThemeArtist;
 	private DeviceCommands.DeviceType m_DeviceType;
 	private string m_DeviceName;
-	private int m_DeviceSubType;
+	private int m_DeviceModel;
 	private string m_LocalUpdateFilename;
 	private int m_AutoUpdateMinsInterval;
 	private System.ComponentModel.IContainer components;
@@ -106,13 +106,13 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 
 	private Thread m_ProcessThread;		
 	
-	public FirmwareUpdateForm2(Context GUIOwner, Context CurrentDeviceGUI, Context SourceGUI, Context DestGUI, ProfileSettings[] NewFilesToCopy, ProfileSettings[] PresetFilesToCopy, ushort ExtMemCapacity, ushort iStartCardSize, Frame firmware, SessionState presetPacket, ref SPiComms.MemoryManagement CommsEngine, uint ThemeID, string ThemeName, string ThemeArtist, string DeviceName, DeviceCommands.DeviceType DeviceType, List<ArchiveRecord> Tiles, List<DataFile> TilesToCopyToDevice, StatusInfo[] GroupsToActivate, int AutoUpdateMinsInterval, int DeviceSubType, string sLocalCopyFilename) : base(GUIOwner, CurrentDeviceGUI, DestGUI)
+	public FirmwareUpdateForm2(Context current, Context next, Context saveContext, Context previous, ProfileSettings[] NewFilesToCopy, ProfileSettings[] PresetFilesToCopy, ushort FirmwareMajor, ushort FirmwareMinor, Frame firmware, SessionState presetPacket, ref SPiComms.MemoryManagement CommsEngine, uint ThemeID, string ThemeName, string ThemeArtist, string DeviceName, DeviceCommands.DeviceType DeviceType, List<ArchiveRecord> Tiles, List<DataFile> TilesToCopyToDevice, StatusInfo[] GroupsToActivate, int AutoUpdateMinsInterval, int DeviceModel, string sLocalCopyFilename) : base(current, next, previous)
 	{
 		InitializeComponent();
 
 		m_DeviceType = DeviceType;
 		m_DeviceName = DeviceName;
-		m_DeviceSubType = DeviceSubType;
+		m_DeviceModel = DeviceModel;
 		m_LocalUpdateFilename = sLocalCopyFilename;
 		
 		SetNavigationEnabled(false);
@@ -125,10 +125,10 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		
 		this.LoadAds();
 		
-		// With subtype 15 and firmware enabled, the screen after this one is SourceGUI.
-		if (m_DeviceSubType == 15 && firmware.IsEnabled())
+		// With model 15 and firmware enabled, the screen after this one is saveContext.
+		if (m_DeviceModel == 15 && firmware.IsEnabled())
 		{
-			SetNextContext(SourceGUI);
+			SetNextContext(saveContext);
 		}
 		
 		m_CommsEngine = CommsEngine;
@@ -146,7 +146,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		m_GroupsToActivate = GroupsToActivate;
 		m_Firmware = firmware;
 		m_PresetPacket = presetPacket;
-		m_iExtendedMemCapacity = ExtMemCapacity;
+		m_FirmwareMajor = FirmwareMajor;
 		m_ArtworkToCopy = Tiles;
 		m_ThemeID = ThemeID;
 		m_ThemeName = ThemeName;
@@ -387,7 +387,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 			m_iTimeUpdateIntervalSecs = 0;
 			this.Invoke(new MethodInvoker(SetBigProgressToNormal));
 			
-			if (m_DeviceSubType == 15)
+			if (m_DeviceModel == 15)
 			{
 				m_iCurrentFileCount += 1;
 				m_iTotalFileCount += 1;
@@ -402,7 +402,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 				this.Invoke(new MethodInvoker(UpdateDetails));
 				this.Invoke(new MethodInvoker(UpdateLabelText));
 				
-				// For subtype 15, data, checksum and version are written in this order before
+				// For model 15, data, checksum and version are written in this order before
 				// InstallFirmware runs.
 				MemoryWriter.WriteFirmwareData(ref m_CommsEngine, m_Firmware.Payload);
 				MemoryWriter.WriteChecksum(ref m_CommsEngine, m_Firmware.ComputeChecksum());
@@ -426,7 +426,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 				this.Invoke(new MethodInvoker(ClearLabel));
 				this.Invoke(new MethodInvoker(ShowBytesTransferred));
 				m_StartTime = DateTime.Now;
-				if(!m_CommsEngine.InstallFirmware(memRead, (uint)m_Firmware.MajorVersion, (uint)m_Firmware.MinorVersion))
+				if(!m_CommsEngine.InstallFirmware(memRead, m_Firmware.MajorVersion, m_Firmware.MinorVersion))
 				{
 					memRead.Close();
 					// The port is disconnected before the failure dialog so the device is released
@@ -463,8 +463,8 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 			this.Invoke(new MethodInvoker(HideBytesTransferred));
 			memRead.Close();
 
-			// Subtype 15 stops after the firmware; no files, groups or artwork are processed.
-			if (m_DeviceSubType == 15)
+			// Model 15 stops after the firmware; no files, groups or artwork are processed.
+			if (m_DeviceModel == 15)
 			{
 				this.Invoke(new MethodInvoker(RaiseCompleted));
 				return;
@@ -561,12 +561,12 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 										}
 										else
 										{
-											SPiComms.CommsEngine.NAKTypes u = m_CommsEngine.GetNAKByte();
+											SPiComms.CommsEngine.NAKTypes nak = m_CommsEngine.GetNAKByte();
 											m_CommsEngine.CloseFile();
 											// A refusal carrying the default NAK value switches to
 											// the delete-and-recreate path. Any other NAK aborts
 											// the whole copy.
-											if (u == default(SPiComms.CommsEngine.NAKTypes))
+											if (nak == default(SPiComms.CommsEngine.NAKTypes))
 											{
 												bSameName = false;
 											}
@@ -799,18 +799,18 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		
 		// Only loaded artwork entries are removed from the device, and the delete result is not
 		// checked.
-		foreach (ArchiveRecord ac in m_ArtworkToCopy)
+		foreach (ArchiveRecord artwork in m_ArtworkToCopy)
 		{
-			if (ac.IsLoaded())
+			if (artwork.IsLoaded())
 			{
 				m_szOperationLabelText = StringTable.LookupString(1124999669);
-				m_sCurrentLabelText = ac.FilePath();
+				m_sCurrentLabelText = artwork.FilePath();
 				
 				this.Invoke(new MethodInvoker(UpdateStepText));
 				
-				if(m_CommsEngine.FileExists(ac.FilePath()))
+				if(m_CommsEngine.FileExists(artwork.FilePath()))
 				{
-					m_CommsEngine.DeleteFile(ac.FilePath());
+					m_CommsEngine.DeleteFile(artwork.FilePath());
 				}
 			}
 		}
@@ -889,8 +889,8 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	
 	private void ShowNoneMessage()
 	{
-		MessageDialog optd = new MessageDialog(this.Parent, StringTable.LookupString(1124999647), StringTable.LookupString(1124999476), MessageBoxButtons.OK);
-		optd.ShowDialog();
+		MessageDialog dialog = new MessageDialog(this.Parent, StringTable.LookupString(1124999647), StringTable.LookupString(1124999476), MessageBoxButtons.OK);
+		dialog.ShowDialog();
 	}
 	
 	private void UpdateLabelText()
@@ -970,7 +970,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		
 		// calc seconds left for our transfer by multiplying amount remaining by seconds taken so far
 		// then dividing by amount that we've completed
-		int secondsRemain = (int)((m_lBytesTotal - (long)m_uiBytesWritten) * (TimeSoFar.TotalSeconds/m_uiBytesWritten));
+		int secondsRemain = (int)((m_lBytesTotal - m_uiBytesWritten) * (TimeSoFar.TotalSeconds/m_uiBytesWritten));
 		
 		this.progressCopy.Value = m_iCurrentFilePercent;
 		this.Invoke(new MethodInvoker(ShowProgress));
@@ -1008,7 +1008,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		// The unit is picked from the total and reused for the written count, so both figures
 		// share one unit.
 		unit = AppCleanup.IsWithinWindow(m_lBytesTotal);
-		BytesTransferred.Text = AppCleanup.IsWithinWindow((long)m_uiBytesWritten, unit, false) + StringTable.LookupString(1125040427) + AppCleanup.IsWithinWindow(m_lBytesTotal, unit, true);
+		BytesTransferred.Text = AppCleanup.IsWithinWindow(m_uiBytesWritten, unit, false) + StringTable.LookupString(1125040427) + AppCleanup.IsWithinWindow(m_lBytesTotal, unit, true);
 	}
 	
 	private void UpdateRemainingText()
@@ -1037,8 +1037,8 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	
 	private void ShowMessage()
 	{
-		MessageDialog optd = new MessageDialog(this.Parent, m_szMessageTitle, m_szMessageText, MessageBoxButtons.OK);
-		optd.ShowDialog();
+		MessageDialog dialog = new MessageDialog(this.Parent, m_szMessageTitle, m_szMessageText, MessageBoxButtons.OK);
+		dialog.ShowDialog();
 	}
 	
 	/// <summary>
@@ -1046,8 +1046,8 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	/// </summary>
 	private void CopyFailure()
 	{
-		MessageDialog optd = new MessageDialog(this.Parent, StringTable.LookupString(1124999298), StringTable.LookupString(1124999319), MessageBoxButtons.OK);
-		optd.ShowDialog();
+		MessageDialog dialog = new MessageDialog(this.Parent, StringTable.LookupString(1124999298), StringTable.LookupString(1124999319), MessageBoxButtons.OK);
+		dialog.ShowDialog();
 	}
 	
 	/// <summary>
@@ -1055,8 +1055,8 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	/// </summary>
 	private void FirmwareFailure()
 	{
-		MessageDialog optd = new MessageDialog(this.Parent, StringTable.LookupString(1124999298), StringTable.LookupString(1124999198), MessageBoxButtons.OK);
-		optd.ShowDialog();
+		MessageDialog dialog = new MessageDialog(this.Parent, StringTable.LookupString(1124999298), StringTable.LookupString(1124999198), MessageBoxButtons.OK);
+		dialog.ShowDialog();
 	}
 	
 	/// <summary>
