@@ -40,27 +40,27 @@ public sealed class DeviceCheckForm : BaseForm
         cartSerial = inSerialNum;
 
     }
-    public void AddCompletedHandler(ProgressHandler del)
+    public void AddCompletedHandler(ProgressHandler handler)
     {
-        ProgressHandler hold = completedHandler;
-        ProgressHandler assume;
+        ProgressHandler current = completedHandler;
+        ProgressHandler previous;
         do
         {
-            assume = hold;
-            ProgressHandler newValue = (ProgressHandler)Delegate.Combine(assume, del);
-            hold = System.Threading.Interlocked.CompareExchange(ref completedHandler, newValue, assume);
-        } while (hold != assume);
+            previous = current;
+            ProgressHandler newValue = (ProgressHandler)Delegate.Combine(previous, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref completedHandler, newValue, previous);
+        } while (current != previous);
     }
-    public void RemoveCompletedHandler(ProgressHandler del)
+    public void RemoveCompletedHandler(ProgressHandler handler)
     {
-        ProgressHandler hold = completedHandler;
-        ProgressHandler assume;
+        ProgressHandler current = completedHandler;
+        ProgressHandler previous;
         do
         {
-            assume = hold;
-            ProgressHandler newValue = (ProgressHandler)Delegate.Remove(assume, del);
-            hold = System.Threading.Interlocked.CompareExchange(ref completedHandler, newValue, assume);
-        } while (hold != assume);
+            previous = current;
+            ProgressHandler newValue = (ProgressHandler)Delegate.Remove(previous, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref completedHandler, newValue, previous);
+        } while (current != previous);
     }
 
     #region Dispose
