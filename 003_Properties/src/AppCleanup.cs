@@ -32,7 +32,7 @@ public static class AppCleanup
 	/// the firmware image checksum written with the image, and the checksum a download is checked
 	/// against. The empty array gives 0; "123456789" in ASCII gives 0xCBF43926.
 	/// </summary>
-	public static uint IsWithinWindow(byte[] data)
+	public static uint ComputeCrc32(byte[] data)
 	{
 		uint crc = 0xFFFFFFFFu;
 		for (int i = 0; i < data.Length; i++)

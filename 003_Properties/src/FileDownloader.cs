@@ -47,7 +47,7 @@ public static partial class FileDownloader
 
                 // Writes only when the value computed from the data matches the stored checksum.
                 // Otherwise nothing is written and false is returned.
-                if (AppCleanup.IsWithinWindow(record.GetData()) == record.GetChecksum() )
+                if (AppCleanup.ComputeCrc32(record.GetData()) == record.GetChecksum() )
                 {
                     // FileMode.Create overwrites any existing file of this name.
                     using (FileStream stream = new FileStream(Application.UserAppDataPath + StringTable.LookupString(1125033658) + fileName, FileMode.Create))

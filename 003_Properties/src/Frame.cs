@@ -27,12 +27,12 @@ public sealed class Frame
 	}
 
 	/// <summary>
-	/// The result comes straight from AppCleanup.IsWithinWindow over Payload. Payload is not set by
+	/// The result comes straight from AppCleanup.ComputeCrc32 over Payload. Payload is not set by
 	/// the constructor, so it is null until assigned.
 	/// </summary>
 	public uint ComputeChecksum()
 	{
-		return AppCleanup.IsWithinWindow(Payload);
+		return AppCleanup.ComputeCrc32(Payload);
 	}
 
 	/// <summary>
