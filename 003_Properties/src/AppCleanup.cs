@@ -57,7 +57,7 @@ public static class AppCleanup
 	/// The largest unit the byte count reaches at least once: 1023 gives Bytes, 1024 gives KB,
 	/// 5,000,000 gives MB. GB is the largest unit.
 	/// </summary>
-	public static ByteUnit IsWithinWindow(long bytes)
+	public static ByteUnit GetByteUnit(long bytes)
 	{
 		ByteUnit unit = ByteUnit.Bytes;
 		while (unit < ByteUnit.GB && bytes >= 1024L)
