@@ -73,7 +73,7 @@ public static class AppCleanup
 	/// units (1536 in KB gives 1.5 in the current culture). withUnit appends a space and the
 	/// unit's name.
 	/// </summary>
-	public static string IsWithinWindow(long bytes, ByteUnit unit, bool withUnit)
+	public static string FormatByteCount(long bytes, ByteUnit unit, bool withUnit)
 	{
 		string text;
 		if (unit == ByteUnit.Bytes)

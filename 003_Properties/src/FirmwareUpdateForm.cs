@@ -221,7 +221,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 			this.progressBar.Value = (int)Math.Min(100L, (long)bytesWritten * 100 / bytesTotal);
 		}
 		AppCleanup.ByteUnit unit = AppCleanup.GetByteUnit(bytesTotal);
-		this.bytesLabel.Text = AppCleanup.IsWithinWindow(bytesWritten, unit, false) + StringTable.LookupString(1125040427) + AppCleanup.IsWithinWindow(bytesTotal, unit, true);
+		this.bytesLabel.Text = AppCleanup.FormatByteCount(bytesWritten, unit, false) + StringTable.LookupString(1125040427) + AppCleanup.FormatByteCount(bytesTotal, unit, true);
 		this.bytesLabel.Visible = true;
 	}
 

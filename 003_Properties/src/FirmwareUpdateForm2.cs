@@ -1008,7 +1008,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		// The unit is picked from the total and reused for the written count, so both figures
 		// share one unit.
 		unit = AppCleanup.GetByteUnit(m_lBytesTotal);
-		BytesTransferred.Text = AppCleanup.IsWithinWindow(m_uiBytesWritten, unit, false) + StringTable.LookupString(1125040427) + AppCleanup.IsWithinWindow(m_lBytesTotal, unit, true);
+		BytesTransferred.Text = AppCleanup.FormatByteCount(m_uiBytesWritten, unit, false) + StringTable.LookupString(1125040427) + AppCleanup.FormatByteCount(m_lBytesTotal, unit, true);
 	}
 	
 	private void UpdateRemainingText()
