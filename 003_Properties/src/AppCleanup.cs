@@ -1,8 +1,7 @@
 using System;
 
 /// <summary>
-/// Small helpers shared by several screens. IsWithinWindow is one name over five unrelated
-/// overloads; each one is described where it is declared.
+/// Small helpers shared by several screens; each one is described where it is declared.
 /// </summary>
 public static class AppCleanup
 {
@@ -95,7 +94,7 @@ public static class AppCleanup
 	/// The name of this computer, sent with the token and job-file requests to say which PC made
 	/// them.
 	/// </summary>
-	public static string IsWithinWindow()
+	public static string GetMachineName()
 	{
 		return Environment.MachineName;
 	}

@@ -182,7 +182,7 @@ public sealed class JobLogForm : BaseForm
                     // A true result only means the call completed; errnum then separates a stored
                     // result (0) from a reported error. client_key becomes the local file contents
                     // and client_ip its name.
-                    if (FilePathRecord.SaveRecord(this.terminalId, this.productionPath, this.cpiUrl, AppCleanup.IsWithinWindow(), sw_active, accessTokenValid, newFileInfo.FilePath, newFileInfo.Data.ToArray()
+                    if (FilePathRecord.SaveRecord(this.terminalId, this.productionPath, this.cpiUrl, AppCleanup.GetMachineName(), sw_active, accessTokenValid, newFileInfo.FilePath, newFileInfo.Data.ToArray()
                                , out errnum, out errmsg, out client_ip, out client_key))
                     {
                         if (errnum == 0)

@@ -202,7 +202,7 @@ public sealed class TokenUpdateForm : BaseForm
         byte[] tokenData;
         // resultCode, serverMessage, newSubscription, addedTokens and tokenData all come from this
         // call. A nonzero resultCode stops before anything is written to the device.
-        AccessTokenService.jq(serialNumber, deviceType, oapCode, overrideCode, AppCleanup.IsWithinWindow(), currentTokens, out resultCode, out serverMessage, out newSubscription, out addedTokens, subscriptionData, out tokenData);
+        AccessTokenService.jq(serialNumber, deviceType, oapCode, overrideCode, AppCleanup.GetMachineName(), currentTokens, out resultCode, out serverMessage, out newSubscription, out addedTokens, subscriptionData, out tokenData);
 
         if (resultCode != 0)
         {
@@ -262,7 +262,7 @@ public sealed class TokenUpdateForm : BaseForm
         uint tokenData;
         // As in the towbar path, a nonzero resultCode stops before the device is written.
         // tokenType comes from the service and is written back as received.
-        AccessTokenService.RequestPincodeToken(serialNumber, deviceType, oapCode, overrideCode, AppCleanup.IsWithinWindow(), currentTokens, out resultCode, out serverMessage, out tokenType, out addedTokens, accessData, out tokenData);
+        AccessTokenService.RequestPincodeToken(serialNumber, deviceType, oapCode, overrideCode, AppCleanup.GetMachineName(), currentTokens, out resultCode, out serverMessage, out tokenType, out addedTokens, accessData, out tokenData);
 
         if (resultCode != 0)
         {
