@@ -18,7 +18,7 @@ public sealed class FilePathRecord
 
 	public bool hasData;
 
-	public string GetCode()
+	public string GetFileName()
 	{
 		return Path.GetFileName(FilePath.Replace('\\', '/'));
 	}

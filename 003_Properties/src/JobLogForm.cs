@@ -167,7 +167,7 @@ public sealed class JobLogForm : BaseForm
         {
             foreach (var newFileInfo in updated_pending_files)
             {
-                this.logText  = newFileInfo.GetCode();
+                this.logText  = newFileInfo.GetFileName();
                 this.logText += Environment.NewLine;
                 this.Invoke(new MethodInvoker(this.AppendInfo));
 
@@ -332,7 +332,7 @@ public sealed class JobLogForm : BaseForm
         {
             foreach (var newFileInfo in updated_completed_files)
             {
-                this.logText  = newFileInfo.GetCode();
+                this.logText  = newFileInfo.GetFileName();
                 this.logText += Environment.NewLine;
                 this.Invoke(new MethodInvoker(this.AppendInfo));
             }
