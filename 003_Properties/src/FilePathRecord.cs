@@ -34,7 +34,7 @@ public sealed class FilePathRecord
 	/// <summary>
 	/// The files already stored from the server.
 	/// </summary>
-	public static void FindSecondaryRecords(ref MemoryManagement memory, out List<FilePathRecord> records)
+	public static void FindCompletedRecords(ref MemoryManagement memory, out List<FilePathRecord> records)
 	{
 		records = Find(ref memory, 0x40);
 	}

@@ -153,7 +153,7 @@ public sealed class JobLogForm : BaseForm
         this.Invoke(new MethodInvoker(this.AppendLog));
 
         FilePathRecord.FindRecords(ref this.memoryManager, out var updated_pending_files);
-        FilePathRecord.FindSecondaryRecords(ref this.memoryManager, out var updated_completed_files);
+        FilePathRecord.FindCompletedRecords(ref this.memoryManager, out var updated_completed_files);
 
         this.logText  = Localizer.Localize(StringTable.LookupString(1125006556), MainForm.resourceManager, MainForm.cultureInfo);
         this.logText += Environment.NewLine;
