@@ -26,7 +26,7 @@ public sealed class FilePathRecord
 	/// <summary>
 	/// The files waiting to be sent, with their contents.
 	/// </summary>
-	public static void FindRecords(ref MemoryManagement memory, out List<FilePathRecord> records)
+	public static void FindPendingRecords(ref MemoryManagement memory, out List<FilePathRecord> records)
 	{
 		records = Find(ref memory, 0x80);
 	}

@@ -152,7 +152,7 @@ public sealed class JobLogForm : BaseForm
         this.logText += Environment.NewLine;
         this.Invoke(new MethodInvoker(this.AppendLog));
 
-        FilePathRecord.FindRecords(ref this.memoryManager, out var updated_pending_files);
+        FilePathRecord.FindPendingRecords(ref this.memoryManager, out var updated_pending_files);
         FilePathRecord.FindCompletedRecords(ref this.memoryManager, out var updated_completed_files);
 
         this.logText  = Localizer.Localize(StringTable.LookupString(1125006556), MainForm.resourceManager, MainForm.cultureInfo);
