@@ -29,9 +29,9 @@ public static class MemoryWriter
 	/// <summary>
 	/// The device's serial number, its firmware version and the customer's first two login fields.
 	/// </summary>
-	public static bool SaveSettings(uint keyCode, ushort jobNo, ushort itemNo, string projectName, string siteName)
+	public static bool SaveSettings(uint serialNumber, ushort firmwareMajor, ushort firmwareMinor, string projectName, string siteName)
 	{
-		return SqlConnectionManager.ExecuteProcedure("p_SaveUpgradeSettings", "@serial", keyCode.ToString(), "@firmwareMajor", (int)jobNo, "@firmwareMinor", (int)itemNo, "@project", projectName, "@site", siteName);
+		return SqlConnectionManager.ExecuteProcedure("p_SaveUpgradeSettings", "@serial", serialNumber.ToString(), "@firmwareMajor", (int)firmwareMajor, "@firmwareMinor", (int)firmwareMinor, "@project", projectName, "@site", siteName);
 	}
 
 	private static bool WriteFile(ref MemoryManagement memory, string path, byte[] data)
