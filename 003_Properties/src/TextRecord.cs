@@ -76,11 +76,11 @@ public sealed class TextRecord
 
 	public bool ParseLine(string csvText)
 	{
-		int num;
-		string[] strArrays;
-		int num2;
-		bool flag = false;
-		num = 0;
+		int field;
+		string[] fields;
+		int i;
+		bool parsed = false;
+		field = 0;
 		try
 		{
 			this._version = 1;
@@ -93,49 +93,49 @@ public sealed class TextRecord
 			{
 				csvText = csvText.Substring(3, csvText.Length - 3);
 			}
-			strArrays = csvText.Split(new char[] { ',' }, StringSplitOptions.None);
-			for (num2 = 0; num2 < strArrays.Length; num2++)
+			fields = csvText.Split(new char[] { ',' }, StringSplitOptions.None);
+			for (i = 0; i < fields.Length; i++)
 			{
-				strArrays[num2] = strArrays[num2].Trim();
+				fields[i] = fields[i].Trim();
 			}
-			if (!DateTime.TryParseExact(strArrays[num++], StringTable.LookupString(1125032686), DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out this._dateTime))
+			if (!DateTime.TryParseExact(fields[field++], StringTable.LookupString(1125032686), DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out this._dateTime))
 			{
 				this._dateTime = DateTime.MinValue;
 			}
 			if (this._version > 3)
 			{
-				num++;
+				field++;
 			}
-			this._money = strArrays[num++];
-			this._active = strArrays[num++];
-			this._flags = strArrays[num++];
-			this._kWhReg13 = strArrays[num++];
-			this._kVARhReg24 = strArrays[num++];
-			if (!int.TryParse(strArrays[num++], out this._lastMonthTDUnits))
+			this._money = fields[field++];
+			this._active = fields[field++];
+			this._flags = fields[field++];
+			this._kWhReg13 = fields[field++];
+			this._kVARhReg24 = fields[field++];
+			if (!int.TryParse(fields[field++], out this._lastMonthTDUnits))
 			{
 				this._lastMonthTDUnits = int.MinValue;
 			}
-			if (!int.TryParse(strArrays[num++], out this._lastMonthTDPrice))
+			if (!int.TryParse(fields[field++], out this._lastMonthTDPrice))
 			{
 				this._lastMonthTDPrice = int.MinValue;
 			}
-			this._lastMonthTDCost = strArrays[num++];
-			this._remark = strArrays[num++];
+			this._lastMonthTDCost = fields[field++];
+			this._remark = fields[field++];
 			this._statusIsOk = true;
-			flag = true;
+			parsed = true;
 		}
 		catch (Exception)
 		{
 			this._statusIsOk = false;
-			flag = false;
+			parsed = false;
 		}
-		return flag;
+		return parsed;
 	}
 
 	public bool ParseBytes(byte[] dataBlock)
 	{
-		ASCIIEncoding aSCIIEncoding = new ASCIIEncoding();
-		return this.ParseLine(aSCIIEncoding.GetString(dataBlock));
+		ASCIIEncoding encoding = new ASCIIEncoding();
+		return this.ParseLine(encoding.GetString(dataBlock));
 	}
 
 	public static bool SaveRecord(DataFile dataFile, uint dSN, DeviceCommands.DeviceType devType, string siteID, string buildingID, string plantID, int timeOut, out int sqlImportErrorCode)
@@ -189,26 +189,26 @@ public sealed class TextRecord
 
 	public static bool SaveRecord(ref List<DataFile> dataFiles, uint dSN, DeviceCommands.DeviceType devType, string siteID, string buildingID, string plantID, int timeOut, out int sqlImportErrorCode)
 	{
-		bool flag = true;
-		int num = 0;
+		bool allSaved = true;
+		int errorCode = 0;
 		sqlImportErrorCode = 0;
 		for (int i = 0; i < dataFiles.Count; i++)
 		{
-			if (TextRecord.SaveRecord(dataFiles[i], dSN, devType, siteID, buildingID, plantID, timeOut, out num))
+			if (TextRecord.SaveRecord(dataFiles[i], dSN, devType, siteID, buildingID, plantID, timeOut, out errorCode))
 			{
 				dataFiles[i].IsLoaded(true);
 			}
 			else
 			{
-				flag = false;
+				allSaved = false;
 				dataFiles[i].IsLoaded(false);
-				if (num != 0)
+				if (errorCode != 0)
 				{
-					sqlImportErrorCode = num;
+					sqlImportErrorCode = errorCode;
 				}
 			}
 		}
-		return flag;
+		return allSaved;
 	}
 
 	public static List<TextRecord> LoadFile(string fileName, ref MemoryManagement memory)
@@ -269,10 +269,10 @@ public sealed class TextRecord
 
 	public static bool ValidateAll(List<TextRecord> records, uint dSN, DeviceCommands.DeviceType devType, string siteID, string buildingID, string plantID, int timeOut)
 	{
-		bool flag = true;
+		bool valid = true;
 		foreach (TextRecord record in records)
 		{
 		}
-		return flag;
+		return valid;
 	}
 }
