@@ -55,16 +55,16 @@ public static class FileStore
 	/// </summary>
 	public static uint FindValueByName(List<DeviceTag> records, string name)
 	{
-		uint num = 0u;
+		uint code = 0u;
 		foreach (DeviceTag record in records)
 		{
 			if (record.GetName() == name)
 			{
-				num = record.GetCode();
+				code = record.GetCode();
 				break;
 			}
 		}
-		return num;
+		return code;
 	}
 
 	public static void SetValueByName(ref List<DeviceTag> records, String name, uint code)
