@@ -138,7 +138,7 @@ public sealed class DeviceCommands
                     name = nameParam.Value.ToString();
             SqlConnectionManager.CloseConnection();
         }
-        catch (Exception obj_Exception)
+        catch (Exception ex)
         {
             try
             {
@@ -146,7 +146,7 @@ public sealed class DeviceCommands
             }
             catch { }
             SqlConnectionManager.CloseConnection();
-            obj_Exception.ToString();
+            ex.ToString();
             // The exception text is discarded; callers see only false and the defaults.
             result = false;
         }
@@ -246,7 +246,7 @@ public sealed class DeviceCommands
                     description = descriptionParam.Value.ToString();
             SqlConnectionManager.CloseConnection();
         }
-        catch (Exception _obj_Exception_)
+        catch (Exception ex)
         {
             try
             {
@@ -254,7 +254,7 @@ public sealed class DeviceCommands
             }
             catch { }
             SqlConnectionManager.CloseConnection();
-            _obj_Exception_.ToString();
+            ex.ToString();
             result = false;
         }
         finally
