@@ -211,16 +211,16 @@ public static class RegistrySettings
 
 	public static bool SaveFlagDword(bool value)
 	{
-		int num = 0;
+		int flagValue = 0;
 		RegistryKey userKey = Registry.CurrentUser;
 		RegistryKey settingsKey = userKey.CreateSubKey(StringTable.LookupString(1125039384) + LocalizedResources.GetString07() + StringTable.LookupString(1125033658) + LocalizedResources.GetString16() + StringTable.LookupString(1125039464));
 		// The kind is given explicitly, so the flag is always a DWORD holding 0 or 1.
 		RegistryValueKind valueKind = RegistryValueKind.DWord;
 		if (value)
 		{
-			num = 1;
+			flagValue = 1;
 		}
-		settingsKey.SetValue(StringTable.LookupString(1125039109), num, valueKind);
+		settingsKey.SetValue(StringTable.LookupString(1125039109), flagValue, valueKind);
 		userKey.Close();
 		settingsKey.Close();
 		return true;
@@ -365,10 +365,10 @@ public static class RegistrySettings
 	{
 		RegistryKey userKey = Registry.CurrentUser;
 		RegistryKey settingsKey = userKey.CreateSubKey(StringTable.LookupString(1125039384) + LocalizedResources.GetString07() + StringTable.LookupString(1125033658) + LocalizedResources.GetString16() + StringTable.LookupString(1125039464));
-		uint num = Convert.ToUInt32(settingsKey.GetValue(StringTable.LookupString(1125038905), 0U));
+		uint storedValue = Convert.ToUInt32(settingsKey.GetValue(StringTable.LookupString(1125038905), 0U));
 		userKey.Close();
 		settingsKey.Close();
-		if (num == 1U)
+		if (storedValue == 1U)
 		{
 			return true;
 		}
@@ -419,10 +419,10 @@ public static class RegistrySettings
 		RegistryKey userKey = Registry.CurrentUser;
 		RegistryKey settingsKey = userKey.CreateSubKey(StringTable.LookupString(1125039384) + LocalizedResources.GetString07() + StringTable.LookupString(1125033658) + LocalizedResources.GetString16() + StringTable.LookupString(1125039464));
 		// The default is 1, so auto-save is on until it is turned off. Hints default to off.
-		uint num = Convert.ToUInt32(settingsKey.GetValue(StringTable.LookupString(1125038949), 1U));
+		uint storedValue = Convert.ToUInt32(settingsKey.GetValue(StringTable.LookupString(1125038949), 1U));
 		userKey.Close();
 		settingsKey.Close();
-		if (num == 1U)
+		if (storedValue == 1U)
 		{
 			return true;
 		}
