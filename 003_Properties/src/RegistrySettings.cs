@@ -25,7 +25,7 @@ public static class RegistrySettings
 		RegistryKey userKey = Registry.CurrentUser;
 		RegistryKey settingsKey = userKey.CreateSubKey(StringTable.LookupString(1125039384) + LocalizedResources.GetString07() + StringTable.LookupString(1125033658) + LocalizedResources.GetString16() + StringTable.LookupString(1125039464));
 		// True when the value exists.
-		if (!((settingsKey.GetValue(StringTable.LookupString(1125039476)) == null) ? true : false))
+		if (settingsKey.GetValue(StringTable.LookupString(1125039476)) != null)
 		{
 			result = Convert.ToInt32(settingsKey.GetValue(StringTable.LookupString(1125039476), 1200));
 		}
