@@ -212,9 +212,9 @@ public static class FileStore
 				chunkLength = 0u;
 				// Data goes out in chunks of at most 512 bytes. For example, 10 records are 540
 				// bytes, sent as 512 and then 28.
-				while ((long)offset < data.Length)
+				while (offset < data.Length)
 				{
-					if (data.Length - (long)offset < 512L)
+					if (data.Length - offset < 512L)
 					{
 						chunkLength = (uint)data.Length - offset;
 						chunk = new byte[(int)chunkLength];
@@ -224,9 +224,9 @@ public static class FileStore
 						chunk = new byte[512];
 						chunkLength = 512u;
 					}
-					for (i = 0; i < (long)chunkLength; i++)
+					for (i = 0; i < chunkLength; i++)
 					{
-						chunk[i] = data[(long)offset + i];
+						chunk[i] = data[offset + i];
 					}
 					// The old file is already gone at this point, so a failed chunk leaves only
 					// the chunks written before it.
