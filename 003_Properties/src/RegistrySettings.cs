@@ -280,20 +280,20 @@ public static class RegistrySettings
 		return true;
 	}
 
-	public static int LoadIndexedValue(int n, int setValue)
+	public static int LoadIndexedValue(int n, int defaultValue)
 	{
 		int result;
 		RegistryKey userKey = Registry.CurrentUser;
 		RegistryKey settingsKey = userKey.CreateSubKey(StringTable.LookupString(1125039384) + LocalizedResources.GetString07() + StringTable.LookupString(1125033658) + LocalizedResources.GetString16() + StringTable.LookupString(1125039006));
-		// setValue is only the fallback here: it is returned when the indexed value is missing.
+		// defaultValue is only the fallback here: it is returned when the indexed value is missing.
 		if (settingsKey.GetValue(StringTable.LookupString(1125039100) + n.ToString()) == null)
 		{
-			result = setValue;
+			result = defaultValue;
 		}
 		else
 		{
 			// Because of the null check above, the fallback passed here is not reached.
-			result = Convert.ToInt32(settingsKey.GetValue(StringTable.LookupString(1125039100) + n.ToString(), setValue));
+			result = Convert.ToInt32(settingsKey.GetValue(StringTable.LookupString(1125039100) + n.ToString(), defaultValue));
 		}
 		userKey.Close();
 		settingsKey.Close();
