@@ -147,7 +147,7 @@ public class ConnectFlowTests
 		Harness.Set(form, "OptionSelectDigital", new[] { Item("device", "NEWITEM", 20, 1) });
 		Harness.Set(form, "OptionSelectAnalog", new[] { Item("device", "OLDITEM", 19, 3) });
 		StatusInfo group = new StatusInfo();
-		group.Severity = 5;
+		group.GroupNumber = 5;
 		Harness.Set(form, "configurationReports", new[] { group });
 		string versionFile = Path.Combine(folder, "storage", VersionFile);
 

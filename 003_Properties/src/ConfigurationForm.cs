@@ -101,10 +101,10 @@ public sealed class ConfigurationForm : BaseForm
 
 	private void ListGroups(StatusInfo[] groups)
 	{
-		// A group's number is carried in its severity.
+		// A group's number is carried in its GroupNumber.
 		foreach (StatusInfo group in groups)
 		{
-			AddRow(group.Message, group.Severity.ToString(), "Activate");
+			AddRow(group.Message, group.GroupNumber.ToString(), "Activate");
 		}
 	}
 

@@ -789,8 +789,8 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 				
 				this.Invoke(new MethodInvoker(UpdateStepText));
 				
-				// Severity is passed as the group number to activate.
-				m_CommsEngine.ActivateGroup(m_GroupsToActivate[iGroup].Severity, true);
+				// GroupNumber is the group to activate.
+				m_CommsEngine.ActivateGroup(m_GroupsToActivate[iGroup].GroupNumber, true);
 			}
 		}
 		

@@ -2,14 +2,14 @@ public sealed class StatusInfo
 {
 	public string Message;
 
-	public byte Severity;
+	public byte GroupNumber;
 
 	/// <summary>
-	/// A new instance starts with an empty message rather than null, and severity zero.
+	/// A new instance starts with an empty message rather than null, and group number zero.
 	/// </summary>
 	public StatusInfo()
 	{
 		Message = string.Empty;
-		Severity = 0;
+		GroupNumber = 0;
 	}
 }

@@ -69,7 +69,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 		}
 		foreach (StatusInfo group in this.groups)
 		{
-			AddRow(group.Message, group.Severity.ToString(), "Activate");
+			AddRow(group.Message, group.GroupNumber.ToString(), "Activate");
 		}
 	}
 
@@ -212,14 +212,14 @@ public sealed class UpgradeOptionsForm : BaseForm
 			if (groups.Length != 0)
 			{
 				// All groups are switched off, then the configured ones on; a group's number is
-				// carried in its severity.
+				// carried in its GroupNumber.
 				for (byte group = 1; group <= 64; group += 1)
 				{
 					memoryManagement.ActivateGroup(group, false);
 				}
 				foreach (StatusInfo status in groups)
 				{
-					memoryManagement.ActivateGroup(status.Severity, true);
+					memoryManagement.ActivateGroup(status.GroupNumber, true);
 				}
 			}
 			// The device is released before the next screen asks for it again.
