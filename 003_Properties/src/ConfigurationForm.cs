@@ -104,7 +104,7 @@ public sealed class ConfigurationForm : BaseForm
 		// A group's number is carried in its GroupNumber.
 		foreach (StatusInfo group in groups)
 		{
-			AddRow(group.Message, group.GroupNumber.ToString(), "Activate");
+			AddRow(group.GroupName, group.GroupNumber.ToString(), "Activate");
 		}
 	}
 

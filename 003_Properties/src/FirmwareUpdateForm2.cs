@@ -785,7 +785,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 			
 			for (iGroup = 0; iGroup < m_GroupsToActivate.Length; iGroup += 1)
 			{
-				m_sCurrentLabelText = m_GroupsToActivate[iGroup].Message;
+				m_sCurrentLabelText = m_GroupsToActivate[iGroup].GroupName;
 				
 				this.Invoke(new MethodInvoker(UpdateStepText));
 				

@@ -1,15 +1,15 @@
 public sealed class StatusInfo
 {
-	public string Message;
+	public string GroupName;
 
 	public byte GroupNumber;
 
 	/// <summary>
-	/// A new instance starts with an empty message rather than null, and group number zero.
+	/// A new instance starts with an empty group name rather than null, and group number zero.
 	/// </summary>
 	public StatusInfo()
 	{
-		Message = string.Empty;
+		GroupName = string.Empty;
 		GroupNumber = 0;
 	}
 }

@@ -69,7 +69,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 		}
 		foreach (StatusInfo group in this.groups)
 		{
-			AddRow(group.Message, group.GroupNumber.ToString(), "Activate");
+			AddRow(group.GroupName, group.GroupNumber.ToString(), "Activate");
 		}
 	}
 
