@@ -149,8 +149,7 @@ public sealed class RegistrationForm : BaseForm
             ItemChangedHandler previous = current;
             ItemChangedHandler combined = (ItemChangedHandler)Delegate.Combine(previous, handler);
             current = global::System.Threading.Interlocked.CompareExchange<ItemChangedHandler>(ref this.completedHandler, combined, previous);
-            bool flag = current == previous;
-            if (flag)
+            if (current == previous)
             {
                 break;
             }
@@ -170,8 +169,7 @@ public sealed class RegistrationForm : BaseForm
             ItemChangedHandler previous = current;
             ItemChangedHandler combined = (ItemChangedHandler)Delegate.Remove(previous, handler);
             current = global::System.Threading.Interlocked.CompareExchange<ItemChangedHandler>(ref this.completedHandler, combined, previous);
-            bool flag = current == previous;
-            if (flag)
+            if (current == previous)
             {
                 break;
             }
@@ -214,8 +212,7 @@ public sealed class RegistrationForm : BaseForm
         // When this matches, the region row is hidden but ValidateInput still requires a region,
         // so the combo box is preset here because the user cannot pick one. This only takes effect
         // because BindRegions has already run.
-        bool flag = LocalizedResources.GetString32() == StringTable.LookupString(1125028282);
-        if (flag)
+        if (LocalizedResources.GetString32() == StringTable.LookupString(1125028282))
         {
             this.regionLabel.Visible = false;
             this.regionMarkLabel.Visible = false;
@@ -284,8 +281,7 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     public override void RaiseCompleted()
     {
-        bool flag = this.completedHandler != null;
-        if (flag)
+        if (this.completedHandler != null)
         {
             this.completedHandler(this, new StatusException(this.GetCurrentContext(), this.GetNextContext(), this.recordId, this.profile));
         }
@@ -297,8 +293,7 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     public override void RaiseFailed()
     {
-        bool flag = this.completedHandler != null;
-        if (flag)
+        if (this.completedHandler != null)
         {
             this.completedHandler(this, new StatusException(this.GetCurrentContext(), this.GetPreviousContext(), this.recordId, this.profile));
         }
@@ -310,8 +305,7 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     private void OnSubmitClick(object sender, EventArgs e)
     {
-        bool flag = this.ValidateInput();
-        if (flag)
+        if (this.ValidateInput())
         {
             this.FillProfile();
             this.RaiseCompleted();
@@ -343,9 +337,8 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     private bool ValidateInput()
     {
-        bool flag = this.firstNameTextBox.Text.Length < 1;
         bool result;
-        if (flag)
+        if (this.firstNameTextBox.Text.Length < 1)
         {
             this.ShowRequiredFieldMessage(StringTable.LookupString(1125053739));
             this.firstNameTextBox.Focus();
@@ -353,8 +346,7 @@ public sealed class RegistrationForm : BaseForm
         }
         else
         {
-            bool flag2 = this.lastNameTextBox.Text.Length < 1;
-            if (flag2)
+            if (this.lastNameTextBox.Text.Length < 1)
             {
                 this.ShowRequiredFieldMessage(StringTable.LookupString(1125053704));
                 this.lastNameTextBox.Focus();
@@ -362,8 +354,7 @@ public sealed class RegistrationForm : BaseForm
             }
             else
             {
-                bool flag3 = this.companyTextBox.Text.Length < 1;
-                if (flag3)
+                if (this.companyTextBox.Text.Length < 1)
                 {
                     this.ShowRequiredFieldMessage(StringTable.LookupString(1125053807));
                     this.companyTextBox.Focus();
@@ -371,8 +362,7 @@ public sealed class RegistrationForm : BaseForm
                 }
                 else
                 {
-                    bool flag4 = this.designationTextBox.Text.Length < 1;
-                    if (flag4)
+                    if (this.designationTextBox.Text.Length < 1)
                     {
                         this.ShowRequiredFieldMessage(StringTable.LookupString(1125053774));
                         this.designationTextBox.Focus();
@@ -383,8 +373,7 @@ public sealed class RegistrationForm : BaseForm
                         // The placeholder item from BindRegions has an empty name, so selecting it
                         // leaves Text empty and fails here even though its SelectedValue is -1
                         // rather than null.
-                        bool flag5 = this.regionComboBox.SelectedValue == null || this.regionComboBox.Text.Length < 1;
-                        if (flag5)
+                        if (this.regionComboBox.SelectedValue == null || this.regionComboBox.Text.Length < 1)
                         {
                             this.ShowRequiredFieldMessage(StringTable.LookupString(1125053619));
                             this.regionComboBox.Focus();
@@ -392,8 +381,7 @@ public sealed class RegistrationForm : BaseForm
                         }
                         else
                         {
-                            bool flag6 = this.emailTextBox.Text.Length < 1;
-                            if (flag6)
+                            if (this.emailTextBox.Text.Length < 1)
                             {
                                 this.ShowRequiredFieldMessage(StringTable.LookupString(1125053529));
                                 this.emailTextBox.Focus();
@@ -403,8 +391,7 @@ public sealed class RegistrationForm : BaseForm
                             {
                                 // The length check runs before the content check, so a 4-character
                                 // entry always gets this message, never the format message.
-                                bool flag7 = this.emailTextBox.Text.Length < 5;
-                                if (flag7)
+                                if (this.emailTextBox.Text.Length < 5)
                                 {
                                     new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053207), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK).ShowDialog();
                                     this.emailTextBox.Focus();
@@ -414,8 +401,7 @@ public sealed class RegistrationForm : BaseForm
                                 {
                                     // Both looked-up substrings must appear somewhere in the text.
                                     // Their order and position are not checked.
-                                    bool flag8 = !this.emailTextBox.Text.Contains(StringTable.LookupString(1125050922)) || !this.emailTextBox.Text.Contains(StringTable.LookupString(1125033602));
-                                    if (flag8)
+                                    if (!this.emailTextBox.Text.Contains(StringTable.LookupString(1125050922)) || !this.emailTextBox.Text.Contains(StringTable.LookupString(1125033602)))
                                     {
                                         new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053303), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK).ShowDialog();
                                         this.emailTextBox.Focus();
@@ -423,8 +409,7 @@ public sealed class RegistrationForm : BaseForm
                                     }
                                     else
                                     {
-                                        bool flag9 = this.address1TextBox.Text.Length < 1;
-                                        if (flag9)
+                                        if (this.address1TextBox.Text.Length < 1)
                                         {
                                             this.ShowRequiredFieldMessage(StringTable.LookupString(1125053595));
                                             this.address1TextBox.Focus();
@@ -432,8 +417,7 @@ public sealed class RegistrationForm : BaseForm
                                         }
                                         else
                                         {
-                                            bool flag10 = this.cityTextBox.Text.Length < 1;
-                                            if (flag10)
+                                            if (this.cityTextBox.Text.Length < 1)
                                             {
                                                 this.ShowRequiredFieldMessage(StringTable.LookupString(1125053663));
                                                 this.cityTextBox.Focus();
@@ -444,8 +428,7 @@ public sealed class RegistrationForm : BaseForm
                                                 // This follows the same placeholder rule as the
                                                 // region check: the first item from BindLanguages
                                                 // has empty display fields, so its Text is empty.
-                                                bool flag11 = this.languageComboBox.SelectedValue == null || this.languageComboBox.Text.Length < 1;
-                                                if (flag11)
+                                                if (this.languageComboBox.SelectedValue == null || this.languageComboBox.Text.Length < 1)
                                                 {
                                                     this.ShowRequiredFieldMessage(StringTable.LookupString(1125053469));
                                                     this.languageComboBox.Focus();
@@ -453,8 +436,7 @@ public sealed class RegistrationForm : BaseForm
                                                 }
                                                 else
                                                 {
-                                                    bool flag12 = this.postalCodeTextBox.Text.Length < 1;
-                                                    if (flag12)
+                                                    if (this.postalCodeTextBox.Text.Length < 1)
                                                     {
                                                         this.ShowRequiredFieldMessage(StringTable.LookupString(1125053564));
                                                         this.postalCodeTextBox.Focus();
@@ -488,8 +470,7 @@ public sealed class RegistrationForm : BaseForm
         // 99 is the category id that switches to the free-text box. OnCategorySelectedIndexChanged
         // tests the same value to enable customCategoryTextBox, so both places must change
         // together.
-        bool flag = ((LookupQueries.CategoryItem)this.categoryComboBox.SelectedItem).categoryId != 99;
-        if (flag)
+        if (((LookupQueries.CategoryItem)this.categoryComboBox.SelectedItem).categoryId != 99)
         {
             this.profile.anm(((LookupQueries.CategoryItem)this.categoryComboBox.SelectedItem).name);
         }
@@ -502,8 +483,7 @@ public sealed class RegistrationForm : BaseForm
         this.profile.anp(this.companyTextBox.Text);
         this.profile.anv(this.designationTextBox.Text);
         int regionId;
-        bool flag2 = int.TryParse(this.regionComboBox.SelectedValue.ToString(), out regionId);
-        if (flag2)
+        if (int.TryParse(this.regionComboBox.SelectedValue.ToString(), out regionId))
         {
             this.profile.ano(regionId);
         }
@@ -517,8 +497,7 @@ public sealed class RegistrationForm : BaseForm
         this.profile.ans(this.cityTextBox.Text);
         this.profile.ant(this.stateTextBox.Text);
         int languageId;
-        bool flag3 = int.TryParse(this.languageComboBox.SelectedValue.ToString(), out languageId);
-        if (flag3)
+        if (int.TryParse(this.languageComboBox.SelectedValue.ToString(), out languageId))
         {
             this.profile.ann(languageId);
         }
@@ -529,8 +508,7 @@ public sealed class RegistrationForm : BaseForm
         this.profile.anu(this.postalCodeTextBox.Text);
         this.profile.anx(RegistrySettings.LoadAuthToken());
         int settingValue;
-        bool flag4 = int.TryParse(LocalizedResources.GetString39(), out settingValue);
-        if (flag4)
+        if (int.TryParse(LocalizedResources.GetString39(), out settingValue))
         {
             this.profile.anq(settingValue);
         }
@@ -539,8 +517,7 @@ public sealed class RegistrationForm : BaseForm
             this.profile.anq(1);
         }
         int modeValue;
-        bool flag5 = int.TryParse(LocalizedResources.GetString32(), out modeValue);
-        if (flag5)
+        if (int.TryParse(LocalizedResources.GetString32(), out modeValue))
         {
             this.profile.ant(modeValue);
         }
@@ -574,8 +551,7 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     private void OnPostalCodeKeyDown(object sender, KeyEventArgs e)
     {
-        bool flag = e.KeyCode == Keys.Space;
-        if (flag)
+        if (e.KeyCode == Keys.Space)
         {
             e.SuppressKeyPress = true;
         }
@@ -586,8 +562,7 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     private void OnEmailKeyDown(object sender, KeyEventArgs e)
     {
-        bool flag = e.KeyCode == Keys.Space;
-        if (flag)
+        if (e.KeyCode == Keys.Space)
         {
             e.SuppressKeyPress = true;
         }
@@ -673,8 +648,7 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     private void OnCategorySelectedIndexChanged(object sender, EventArgs e)
     {
-        bool flag = ((LookupQueries.CategoryItem)this.categoryComboBox.SelectedItem).categoryId == 99;
-        if (flag)
+        if (((LookupQueries.CategoryItem)this.categoryComboBox.SelectedItem).categoryId == 99)
         {
             this.customCategoryTextBox.Text = this.customCategoryText;
             this.customCategoryTextBox.Enabled = true;
@@ -696,8 +670,7 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     protected override void Dispose(bool disposing)
     {
-        bool flag = disposing && this.components != null;
-        if (flag)
+        if (disposing && this.components != null)
         {
             this.components.Dispose();
         }
