@@ -102,7 +102,7 @@ public sealed class RegistrationForm : BaseForm
 
     private global::System.Windows.Forms.ComboBox categoryComboBox;
 
-    public RegistrationForm(Context parentContext, Context mainContext, Context currentContext, uint recordId) : base(parentContext, mainContext, currentContext)
+    public RegistrationForm(Context current, Context next, Context previous, uint recordId) : base(current, next, previous)
     {
         this.InitializeComponent();
         // Binding has to come before ApplyTheme and FillSampleValues, because both set
@@ -179,9 +179,9 @@ public sealed class RegistrationForm : BaseForm
     private void ApplyTheme()
     {
         this.ApplyBaseTheme();
-        this.cancelButton.BackgroundImage = (global::System.Drawing.Image)LocalizedResources.GetImage02();
+        this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
         this.cancelButton.SetTextColor(global::System.Drawing.Color.FromName(LocalizedResources.GetString34()));
-        this.submitButton.BackgroundImage = (global::System.Drawing.Image)LocalizedResources.GetImage02();
+        this.submitButton.BackgroundImage = LocalizedResources.GetImage02();
         this.submitButton.SetTextColor(global::System.Drawing.Color.FromName(LocalizedResources.GetString34()));
         this.address1Label.ForeColor = global::System.Drawing.Color.FromName(LocalizedResources.GetString36());
         this.address2Label.ForeColor = global::System.Drawing.Color.FromName(LocalizedResources.GetString36());
@@ -576,9 +576,9 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     private void BindCategories()
     {
-        string text = RegistrySettings.LoadAuthToken();
+        string authToken = RegistrySettings.LoadAuthToken();
         global::System.Collections.Generic.List<LookupQueries.CategoryItem> list = new global::System.Collections.Generic.List<LookupQueries.CategoryItem>();
-        list.AddRange(LookupQueries.LoadCategories(text));
+        list.AddRange(LookupQueries.LoadCategories(authToken));
         try
         {
             // Any binding exception is swallowed, and the combo box keeps whatever state it had
@@ -598,14 +598,13 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     private void BindRegions()
     {
-        string text = RegistrySettings.LoadAuthToken();
-        LookupQueries.RegionItem item;
-        item = default(LookupQueries.RegionItem);
-        item.regionId = -1;
-        item.name = string.Empty;
+        string authToken = RegistrySettings.LoadAuthToken();
+        LookupQueries.RegionItem placeholder = default(LookupQueries.RegionItem);
+        placeholder.regionId = -1;
+        placeholder.name = string.Empty;
         global::System.Collections.Generic.List<LookupQueries.RegionItem> list = new global::System.Collections.Generic.List<LookupQueries.RegionItem>();
-        list.Add(item);
-        list.AddRange(LookupQueries.LoadRegions(text));
+        list.Add(placeholder);
+        list.AddRange(LookupQueries.LoadRegions(authToken));
         try
         {
             this.regionComboBox.DataSource = list;
@@ -623,13 +622,12 @@ public sealed class RegistrationForm : BaseForm
     /// </summary>
     private void BindLanguages()
     {
-        LookupQueries.LanguageItem item;
-        item = default(LookupQueries.LanguageItem);
-        item.languageId = -1;
-        item.name = string.Empty;
-        item.nativeName = string.Empty;
+        LookupQueries.LanguageItem placeholder = default(LookupQueries.LanguageItem);
+        placeholder.languageId = -1;
+        placeholder.name = string.Empty;
+        placeholder.nativeName = string.Empty;
         global::System.Collections.Generic.List<LookupQueries.LanguageItem> list = new global::System.Collections.Generic.List<LookupQueries.LanguageItem>();
-        list.Add(item);
+        list.Add(placeholder);
         list.AddRange(LookupQueries.LoadLanguages());
         try
         {
