@@ -52,7 +52,7 @@ public sealed class CachedDataForm : BaseForm
     private Label serverLabel;
     private HoverLabelControl resetButton;
 
-    public CachedDataForm(Context context1, Context context2, Context context3) : base(context1, context2, context3)
+    public CachedDataForm(Context current, Context next, Context previous) : base(current, next, previous)
     {
         InitializeComponent();
         ApplyColors();
@@ -106,9 +106,9 @@ public sealed class CachedDataForm : BaseForm
     private void ApplyColors()
     {
         ApplyBaseTheme();
-        resetButton.BackgroundImage = (Image)LocalizedResources.GetImage02();
+        resetButton.BackgroundImage = LocalizedResources.GetImage02();
         resetButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
-        backButton.BackgroundImage = (Image)LocalizedResources.GetImage02();
+        backButton.BackgroundImage = LocalizedResources.GetImage02();
         backButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
         firstFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
         secondFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
@@ -201,12 +201,12 @@ public sealed class CachedDataForm : BaseForm
             string fileName = MainForm.appTitleKey + serverCode + authToken + StringTable.LookupString(1125033602) + MainForm.appVersionKey;
             FileDownloader.DownloadFile(fileName, serverCode, authToken);
             {
-                var flag = false;
+                var loaded = false;
                 if (ExtractArchive(fileName, serverCode, authToken))
                 {
                     if (ReloadData())
                     {
-                        flag = true;
+                        loaded = true;
                     }
 
                     // After the first completed extraction, later waits show the status panel on a
@@ -216,7 +216,7 @@ public sealed class CachedDataForm : BaseForm
 
                 // Covers both a failed extraction and an unreadable temp file. Only the progress
                 // bar is hidden; the failure text stays visible.
-                if (!flag)
+                if (!loaded)
                 {
                     statusLabel.Text = Localizer.Localize(StringTable.LookupString(1125025677), MainForm.resourceManager, MainForm.cultureInfo);
                     progressBar.Visible = false;
@@ -288,7 +288,7 @@ public sealed class CachedDataForm : BaseForm
 
         // Expects at least one line. The first line is read before the loop, so it is filtered
         // like every other row.
-        string text = streamReader.ReadLine();
+        string line = streamReader.ReadLine();
         dataGrid.Rows.Clear();
         // The current selections are saved before the items are cleared, because Items.Clear drops
         // the selection. They are restored further down once the lists have been rebuilt.
@@ -318,29 +318,29 @@ public sealed class CachedDataForm : BaseForm
         secondColumnValues.Clear();
         // Every line is upper-cased before it is split. Cells, combo items and the saved filter
         // values are therefore all upper case and compare directly in IsRowVisible.
-        text = text.ToUpper();
+        line = line.ToUpper();
         for (;;)
         {
             // Keeps the marquee progress bar moving during a long read. The filter combos are
             // disabled in BeginWait, so the user cannot change a filter from inside this loop.
             Application.DoEvents();
-            string[] array = text.Split(',');
-            if (IsRowVisible(text))
+            string[] fields = line.Split(',');
+            if (IsRowVisible(line))
             {
                 // Fields 13 to 15 go into grid columns 9 to 11; grid columns 9 and 10 are hidden
                 // in LoadData. Field 9 is overwritten here only after IsRowVisible has already
                 // checked it on the raw line. Every visible line therefore needs at least 16
                 // comma-separated fields.
-                array[9] = array[13];
-                array[10] = array[14];
-                array[11] = array[15];
+                fields[9] = fields[13];
+                fields[10] = fields[14];
+                fields[11] = fields[15];
                 // Fields 1 and 2 are swapped, so grid column 1 shows raw field 2 and grid column 2
                 // shows raw field 1. This is why selectedFilters[1] holds the third combo's value:
                 // IsRowVisible compares it with raw field 1, which ends up in grid column 2.
-                string text2 = array[1];
-                array[1] = array[2];
-                array[2] = text2;
-                dataGrid.Rows.Add(array);
+                string field1 = fields[1];
+                fields[1] = fields[2];
+                fields[2] = field1;
+                dataGrid.Rows.Add(fields);
                 if (!firstColumnValues.Contains(dataGrid.Rows[dataGrid.Rows.Count - 1].Cells[0].Value.ToString()))
                 {
                     firstColumnValues.Add(dataGrid.Rows[dataGrid.Rows.Count - 1].Cells[0].Value.ToString());
@@ -360,10 +360,10 @@ public sealed class CachedDataForm : BaseForm
                 }
             }
 
-            text = streamReader.ReadLine();
-            if (text != null)
+            line = streamReader.ReadLine();
+            if (line != null)
             {
-                text = text.ToUpper();
+                line = line.ToUpper();
             }
             else
             {
@@ -443,38 +443,35 @@ public sealed class CachedDataForm : BaseForm
     private bool IsRowVisible(string line)
     {
         var result = true;
-        string[] array = line.Split(',');
-        var flag = false;
+        string[] fields = line.Split(',');
+        var field9Matches = false;
         // A line is kept only if field 9 equals one of three fixed values. After that, each filter
         // must match unless the filter is null or still shows the all-items text.
-        if (array[9].ToString()
-                .ToUpper() == StringTable.LookupString(1125025751) || array[9].ToString()
-                .ToUpper() == StringTable.LookupString(1125025570))
+        if (fields[9].ToUpper() == StringTable.LookupString(1125025751) || fields[9].ToUpper() == StringTable.LookupString(1125025570))
         {
-            flag = true;
+            field9Matches = true;
         }
 
-        if (array[9].ToString()
-                .ToUpper() == StringTable.LookupString(1125025576))
+        if (fields[9].ToUpper() == StringTable.LookupString(1125025576))
         {
-            flag = true;
+            field9Matches = true;
         }
 
-        if (flag)
+        if (field9Matches)
         {
-            if (selectedFilters[0] != null && array[0].ToString() != selectedFilters[0] &&
+            if (selectedFilters[0] != null && fields[0] != selectedFilters[0] &&
                 selectedFilters[0] != allItemsText)
             {
                 result = false;
             }
 
-            if (selectedFilters[1] != null && array[1].ToString() != selectedFilters[1] &&
+            if (selectedFilters[1] != null && fields[1] != selectedFilters[1] &&
                 selectedFilters[1] != allItemsText)
             {
                 result = false;
             }
 
-            if (selectedFilters[2] != null && array[2].ToString() != selectedFilters[2] &&
+            if (selectedFilters[2] != null && fields[2] != selectedFilters[2] &&
                 selectedFilters[2] != allItemsText)
             {
                 result = false;
@@ -490,16 +487,16 @@ public sealed class CachedDataForm : BaseForm
 
     private bool ExtractArchive(string archiveName, string protocolCode, string authToken)
     {
-        FileStream fileStream2;
-        FileStream fileStream;
+        FileStream outputStream;
+        FileStream archiveStream;
         GZipStream gZipStream;
-        long num = 0;
-        fileStream = null;
-        fileStream2 = null;
+        long totalBytes = 0;
+        archiveStream = null;
+        outputStream = null;
         gZipStream = null;
         try
         {
-            fileStream = new FileStream(Application.UserAppDataPath + StringTable.LookupString(1125033658) + archiveName,
+            archiveStream = new FileStream(Application.UserAppDataPath + StringTable.LookupString(1125033658) + archiveName,
                 FileMode.Open);
         }
         catch (FileNotFoundException)
@@ -510,14 +507,14 @@ public sealed class CachedDataForm : BaseForm
             FileDownloader.DownloadFile(archiveName, protocolCode, authToken);
             try
             {
-                fileStream = new FileStream(Application.UserAppDataPath + StringTable.LookupString(1125033658) + archiveName,
+                archiveStream = new FileStream(Application.UserAppDataPath + StringTable.LookupString(1125033658) + archiveName,
                     FileMode.Open);
             }
             catch (FileNotFoundException)
             {
-                if (fileStream != null)
+                if (archiveStream != null)
                 {
-                    fileStream.Dispose();
+                    archiveStream.Dispose();
                 }
 
                 return false;
@@ -525,9 +522,9 @@ public sealed class CachedDataForm : BaseForm
         }
         catch (Exception)
         {
-            if (fileStream != null)
+            if (archiveStream != null)
             {
-                fileStream.Dispose();
+                archiveStream.Dispose();
             }
 
             return false;
@@ -539,8 +536,8 @@ public sealed class CachedDataForm : BaseForm
             // archive may expand to at most 4,000,000 bytes. Going past the cap throws, which the
             // catch below turns into false. An empty archive gives a cap of 0, so any decompressed
             // byte fails.
-            long limit = fileStream.Length * 100L;
-            byte[] array = new byte[4096];
+            long limit = archiveStream.Length * 100L;
+            byte[] buffer = new byte[4096];
             // Windows refuses FileMode.Create on an existing hidden file. Because the file is
             // marked hidden after every extraction, it has to be deleted before it can be
             // recreated.
@@ -549,23 +546,23 @@ public sealed class CachedDataForm : BaseForm
                 File.Delete(tempFilePath);
             }
 
-            fileStream2 = new FileStream(tempFilePath, FileMode.Create);
-            gZipStream = new GZipStream(fileStream, CompressionMode.Decompress);
+            outputStream = new FileStream(tempFilePath, FileMode.Create);
+            gZipStream = new GZipStream(archiveStream, CompressionMode.Decompress);
             for (;;)
             {
-                int num3 = gZipStream.Read(array, 0, array.Length);
-                if (num3 == 0)
+                int bytesRead = gZipStream.Read(buffer, 0, buffer.Length);
+                if (bytesRead == 0)
                 {
                     break;
                 }
 
-                num += num3;
-                if (num > limit)
+                totalBytes += bytesRead;
+                if (totalBytes > limit)
                 {
                     throw new InvalidDataException();
                 }
 
-                fileStream2.Write(array, 0, num3);
+                outputStream.Write(buffer, 0, bytesRead);
             }
 
             // The temp file is marked hidden only after all of its data has been written, while
@@ -573,10 +570,10 @@ public sealed class CachedDataForm : BaseForm
             File.SetAttributes(tempFilePath, FileAttributes.Hidden);
             gZipStream.Close();
             gZipStream.Dispose();
-            fileStream.Close();
-            fileStream.Dispose();
-            fileStream2.Close();
-            fileStream2.Dispose();
+            archiveStream.Close();
+            archiveStream.Dispose();
+            outputStream.Close();
+            outputStream.Dispose();
         }
         catch (Exception)
         {
@@ -585,14 +582,14 @@ public sealed class CachedDataForm : BaseForm
                 gZipStream.Dispose();
             }
 
-            if (fileStream != null)
+            if (archiveStream != null)
             {
-                fileStream.Dispose();
+                archiveStream.Dispose();
             }
 
-            if (fileStream2 != null)
+            if (outputStream != null)
             {
-                fileStream2.Dispose();
+                outputStream.Dispose();
             }
 
             return false;
@@ -877,7 +874,7 @@ public sealed class CachedDataForm : BaseForm
         resetButton.TabIndex = 19;
         resetButton.SetCaption(StringTable.LookupString(1125024816));
         resetButton.Click += new EventHandler(OnResetButtonClick);
-        BackgroundImage = (Image)LocalizedResources.GetImage11();
+        BackgroundImage = LocalizedResources.GetImage11();
         Controls.Add(resetButton);
         Controls.Add(serverLabel);
         Controls.Add(serverComboBox);
