@@ -51,7 +51,7 @@ public sealed class DiagnosticsForm : BaseForm   // View
     private System.Drawing.Font smallFont = new System.Drawing.Font(System.Drawing.FontFamily.GenericSerif, 9);
     private System.Drawing.SolidBrush textBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
 
-    public DiagnosticsForm(Context model, Context parent, Context anchor, int bfv_app_sw_var, int bfv_resource_sw_var, ref SPiComms.MemoryManagement memoryManagement) : base(model, parent, anchor) {
+    public DiagnosticsForm(Context current, Context next, Context previous, int appVersion, int resourceVersion, ref SPiComms.MemoryManagement memoryManagement) : base(current, next, previous) {
 
         InitializeComponent();
 
@@ -64,8 +64,8 @@ public sealed class DiagnosticsForm : BaseForm   // View
 
         deviceType = DeviceCommands.DeviceType.NOT_SET;
 
-        appSoftwareVersion = bfv_app_sw_var;
-        resourceSoftwareVersion = bfv_resource_sw_var;
+        appSoftwareVersion = appVersion;
+        resourceSoftwareVersion = resourceVersion;
         // Only the reference held at construction is kept. The ref parameter does not tie the
         // field to the caller's variable, so later ref calls that replace memory change this field
         // alone.
@@ -119,11 +119,11 @@ public sealed class DiagnosticsForm : BaseForm   // View
         string sdCardSerialNumberDecription;
 
         bool productIsFunctional = true;
-        int errorByteNumber;
+        int byteIndex;
 
         bool progressRecordWritten = false;
 
-        byte sdType;
+        byte sdCardState;
 
         string outputString = String.Empty;
 
@@ -179,14 +179,14 @@ public sealed class DiagnosticsForm : BaseForm   // View
         }
 
         System.Collections.Generic.List<string> hidDevices;
-        string g_ip, ip_ext;
+        string publicIp, localIp;
 
         // If either lookup throws, the whole address line is left out of the report.
         // GetLocalIpAddress throws when the host entry has no addresses.
         try {
-            g_ip = GetPublicIpAddress().ToString();
-            ip_ext = GetLocalIpAddress().ToString();
-            outputTextBox.AppendText(StringTable.LookupString(1125040606) + g_ip + StringTable.LookupString(1125040427) + ip_ext + StringTable.LookupString(1125034190) + GetGatewayAddresses() + StringTable.LookupString(1125040708));
+            publicIp = GetPublicIpAddress().ToString();
+            localIp = GetLocalIpAddress().ToString();
+            outputTextBox.AppendText(StringTable.LookupString(1125040606) + publicIp + StringTable.LookupString(1125040427) + localIp + StringTable.LookupString(1125034190) + GetGatewayAddresses() + StringTable.LookupString(1125040708));
         }
         catch {
             // no-op
@@ -284,20 +284,20 @@ public sealed class DiagnosticsForm : BaseForm   // View
                 // product not functional. Units of other families skip the card check and cannot
                 // fail it.
                 outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048306), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125048199) + memory.GetSDCardState().ToString() + StringTable.LookupString(1125048257));
-                sdType = memory.GetSDCardState();
-                if (sdType == 1) {
+                sdCardState = memory.GetSDCardState();
+                if (sdCardState == 1) {
                     outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048264), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
                     byte[] serialPBytes = memory.GetSDSerialNumber();
 
                     sdCardSerialNumberDecription = string.Empty;
-                    errorByteNumber = 0;
+                    byteIndex = 0;
                     foreach (byte b in serialPBytes) {
                         // Only indexes 0 to 7 can appear as characters, and only if the byte is
                         // printable ASCII (32 to 126). Every other byte, and every byte from index
                         // 8 on, is written with the numeric format string. A 10-byte serial whose
                         // first eight bytes are printable gives eight characters, the separator,
                         // then two formatted numbers.
-                        if (b < 32 || b > 126 || errorByteNumber > 7) {
+                        if (b < 32 || b > 126 || byteIndex > 7) {
                             sdCardSerialNumberDecription += b.ToString(StringTable.LookupString(1125048283));
                         }
                         else {
@@ -305,32 +305,32 @@ public sealed class DiagnosticsForm : BaseForm   // View
                         }
                         // The separator is added once, after the eighth byte. An 8-byte serial
                         // ends with it and a 7-byte serial never gets it.
-                        if (errorByteNumber == 7) {
+                        if (byteIndex == 7) {
                             sdCardSerialNumberDecription += StringTable.LookupString(1125037608);
                         }
-                        errorByteNumber++;
+                        byteIndex++;
                     }
 
                     outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048098), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190) + sdCardSerialNumberDecription + StringTable.LookupString(1125040708));
                 }
-                else if (sdType == 9) {
+                else if (sdCardState == 9) {
                     outputTextBox.AppendText(Localizer.Localize(StringTable.LookupString(1125048121), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125040708));
                     byte[] serialPBytes = memory.GetSDSerialNumber();
 
                     sdCardSerialNumberDecription = string.Empty;
-                    errorByteNumber = 0;
+                    byteIndex = 0;
                     // Same formatting rule as the state-1 branch; keep the two in step.
                     foreach (byte b in serialPBytes) {
-                        if (b < 32 || b > 126 || errorByteNumber > 7) {
+                        if (b < 32 || b > 126 || byteIndex > 7) {
                             sdCardSerialNumberDecription += b.ToString(StringTable.LookupString(1125048283));
                         }
                         else {
                             sdCardSerialNumberDecription += System.Convert.ToChar(b);
                         }
-                        if (errorByteNumber == 7) {
+                        if (byteIndex == 7) {
                             sdCardSerialNumberDecription += StringTable.LookupString(1125037608);
                         }
-                        errorByteNumber++;
+                        byteIndex++;
                     }
 
                     outputTextBox.AppendText(StringTable.LookupString(1125034190) + Localizer.Localize(StringTable.LookupString(1125048098), MainForm.resourceManager, MainForm.cultureInfo) + StringTable.LookupString(1125034190) + sdCardSerialNumberDecription + StringTable.LookupString(1125040708));
@@ -585,18 +585,18 @@ public sealed class DiagnosticsForm : BaseForm   // View
     private static string GetSerialPortList() {
 
         string list = String.Empty;
-        string[] s_wrapper = SPiComms.MemoryManagement.GetFilteredSerialPortNames();
-        string[] s = SPiComms.MemoryManagement.GetWindowsSerialPortNames();
+        string[] filteredNames = SPiComms.MemoryManagement.GetFilteredSerialPortNames();
+        string[] windowsNames = SPiComms.MemoryManagement.GetWindowsSerialPortNames();
 
-        if (s_wrapper.Length > 0) {
+        if (filteredNames.Length > 0) {
 
-            for (int i = 0; i < s_wrapper.Length; i++) {
+            for (int i = 0; i < filteredNames.Length; i++) {
                 if (i > 0) {
                     list += StringTable.LookupString(1125047182);
                 }
-                // s_wrapper and s are paired by index, so s must hold at least as many entries as
-                // s_wrapper, or this throws IndexOutOfRangeException.
-                list = list + s_wrapper[i] + StringTable.LookupString(1125048199) + s[i] + StringTable.LookupString(1125039954);
+                // filteredNames and windowsNames are paired by index, so windowsNames must hold at
+                // least as many entries as filteredNames, or this throws IndexOutOfRangeException.
+                list = list + filteredNames[i] + StringTable.LookupString(1125048199) + windowsNames[i] + StringTable.LookupString(1125039954);
             }
         }
         else {
@@ -609,15 +609,15 @@ public sealed class DiagnosticsForm : BaseForm   // View
     private static string GetInstalledPortList() {
 
         string list = String.Empty;
-        string[] s = SPiComms.MemoryManagement.GetInstalledProductSerialPortNames();
+        string[] portNames = SPiComms.MemoryManagement.GetInstalledProductSerialPortNames();
 
-        if (s.Length > 0) {
+        if (portNames.Length > 0) {
 
-            for (int i = 0; i < s.Length; i++) {
+            for (int i = 0; i < portNames.Length; i++) {
                 if (i > 0) {
                     list += StringTable.LookupString(1125047182);
                 }
-                list = list + s[i];
+                list = list + portNames[i];
             }
         }
         else {
