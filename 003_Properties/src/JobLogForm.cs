@@ -36,13 +36,13 @@ public sealed class JobLogForm : BaseForm
 
     #region Constructor
 
-    public JobLogForm(Context frmModuleState, Context prmBackgroundImage, Context prmDefaultBGImage, uint prmTerminalID, DeviceCommands.DeviceType dbController, string prmProductionPath
+    public JobLogForm(Context current, Context next, Context previous, uint prmTerminalID, DeviceCommands.DeviceType prmDeviceType, string prmProductionPath
              , string prmCPIURL, ushort prmPort, ushort prmPortWebService, ref MemoryManagement memManager, string prmActiveFileName, int prmActiveUserId, string prmActiveUsername
-             ) : base(frmModuleState, prmBackgroundImage, prmDefaultBGImage)
+             ) : base(current, next, previous)
     {
         this.InitializeComponent();
         this.terminalId     = prmTerminalID;
-        this.deviceType     = dbController;
+        this.deviceType     = prmDeviceType;
         this.productionPath = prmProductionPath;
         this.cpiUrl         = prmCPIURL;
         this.port           = prmPort;
@@ -177,18 +177,18 @@ public sealed class JobLogForm : BaseForm
                 {
                     dataFile = new DataFile();
 
-                    string client_ip;
-                    byte[] client_key;
+                    string client_name;
+                    byte[] client_data;
                     // A true result only means the call completed; errnum then separates a stored
-                    // result (0) from a reported error. client_key becomes the local file contents
-                    // and client_ip its name.
+                    // result (0) from a reported error. client_data becomes the local file contents
+                    // and client_name its name.
                     if (FilePathRecord.SaveRecord(this.terminalId, this.productionPath, this.cpiUrl, AppCleanup.GetMachineName(), sw_active, accessTokenValid, newFileInfo.FilePath, newFileInfo.Data.ToArray()
-                               , out errnum, out errmsg, out client_ip, out client_key))
+                               , out errnum, out errmsg, out client_name, out client_data))
                     {
                         if (errnum == 0)
                         {
-                            dataFile.SetContents(client_key);
-                            dataFile.FileName(client_ip);
+                            dataFile.SetContents(client_data);
+                            dataFile.FileName(client_name);
 
                             if (dataFile.SaveTo(ref this.memoryManager))
                             {
@@ -203,15 +203,15 @@ public sealed class JobLogForm : BaseForm
 
                                     AuditWriter.WriteAuditEntry(this.terminalId, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125006450) + newFileInfo.FilePath, -1, sw_active, accessTokenValid);
 
-                                    var so_file = new DataFile();
+                                    var source_file = new DataFile();
 
-                                    so_file.FileName(newFileInfo.FilePath);
+                                    source_file.FileName(newFileInfo.FilePath);
 
                                     // A failed delete is shown as a warning and audited but leaves
                                     // SYNC_OK unchanged; the new file is already stored by then.
-                                    if (!so_file.Delete(ref this.memoryManager))
+                                    if (!source_file.Delete(ref this.memoryManager))
                                     {
-                                        this.logText  = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125042236), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125042275), so_file.FileName());
+                                        this.logText  = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125042236), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125042275), source_file.FileName());
                                         // Wraps the message built on the previous line, which it
                                         // reads back from logText, so the two lines must stay in
                                         // this order.
