@@ -20,7 +20,7 @@ public sealed class JobLogForm : BaseForm
     private readonly string                     activeFileName;
     private          Thread                     syncThread;
     private          MemoryManagement           memoryManager;
-    private readonly int                        activeUserId;
+    private readonly int                        deviceModel;
     private readonly string                     activeUsername;
     private readonly string                     productionPath;
     private readonly string                     cpiUrl;
@@ -37,7 +37,7 @@ public sealed class JobLogForm : BaseForm
     #region Constructor
 
     public JobLogForm(Context current, Context next, Context previous, uint prmTerminalID, DeviceCommands.DeviceType prmDeviceType, string prmProductionPath
-             , string prmCPIURL, ushort prmPort, ushort prmPortWebService, ref MemoryManagement memManager, string prmActiveFileName, int prmActiveUserId, string prmActiveUsername
+             , string prmCPIURL, ushort prmPort, ushort prmPortWebService, ref MemoryManagement memManager, string prmActiveFileName, int prmDeviceModel, string prmActiveUsername
              ) : base(current, next, previous)
     {
         this.InitializeComponent();
@@ -51,7 +51,7 @@ public sealed class JobLogForm : BaseForm
         // update the field and not the caller's variable.
         this.memoryManager  = memManager;
         this.activeFileName = prmActiveFileName;
-        this.activeUserId   = prmActiveUserId;
+        this.deviceModel    = prmDeviceModel;
         this.activeUsername = prmActiveUsername;
 
         // Runs after InitializeComponent so these settings replace the designer defaults.
@@ -161,7 +161,7 @@ public sealed class JobLogForm : BaseForm
 
         // The token state and sw_active are read once and passed unchanged to every save and audit
         // call of this run.
-        var accessTokenValid = AccessTokenService.ReadAccessToken(ref this.memoryManager, this.activeUserId, out sw_active);
+        var accessTokenValid = AccessTokenService.ReadAccessToken(ref this.memoryManager, this.deviceModel, out sw_active);
 
         if (updated_pending_files.Count > 0)
         {
