@@ -38,7 +38,7 @@ public sealed class CodeEntryForm : BaseForm
 
   private string enteredCode = string.Empty;
 
-  public CodeEntryForm(Context first, Context second, Context third) : base(first, second, third)
+  public CodeEntryForm(Context current, Context next, Context previous) : base(current, next, previous)
   {
     this.InitializeComponent();
     this.LocalizeTexts();
@@ -198,8 +198,8 @@ public sealed class CodeEntryForm : BaseForm
 
   private void ShowInvalidCodeMessage()
   {
-    string text = Localizer.Localize(StringTable.LookupString(1125005087), MainForm.resourceManager, MainForm.cultureInfo);
-    MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125005178), MainForm.resourceManager, MainForm.cultureInfo), text, MessageBoxButtons.OK);
+    string message = Localizer.Localize(StringTable.LookupString(1125005087), MainForm.resourceManager, MainForm.cultureInfo);
+    MessageDialog dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125005178), MainForm.resourceManager, MainForm.cultureInfo), message, MessageBoxButtons.OK);
     dialog.ShowDialog();
     dialog.Dispose();
   }
@@ -245,7 +245,7 @@ public sealed class CodeEntryForm : BaseForm
     {
       e.SuppressKeyPress = true;
     }
-    if (e.KeyValue == 189)
+    if (e.KeyValue == (int)Keys.OemMinus)
     {
       e.SuppressKeyPress = true;
     }
