@@ -183,7 +183,7 @@ public static class AccessTokenService
   /// RequestPincodeToken. resultValue 0 means the server answered; 7 means no connection and 6 an
   /// exception, with its message in errorString.
   /// </summary>
-  public static bool jq(UInt32 ucid, DeviceCommands.DeviceType model, string CIStatus, string IMSI, string MSISDN, byte currentTokens, out int resultValue, out string errorString, out MemoryManagement.SubscriptionType subscription, out byte addedTokens, byte[] subscriptionData, out byte[] tokenData)
+  public static bool RequestTowbarTokens(UInt32 ucid, DeviceCommands.DeviceType model, string CIStatus, string IMSI, string MSISDN, byte currentTokens, out int resultValue, out string errorString, out MemoryManagement.SubscriptionType subscription, out byte addedTokens, byte[] subscriptionData, out byte[] tokenData)
   {
     resultValue = 0;
     errorString = string.Empty;

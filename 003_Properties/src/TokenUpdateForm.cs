@@ -202,7 +202,7 @@ public sealed class TokenUpdateForm : BaseForm
         byte[] tokenData;
         // resultCode, serverMessage, newSubscription, addedTokens and tokenData all come from this
         // call. A nonzero resultCode stops before anything is written to the device.
-        AccessTokenService.jq(serialNumber, deviceType, oapCode, overrideCode, AppCleanup.GetMachineName(), currentTokens, out resultCode, out serverMessage, out newSubscription, out addedTokens, subscriptionData, out tokenData);
+        AccessTokenService.RequestTowbarTokens(serialNumber, deviceType, oapCode, overrideCode, AppCleanup.GetMachineName(), currentTokens, out resultCode, out serverMessage, out newSubscription, out addedTokens, subscriptionData, out tokenData);
 
         if (resultCode != 0)
         {
