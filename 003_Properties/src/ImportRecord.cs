@@ -90,7 +90,7 @@ public sealed class ImportRecord
     /// </summary>
     public string StartYearText()
     {
-        if (this.startYear == -2147483648)
+        if (this.startYear == int.MinValue)
         {
             return StringTable.LookupString(1125037600);
         }
@@ -119,7 +119,7 @@ public sealed class ImportRecord
     /// </summary>
     public string EndYearText()
     {
-        if (this.endYear == -2147483648)
+        if (this.endYear == int.MinValue)
         {
             return StringTable.LookupString(1125037600);
         }
@@ -297,7 +297,7 @@ public sealed class ImportRecord
         if (memory.OpenFile(fileName))
         {
             uint index = 0;
-            uint trans = 0;
+            uint chunkSize = 0;
             uint size = memory.FileSize();
 
             // The file is read in 512-byte chunks, with the last chunk holding the remainder. For
@@ -306,17 +306,17 @@ public sealed class ImportRecord
             {
                 if (index + 512 > size)
                 {
-                    trans = size - index;
+                    chunkSize = size - index;
                 }
                 else
                 {
-                    trans = 512;
+                    chunkSize = 512;
                 }
 
-                byte[] buffer = memory.ReadFile(index, trans, out bool status);
+                byte[] buffer = memory.ReadFile(index, chunkSize, out bool status);
                 data.AddRange(buffer);
 
-                index += trans;
+                index += chunkSize;
             }
         }
         else
@@ -352,10 +352,10 @@ public sealed class ImportRecord
         for (int i = 0; i < lines.Length; i++)
         {
             lines[i] = lines[i].Trim();
-            ImportRecord s = new ImportRecord();
-            if (s.ParseLine(lines[i]))
+            ImportRecord record = new ImportRecord();
+            if (record.ParseLine(lines[i]))
             {
-                result.Add(s);
+                result.Add(record);
             }
         }
 
