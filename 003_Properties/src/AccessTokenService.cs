@@ -66,29 +66,29 @@ public static class AccessTokenService
       //server expects checksum in big endian, ie MSB word first followed by LSB word
       //Checksum currently consists of MSB word followed by LSB word
       //so reverse this order and reverse the bytes
-      UInt32 tempChk = (onlineMemoryCheckSum << 16) & 0xffff0000;
+      UInt32 swappedChecksum = (onlineMemoryCheckSum << 16) & 0xffff0000;
       // This swaps the two 16-bit words, so 0x12345678 becomes 0x56781234.
-      tempChk += (onlineMemoryCheckSum >> 16) & 0x0000ffff;
+      swappedChecksum += (onlineMemoryCheckSum >> 16) & 0x0000ffff;
 
       // The bytes are stored most significant first, so 0x56781234 is sent as 56 78 12 34.
       byte[] checkSumBytes = new byte[4];
-      checkSumBytes[0] = (byte)((tempChk >> 24) & 0xff);
-      checkSumBytes[1] = (byte)((tempChk >> 16) & 0xff);
-      checkSumBytes[2] = (byte)((tempChk >> 8) & 0xff);
-      checkSumBytes[3] = (byte)(tempChk & 0xff);
+      checkSumBytes[0] = (byte)((swappedChecksum >> 24) & 0xff);
+      checkSumBytes[1] = (byte)((swappedChecksum >> 16) & 0xff);
+      checkSumBytes[2] = (byte)((swappedChecksum >> 8) & 0xff);
+      checkSumBytes[3] = (byte)(swappedChecksum & 0xff);
 
       command.Parameters.AddWithValue("@onlineMemoryChecksum", new System.Data.SqlTypes.SqlBinary(checkSumBytes));
 
-      SqlParameter outParam1 = new SqlParameter();
-      outParam1.ParameterName = "@flagsToSetMSB";
-      outParam1.SqlDbType = System.Data.SqlDbType.Int;
-      outParam1.Direction = System.Data.ParameterDirection.Output;
-      command.Parameters.Add(outParam1);
-      SqlParameter outParam2 = new SqlParameter();
-      outParam2.ParameterName = "@flagsToSet";
-      outParam2.SqlDbType = System.Data.SqlDbType.Int;
-      outParam2.Direction = System.Data.ParameterDirection.Output;
-      command.Parameters.Add(outParam2);
+      SqlParameter approvalFlagParam = new SqlParameter();
+      approvalFlagParam.ParameterName = "@flagsToSetMSB";
+      approvalFlagParam.SqlDbType = System.Data.SqlDbType.Int;
+      approvalFlagParam.Direction = System.Data.ParameterDirection.Output;
+      command.Parameters.Add(approvalFlagParam);
+      SqlParameter attemptExpiredParam = new SqlParameter();
+      attemptExpiredParam.ParameterName = "@flagsToSet";
+      attemptExpiredParam.SqlDbType = System.Data.SqlDbType.Int;
+      attemptExpiredParam.Direction = System.Data.ParameterDirection.Output;
+      command.Parameters.Add(attemptExpiredParam);
       SqlParameter memChecksum = new SqlParameter();
       memChecksum.ParameterName = "@memChecksum";
       memChecksum.SqlDbType = System.Data.SqlDbType.VarBinary;
@@ -118,19 +118,19 @@ public static class AccessTokenService
       // method still returns true, which means the call completed, not that the unit was approved.
       if (resultValue == 0)
       {
-        if (outParam1.Value != null)
+        if (approvalFlagParam.Value != null)
         {
           int outVal;
           // An unparseable value leaves outVal at 0. Only the low byte is kept, so 0x1FF gives
           // 0xFF.
-          int.TryParse(outParam1.Value.ToString(), out outVal);
+          int.TryParse(approvalFlagParam.Value.ToString(), out outVal);
           approvalFlag = (byte)(outVal & 0x000000ff);
         }
 
-        if (outParam2.Value != null)
+        if (attemptExpiredParam.Value != null)
         {
           int outVal;
-          int.TryParse(outParam2.Value.ToString(), out outVal);
+          int.TryParse(attemptExpiredParam.Value.ToString(), out outVal);
           isAttemptExpired = (byte)(outVal & 0x000000ff);
         }
 
@@ -139,23 +139,23 @@ public static class AccessTokenService
           byte[] servResult = (byte[])memChecksum.Value;
           // This undoes the send-side encoding. Bytes 56 78 12 34 form 0x56781234, and the word
           // swap below restores 0x12345678.
-          UInt32 temp3 = (UInt32)servResult[0] << 24;
-          temp3 += (UInt32)servResult[1] << 16;
-          temp3 += (UInt32)servResult[2] << 8;
-          temp3 += servResult[3];
+          UInt32 serverChecksum = (UInt32)servResult[0] << 24;
+          serverChecksum += (UInt32)servResult[1] << 16;
+          serverChecksum += (UInt32)servResult[2] << 8;
+          serverChecksum += servResult[3];
 
           //server sends checksum big endian, swap the words back to the device order
-          onlineMemoryChecksumFromServer = (temp3 << 16) & 0xffff0000;
-          onlineMemoryChecksumFromServer = onlineMemoryChecksumFromServer + ((temp3 >> 16) & 0x0000ffff);
+          onlineMemoryChecksumFromServer = (serverChecksum << 16) & 0xffff0000;
+          onlineMemoryChecksumFromServer = onlineMemoryChecksumFromServer + ((serverChecksum >> 16) & 0x0000ffff);
         }
       }
 
       SqlConnectionManager.CloseConnection();
       return true;
     }
-    catch (Exception eRROR)
+    catch (Exception ex)
     {
-      errorString = eRROR.Message;
+      errorString = ex.Message;
       // Result code 6 reports an exception, with its message kept in errorString.
       resultValue = 6;
       SqlConnectionManager.CloseConnection();
@@ -249,9 +249,9 @@ public static class AccessTokenService
       SqlConnectionManager.CloseConnection();
       return true;
     }
-    catch (Exception eRROR)
+    catch (Exception ex)
     {
-      errorString = eRROR.Message;
+      errorString = ex.Message;
       resultValue = 6;
       SqlConnectionManager.CloseConnection();
       return false;
