@@ -7,9 +7,9 @@ public static class DataAccess2
 	/// The device model that keeps its files on an SD card (model 15): its stored files are read at
 	/// connect, and its upgrade copies files as well as firmware.
 	/// </summary>
-	public static bool IsSpecialCode(int code)
+	public static bool HasStoredFiles(int model)
 	{
-		return code == 15;
+		return model == 15;
 	}
 
 	/// <summary>

@@ -506,7 +506,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 				recordHeaders[num3].Major = ReadVersionMajor();
 				recordHeaders[num3].Minor = ReadVersionMinor();
 			}
-			if (DataAccess2.IsSpecialCode(deviceModel))
+			if (DataAccess2.HasStoredFiles(deviceModel))
 			{
 				// A registry reset or trial mode leaves stored files and settings empty instead of
 				// reading them from the device.

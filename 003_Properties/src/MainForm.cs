@@ -194,7 +194,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new ReadmeForm(newControlToLoad, Context.Connect, Context.UpgradeStart);
                 break;
             case Context.UpgradeStart:
-                if (DataAccess2.IsSpecialCode(configDiagPortSpeed))
+                if (DataAccess2.HasStoredFiles(configDiagPortSpeed))
                 {
                     CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralLoadSaveList, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, faultListOverview, dateConfigurationList_Old, configurationReports, password_id, configDiagPortSpeed, configDiagPortPass);
                 }
