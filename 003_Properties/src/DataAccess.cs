@@ -52,51 +52,51 @@ public static partial class DataAccess
 		try
 		{
 			connection = SqlConnectionManager.GetConnection();
-			SqlCommand sqlCommand2 = new SqlCommand(StringTable.LookupString(1125033277), connection);
-			sqlCommand2.CommandType = CommandType.StoredProcedure;
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033312), record.GetId());
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033334), record.Owner.ToDbValue());
+			SqlCommand command = new SqlCommand(StringTable.LookupString(1125033277), connection);
+			command.CommandType = CommandType.StoredProcedure;
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033312), record.GetId());
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033334), record.Owner.ToDbValue());
 			// A record with no reference number sends DBNull, so the procedure gets NULL rather
 			// than a default 0.
 			if (record.HasReferenceNumber())
 			{
-				sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033629), record.ReferenceNumber);
+				command.Parameters.AddWithValue(StringTable.LookupString(1125033629), record.ReferenceNumber);
 			}
 			else
 			{
-				sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033629), DBNull.Value);
+				command.Parameters.AddWithValue(StringTable.LookupString(1125033629), DBNull.Value);
 			}
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033718), record.GetProjectName());
-			SqlParameter sqlParameter = new SqlParameter();
-			sqlParameter.ParameterName = StringTable.LookupString(1125033288);
-			sqlParameter.SqlDbType = SqlDbType.DateTime;
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033718), record.GetProjectName());
+			SqlParameter startTimeParameter = new SqlParameter();
+			startTimeParameter.ParameterName = StringTable.LookupString(1125033288);
+			startTimeParameter.SqlDbType = SqlDbType.DateTime;
 			// Both times are InputOutput because the procedure may change them. Their values are
 			// read back only after ExecuteNonQuery.
-			sqlParameter.Direction = ParameterDirection.InputOutput;
-			sqlParameter.Value = record.GetStartTime();
-			sqlCommand2.Parameters.Add(sqlParameter);
-			SqlParameter sqlParameter2 = new SqlParameter();
-			sqlParameter2.ParameterName = StringTable.LookupString(1125033311);
-			sqlParameter2.SqlDbType = SqlDbType.DateTime;
-			sqlParameter2.Direction = ParameterDirection.InputOutput;
-			sqlParameter2.Value = record.GetEndTime();
-			sqlCommand2.Parameters.Add(sqlParameter2);
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033128), record.GetCount());
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033151), record.GetTotal());
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033100), record.GetCount());
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033187), record.GetTotal());
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033200), record.GetStatus());
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033166), record.GetTypeId());
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125032992), record.IsConfirmed());
-			sqlCommand2.Parameters.AddWithValue(StringTable.LookupString(1125033013), record.GetNote());
-			sqlCommand2.ExecuteNonQuery();
-			if (sqlParameter.Value != null && sqlParameter.Value != DBNull.Value)
+			startTimeParameter.Direction = ParameterDirection.InputOutput;
+			startTimeParameter.Value = record.GetStartTime();
+			command.Parameters.Add(startTimeParameter);
+			SqlParameter endTimeParameter = new SqlParameter();
+			endTimeParameter.ParameterName = StringTable.LookupString(1125033311);
+			endTimeParameter.SqlDbType = SqlDbType.DateTime;
+			endTimeParameter.Direction = ParameterDirection.InputOutput;
+			endTimeParameter.Value = record.GetEndTime();
+			command.Parameters.Add(endTimeParameter);
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033128), record.GetCount());
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033151), record.GetTotal());
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033100), record.GetCount());
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033187), record.GetTotal());
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033200), record.GetStatus());
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033166), record.GetTypeId());
+			command.Parameters.AddWithValue(StringTable.LookupString(1125032992), record.IsConfirmed());
+			command.Parameters.AddWithValue(StringTable.LookupString(1125033013), record.GetNote());
+			command.ExecuteNonQuery();
+			if (startTimeParameter.Value != null && startTimeParameter.Value != DBNull.Value)
 			{
-				record.SetStartTime((DateTime)sqlParameter.Value);
+				record.SetStartTime((DateTime)startTimeParameter.Value);
 			}
-			if (sqlParameter2.Value != null && sqlParameter2.Value != DBNull.Value)
+			if (endTimeParameter.Value != null && endTimeParameter.Value != DBNull.Value)
 			{
-				record.SetEndTime((DateTime)sqlParameter2.Value);
+				record.SetEndTime((DateTime)endTimeParameter.Value);
 			}
 		}
 		catch (Exception ex)
@@ -133,20 +133,20 @@ public static partial class DataAccess
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033629), id.ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033718), code);
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033675), name);
-			SqlParameter sqlParameter = new SqlParameter();
-			sqlParameter.ParameterName = StringTable.LookupString(1125033384);
-			sqlParameter.SqlDbType = SqlDbType.Int;
-			sqlParameter.Direction = ParameterDirection.Output;
-			sqlCommand.Parameters.Add(sqlParameter);
+			SqlParameter resultParameter = new SqlParameter();
+			resultParameter.ParameterName = StringTable.LookupString(1125033384);
+			resultParameter.SqlDbType = SqlDbType.Int;
+			resultParameter.Direction = ParameterDirection.Output;
+			sqlCommand.Parameters.Add(resultParameter);
 			sqlDataReader = sqlCommand.ExecuteReader();
 			// The output parameter is filled only once the reader is closed, so the row is read
 			// before the close and resultCode after it.
 			bool hasRow = sqlDataReader.Read();
 			DateTime rowTime = hasRow ? SqlConnectionManager.GetDateTime(ref sqlDataReader, StringTable.LookupString(1125033064)) : default(DateTime);
 			sqlDataReader.Close();
-			if (sqlParameter.Value != null && sqlParameter.Value != DBNull.Value)
+			if (resultParameter.Value != null && resultParameter.Value != DBNull.Value)
 			{
-				resultCode = (int)sqlParameter.Value;
+				resultCode = (int)resultParameter.Value;
 			}
 			// A nonzero resultCode leaves timestamp at its default even when a row came back.
 			if (hasRow && resultCode == 0)
