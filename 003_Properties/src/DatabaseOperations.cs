@@ -7,7 +7,7 @@ public static partial class DatabaseOperations
 	public static bool ValidateUser(string userName, string password, out int userId)
 	{
 		userId = 0;
-		bool flag = false;
+		bool valid = false;
 		try
 		{
 			SqlCommand sqlCommand = new SqlCommand(StringTable.LookupString(1125033087))
@@ -17,22 +17,22 @@ public static partial class DatabaseOperations
 			};
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033718), userName);
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033675), password);
-			SqlParameter sqlParameter = new SqlParameter();
-			sqlParameter.ParameterName = StringTable.LookupString(1125032879);
-			sqlParameter.SqlDbType = SqlDbType.Bit;
-			sqlParameter.Direction = ParameterDirection.Output;
-			sqlCommand.Parameters.Add(sqlParameter);
-			SqlParameter sqlParameter1 = new SqlParameter()
+			SqlParameter validParameter = new SqlParameter();
+			validParameter.ParameterName = StringTable.LookupString(1125032879);
+			validParameter.SqlDbType = SqlDbType.Bit;
+			validParameter.Direction = ParameterDirection.Output;
+			sqlCommand.Parameters.Add(validParameter);
+			SqlParameter userIdParameter = new SqlParameter()
 			{
 				ParameterName = StringTable.LookupString(1125033312),
 				SqlDbType = SqlDbType.Int,
 				Direction = ParameterDirection.Output
 			};
-			sqlCommand.Parameters.Add(sqlParameter1);
+			sqlCommand.Parameters.Add(userIdParameter);
 			sqlCommand.ExecuteNonQuery();
-			if (sqlParameter.Value != null && sqlParameter1.Value != null && (bool)sqlParameter.Value && int.TryParse(sqlParameter1.Value.ToString(), out userId))
+			if (validParameter.Value != null && userIdParameter.Value != null && (bool)validParameter.Value && int.TryParse(userIdParameter.Value.ToString(), out userId))
 			{
-				flag = true;
+				valid = true;
 			}
 		}
 		catch (Exception exception)
@@ -44,13 +44,13 @@ public static partial class DatabaseOperations
 		{
 			SqlConnectionManager.CloseConnection();
 		}
-		return flag;
+		return valid;
 	}
 
 	public static bool SaveProfile(ref DatabaseOperations.ProfileRecord rec)
 	{
-		bool flag = false;
-		int num;
+		bool saved = false;
+		int id;
 		try
 		{
 			SqlCommand sqlCommand = new SqlCommand(StringTable.LookupString(1125032890))
@@ -76,16 +76,16 @@ public static partial class DatabaseOperations
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032631), rec.GetFlag().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033128), rec.GetNumber05().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033794), rec.GetText12());
-			SqlParameter sqlParameter = new SqlParameter();
-			sqlParameter.ParameterName = StringTable.LookupString(1125032576);
-			sqlParameter.SqlDbType = SqlDbType.Int;
-			sqlParameter.Direction = ParameterDirection.Output;
-			sqlCommand.Parameters.Add(sqlParameter);
+			SqlParameter idParameter = new SqlParameter();
+			idParameter.ParameterName = StringTable.LookupString(1125032576);
+			idParameter.SqlDbType = SqlDbType.Int;
+			idParameter.Direction = ParameterDirection.Output;
+			sqlCommand.Parameters.Add(idParameter);
 			sqlCommand.ExecuteNonQuery();
-			if (sqlParameter.Value != null && int.TryParse(sqlParameter.Value.ToString(), out num))
+			if (idParameter.Value != null && int.TryParse(idParameter.Value.ToString(), out id))
 			{
-				rec.SetId(num);
-				flag = true;
+				rec.SetId(id);
+				saved = true;
 			}
 		}
 		catch (Exception exception)
@@ -97,7 +97,7 @@ public static partial class DatabaseOperations
 		{
 			SqlConnectionManager.CloseConnection();
 		}
-		return flag;
+		return saved;
 	}
 
 	public partial struct ProfileRecord
