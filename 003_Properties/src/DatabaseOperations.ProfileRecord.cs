@@ -13,137 +13,137 @@ public static partial class DatabaseOperations
 	{
 		public void SetId(int value)
 		{
-			_guid = value;
+			_id = value;
 		}
 
 		public string GetText01()
 		{
-			return _guidStr;
+			return _category;
 		}
 
 		public void anm(string value)
 		{
-			_guidStr = value;
+			_category = value;
 		}
 
 		public string GetText02()
 		{
-			return _description;
+			return _firstName;
 		}
 
 		public void ann(string value)
 		{
-			_description = value;
+			_firstName = value;
 		}
 
 		public string GetText03()
 		{
-			return _descriptionShort;
+			return _lastName;
 		}
 
 		public void ano(string value)
 		{
-			_descriptionShort = value;
+			_lastName = value;
 		}
 
 		public string GetText04()
 		{
-			return _version;
+			return _company;
 		}
 
 		public void anp(string value)
 		{
-			_version = value;
+			_company = value;
 		}
 
 		public string GetText05()
 		{
-			return _versionShort;
+			return _address1;
 		}
 
 		public void anq(string value)
 		{
-			_versionShort = value;
+			_address1 = value;
 		}
 
 		public string GetText06()
 		{
-			return _period1;
+			return _address2;
 		}
 
 		public void anr(string value)
 		{
-			_period1 = value;
+			_address2 = value;
 		}
 
 		public string GetText07()
 		{
-			return _period2;
+			return _city;
 		}
 
 		public void ans(string value)
 		{
-			_period2 = value;
+			_city = value;
 		}
 
 		public string GetText08()
 		{
-			return _period3;
+			return _state;
 		}
 
 		public void ant(string value)
 		{
-			_period3 = value;
+			_state = value;
 		}
 
 		public int GetNumber01()
 		{
-			return _cfgCount;
+			return _languageId;
 		}
 
 		public void ann(int value)
 		{
-			_cfgCount = value;
+			_languageId = value;
 		}
 
 		public string GetSiteName()
 		{
-			return _cfgCounter;
+			return _postalCode;
 		}
 
 		public void anu(string value)
 		{
-			_cfgCounter = value;
+			_postalCode = value;
 		}
 
 		public string GetText10()
 		{
-			return _cfgAddress;
+			return _designation;
 		}
 
 		public void anv(string value)
 		{
-			_cfgAddress = value;
+			_designation = value;
 		}
 
 		public string GetLocationName()
 		{
-			return _status;
+			return _email;
 		}
 
 		public void anw(string value)
 		{
-			_status = value;
+			_email = value;
 		}
 
 		public int GetNumber02()
 		{
-			return _percent;
+			return _regionId;
 		}
 
 		public void ano(int value)
 		{
-			_percent = value;
+			_regionId = value;
 		}
 
 		public int GetNumber03()
@@ -188,12 +188,12 @@ public static partial class DatabaseOperations
 
 		public string GetText12()
 		{
-			return _extra;
+			return _authToken;
 		}
 
 		public void anx(string value)
 		{
-			_extra = value;
+			_authToken = value;
 		}
 	}
 }

@@ -102,33 +102,33 @@ public static partial class DatabaseOperations
 
 	public partial struct ProfileRecord
 	{
-		private int _guid;
+		private int _id;
 
-		private string _guidStr;
+		private string _category;
 
-		private string _description;
+		private string _firstName;
 
-		private string _descriptionShort;
+		private string _lastName;
 
-		private string _version;
+		private string _company;
 
-		private string _versionShort;
+		private string _address1;
 
-		private string _period1;
+		private string _address2;
 
-		private string _period2;
+		private string _city;
 
-		private string _period3;
+		private string _state;
 
-		private int _cfgCount;
+		private int _languageId;
 
-		private string _cfgCounter;
+		private string _postalCode;
 
-		private string _cfgAddress;
+		private string _designation;
 
-		private string _status;
+		private string _email;
 
-		private int _percent;
+		private int _regionId;
 
 		private bool _statusIsOk;
 
@@ -146,6 +146,6 @@ public static partial class DatabaseOperations
 
 		private int _work;
 
-		private string _extra;
+		private string _authToken;
 	}
 }
