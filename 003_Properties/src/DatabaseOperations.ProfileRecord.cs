@@ -16,12 +16,12 @@ public static partial class DatabaseOperations
 			_id = value;
 		}
 
-		public string GetText01()
+		public string GetCategory()
 		{
 			return _category;
 		}
 
-		public void anm(string value)
+		public void SetCategory(string value)
 		{
 			_category = value;
 		}

@@ -472,11 +472,11 @@ public sealed class RegistrationForm : BaseForm
         // together.
         if (((LookupQueries.CategoryItem)this.categoryComboBox.SelectedItem).categoryId != 99)
         {
-            this.profile.anm(((LookupQueries.CategoryItem)this.categoryComboBox.SelectedItem).name);
+            this.profile.SetCategory(((LookupQueries.CategoryItem)this.categoryComboBox.SelectedItem).name);
         }
         else
         {
-            this.profile.anm(this.customCategoryTextBox.Text);
+            this.profile.SetCategory(this.customCategoryTextBox.Text);
         }
         this.profile.ann(this.firstNameTextBox.Text);
         this.profile.ano(this.lastNameTextBox.Text);
