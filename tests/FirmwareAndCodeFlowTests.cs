@@ -230,7 +230,7 @@ public class FirmwareAndCodeFlowTests
 	{
 		MainForm form = Harness.NewMainForm();
 		DatabaseOperations.ProfileRecord profile = new DatabaseOperations.ProfileRecord();
-		profile.ann("JANE");
+		profile.SetFirstName("JANE");
 		profile.anp("ACME");
 		profile.anw("JANE@HOST");
 		Harness.Set(form, "kXAuthorizationKey", profile);

@@ -26,12 +26,12 @@ public static partial class DatabaseOperations
 			_category = value;
 		}
 
-		public string GetText02()
+		public string GetFirstName()
 		{
 			return _firstName;
 		}
 
-		public void ann(string value)
+		public void SetFirstName(string value)
 		{
 			_firstName = value;
 		}

@@ -478,7 +478,7 @@ public sealed class RegistrationForm : BaseForm
         {
             this.profile.SetCategory(this.customCategoryTextBox.Text);
         }
-        this.profile.ann(this.firstNameTextBox.Text);
+        this.profile.SetFirstName(this.firstNameTextBox.Text);
         this.profile.ano(this.lastNameTextBox.Text);
         this.profile.anp(this.companyTextBox.Text);
         this.profile.anv(this.designationTextBox.Text);
