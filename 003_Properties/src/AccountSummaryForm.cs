@@ -27,7 +27,7 @@ public sealed class AccountSummaryForm : BaseForm
 		// The labels are RegistrationForm's for the same fields.
 		List<string> lines = new List<string>();
 		lines.Add(Line(StringTable.LookupString(1125053739), authorizationKey.GetFirstName()));
-		lines.Add(Line(StringTable.LookupString(1125053704), authorizationKey.GetText03()));
+		lines.Add(Line(StringTable.LookupString(1125053704), authorizationKey.GetLastName()));
 		lines.Add(Line(StringTable.LookupString(1125053807), authorizationKey.GetText04()));
 		lines.Add(Line(StringTable.LookupString(1125053529), authorizationKey.GetLocationName()));
 		lines.Add(Line(StringTable.LookupString(1125053564), authorizationKey.GetSiteName()));

@@ -36,12 +36,12 @@ public static partial class DatabaseOperations
 			_firstName = value;
 		}
 
-		public string GetText03()
+		public string GetLastName()
 		{
 			return _lastName;
 		}
 
-		public void ano(string value)
+		public void SetLastName(string value)
 		{
 			_lastName = value;
 		}

@@ -479,7 +479,7 @@ public sealed class RegistrationForm : BaseForm
             this.profile.SetCategory(this.customCategoryTextBox.Text);
         }
         this.profile.SetFirstName(this.firstNameTextBox.Text);
-        this.profile.ano(this.lastNameTextBox.Text);
+        this.profile.SetLastName(this.lastNameTextBox.Text);
         this.profile.anp(this.companyTextBox.Text);
         this.profile.anv(this.designationTextBox.Text);
         int regionId;

@@ -41,7 +41,7 @@ public sealed class ReportForm : BaseForm, IVisitor
 		// The labels are RegistrationForm's for the same fields.
 		AddLine(StringTable.LookupString(1125053895), profile.GetCategory());
 		AddLine(StringTable.LookupString(1125053739), profile.GetFirstName());
-		AddLine(StringTable.LookupString(1125053704), profile.GetText03());
+		AddLine(StringTable.LookupString(1125053704), profile.GetLastName());
 		AddLine(StringTable.LookupString(1125053807), profile.GetText04());
 		AddLine(StringTable.LookupString(1125053774), profile.GetText10());
 		AddLine(StringTable.LookupString(1125053529), profile.GetLocationName());
