@@ -231,7 +231,7 @@ public class FirmwareAndCodeFlowTests
 		MainForm form = Harness.NewMainForm();
 		DatabaseOperations.ProfileRecord profile = new DatabaseOperations.ProfileRecord();
 		profile.SetFirstName("JANE");
-		profile.anp("ACME");
+		profile.SetCompany("ACME");
 		profile.anw("JANE@HOST");
 		Harness.Set(form, "kXAuthorizationKey", profile);
 		Harness.Set(form, "configDiagKeyCode", 123456u);

@@ -28,7 +28,7 @@ public sealed class AccountSummaryForm : BaseForm
 		List<string> lines = new List<string>();
 		lines.Add(Line(StringTable.LookupString(1125053739), authorizationKey.GetFirstName()));
 		lines.Add(Line(StringTable.LookupString(1125053704), authorizationKey.GetLastName()));
-		lines.Add(Line(StringTable.LookupString(1125053807), authorizationKey.GetText04()));
+		lines.Add(Line(StringTable.LookupString(1125053807), authorizationKey.GetCompany()));
 		lines.Add(Line(StringTable.LookupString(1125053529), authorizationKey.GetLocationName()));
 		lines.Add(Line(StringTable.LookupString(1125053564), authorizationKey.GetSiteName()));
 		lines.Add(string.Empty);

@@ -46,12 +46,12 @@ public static partial class DatabaseOperations
 			_lastName = value;
 		}
 
-		public string GetText04()
+		public string GetCompany()
 		{
 			return _company;
 		}
 
-		public void anp(string value)
+		public void SetCompany(string value)
 		{
 			_company = value;
 		}
