@@ -56,12 +56,12 @@ public static partial class DatabaseOperations
 			_company = value;
 		}
 
-		public string GetText05()
+		public string GetAddress1()
 		{
 			return _address1;
 		}
 
-		public void anq(string value)
+		public void SetAddress1(string value)
 		{
 			_address1 = value;
 		}

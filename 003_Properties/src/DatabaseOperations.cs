@@ -62,7 +62,7 @@ public static partial class DatabaseOperations
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032935), rec.GetFirstName());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032950), rec.GetLastName());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032903), rec.GetCompany());
-			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032916), rec.GetText05());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032916), rec.GetAddress1());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032740), rec.GetText06());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032756), rec.GetText07());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032708), rec.GetText08());

@@ -492,7 +492,7 @@ public sealed class RegistrationForm : BaseForm
             this.profile.ano(5);
         }
         this.profile.anw(this.emailTextBox.Text);
-        this.profile.anq(this.address1TextBox.Text);
+        this.profile.SetAddress1(this.address1TextBox.Text);
         this.profile.anr(this.address2TextBox.Text);
         this.profile.ans(this.cityTextBox.Text);
         this.profile.ant(this.stateTextBox.Text);
