@@ -66,12 +66,12 @@ public static partial class DatabaseOperations
 			_address1 = value;
 		}
 
-		public string GetText06()
+		public string GetAddress2()
 		{
 			return _address2;
 		}
 
-		public void anr(string value)
+		public void SetAddress2(string value)
 		{
 			_address2 = value;
 		}

@@ -63,7 +63,7 @@ public static partial class DatabaseOperations
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032950), rec.GetLastName());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032903), rec.GetCompany());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032916), rec.GetAddress1());
-			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032740), rec.GetText06());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032740), rec.GetAddress2());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032756), rec.GetText07());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032708), rec.GetText08());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032726), rec.GetNumber01().ToString());
