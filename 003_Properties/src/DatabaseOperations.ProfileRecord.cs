@@ -76,12 +76,12 @@ public static partial class DatabaseOperations
 			_address2 = value;
 		}
 
-		public string GetText07()
+		public string GetCity()
 		{
 			return _city;
 		}
 
-		public void ans(string value)
+		public void SetCity(string value)
 		{
 			_city = value;
 		}

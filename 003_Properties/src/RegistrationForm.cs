@@ -494,7 +494,7 @@ public sealed class RegistrationForm : BaseForm
         this.profile.anw(this.emailTextBox.Text);
         this.profile.SetAddress1(this.address1TextBox.Text);
         this.profile.SetAddress2(this.address2TextBox.Text);
-        this.profile.ans(this.cityTextBox.Text);
+        this.profile.SetCity(this.cityTextBox.Text);
         this.profile.ant(this.stateTextBox.Text);
         int languageId;
         if (int.TryParse(this.languageComboBox.SelectedValue.ToString(), out languageId))
