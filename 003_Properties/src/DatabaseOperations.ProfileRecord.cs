@@ -86,12 +86,12 @@ public static partial class DatabaseOperations
 			_city = value;
 		}
 
-		public string GetText08()
+		public string GetState()
 		{
 			return _state;
 		}
 
-		public void ant(string value)
+		public void SetState(string value)
 		{
 			_state = value;
 		}

@@ -65,7 +65,7 @@ public static partial class DatabaseOperations
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032916), rec.GetAddress1());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032740), rec.GetAddress2());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032756), rec.GetCity());
-			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032708), rec.GetText08());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032708), rec.GetState());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032726), rec.GetNumber01().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033675), rec.GetSiteName());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032805), rec.GetText10());

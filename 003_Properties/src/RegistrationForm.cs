@@ -495,7 +495,7 @@ public sealed class RegistrationForm : BaseForm
         this.profile.SetAddress1(this.address1TextBox.Text);
         this.profile.SetAddress2(this.address2TextBox.Text);
         this.profile.SetCity(this.cityTextBox.Text);
-        this.profile.ant(this.stateTextBox.Text);
+        this.profile.SetState(this.stateTextBox.Text);
         int languageId;
         if (int.TryParse(this.languageComboBox.SelectedValue.ToString(), out languageId))
         {
