@@ -96,12 +96,12 @@ public static partial class DatabaseOperations
 			_state = value;
 		}
 
-		public int GetNumber01()
+		public int GetLanguageId()
 		{
 			return _languageId;
 		}
 
-		public void ann(int value)
+		public void SetLanguageId(int value)
 		{
 			_languageId = value;
 		}

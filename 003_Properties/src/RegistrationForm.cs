@@ -499,11 +499,11 @@ public sealed class RegistrationForm : BaseForm
         int languageId;
         if (int.TryParse(this.languageComboBox.SelectedValue.ToString(), out languageId))
         {
-            this.profile.ann(languageId);
+            this.profile.SetLanguageId(languageId);
         }
         else
         {
-            this.profile.ann(20);
+            this.profile.SetLanguageId(20);
         }
         this.profile.anu(this.postalCodeTextBox.Text);
         this.profile.anx(RegistrySettings.LoadAuthToken());
