@@ -106,12 +106,12 @@ public static partial class DatabaseOperations
 			_languageId = value;
 		}
 
-		public string GetSiteName()
+		public string GetPostalCode()
 		{
 			return _postalCode;
 		}
 
-		public void anu(string value)
+		public void SetPostalCode(string value)
 		{
 			_postalCode = value;
 		}

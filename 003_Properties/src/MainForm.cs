@@ -664,7 +664,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         kXAuthorizationKey = e.AuthorizationKey;
         analyzerConfig = e.Config;
         configDiagProjName = e.Config.GetProjectName();
-        configDiagSiteName = e.AuthorizationKey.GetSiteName();
+        configDiagSiteName = e.AuthorizationKey.GetPostalCode();
         configDiagLocName = e.AuthorizationKey.GetLocationName();
 
         DrawControl(e.controlID, e.controlToLoad);

@@ -505,7 +505,7 @@ public sealed class RegistrationForm : BaseForm
         {
             this.profile.SetLanguageId(20);
         }
-        this.profile.anu(this.postalCodeTextBox.Text);
+        this.profile.SetPostalCode(this.postalCodeTextBox.Text);
         this.profile.anx(RegistrySettings.LoadAuthToken());
         int settingValue;
         if (int.TryParse(LocalizedResources.GetString39(), out settingValue))

@@ -49,7 +49,7 @@ public sealed class ReportForm : BaseForm, IVisitor
 		AddLine(StringTable.LookupString(1125053689), profile.GetAddress2());
 		AddLine(StringTable.LookupString(1125053663), profile.GetCity());
 		AddLine(StringTable.LookupString(1125053501), profile.GetState());
-		AddLine(StringTable.LookupString(1125053564), profile.GetSiteName());
+		AddLine(StringTable.LookupString(1125053564), profile.GetPostalCode());
 		lines.Add(string.Empty);
 		AddLine("Serial number", keyCode.ToString());
 		AddLine("Revision", fileName);
