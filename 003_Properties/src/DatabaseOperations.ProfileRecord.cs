@@ -116,12 +116,12 @@ public static partial class DatabaseOperations
 			_postalCode = value;
 		}
 
-		public string GetText10()
+		public string GetDesignation()
 		{
 			return _designation;
 		}
 
-		public void anv(string value)
+		public void SetDesignation(string value)
 		{
 			_designation = value;
 		}

@@ -481,7 +481,7 @@ public sealed class RegistrationForm : BaseForm
         this.profile.SetFirstName(this.firstNameTextBox.Text);
         this.profile.SetLastName(this.lastNameTextBox.Text);
         this.profile.SetCompany(this.companyTextBox.Text);
-        this.profile.anv(this.designationTextBox.Text);
+        this.profile.SetDesignation(this.designationTextBox.Text);
         int regionId;
         if (int.TryParse(this.regionComboBox.SelectedValue.ToString(), out regionId))
         {

@@ -43,7 +43,7 @@ public sealed class ReportForm : BaseForm, IVisitor
 		AddLine(StringTable.LookupString(1125053739), profile.GetFirstName());
 		AddLine(StringTable.LookupString(1125053704), profile.GetLastName());
 		AddLine(StringTable.LookupString(1125053807), profile.GetCompany());
-		AddLine(StringTable.LookupString(1125053774), profile.GetText10());
+		AddLine(StringTable.LookupString(1125053774), profile.GetDesignation());
 		AddLine(StringTable.LookupString(1125053529), profile.GetLocationName());
 		AddLine(StringTable.LookupString(1125053595), profile.GetAddress1());
 		AddLine(StringTable.LookupString(1125053689), profile.GetAddress2());
