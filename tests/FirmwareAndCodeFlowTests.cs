@@ -232,7 +232,7 @@ public class FirmwareAndCodeFlowTests
 		DatabaseOperations.ProfileRecord profile = new DatabaseOperations.ProfileRecord();
 		profile.SetFirstName("JANE");
 		profile.SetCompany("ACME");
-		profile.anw("JANE@HOST");
+		profile.SetEmail("JANE@HOST");
 		Harness.Set(form, "kXAuthorizationKey", profile);
 		Harness.Set(form, "configDiagKeyCode", 123456u);
 		Harness.Set(form, "configDiagFileName", "REV B");

@@ -29,7 +29,7 @@ public sealed class AccountSummaryForm : BaseForm
 		lines.Add(Line(StringTable.LookupString(1125053739), authorizationKey.GetFirstName()));
 		lines.Add(Line(StringTable.LookupString(1125053704), authorizationKey.GetLastName()));
 		lines.Add(Line(StringTable.LookupString(1125053807), authorizationKey.GetCompany()));
-		lines.Add(Line(StringTable.LookupString(1125053529), authorizationKey.GetLocationName()));
+		lines.Add(Line(StringTable.LookupString(1125053529), authorizationKey.GetEmail()));
 		lines.Add(Line(StringTable.LookupString(1125053564), authorizationKey.GetPostalCode()));
 		lines.Add(string.Empty);
 		lines.Add(Line("Serial number", config.ReferenceNumber.ToString()));

@@ -126,12 +126,12 @@ public static partial class DatabaseOperations
 			_designation = value;
 		}
 
-		public string GetLocationName()
+		public string GetEmail()
 		{
 			return _email;
 		}
 
-		public void anw(string value)
+		public void SetEmail(string value)
 		{
 			_email = value;
 		}

@@ -665,7 +665,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         analyzerConfig = e.Config;
         configDiagProjName = e.Config.GetProjectName();
         configDiagSiteName = e.AuthorizationKey.GetPostalCode();
-        configDiagLocName = e.AuthorizationKey.GetLocationName();
+        configDiagLocName = e.AuthorizationKey.GetEmail();
 
         DrawControl(e.controlID, e.controlToLoad);
     }

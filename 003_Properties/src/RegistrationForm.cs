@@ -491,7 +491,7 @@ public sealed class RegistrationForm : BaseForm
         {
             this.profile.ano(5);
         }
-        this.profile.anw(this.emailTextBox.Text);
+        this.profile.SetEmail(this.emailTextBox.Text);
         this.profile.SetAddress1(this.address1TextBox.Text);
         this.profile.SetAddress2(this.address2TextBox.Text);
         this.profile.SetCity(this.cityTextBox.Text);

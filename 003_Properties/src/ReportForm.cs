@@ -44,7 +44,7 @@ public sealed class ReportForm : BaseForm, IVisitor
 		AddLine(StringTable.LookupString(1125053704), profile.GetLastName());
 		AddLine(StringTable.LookupString(1125053807), profile.GetCompany());
 		AddLine(StringTable.LookupString(1125053774), profile.GetDesignation());
-		AddLine(StringTable.LookupString(1125053529), profile.GetLocationName());
+		AddLine(StringTable.LookupString(1125053529), profile.GetEmail());
 		AddLine(StringTable.LookupString(1125053595), profile.GetAddress1());
 		AddLine(StringTable.LookupString(1125053689), profile.GetAddress2());
 		AddLine(StringTable.LookupString(1125053663), profile.GetCity());
