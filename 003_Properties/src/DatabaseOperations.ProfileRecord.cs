@@ -136,12 +136,12 @@ public static partial class DatabaseOperations
 			_email = value;
 		}
 
-		public int GetNumber02()
+		public int GetRegionId()
 		{
 			return _regionId;
 		}
 
-		public void ano(int value)
+		public void SetRegionId(int value)
 		{
 			_regionId = value;
 		}

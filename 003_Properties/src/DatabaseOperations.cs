@@ -70,7 +70,7 @@ public static partial class DatabaseOperations
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033675), rec.GetPostalCode());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032805), rec.GetDesignation());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032820), rec.GetEmail());
-			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032775), rec.GetNumber02().ToString());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032775), rec.GetRegionId().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032799), rec.GetNumber03().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033166), rec.GetNumber04().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032631), rec.GetFlag().ToString());

@@ -485,11 +485,11 @@ public sealed class RegistrationForm : BaseForm
         int regionId;
         if (int.TryParse(this.regionComboBox.SelectedValue.ToString(), out regionId))
         {
-            this.profile.ano(regionId);
+            this.profile.SetRegionId(regionId);
         }
         else
         {
-            this.profile.ano(5);
+            this.profile.SetRegionId(5);
         }
         this.profile.SetEmail(this.emailTextBox.Text);
         this.profile.SetAddress1(this.address1TextBox.Text);
