@@ -186,12 +186,12 @@ public static partial class DatabaseOperations
 			_work = value;
 		}
 
-		public string GetText12()
+		public string GetAuthToken()
 		{
 			return _authToken;
 		}
 
-		public void anx(string value)
+		public void SetAuthToken(string value)
 		{
 			_authToken = value;
 		}

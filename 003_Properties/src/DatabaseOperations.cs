@@ -75,7 +75,7 @@ public static partial class DatabaseOperations
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033166), rec.GetNumber04().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125032631), rec.GetFlag().ToString());
 			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033128), rec.GetNumber05().ToString());
-			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033794), rec.GetText12());
+			sqlCommand.Parameters.AddWithValue(StringTable.LookupString(1125033794), rec.GetAuthToken());
 			SqlParameter idParameter = new SqlParameter();
 			idParameter.ParameterName = StringTable.LookupString(1125032576);
 			idParameter.SqlDbType = SqlDbType.Int;

@@ -506,7 +506,7 @@ public sealed class RegistrationForm : BaseForm
             this.profile.SetLanguageId(20);
         }
         this.profile.SetPostalCode(this.postalCodeTextBox.Text);
-        this.profile.anx(RegistrySettings.LoadAuthToken());
+        this.profile.SetAuthToken(RegistrySettings.LoadAuthToken());
         int settingValue;
         if (int.TryParse(LocalizedResources.GetString39(), out settingValue))
         {
