@@ -151,7 +151,7 @@ public static partial class DatabaseOperations
 			return _flags;
 		}
 
-		public void anq(int value)
+		public void SetNumber03(int value)
 		{
 			_flags = value;
 		}

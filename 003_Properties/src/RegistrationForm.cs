@@ -510,11 +510,11 @@ public sealed class RegistrationForm : BaseForm
         int settingValue;
         if (int.TryParse(LocalizedResources.GetString39(), out settingValue))
         {
-            this.profile.anq(settingValue);
+            this.profile.SetNumber03(settingValue);
         }
         else
         {
-            this.profile.anq(1);
+            this.profile.SetNumber03(1);
         }
         int modeValue;
         if (int.TryParse(LocalizedResources.GetString32(), out modeValue))
