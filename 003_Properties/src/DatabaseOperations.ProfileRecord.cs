@@ -171,7 +171,7 @@ public static partial class DatabaseOperations
 			return _weeks;
 		}
 
-		public void ant(int value)
+		public void SetNumber04(int value)
 		{
 			_weeks = value;
 		}

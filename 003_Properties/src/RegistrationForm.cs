@@ -519,11 +519,11 @@ public sealed class RegistrationForm : BaseForm
         int modeValue;
         if (int.TryParse(LocalizedResources.GetString32(), out modeValue))
         {
-            this.profile.ant(modeValue);
+            this.profile.SetNumber04(modeValue);
         }
         else
         {
-            this.profile.ant(2);
+            this.profile.SetNumber04(2);
         }
         this.profile.ann(true);
         this.profile.anu(59);
