@@ -161,7 +161,7 @@ public static partial class DatabaseOperations
 			return _needsSetup;
 		}
 
-		public void ann(bool value)
+		public void SetFlag(bool value)
 		{
 			_needsSetup = value;
 		}

@@ -525,7 +525,7 @@ public sealed class RegistrationForm : BaseForm
         {
             this.profile.SetNumber04(2);
         }
-        this.profile.ann(true);
+        this.profile.SetFlag(true);
         this.profile.anu(59);
     }
 
