@@ -181,7 +181,7 @@ public static partial class DatabaseOperations
 			return _work;
 		}
 
-		public void anu(int value)
+		public void SetNumber05(int value)
 		{
 			_work = value;
 		}

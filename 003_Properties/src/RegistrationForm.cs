@@ -526,7 +526,7 @@ public sealed class RegistrationForm : BaseForm
             this.profile.SetNumber04(2);
         }
         this.profile.SetFlag(true);
-        this.profile.anu(59);
+        this.profile.SetNumber05(59);
     }
 
     private void FillSampleValues()
