@@ -3,10 +3,8 @@ using System;
 public static partial class DatabaseOperations
 {
 	/// <summary>
-	/// Accessors over the fields declared in DatabaseOperations.cs. The getters follow the order of
-	/// the string and int fields; the setters anm..anx are RegistrationForm's names, one name per
-	/// position in the field order of each type (the n-th string setter sets the n-th string
-	/// field, and likewise for int and bool). The postal code is the site name and the e-mail
+	/// Accessors over the fields declared in DatabaseOperations.cs. The numbered getters and
+	/// setters follow the order of the int fields. The postal code is the site name and the e-mail
 	/// address the location name, the second and third of the login values.
 	/// </summary>
 	public partial struct ProfileRecord
