@@ -5,7 +5,7 @@ public static class ProcedureRunner2
 	/// no connection is available (isValidPin 7) or when an exception occurs (isValidPin 6, text in
 	/// errorMsgGlbl). The other outputs are read only when the procedure reports 0.
 	/// </summary>
-	public static bool ExecuteLookup(uint id, DeviceCommands.DeviceType fuelType, string plyr, string pinUsr, string pinBlk, string newPin, out int isValidPin, out string errorMsgGlbl, out byte failedAttVal, uint installId, out uint rovid, out string pinGlb, byte blockPinStatus)
+	public static bool ExecuteLookup(uint id, DeviceCommands.DeviceType deviceType, string plyr, string pinUsr, string pinBlk, string newPin, out int isValidPin, out string errorMsgGlbl, out byte failedAttVal, uint installId, out uint rovid, out string pinGlb, byte blockPinStatus)
 	{
 
 		// Every out value gets a default first, so the early returns leave zeros.
@@ -13,16 +13,16 @@ public static class ProcedureRunner2
 		errorMsgGlbl = string.Empty;
 		failedAttVal = 0;
 		rovid = 0;
-		int tmp;
+		int createValue;
 		System.Data.SqlClient.SqlCommand cmd;
 		System.Data.SqlClient.SqlParameter prmptOutCreate, prmptOutRovid;
 		System.Data.SqlClient.SqlParameter prmptOutOkPin;
 
-		uint newInstallid;
+		uint swappedInstallId;
 		System.Data.SqlClient.SqlParameter prmptOutErrorMsgGlbl;
 
-		uint myPin;
-		byte[] output = new byte[4];
+		uint rawRovid;
+		byte[] installIdBytes = new byte[4];
 		pinGlb = StringTable.LookupString (1125027219);
 		System.Data.SqlClient.SqlDataReader sqlReader = null;
 		try
@@ -41,7 +41,7 @@ public static class ProcedureRunner2
 			cmd.Parameters.AddWithValue ("@id", id.ToString (System.Globalization.CultureInfo.InvariantCulture));
 
 			// 2nd
-			cmd.Parameters.AddWithValue ("@Fueltype_id", ((int)fuelType));
+			cmd.Parameters.AddWithValue ("@Fueltype_id", ((int)deviceType));
 
 			// 3rd
 			cmd.Parameters.AddWithValue ("@plyr", plyr);
@@ -59,15 +59,15 @@ public static class ProcedureRunner2
 			cmd.Parameters.AddWithValue ("@blockPin", blockPinStatus.ToString (System.Globalization.CultureInfo.InvariantCulture));
 
 			// 8th Install Id
-			newInstallid = installId << 16 & 0xFFFF0000;
+			swappedInstallId = installId << 16 & 0xFFFF0000;
 			// With the line above, this swaps the two 16-bit halves before the value is split into
 			// big-endian bytes: installId 0x12345678 becomes 0x56781234, sent as 56 78 12 34.
-			newInstallid = newInstallid + (installId >> 16 & 0x0000FFFF);
-			output [0] = (byte)((newInstallid >> 0x18) & 0xFF);
-			output [1] = (byte)((newInstallid >> 0x10) & 0xFF);
-			output [2] = (byte)((newInstallid >> 0x08) & 0xFF);
-			output [3] = (byte)(newInstallid & 0xFF);
-			cmd.Parameters.AddWithValue ("@installid", new System.Data.SqlTypes.SqlBinary (output));
+			swappedInstallId = swappedInstallId + (installId >> 16 & 0x0000FFFF);
+			installIdBytes [0] = (byte)((swappedInstallId >> 0x18) & 0xFF);
+			installIdBytes [1] = (byte)((swappedInstallId >> 0x10) & 0xFF);
+			installIdBytes [2] = (byte)((swappedInstallId >> 0x08) & 0xFF);
+			installIdBytes [3] = (byte)(swappedInstallId & 0xFF);
+			cmd.Parameters.AddWithValue ("@installid", new System.Data.SqlTypes.SqlBinary (installIdBytes));
 
 			// 9st create output parameter
 			prmptOutCreate = new System.Data.SqlClient.SqlParameter ();
@@ -110,23 +110,23 @@ public static class ProcedureRunner2
 			if (isValidPin == 0)
 			{
 				// Process output parameter
-				if (prmptOutCreate.Value != null && int.TryParse (prmptOutCreate.Value.ToString (), out tmp))
+				if (prmptOutCreate.Value != null && int.TryParse (prmptOutCreate.Value.ToString (), out createValue))
 				{
 					// Only the low byte is kept, so 300 becomes 44.
-					failedAttVal = (byte)(tmp & 0xFF);
+					failedAttVal = (byte)(createValue & 0xFF);
 				}
 				// Marshal result to int
 				if (prmptOutRovid.Value != null)
 				{
-					byte[] _rovid = (byte[])(prmptOutRovid.Value);
+					byte[] rovidBytes = (byte[])(prmptOutRovid.Value);
 					// The bytes are read big-endian and the halves swapped back, reversing the
 					// install id encoding: 56 78 12 34 gives 0x56781234, then rovid 0x12345678.
-					myPin = (uint)(_rovid [0] << 24);
-					myPin += (uint)(_rovid [1] << 16);
-					myPin += (uint)(_rovid [2] << 8);
-					myPin += (uint)(_rovid [3]);
-					rovid = myPin << 16 & 0xFFFF0000;
-					rovid = rovid + (myPin >> 16 & 0x0000FFFF);
+					rawRovid = (uint)(rovidBytes [0] << 24);
+					rawRovid += (uint)(rovidBytes [1] << 16);
+					rawRovid += (uint)(rovidBytes [2] << 8);
+					rawRovid += (uint)(rovidBytes [3]);
+					rovid = rawRovid << 16 & 0xFFFF0000;
+					rovid = rovid + (rawRovid >> 16 & 0x0000FFFF);
 				}
 
 				if (prmptOutErrorMsgGlbl.Value != null)
