@@ -4,17 +4,17 @@ public static partial class FileDownloader
 {
     public sealed partial class DownloadRecord
     {
-        public void SetValue(Int16 value)
+        public void SetId(Int16 value)
         {
             id = value;
         }
 
-        public void SetValue(Byte[] value)
+        public void SetData(Byte[] value)
         {
             data = value;
         }
 
-        public void SetValue(UInt32 value)
+        public void SetChecksum(UInt32 value)
         {
             checksum = value;
         }

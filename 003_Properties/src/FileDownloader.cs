@@ -37,13 +37,11 @@ public static partial class FileDownloader
             //解析
             if (reader.Read() == true)
             {
-                // The overload is chosen by argument type (Int16, byte[], UInt32), so each value
-                // must keep its cast.
-                record.SetValue(SqlConnectionManager.GetShort(ref reader, StringTable.LookupString(1125033810)));
-                record.SetValue(SqlConnectionManager.GetBytes(ref reader, StringTable.LookupString(1125033820)));
+                record.SetId(SqlConnectionManager.GetShort(ref reader, StringTable.LookupString(1125033810)));
+                record.SetData(SqlConnectionManager.GetBytes(ref reader, StringTable.LookupString(1125033820)));
                 // The cast is unchecked by default, so out-of-range values wrap instead of
                 // throwing.
-                record.SetValue((UInt32)SqlConnectionManager.GetLong(ref reader, StringTable.LookupString(1125033641)));
+                record.SetChecksum((UInt32)SqlConnectionManager.GetLong(ref reader, StringTable.LookupString(1125033641)));
 
                 // Writes only when the value computed from the data matches the stored checksum.
                 // Otherwise nothing is written and false is returned.
