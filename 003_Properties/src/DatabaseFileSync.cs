@@ -13,7 +13,7 @@ public static class DatabaseFileSync
 	/// an exception (code 6). Otherwise it returns true, and errorCode carries the outcome: 100 for
 	/// no memory, 108 for a failed local write, or the procedure's own nonzero result.
 	/// </summary>
-	public static bool SyncStoredFileWithDatabase(ref MemoryManagement memory, uint serialNumber, DeviceCommands.DeviceType deviceType, string firstText, string secondText, string thirdText, out int errorCode, out string errorMessage, out byte statusCode)
+	public static bool SyncStoredFileWithDatabase(ref MemoryManagement memory, uint serialNumber, DeviceCommands.DeviceType deviceType, string projectName, string siteName, string locationName, out int errorCode, out string errorMessage, out byte statusCode)
 	{
 		errorCode = 0;
 		errorMessage = string.Empty;
@@ -49,9 +49,9 @@ public static class DatabaseFileSync
 				// Invariant culture keeps the serial's digits independent of the locale.
 				command.Parameters.AddWithValue(StringTable.LookupString(1125033629), serialNumber.ToString(CultureInfo.InvariantCulture));
 				command.Parameters.AddWithValue(StringTable.LookupString(1125033841), (int)(byte)deviceType);
-				command.Parameters.AddWithValue(StringTable.LookupString(1125033718), firstText);
-				command.Parameters.AddWithValue(StringTable.LookupString(1125033675), secondText);
-				command.Parameters.AddWithValue(StringTable.LookupString(1125033691), thirdText);
+				command.Parameters.AddWithValue(StringTable.LookupString(1125033718), projectName);
+				command.Parameters.AddWithValue(StringTable.LookupString(1125033675), siteName);
+				command.Parameters.AddWithValue(StringTable.LookupString(1125033691), locationName);
 				command.Parameters.AddWithValue(StringTable.LookupString(1125037812), new SqlBinary(storedData));
 				statusParameter = new SqlParameter();
 				statusParameter.ParameterName = StringTable.LookupString(1125033254);

@@ -231,7 +231,7 @@ public sealed class ImportRecord
     /// <summary>
     /// Returns false when no connection is available or when any exception occurs during the call.
     /// </summary>
-    public bool SaveToDatabase(uint deviceId, DeviceCommands.DeviceType deviceType, string detail1, string detail2, string detail3, int commandTimeout)
+    public bool SaveToDatabase(uint deviceId, DeviceCommands.DeviceType deviceType, string projectName, string siteName, string locationName, int commandTimeout)
     {
         try
         {
@@ -246,9 +246,9 @@ public sealed class ImportRecord
             command.CommandTimeout = commandTimeout;
             command.Parameters.AddWithValue(StringTable.LookupString(1125033629), deviceId.ToString());
             command.Parameters.AddWithValue(StringTable.LookupString(1125033841), (int)deviceType);
-            command.Parameters.AddWithValue(StringTable.LookupString(1125033718), detail1);
-            command.Parameters.AddWithValue(StringTable.LookupString(1125033675), detail2);
-            command.Parameters.AddWithValue(StringTable.LookupString(1125033691), detail3);
+            command.Parameters.AddWithValue(StringTable.LookupString(1125033718), projectName);
+            command.Parameters.AddWithValue(StringTable.LookupString(1125033675), siteName);
+            command.Parameters.AddWithValue(StringTable.LookupString(1125033691), locationName);
             // A record with no date sends SQL NULL instead of DateTime.MinValue.
             if (this.HasDate())
             {
@@ -366,12 +366,12 @@ public sealed class ImportRecord
     /// Saving continues after a failure. The method returns true only if every record saved, and an
     /// empty list returns true.
     /// </summary>
-    public static bool SaveAll(List<ImportRecord> records, uint deviceId, DeviceCommands.DeviceType deviceType, string detail1, string detail2, string detail3, int commandTimeout)
+    public static bool SaveAll(List<ImportRecord> records, uint deviceId, DeviceCommands.DeviceType deviceType, string projectName, string siteName, string locationName, int commandTimeout)
     {
         bool result = true;
         foreach (ImportRecord item in records)
         {
-            if (!item.SaveToDatabase(deviceId, deviceType, detail1, detail2, detail3, commandTimeout))
+            if (!item.SaveToDatabase(deviceId, deviceType, projectName, siteName, locationName, commandTimeout))
             {
                 result = false;
             }
