@@ -7,9 +7,9 @@ using System.Threading;
 public sealed class UpdateCheckForm : BaseForm
 {
     String exePath;
-    RecordHeader[] sp = new RecordHeader[0];
-    Frame spo = new Frame();
-    SessionState tspp = new SessionState();
+    RecordHeader[] entries = new RecordHeader[0];
+    Frame selectedFrame = new Frame();
+    SessionState session = new SessionState();
 
     Thread thr;
 
@@ -66,7 +66,7 @@ public sealed class UpdateCheckForm : BaseForm
     {
         if (onLoadComplete != null)
         {
-            onLoadComplete(this, new JobCompletedArgs(GetCurrentContext(), GetNextContext(), sp, spo, tspp));
+            onLoadComplete(this, new JobCompletedArgs(GetCurrentContext(), GetNextContext(), entries, selectedFrame, session));
         }
     }
 
@@ -76,7 +76,7 @@ public sealed class UpdateCheckForm : BaseForm
         {
             if (onLoadComplete != null)
             {
-                onLoadComplete(this, new JobCompletedArgs(GetCurrentContext(), GetPreviousContext(), sp, spo, tspp));
+                onLoadComplete(this, new JobCompletedArgs(GetCurrentContext(), GetPreviousContext(), entries, selectedFrame, session));
             }
         }
         catch
