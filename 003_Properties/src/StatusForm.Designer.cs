@@ -37,7 +37,7 @@ public sealed partial class StatusForm
     #region Código gerado pelo Designer de Componentes
 
 
-    private void porgrama_InitializeComponent()
+    private void InitializeComponent()
     {
         this.components = new System.ComponentModel.Container();
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(StatusForm));

@@ -17,7 +17,7 @@ public sealed partial class StatusForm : BaseForm
     /// </summary>
     public StatusForm()
     {
-        porgrama_InitializeComponent();
+        InitializeComponent();
 
         LoadImages();
         LoadTexts();
@@ -28,11 +28,11 @@ public sealed partial class StatusForm : BaseForm
 
     /// <summary>
     /// Uses the same order as the parameterless constructor, but skips LoadFonts, so the labels
-    /// keep the fonts set in porgrama_InitializeComponent.
+    /// keep the fonts set in InitializeComponent.
     /// </summary>
     public StatusForm(Context previousId, Context id, Context nextId) : base(previousId, id, nextId)
     {
-        porgrama_InitializeComponent();
+        InitializeComponent();
 
         LoadImages();
         LoadTexts();
