@@ -100,7 +100,7 @@ public sealed partial class StatusForm
         this.lbl_tt_custom_action_1.Size = new System.Drawing.Size(409, 27);
         this.lbl_tt_custom_action_1.TabIndex = 19;
         this.lbl_tt_custom_action_1.Text = "■  Verificar para Atualizar";
-        this.lbl_tt_custom_action_1.Click += new System.EventHandler(this.lbl_tt_custom_action_1_TextChanged);
+        this.lbl_tt_custom_action_1.Click += new System.EventHandler(this.lbl_tt_custom_action_1_Click);
         this.lbl_tt_custom_action_1.MouseEnter += new System.EventHandler(this.lbl_tt_custom_action_1_MouseEnter);
         this.lbl_tt_custom_action_1.MouseLeave += new System.EventHandler(this.lbl_tt_custom_action_1_MouseLeave);
         // 
@@ -114,7 +114,7 @@ public sealed partial class StatusForm
         this.lbl_tt_custom_action_2.Size = new System.Drawing.Size(176, 27);
         this.lbl_tt_custom_action_2.TabIndex = 21;
         this.lbl_tt_custom_action_2.Text = "■  Definições";
-        this.lbl_tt_custom_action_2.Click += new System.EventHandler(this.lbl_tt_custom_action_2_TextChanged);
+        this.lbl_tt_custom_action_2.Click += new System.EventHandler(this.lbl_tt_custom_action_2_Click);
         this.lbl_tt_custom_action_2.MouseEnter += new System.EventHandler(this.lbl_tt_custom_action_2_MouseEnter);
         this.lbl_tt_custom_action_2.MouseLeave += new System.EventHandler(this.lbl_tt_custom_action_2_MouseLeave);
         // 
@@ -128,7 +128,7 @@ public sealed partial class StatusForm
         this.lbl_tt_custom_action_3.Size = new System.Drawing.Size(174, 27);
         this.lbl_tt_custom_action_3.TabIndex = 23;
         this.lbl_tt_custom_action_3.Text = "■  Fechar App";
-        this.lbl_tt_custom_action_3.Click += new System.EventHandler(this.lbl_tt_custom_action_3_TextChanged);
+        this.lbl_tt_custom_action_3.Click += new System.EventHandler(this.lbl_tt_custom_action_3_Click);
         this.lbl_tt_custom_action_3.MouseEnter += new System.EventHandler(this.lbl_tt_custom_action_3_MouseEnter);
         this.lbl_tt_custom_action_3.MouseLeave += new System.EventHandler(this.lbl_tt_custom_action_3_MouseLeave);
         // 
@@ -142,7 +142,7 @@ public sealed partial class StatusForm
         this.lbl_action_4.Size = new System.Drawing.Size(181, 27);
         this.lbl_action_4.TabIndex = 25;
         this.lbl_action_4.Text = "■  Repor Ficheiros";
-        this.lbl_action_4.Click += new System.EventHandler(this.lbl_custom_action_4_TextChanged);
+        this.lbl_action_4.Click += new System.EventHandler(this.lbl_action_4_Click);
         this.lbl_action_4.MouseEnter += new System.EventHandler(this.lbl_action_4_MouseEnter);
         this.lbl_action_4.MouseLeave += new System.EventHandler(this.lbl_action_4_MouseLeave);
         // 
@@ -209,7 +209,7 @@ public sealed partial class StatusForm
         this.lbl_custom_action_5.Size = new System.Drawing.Size(265, 27);
         this.lbl_custom_action_5.TabIndex = 35;
         this.lbl_custom_action_5.Text = "■  URL AlvaTra Repositório";
-        this.lbl_custom_action_5.Click += new System.EventHandler(this.lbl_custom_action_5_TextChanged);
+        this.lbl_custom_action_5.Click += new System.EventHandler(this.lbl_custom_action_5_Click);
         this.lbl_custom_action_5.MouseEnter += new System.EventHandler(this.lbl_custom_action_5_MouseEnter);
         this.lbl_custom_action_5.MouseLeave += new System.EventHandler(this.lbl_custom_action_5_MouseLeave);
         // 

@@ -231,21 +231,17 @@ public sealed partial class StatusForm : BaseForm
         this.ParentForm.Close();
     }
 
-    /// <summary>
-    /// The designer wires this handler to Click despite its name. The same holds for the other
-    /// *_TextChanged handlers.
-    /// </summary>
-    private void lbl_tt_custom_action_1_TextChanged(object sender, EventArgs e)
+    private void lbl_tt_custom_action_1_Click(object sender, EventArgs e)
     {
         ChangeUCTo(Context.ATUALIZACAO);
     }
 
-    private void lbl_tt_custom_action_2_TextChanged(object sender, EventArgs e)
+    private void lbl_tt_custom_action_2_Click(object sender, EventArgs e)
     {
         ChangeUCTo(Context.DEFINICOES);
     }
 
-    private void lbl_tt_custom_action_3_TextChanged(object sender, EventArgs e)
+    private void lbl_tt_custom_action_3_Click(object sender, EventArgs e)
     {
         ChangeUCTo(Context.FECHARAPP);
     }
@@ -253,7 +249,7 @@ public sealed partial class StatusForm : BaseForm
     /// <summary>
     /// The target screen depends on programa_designer as it was when LoadImages ran.
     /// </summary>
-    private void lbl_custom_action_4_TextChanged(object sender, EventArgs e)
+    private void lbl_action_4_Click(object sender, EventArgs e)
     {
         if (!programa_designer)
         {
@@ -275,7 +271,7 @@ public sealed partial class StatusForm : BaseForm
         ChangeUCTo(Context.AVISOS);
     }
 
-    private void lbl_custom_action_5_TextChanged(object sender, EventArgs e)
+    private void lbl_custom_action_5_Click(object sender, EventArgs e)
     {
         ChangeUCTo(Context.URL_REPOSITORIO);
     }
