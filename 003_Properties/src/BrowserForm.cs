@@ -44,8 +44,8 @@ public sealed class BrowserForm : BaseForm
 
 	private WebView2 webView;
 
-	public BrowserForm(Context current, Context previous, Context next, uint recordId)
-		: base(current, previous, next)
+	public BrowserForm(Context current, Context next, Context previous, uint recordId)
+		: base(current, next, previous)
 	{
 		InitializeComponent();
 		webView.NavigationStarting += WebView_NavigationStarting;

@@ -32,7 +32,7 @@ public sealed class BrowserForm3 : BaseForm
     
     #region Constructor
 
-    public BrowserForm3(Context frmModuleState, Context prmBackgroundImage, Context prmDefaultBGImage) : base(frmModuleState, prmBackgroundImage, prmDefaultBGImage)
+    public BrowserForm3(Context current, Context next, Context previous) : base(current, next, previous)
     {
         this.InitializeComponent();
 

@@ -23,7 +23,7 @@ public sealed class InfoForm : BaseForm {
     private HoverLabelControl btnBottom;
     private Label lbNote5;
 
-    public InfoForm(Context context1, Context context2, Context context3) : base(context1, context2, context3) {
+    public InfoForm(Context current, Context next, Context previous) : base(current, next, previous) {
         // Must run first, because it creates the controls that the theme and caption calls below
         // use.
         InitializeComponent();

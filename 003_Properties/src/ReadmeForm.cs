@@ -3,7 +3,7 @@ public sealed class ReadmeForm : BaseForm {
     private HoverLabelControl closeButton;
     private System.Windows.Forms.RichTextBox readmeBox;
     private System.Drawing.SolidBrush blackBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
-    public ReadmeForm(Context firstContext, Context secondContext, Context thirdContext) : base(firstContext, secondContext, thirdContext) {
+    public ReadmeForm(Context current, Context next, Context previous) : base(current, next, previous) {
         InitializeComponent();
         // Runs after InitializeComponent so the skin, localized captions and fonts replace the
         // designer's image, white text and default font.

@@ -30,7 +30,7 @@ public sealed partial class StatusForm : BaseForm
     /// Uses the same order as the parameterless constructor, but skips LoadFonts, so the labels
     /// keep the fonts set in InitializeComponent.
     /// </summary>
-    public StatusForm(Context previousId, Context id, Context nextId) : base(previousId, id, nextId)
+    public StatusForm(Context current, Context next, Context previous) : base(current, next, previous)
     {
         InitializeComponent();
 
