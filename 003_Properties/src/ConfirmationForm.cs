@@ -111,7 +111,7 @@ public sealed class ConfirmationForm : BaseForm
 		// 
 		// ConfirmationForm
 		// 
-		this.BackgroundImage = (Image)LocalizedResources.GetImage04 ();
+		this.BackgroundImage = LocalizedResources.GetImage04 ();
 		this.Controls.Add (label3);
 		this.Controls.Add (label2);
 		this.Controls.Add (panelButtonRight);

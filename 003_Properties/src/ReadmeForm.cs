@@ -28,7 +28,7 @@ public sealed class ReadmeForm : BaseForm {
     }
     private void ApplySkin() {
         ApplyBaseTheme();
-        closeButton.BackgroundImage = (System.Drawing.Image)LocalizedResources.GetImage02();
+        closeButton.BackgroundImage = LocalizedResources.GetImage02();
         closeButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetString34()));
     }
     private void ApplyLanguage() {

@@ -194,7 +194,7 @@ public sealed class ResultForm : BaseForm
 	{
 		ApplyBaseTheme ();
 		// Replaces the image loaded from the form resources with the localized button image.
-		panelButtonRight.BackgroundImage = (Image)LocalizedResources.GetImage02 ();
+		panelButtonRight.BackgroundImage = LocalizedResources.GetImage02 ();
 		panelButtonRight.SetTextColor (Color.FromName (LocalizedResources.GetString34 ()));
 		panelMsg.ForeColor = Color.FromName (LocalizedResources.GetString36 ());
 		label1.ForeColor = Color.FromName (LocalizedResources.GetString36 ());
