@@ -266,7 +266,7 @@ public sealed class BrowserForm : BaseForm
 
 	private void WebView_NavigationCompleted(object sender, CoreWebView2NavigationCompletedEventArgs e)
 	{
-		((Control)webView).Enabled = true;
+		webView.Enabled = true;
 		progressBar.Visible = false;
 	}
 
@@ -297,11 +297,11 @@ public sealed class BrowserForm : BaseForm
 		webView.AllowExternalDrop = true;
 		webView.CreationProperties = null;
 		webView.DefaultBackgroundColor = Color.White;
-		((Control)webView).Enabled = false;
-		((Control)webView).Location = new Point(0, -1);
-		((Control)webView).Name = StringTable.LookupString(1125023955);
-		((Control)webView).Size = new Size(784, 413);
-		((Control)webView).TabIndex = 0;
+		webView.Enabled = false;
+		webView.Location = new Point(0, -1);
+		webView.Name = StringTable.LookupString(1125023955);
+		webView.Size = new Size(784, 413);
+		webView.TabIndex = 0;
 		webView.ZoomFactor = 1.0;
 		closeLabel.BackColor = Color.Transparent;
 		closeLabel.BackgroundImage = (Image)componentResourceManager.GetObject(StringTable.LookupString(1125023779));

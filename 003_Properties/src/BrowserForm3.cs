@@ -230,7 +230,7 @@ public sealed class BrowserForm3 : BaseForm
     private void webBrowser_NavigationCompleted(object sender, CoreWebView2NavigationCompletedEventArgs e)
     { // Option to re-enable Browser Controls upon Navigation Completion
       // Also take care of ProgressSlider
-        ((Control)(this.webBrowser)).Enabled = true;
+        this.webBrowser.Enabled              = true;
         this.progressBar.Visible             = false;
     }
 
