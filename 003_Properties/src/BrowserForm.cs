@@ -62,7 +62,7 @@ public sealed class BrowserForm : BaseForm
 		ApplyFonts();
 	}
 
-	private async void InitializeBrowserAsync(string s)
+	private async void InitializeBrowserAsync(string recordIdText)
 	{
 		try
 		{
@@ -73,7 +73,7 @@ public sealed class BrowserForm : BaseForm
 			// Source is set only after EnsureCoreWebView2Async completes. Setting it earlier starts
 			// WebView2 with the default environment, and the call with this environment would then
 			// fail.
-			webView.Source = new Uri(BuildUrl(s.ToString()));
+			webView.Source = new Uri(BuildUrl(recordIdText));
 		}
 		catch (Exception ex)
 		{
@@ -124,9 +124,9 @@ public sealed class BrowserForm : BaseForm
 	{
 		if (hasUnsavedChanges)
 		{
-			string btn = Localizer.Localize(StringTable.LookupString(1125024338), MainForm.resourceManager, MainForm.cultureInfo);
-			string titolo = Localizer.Localize(StringTable.LookupString(1125024164), MainForm.resourceManager, MainForm.cultureInfo);
-			if (new MessageDialog(base.Parent, titolo, btn, MessageBoxButtons.YesNo).ShowDialog() == DialogResult.No)
+			string message = Localizer.Localize(StringTable.LookupString(1125024338), MainForm.resourceManager, MainForm.cultureInfo);
+			string title = Localizer.Localize(StringTable.LookupString(1125024164), MainForm.resourceManager, MainForm.cultureInfo);
+			if (new MessageDialog(base.Parent, title, message, MessageBoxButtons.YesNo).ShowDialog() == DialogResult.No)
 			{
 				return;
 			}
@@ -143,9 +143,9 @@ public sealed class BrowserForm : BaseForm
 	{
 		if (hasUnsavedChanges)
 		{
-			string btn = Localizer.Localize(StringTable.LookupString(1125024338), MainForm.resourceManager, MainForm.cultureInfo);
-			string titolo = Localizer.Localize(StringTable.LookupString(1125024164), MainForm.resourceManager, MainForm.cultureInfo);
-			if (new MessageDialog(base.Parent, titolo, btn, MessageBoxButtons.YesNo).ShowDialog() == DialogResult.No)
+			string message = Localizer.Localize(StringTable.LookupString(1125024338), MainForm.resourceManager, MainForm.cultureInfo);
+			string title = Localizer.Localize(StringTable.LookupString(1125024164), MainForm.resourceManager, MainForm.cultureInfo);
+			if (new MessageDialog(base.Parent, title, message, MessageBoxButtons.YesNo).ShowDialog() == DialogResult.No)
 			{
 				return;
 			}
@@ -177,11 +177,11 @@ public sealed class BrowserForm : BaseForm
 		progressBar.Visible = true;
 	}
 
-	private string BuildUrl(string s)
+	private string BuildUrl(string recordIdText)
 	{
-		// The parts are joined in this fixed order, and the record id s sits between two fixed
+		// The parts are joined in this fixed order, and the record id sits between two fixed
 		// fragments. Changing the order changes the address the server receives.
-		return LocalizedResources.GetString45() + StringTable.LookupString(1125041019) + RegistrySettings.LoadServerName() + StringTable.LookupString(1125024109) + RegistrySettings.LoadDatabaseName() + StringTable.LookupString(1125040976) + LocalizedResources.GetString32() + StringTable.LookupString(1125040809) + s + StringTable.LookupString(1125043227) + RegistrySettings.LoadAuthToken() + StringTable.LookupString(1125024083);
+		return LocalizedResources.GetString45() + StringTable.LookupString(1125041019) + RegistrySettings.LoadServerName() + StringTable.LookupString(1125024109) + RegistrySettings.LoadDatabaseName() + StringTable.LookupString(1125040976) + LocalizedResources.GetString32() + StringTable.LookupString(1125040809) + recordIdText + StringTable.LookupString(1125043227) + RegistrySettings.LoadAuthToken() + StringTable.LookupString(1125024083);
 	}
 
 	private void BackButton_Click(object sender, EventArgs e)
