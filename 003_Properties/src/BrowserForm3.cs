@@ -164,7 +164,7 @@ public sealed class BrowserForm3 : BaseForm
 
         req += StringTable.LookupString(1125024230);
         req += StringTable.LookupString(1125024221);
-        req += RegistrySettings.LoadHostAddress().ToString();
+        req += RegistrySettings.LoadHostAddress();
         req += StringTable.LookupString(1125024051);
         req += LocalizedResources.GetString32();
         req += StringTable.LookupString(1125024001);
