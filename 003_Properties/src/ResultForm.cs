@@ -17,7 +17,7 @@ public sealed class ResultForm : BaseForm
 	private Panel panelPin_Details;
 	private Panel panelPin_Created;
 	private Label label1;
-	DeviceCommands.DeviceType fuelType;
+	DeviceCommands.DeviceType deviceType;
 	string player;
 	int pin_owner;
 	string pin;
@@ -30,7 +30,7 @@ public sealed class ResultForm : BaseForm
 	public ResultForm (Context context, Context nextContext, Context previousContext, DeviceCommands.DeviceType deviceType, string playerName, int pinOwner, string pinText) : base (context, nextContext, previousContext)
 	{
 		InitializeComponent ();
-		fuelType = deviceType;
+		this.deviceType = deviceType;
 		player = playerName;
 		pin_owner = pinOwner;
 		pin = pinText;
