@@ -28,7 +28,7 @@ public sealed class InfoForm : BaseForm {
         // use.
         InitializeComponent();
         ApplyTheme();
-        ApplyFontColor();
+        ApplyFonts();
         // The step-number labels are not set here and keep the text assigned in
         // InitializeComponent.
         lbNote.Text = Localizer.Localize(StringTable.LookupString(1125054719), MainForm.resourceManager, MainForm.cultureInfo);
@@ -50,7 +50,7 @@ public sealed class InfoForm : BaseForm {
         btnBottom.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
     }
 
-    public void ApplyFontColor() {
+    public void ApplyFonts() {
         btnBottom.SetTextFont(LocalizedResources.GetFont02());
     }
 
