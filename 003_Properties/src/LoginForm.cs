@@ -68,8 +68,8 @@ public sealed class LoginForm : BaseForm
 		do
 		{
 			value = resultHandler;
-			ThumbnailReadyHandler resultHandler1 = (ThumbnailReadyHandler)Delegate.Combine(value, handler);
-			resultHandler = Interlocked.CompareExchange<ThumbnailReadyHandler>(ref this._resultHandler, resultHandler1, value);
+			ThumbnailReadyHandler newValue = (ThumbnailReadyHandler)Delegate.Combine(value, handler);
+			resultHandler = Interlocked.CompareExchange<ThumbnailReadyHandler>(ref this._resultHandler, newValue, value);
 		}
 		while ((object)resultHandler != (object)value);
 	}
@@ -81,8 +81,8 @@ public sealed class LoginForm : BaseForm
 		do
 		{
 			value = resultHandler;
-			ThumbnailReadyHandler resultHandler1 = (ThumbnailReadyHandler)Delegate.Remove(value, handler);
-			resultHandler = Interlocked.CompareExchange<ThumbnailReadyHandler>(ref this._resultHandler, resultHandler1, value);
+			ThumbnailReadyHandler newValue = (ThumbnailReadyHandler)Delegate.Remove(value, handler);
+			resultHandler = Interlocked.CompareExchange<ThumbnailReadyHandler>(ref this._resultHandler, newValue, value);
 		}
 		while ((object)resultHandler != (object)value);
 	}
@@ -201,26 +201,26 @@ public sealed class LoginForm : BaseForm
 	{
 		if (this.txtServer.Text.Length == 0 || this.txtDatabase.Text.Length == 0)
 		{
-			var mwb = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125045220), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125045195), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
-			mwb.ShowDialog();
+			var dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125045220), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125045195), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
+			dialog.ShowDialog();
 			return;
 		}
 		if (this.txtServer.Text.Length < 7)
 		{
-			var mwb = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125045035), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125045003), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
-			mwb.ShowDialog();
+			var dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125045035), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125045003), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
+			dialog.ShowDialog();
 			return;
 		}
 		if (this.txtUserName.Text.Length < 5)
 		{
-			var mwb = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053207), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
-			mwb.ShowDialog();
+			var dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053207), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
+			dialog.ShowDialog();
 			return;
 		}
 		if (!this.txtUserName.Text.Contains(StringTable.LookupString(1125050922)) || !this.txtUserName.Text.Contains(StringTable.LookupString(1125033602)))
 		{
-			var mwb = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053303), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
-			mwb.ShowDialog();
+			var dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053303), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
+			dialog.ShowDialog();
 			return;
 		}
 		this.SaveSettings();
