@@ -18,7 +18,7 @@ public sealed class BrowserForm3 : BaseForm
     private          bool                 isStartPage;
     private          IContainer           components;
     private          Panel                pnlMain;
-    private          HoverLabelControl    lblOk;
+    private          HoverLabelControl    lblClose;
     private          WebView2             webBrowser;
     private          ToolStrip            toolStrip;
     private          ToolStripButton      btnGoStart;
@@ -80,8 +80,8 @@ public sealed class BrowserForm3 : BaseForm
     {
         this.ApplyBaseTheme();
 
-        this.lblOk.BackgroundImage = LocalizedResources.GetImage02();
-        this.lblOk.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        this.lblClose.BackgroundImage = LocalizedResources.GetImage02();
+        this.lblClose.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
     }
 
     private void SetUpLocale()
@@ -91,12 +91,12 @@ public sealed class BrowserForm3 : BaseForm
         this.btnGoForward.Text = Localizer.Localize(StringTable.LookupString(1125024285), MainForm.resourceManager, MainForm.cultureInfo);
         this.btnGoStart.Text = Localizer.Localize(StringTable.LookupString(1125024376), MainForm.resourceManager, MainForm.cultureInfo);
 
-        this.lblOk.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.resourceManager, MainForm.cultureInfo));
+        this.lblClose.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.resourceManager, MainForm.cultureInfo));
     }
 
     private void SetUpSkin()
     {
-        this.lblOk.SetTextFont(LocalizedResources.GetFont02());
+        this.lblClose.SetTextFont(LocalizedResources.GetFont02());
     }
 
     protected override void Dispose(bool disposing)
@@ -109,7 +109,7 @@ public sealed class BrowserForm3 : BaseForm
         base.Dispose(disposing);
     }
 
-    private void lblOk_Click(object sender, EventArgs e)
+    private void lblClose_Click(object sender, EventArgs e)
     {
         this.ConfirmClose();
     }
@@ -239,7 +239,7 @@ public sealed class BrowserForm3 : BaseForm
         var resources = new ComponentResourceManager(typeof(BrowserForm3));
         this.pnlMain = new Panel();
         this.webBrowser = new WebView2();
-        this.lblOk = new HoverLabelControl();
+        this.lblClose = new HoverLabelControl();
         this.toolStrip = new ToolStrip();
         this.btnGoStart = new ToolStripButton();
         this.btnGoBack = new ToolStripButton();
@@ -274,22 +274,22 @@ public sealed class BrowserForm3 : BaseForm
         this.webBrowser.TabIndex            = 0;
         this.webBrowser.ZoomFactor          = 1D;
         // 
-        // lblOk
+        // lblClose
         // 
-        this.lblOk.BackColor = Color.Transparent;
-        this.lblOk.BackgroundImage            = (Image)resources.GetObject(StringTable.LookupString(1125023779));
-        this.lblOk.BackgroundImageLayout = ImageLayout.Stretch;
-        this.lblOk.SetTextFont(new Font(StringTable.LookupString(1125034125), 11F, FontStyle.Regular, GraphicsUnit.Pixel, 0));
-        this.lblOk.Cursor               = Cursors.Hand;
-        this.lblOk.Font                 = new Font(StringTable.LookupString(1125034125), 8F, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-        this.lblOk.SetTextColor(Color.Black);
-        this.lblOk.ForeColor            = Color.Black;
-        this.lblOk.Location             = new Point(677, 494);
-        this.lblOk.Name                 = StringTable.LookupString(1125023805);
-        this.lblOk.Size                 = new Size(75, 25);
-        this.lblOk.TabIndex             = 7;
-        this.lblOk.SetCaption(StringTable.LookupString(1125025634));
-        this.lblOk.Click += new EventHandler(this.lblOk_Click);
+        this.lblClose.BackColor = Color.Transparent;
+        this.lblClose.BackgroundImage            = (Image)resources.GetObject(StringTable.LookupString(1125023779));
+        this.lblClose.BackgroundImageLayout = ImageLayout.Stretch;
+        this.lblClose.SetTextFont(new Font(StringTable.LookupString(1125034125), 11F, FontStyle.Regular, GraphicsUnit.Pixel, 0));
+        this.lblClose.Cursor               = Cursors.Hand;
+        this.lblClose.Font                 = new Font(StringTable.LookupString(1125034125), 8F, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+        this.lblClose.SetTextColor(Color.Black);
+        this.lblClose.ForeColor            = Color.Black;
+        this.lblClose.Location             = new Point(677, 494);
+        this.lblClose.Name                 = StringTable.LookupString(1125023805);
+        this.lblClose.Size                 = new Size(75, 25);
+        this.lblClose.TabIndex             = 7;
+        this.lblClose.SetCaption(StringTable.LookupString(1125025634));
+        this.lblClose.Click += new EventHandler(this.lblClose_Click);
         // 
         // toolStrip1
         // 
@@ -364,14 +364,14 @@ public sealed class BrowserForm3 : BaseForm
         // BrowserForm3
         // 
         this.Controls.Add(this.toolStrip);
-        this.Controls.Add(this.lblOk);
+        this.Controls.Add(this.lblClose);
         this.Controls.Add(this.pnlMain);
         this.Name = StringTable.LookupString(1125031701);
         
         this.SetTitle(StringTable.LookupString(1125031778));
         
         this.Controls.SetChildIndex(this.pnlMain, 0);
-        this.Controls.SetChildIndex(this.lblOk, 0);
+        this.Controls.SetChildIndex(this.lblClose, 0);
         this.Controls.SetChildIndex(this.toolStrip, 0);
         this.pnlMain.ResumeLayout(false);
         ((ISupportInitialize)(this.webBrowser)).EndInit();
