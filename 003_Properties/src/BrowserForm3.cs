@@ -50,7 +50,7 @@ public sealed class BrowserForm3 : BaseForm
         
         this.SetUpControls(); // Set-up Form Module Controls
         this.SetUpLocale();   // Set-up Locale Settings
-        this.SetUpSkin();     // Set-up Active Skin
+        this.SetUpFonts();    // Set-up Fonts
     }
 
     #endregion
@@ -94,7 +94,7 @@ public sealed class BrowserForm3 : BaseForm
         this.lblClose.SetCaption(Localizer.Localize(StringTable.LookupString(1125026167), MainForm.resourceManager, MainForm.cultureInfo));
     }
 
-    private void SetUpSkin()
+    private void SetUpFonts()
     {
         this.lblClose.SetTextFont(LocalizedResources.GetFont02());
     }
