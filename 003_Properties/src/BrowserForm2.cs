@@ -24,7 +24,7 @@ public sealed class BrowserForm2 : BaseForm
   private ToolStripProgressBar progressBar;
   private ToolStripButton errorButton;
   private ToolStripButton refreshButton;
-  private string UnhandledExcept = string.Empty;
+  private string loadErrorMessage = string.Empty;
 
   public BrowserForm2(
     Context thistype,
@@ -154,14 +154,14 @@ public sealed class BrowserForm2 : BaseForm
     }
     catch (Exception ue)
     {
-      UnhandledExcept = ue.Message;
-      this.Invoke((MethodInvoker)DisplayUnhandledLabel);
+      loadErrorMessage = ue.Message;
+      this.Invoke((MethodInvoker)ShowLoadError);
     }
   }
 
-  private void DisplayUnhandledLabel()
+  private void ShowLoadError()
   {
-    MessageDialog dialog = new MessageDialog(Parent, Localizer.Localize(StringTable.LookupString(1125043439), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125043306), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125030863), UnhandledExcept), MessageBoxButtons.OK);
+    MessageDialog dialog = new MessageDialog(Parent, Localizer.Localize(StringTable.LookupString(1125043439), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125043306), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125030863), loadErrorMessage), MessageBoxButtons.OK);
     dialog.ShowDialog();
   }
 
