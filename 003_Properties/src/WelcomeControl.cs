@@ -38,8 +38,8 @@ public sealed class WelcomeControl : BaseForm
   /// <summary>
   /// Initializes a new instance of the WelcomeControl class
   /// </summary>
-  public WelcomeControl(Context controlToLeftSideOf, Context leftControl, Context controlToRightSideOf)
-    : base(controlToLeftSideOf, leftControl, controlToRightSideOf)
+  public WelcomeControl(Context current, Context next, Context previous)
+    : base(current, next, previous)
   {
     // InitializeComponent must run first so the labels exist before their "-" placeholders are
     // replaced. Only the heading, helpOnline, text6 and text5 labels are localized here; the
