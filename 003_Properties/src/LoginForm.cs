@@ -161,7 +161,7 @@ public sealed class LoginForm : BaseForm
 		{
 			if (this._resultHandler != null)
 			{
-				this._resultHandler(this, new bf(this.GetCurrentContext(), this.GetNextContext(), this.txtServer.Text, this.txtDatabase.Text, this.txtUserName.Text));
+				this._resultHandler(this, new LoginResult(this.GetCurrentContext(), this.GetNextContext(), this.txtServer.Text, this.txtDatabase.Text, this.txtUserName.Text));
 			}
 		}
 		catch
@@ -175,7 +175,7 @@ public sealed class LoginForm : BaseForm
 		{
 			if (this._resultHandler != null)
 			{
-				this._resultHandler(this, new bf(this.GetCurrentContext(), this.GetPreviousContext(), string.Empty, string.Empty, this.txtUserName.Text));
+				this._resultHandler(this, new LoginResult(this.GetCurrentContext(), this.GetPreviousContext(), string.Empty, string.Empty, this.txtUserName.Text));
 			}
 		}
 		catch
@@ -189,7 +189,7 @@ public sealed class LoginForm : BaseForm
 		{
 			if (this._resultHandler != null)
 			{
-				this._resultHandler(this, new bf(this.GetCurrentContext(), context, string.Empty, string.Empty, string.Empty));
+				this._resultHandler(this, new LoginResult(this.GetCurrentContext(), context, string.Empty, string.Empty, string.Empty));
 			}
 		}
 		catch

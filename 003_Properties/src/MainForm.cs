@@ -635,7 +635,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         configDiagPortPass = e.PortPassword;
         OnControlEvent(o, (JobCompletedArgs)e);
     }
-    private void OnControlEvent(object o, bf e)
+    private void OnControlEvent(object o, LoginResult e)
     {
         configDiagProjName = e.ProjectName;
         configDiagSiteName = e.SiteName;

@@ -38,7 +38,7 @@ public delegate void ValidatingHandler(object sender, ConnectionResult e);
 
 public delegate void ConnectedHandler(object sender, cx e);
 
-public delegate void ThumbnailReadyHandler(object sender, bf e);
+public delegate void ThumbnailReadyHandler(object sender, LoginResult e);
 
 public delegate void ResultHandler(object sender, PageChangeEventArgs e);
 

@@ -1,7 +1,7 @@
 /// <summary>
 /// Raised by the login screens with the three fields the user entered.
 /// </summary>
-public sealed class bf : BaseRecord
+public sealed class LoginResult : BaseRecord
 {
 	public string ProjectName;
 
@@ -9,7 +9,7 @@ public sealed class bf : BaseRecord
 
 	public string LocationName;
 
-	public bf(Context controlID, Context controlToLoad, string projectName, string siteName, string locationName)
+	public LoginResult(Context controlID, Context controlToLoad, string projectName, string siteName, string locationName)
 		: base(controlID, controlToLoad)
 	{
 		this.ProjectName = projectName;
