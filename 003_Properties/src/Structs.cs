@@ -36,7 +36,7 @@ public delegate void StatusChangedHandler(object sender, DeviceRequest e);
 
 public delegate void ValidatingHandler(object sender, ConnectionResult e);
 
-public delegate void ConnectedHandler(object sender, cx e);
+public delegate void ConnectedHandler(object sender, ConnectedArgs e);
 
 public delegate void ThumbnailReadyHandler(object sender, LoginResult e);
 

@@ -1,6 +1,6 @@
 /// <summary>
 /// The argument of ConnectedHandler, which nothing raises.
 /// </summary>
-public sealed class cx
+public sealed class ConnectedArgs
 {
 }
