@@ -80,7 +80,7 @@ public class ConnectFlowTests
 		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "configDiagItemNo"));
 		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "configDiagConnectionType"));
 		Assert.Equal(18, Harness.Get<int>(form, "configDiagPortSpeed"));
-		RecordHeader item = Harness.Get<RecordHeader[]>(form, "windowingConfigurationTestPostDataList").Single();
+		RecordHeader item = Harness.Get<RecordHeader[]>(form, "deviceItems").Single();
 		Assert.Equal(Harness.Get<string>(form, "configDiagCommID"), item.Name);
 		Assert.Equal(19, item.Major);
 		Assert.Equal(3, item.Minor);
@@ -105,13 +105,13 @@ public class ConnectFlowTests
 		{
 			MainForm.trialMode = false;
 		}
-		RecordHeader item = Harness.Get<RecordHeader[]>(form, "windowingConfigurationTestPreDataList").Single();
+		RecordHeader item = Harness.Get<RecordHeader[]>(form, "syncItems").Single();
 		Assert.Equal(Item("device", "ITEMNAME", 19, 3), item);
 		Assert.NotNull(Harness.Get<Frame>(form, "configDiagSelectedDevice"));
 		Assert.NotNull(Harness.Get<SessionState>(form, "configDiagTransmitter"));
 		Assert.Empty(Harness.Get<ProfileSettings[]>(form, "saveConfigurationSettings"));
 		// No device item was read at connect here, so the item is one to update.
-		Assert.Equal(new[] { item }, Harness.Get<RecordHeader[]>(form, "OptionSelectDigital"));
+		Assert.Equal(new[] { item }, Harness.Get<RecordHeader[]>(form, "itemsToUpdate"));
 	}
 
 	[Fact]
@@ -144,8 +144,8 @@ public class ConnectFlowTests
 		Harness.Set(form, "configDiagPortSpeed", 17);
 		Harness.Set(form, "configDiagSelectedDevice", new Frame());
 		Harness.Set(form, "configDiagTransmitter", new SessionState());
-		Harness.Set(form, "OptionSelectDigital", new[] { Item("device", "NEWITEM", 20, 1) });
-		Harness.Set(form, "OptionSelectAnalog", new[] { Item("device", "OLDITEM", 19, 3) });
+		Harness.Set(form, "itemsToUpdate", new[] { Item("device", "NEWITEM", 20, 1) });
+		Harness.Set(form, "itemsUpToDate", new[] { Item("device", "OLDITEM", 19, 3) });
 		StatusInfo group = new StatusInfo();
 		group.GroupNumber = 5;
 		Harness.Set(form, "configurationReports", new[] { group });
@@ -183,7 +183,7 @@ public class ConnectFlowTests
 		Harness.Set(form, "configDiagPortSpeed", 17);
 		Harness.Set(form, "configDiagSelectedDevice", firmware);
 		Harness.Set(form, "configDiagTransmitter", new SessionState());
-		Harness.Set(form, "windowingConfigurationTestPostDataList", new[] { Item("device", "ONDEVICE", 1, 2) });
+		Harness.Set(form, "deviceItems", new[] { Item("device", "ONDEVICE", 1, 2) });
 
 		// The item list shows the device's items and comes back to the configuration.
 		Harness.Click(Harness.Draw(form, Context.Configuration), "itemsButton");
@@ -229,7 +229,7 @@ public class ConnectFlowTests
 			WaitForScreen<StatusForm>(form);
 			Assert.Equal("Device not found", dialogs.Titles.Last());
 
-			Harness.Set(form, "OptionSelectDigital", new[] { Item("device", "NEWITEM", 20, 1) });
+			Harness.Set(form, "itemsToUpdate", new[] { Item("device", "NEWITEM", 20, 1) });
 			Harness.Click(Harness.Draw(form, Context.UpgradeStart), "upgradeButton");
 			WaitForScreen<StatusForm>(form);
 			Assert.Equal("Upgrade failed", dialogs.Titles.Last());

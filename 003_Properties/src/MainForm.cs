@@ -21,10 +21,10 @@ public sealed class MainForm : System.Windows.Forms.Form
     private BaseForm CurrentControl;                  // This is the control we are currently viewing
 
     private SPiComms.MemoryManagement memory;
-    private RecordHeader[] windowingConfigurationTestPostDataList;
-    private RecordHeader[] windowingConfigurationTestPreDataList;
-    private RecordHeader[] OptionSelectDigital;
-    private RecordHeader[] OptionSelectAnalog;
+    private RecordHeader[] deviceItems;
+    private RecordHeader[] syncItems;
+    private RecordHeader[] itemsToUpdate;
+    private RecordHeader[] itemsUpToDate;
     private ProfileSettings[] saveConfigurationSettings;
     private StatusInfo[] configurationReports;
     private Frame configDiagSelectedDevice;        // Selected Device Data
@@ -185,10 +185,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, configDiagLocName, configDiagJobNo, configDiagItemNo, configDiagDeviceFormGUID, 1, 116, connectionTimeout, configDiagCommID, configDiagPortSpeed, configDiagPortPass, eventLogDateRange, eventListOverview, fileMenuOptions, faultListOverview, dateConfigurationList_Old, sim_serialnumber, negotiateActive, spectralLoadSaveList, negotiateSRData_stdType, negotiateSRData_acuType, cqtPasscode, memory);
                 break;
             case Context.Configuration:
-                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, OptionSelectDigital, windowingConfigurationTestPreDataList, saveConfigurationSettings, configDiagSelectedDevice, configDiagTransmitter, ref memory, configDiagCommID, configDiagKeyCode, configDiagProjName, configDiagSiteName, configurationReports, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, configDiagSelectedDevice, configDiagTransmitter, ref memory, configDiagCommID, configDiagKeyCode, configDiagProjName, configDiagSiteName, configurationReports, configDiagPortSpeed, configDiagPortPass);
                 break;
             case Context.ItemList:
-                CurrentControl = new ItemListForm(newControlToLoad, Context.Configuration, Context.Configuration, windowingConfigurationTestPostDataList);
+                CurrentControl = new ItemListForm(newControlToLoad, Context.Configuration, Context.Configuration, deviceItems);
                 break;
             case Context.Readme:
                 CurrentControl = new ReadmeForm(newControlToLoad, Context.Connect, Context.UpgradeStart);
@@ -199,7 +199,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                     CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralLoadSaveList, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, faultListOverview, dateConfigurationList_Old, configurationReports, password_id, configDiagPortSpeed, configDiagPortPass);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, OptionSelectDigital, OptionSelectAnalog, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagDeviceFormGUID, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, dateConfigurationList, configurationReports, configDiagPortSpeed, configDiagPortPass);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagDeviceFormGUID, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, dateConfigurationList, configurationReports, configDiagPortSpeed, configDiagPortPass);
 
                 break;
             case Context.UpgradeResult:
@@ -579,7 +579,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     {
         if (e.controlID == Context.SyncProgress)
         {
-            windowingConfigurationTestPreDataList = e.Entries;
+            syncItems = e.Entries;
             configDiagSelectedDevice = e.SelectedFrame;
             configDiagTransmitter = e.Session;
             saveConfigurationSettings = e.Settings;
@@ -589,10 +589,10 @@ public sealed class MainForm : System.Windows.Forms.Form
         }
         else if (e.controlID == Context.DeviceConnect)
         {
-            windowingConfigurationTestPostDataList = e.Entries;
+            deviceItems = e.Entries;
         }
 
-        ItemDiffHelper.DiffItems(windowingConfigurationTestPreDataList, windowingConfigurationTestPostDataList, out OptionSelectDigital, out OptionSelectAnalog, isSimulationMode);
+        ItemDiffHelper.DiffItems(syncItems, deviceItems, out itemsToUpdate, out itemsUpToDate, isSimulationMode);
         DrawControl(e.controlID, e.controlToLoad);
     }
     private void OnControlEvent(object o, ConnectionResult e)
