@@ -45,20 +45,20 @@ public sealed class MainForm : System.Windows.Forms.Form
     private string configDiagPortPass;
     private DatabaseOperations.ProfileRecord kXAuthorizationKey;
     private DataAccess.RecordState analyzerConfig;
-    private List<DataFile> dateConfigurationList;
-    private List<TextRecord> eventLogDateRange;
-    private List<TextRecord> eventListOverview;
-    private List<ArchiveRecord> faultListOverview;
-    private List<ImportRecord> fileMenuOptions;
-    private List<DataFile> dateConfigurationList_Old;
-    private uint sim_serialnumber;
-    private ProfileSettings[] spectralLoadSaveList;
+    private List<DataFile> dataFiles;
+    private List<TextRecord> eventLogRange;
+    private List<TextRecord> eventList;
+    private List<ArchiveRecord> archiveRecords;
+    private List<ImportRecord> importRecords;
+    private List<DataFile> oldDataFiles;
+    private uint serialNumber;
+    private ProfileSettings[] spectralSettings;
 
-    private string cqtPasscode;
+    private string passcode;
     private int password_id;
-    private byte negotiateSRData_stdType;
-    private bool negotiateSRData_acuType;
-    private bool loadingScreen;
+    private byte standardType;
+    private bool acuType;
+    private bool overlayVisible;
     private bool isSimulationMode;
     private bool negotiateActive;
 
@@ -89,12 +89,12 @@ public sealed class MainForm : System.Windows.Forms.Form
         cultureInfo = new CultureInfo(RegistrySettings.LoadAuthToken());
 
         setBackground();
-        loadingScreen = false;
+        overlayVisible = false;
 
         // Initialize the Memory Management Object     
         memory = new SPiComms.MemoryManagement();
         memory.SetLanguage(cultureInfo);
-        dateConfigurationList = new List<DataFile>();
+        dataFiles = new List<DataFile>();
 
         if (!checkip())
         {
@@ -182,7 +182,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, configDiagLocName, configDiagJobNo, configDiagItemNo, configDiagDeviceFormGUID, 1, 116, connectionTimeout, configDiagCommID, configDiagPortSpeed, configDiagPortPass, eventLogDateRange, eventListOverview, fileMenuOptions, faultListOverview, dateConfigurationList_Old, sim_serialnumber, negotiateActive, spectralLoadSaveList, negotiateSRData_stdType, negotiateSRData_acuType, cqtPasscode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, configDiagLocName, configDiagJobNo, configDiagItemNo, configDiagDeviceFormGUID, 1, 116, connectionTimeout, configDiagCommID, configDiagPortSpeed, configDiagPortPass, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, serialNumber, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
                 break;
             case Context.Configuration:
                 CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, configDiagSelectedDevice, configDiagTransmitter, ref memory, configDiagCommID, configDiagKeyCode, configDiagProjName, configDiagSiteName, configurationReports, configDiagPortSpeed, configDiagPortPass);
@@ -196,14 +196,14 @@ public sealed class MainForm : System.Windows.Forms.Form
             case Context.UpgradeStart:
                 if (DataAccess2.HasStoredFiles(configDiagPortSpeed))
                 {
-                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralLoadSaveList, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, faultListOverview, dateConfigurationList_Old, configurationReports, password_id, configDiagPortSpeed, configDiagPortPass);
+                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, archiveRecords, oldDataFiles, configurationReports, password_id, configDiagPortSpeed, configDiagPortPass);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagDeviceFormGUID, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, dateConfigurationList, configurationReports, configDiagPortSpeed, configDiagPortPass);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagDeviceFormGUID, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, dataFiles, configurationReports, configDiagPortSpeed, configDiagPortPass);
 
                 break;
             case Context.UpgradeResult:
-                dateConfigurationList.Clear();
+                dataFiles.Clear();
                 CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, configDiagConnectionType, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
                 break;
             case Context.UpgradeSave:
@@ -585,7 +585,7 @@ public sealed class MainForm : System.Windows.Forms.Form
             saveConfigurationSettings = e.Settings;
             configurationReports = e.StatusEntries;
             password_id = e.PasswordId;
-            dateConfigurationList_Old = e.PreviousDataFiles;
+            oldDataFiles = e.PreviousDataFiles;
         }
         else if (e.controlID == Context.DeviceConnect)
         {
@@ -615,17 +615,17 @@ public sealed class MainForm : System.Windows.Forms.Form
                 configDiagDeviceFormGUID = e.FormId;
                 configDiagFileName = e.FileName;
                 configDiagFromDateTime = e.FromDate;
-                eventLogDateRange = e.EventLogRange;
-                eventListOverview = e.EventList;
-                fileMenuOptions = e.ImportRecords;
-                faultListOverview = e.ArchiveRecords;
-                dateConfigurationList = e.DataFiles;
-                dateConfigurationList_Old = e.OldDataFiles;
-                sim_serialnumber = e.SerialNumber;
-                spectralLoadSaveList = e.SpectralSettings;
-                cqtPasscode = e.Passcode;
-                negotiateSRData_stdType = e.StandardType;
-                negotiateSRData_acuType = e.AcuType;
+                eventLogRange = e.EventLogRange;
+                eventList = e.EventList;
+                importRecords = e.ImportRecords;
+                archiveRecords = e.ArchiveRecords;
+                dataFiles = e.DataFiles;
+                oldDataFiles = e.OldDataFiles;
+                serialNumber = e.SerialNumber;
+                spectralSettings = e.SpectralSettings;
+                passcode = e.Passcode;
+                standardType = e.StandardType;
+                acuType = e.AcuType;
                 break;
         }
 
@@ -723,11 +723,11 @@ public sealed class MainForm : System.Windows.Forms.Form
     #region Published Methods
     public bool IsOverlayVisible()
     {
-        return loadingScreen;
+        return overlayVisible;
     }
     public void SetOverlayVisible(bool v)
     {
-        loadingScreen = v;
+        overlayVisible = v;
         pb.Visible = v;
         pb.BringToFront();
         this.Refresh();
