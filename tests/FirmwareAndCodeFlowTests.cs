@@ -233,7 +233,7 @@ public class FirmwareAndCodeFlowTests
 		profile.SetFirstName("JANE");
 		profile.SetCompany("ACME");
 		profile.SetEmail("JANE@HOST");
-		Harness.Set(form, "kXAuthorizationKey", profile);
+		Harness.Set(form, "authorizationKey", profile);
 		Harness.Set(form, "configDiagKeyCode", 123456u);
 		Harness.Set(form, "configDiagFileName", "REV B");
 		BaseForm report = Harness.Draw(form, Context.Report);

@@ -43,8 +43,8 @@ public sealed class MainForm : System.Windows.Forms.Form
     private string configDiagCommID;
     private int configDiagPortSpeed;
     private string configDiagPortPass;
-    private DatabaseOperations.ProfileRecord kXAuthorizationKey;
-    private DataAccess.RecordState analyzerConfig;
+    private DatabaseOperations.ProfileRecord authorizationKey;
+    private DataAccess.RecordState config;
     private List<DataFile> dataFiles;
     private List<TextRecord> eventLogRange;
     private List<TextRecord> eventList;
@@ -318,10 +318,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new RegistrationForm(newControlToLoad, Context.Report, Context.Connect, configDiagKeyCode);
                 break;
             case Context.Report:
-                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, kXAuthorizationKey, configDiagKeyCode, configDiagFileName, configDiagFromDateTime);
+                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, configDiagKeyCode, configDiagFileName, configDiagFromDateTime);
                 break;
             case Context.ReportDetails:
-                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, kXAuthorizationKey, configDiagKeyCode, configDiagFileName, configDiagFromDateTime, configDiagProjName, configDiagSiteName, configDiagLocName);
+                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, configDiagKeyCode, configDiagFileName, configDiagFromDateTime, configDiagProjName, configDiagSiteName, configDiagLocName);
                 break;
             case Context.AccountSummary:
                 Context nextControl;
@@ -337,7 +337,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 {
                     nextControl = Context.DeviceConnect;
                 }
-                CurrentControl = new AccountSummaryForm(newControlToLoad, nextControl, Context.Connect, kXAuthorizationKey, analyzerConfig, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new AccountSummaryForm(newControlToLoad, nextControl, Context.Connect, authorizationKey, config, configDiagPortSpeed, configDiagPortPass);
                 break;
             case Context.DownloadQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.DownloadMessage, Context.DownloadLogin, true);
@@ -645,7 +645,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     }
     private void OnControlEvent(object o, StatusException e)
     {
-        kXAuthorizationKey = e.Owner;
+        authorizationKey = e.Owner;
         configDiagKeyCode = e.ErrorCode;
 
         DrawControl(e.controlID, e.controlToLoad);
@@ -661,8 +661,8 @@ public sealed class MainForm : System.Windows.Forms.Form
     }
     private void OnControlEvent(object o, LicenceDataArgs e)
     {
-        kXAuthorizationKey = e.AuthorizationKey;
-        analyzerConfig = e.Config;
+        authorizationKey = e.AuthorizationKey;
+        config = e.Config;
         configDiagProjName = e.Config.GetProjectName();
         configDiagSiteName = e.AuthorizationKey.GetPostalCode();
         configDiagLocName = e.AuthorizationKey.GetEmail();
