@@ -75,13 +75,13 @@ public class ConnectFlowTests
 		}
 		// Trial mode's fixed device: serial 12345, firmware 1.90, the first allowed type (15),
 		// model 18 from the resources, and its item at version 19.3.
-		Assert.Equal(12345u, Harness.Get<uint>(form, "configDiagKeyCode"));
-		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "configDiagJobNo"));
-		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "configDiagItemNo"));
-		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "configDiagConnectionType"));
-		Assert.Equal(18, Harness.Get<int>(form, "configDiagPortSpeed"));
+		Assert.Equal(12345u, Harness.Get<uint>(form, "keyCode"));
+		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "jobNo"));
+		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "itemNo"));
+		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "connectionType"));
+		Assert.Equal(18, Harness.Get<int>(form, "portSpeed"));
 		RecordHeader item = Harness.Get<RecordHeader[]>(form, "deviceItems").Single();
-		Assert.Equal(Harness.Get<string>(form, "configDiagCommID"), item.Name);
+		Assert.Equal(Harness.Get<string>(form, "commId"), item.Name);
 		Assert.Equal(19, item.Major);
 		Assert.Equal(3, item.Minor);
 	}
@@ -93,7 +93,7 @@ public class ConnectFlowTests
 		File.WriteAllBytes(Path.Combine(folder, "storage", VersionFile), VersionRecord("ITEMNAME", 19, 3));
 		MainForm form = Harness.NewMainForm();
 		Connect(form);
-		Harness.Set(form, "configDiagCommID", "device");
+		Harness.Set(form, "commId", "device");
 		// Trial mode has no server, so the sync raises what it read.
 		MainForm.trialMode = true;
 		try
@@ -107,8 +107,8 @@ public class ConnectFlowTests
 		}
 		RecordHeader item = Harness.Get<RecordHeader[]>(form, "syncItems").Single();
 		Assert.Equal(Item("device", "ITEMNAME", 19, 3), item);
-		Assert.NotNull(Harness.Get<Frame>(form, "configDiagSelectedDevice"));
-		Assert.NotNull(Harness.Get<SessionState>(form, "configDiagTransmitter"));
+		Assert.NotNull(Harness.Get<Frame>(form, "selectedDevice"));
+		Assert.NotNull(Harness.Get<SessionState>(form, "session"));
 		Assert.Empty(Harness.Get<ProfileSettings[]>(form, "saveConfigurationSettings"));
 		// No device item was read at connect here, so the item is one to update.
 		Assert.Equal(new[] { item }, Harness.Get<RecordHeader[]>(form, "itemsToUpdate"));
@@ -121,8 +121,8 @@ public class ConnectFlowTests
 		string settings = File.ReadAllText(Path.Combine(folder, "device.ini"));
 		MainForm form = Harness.NewMainForm();
 		Connect(form);
-		Harness.Set(form, "configDiagPortSpeed", 18);
-		Harness.Set(form, "configDiagKeyCode", 123456u);
+		Harness.Set(form, "portSpeed", 18);
+		Harness.Set(form, "keyCode", 123456u);
 		using (Dialogs dialogs = new Dialogs())
 		{
 			BaseForm screen = Harness.Draw(form, Context.TokenUpdate);
@@ -141,9 +141,9 @@ public class ConnectFlowTests
 		string folder = Harness.NewDevice("serial=123456", "model=17");
 		MainForm form = Harness.NewMainForm();
 		Connect(form);
-		Harness.Set(form, "configDiagPortSpeed", 17);
-		Harness.Set(form, "configDiagSelectedDevice", new Frame());
-		Harness.Set(form, "configDiagTransmitter", new SessionState());
+		Harness.Set(form, "portSpeed", 17);
+		Harness.Set(form, "selectedDevice", new Frame());
+		Harness.Set(form, "session", new SessionState());
 		Harness.Set(form, "itemsToUpdate", new[] { Item("device", "NEWITEM", 20, 1) });
 		Harness.Set(form, "itemsUpToDate", new[] { Item("device", "OLDITEM", 19, 3) });
 		StatusInfo group = new StatusInfo();
@@ -180,9 +180,9 @@ public class ConnectFlowTests
 		firmware.MajorVersion = 2;
 		firmware.MinorVersion = 5;
 		firmware.Payload = new byte[] { 1, 2, 3 };
-		Harness.Set(form, "configDiagPortSpeed", 17);
-		Harness.Set(form, "configDiagSelectedDevice", firmware);
-		Harness.Set(form, "configDiagTransmitter", new SessionState());
+		Harness.Set(form, "portSpeed", 17);
+		Harness.Set(form, "selectedDevice", firmware);
+		Harness.Set(form, "session", new SessionState());
 		Harness.Set(form, "deviceItems", new[] { Item("device", "ONDEVICE", 1, 2) });
 
 		// The item list shows the device's items and comes back to the configuration.
@@ -222,7 +222,7 @@ public class ConnectFlowTests
 			Assert.Equal("Synchronisation failed", dialogs.Titles.Last());
 
 			// The device has gone by the time it is checked, and by the time it is upgraded.
-			Harness.Set(form, "configDiagKeyCode", 123456u);
+			Harness.Set(form, "keyCode", 123456u);
 			Connect(form);
 			File.Delete(Path.Combine(folder, "device.ini"));
 			Harness.Draw(form, Context.Verify);

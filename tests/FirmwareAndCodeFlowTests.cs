@@ -40,8 +40,8 @@ public class FirmwareAndCodeFlowTests
 	{
 		string device = Harness.NewDevice("serial=123456", "model=17", "firmware_major=1", "firmware_minor=9");
 		MainForm form = ConnectedMainForm();
-		Harness.Set(form, "configDiagJobNo", (ushort)1);
-		Harness.Set(form, "configDiagItemNo", (ushort)9);
+		Harness.Set(form, "jobNo", (ushort)1);
+		Harness.Set(form, "itemNo", (ushort)9);
 		byte[] payload = new byte[10000];
 		new Random(8).NextBytes(payload);
 		SaveImage(2, 0, payload);
@@ -73,8 +73,8 @@ public class FirmwareAndCodeFlowTests
 			foreach (string expected in new[] { "The firmware for this device could not be downloaded.", "The device's firmware is up to date." })
 			{
 				MainForm form = ConnectedMainForm();
-				Harness.Set(form, "configDiagJobNo", (ushort)1);
-				Harness.Set(form, "configDiagItemNo", (ushort)9);
+				Harness.Set(form, "jobNo", (ushort)1);
+				Harness.Set(form, "itemNo", (ushort)9);
 				using (Dialogs dialogs = new Dialogs())
 				{
 					Harness.Draw(form, Context.FirmwareUpdate);
@@ -98,7 +98,7 @@ public class FirmwareAndCodeFlowTests
 		string device = Harness.NewDevice("serial=123456", "model=15", "towbar_tokens=3");
 		string settings = File.ReadAllText(Path.Combine(device, "device.ini"));
 		MainForm form = ConnectedMainForm();
-		Harness.Set(form, "configDiagPortSpeed", 15);
+		Harness.Set(form, "portSpeed", 15);
 		using (Dialogs dialogs = new Dialogs())
 		{
 			BaseForm screen = Harness.Draw(form, Context.DataDownload);
@@ -134,8 +134,8 @@ public class FirmwareAndCodeFlowTests
 	{
 		string device = Harness.NewDevice("serial=305419896", "model=17");
 		MainForm form = ConnectedMainForm();
-		Harness.Set(form, "configDiagKeyCode", 0x12345678u);
-		Harness.Set(form, "configDiagScreenName", "000000000001");
+		Harness.Set(form, "keyCode", 0x12345678u);
+		Harness.Set(form, "screenName", "000000000001");
 		BaseForm screen = Harness.Draw(form, Context.ScreenData);
 		string file = Path.Combine(device, "storage", "SCREEN.DAT");
 		Assert.True(Harness.WaitFor(() => Harness.Get<Label>(screen, "statusLabel").Text == "The screen data was written to the device."));
@@ -234,8 +234,8 @@ public class FirmwareAndCodeFlowTests
 		profile.SetCompany("ACME");
 		profile.SetEmail("JANE@HOST");
 		Harness.Set(form, "authorizationKey", profile);
-		Harness.Set(form, "configDiagKeyCode", 123456u);
-		Harness.Set(form, "configDiagFileName", "REV B");
+		Harness.Set(form, "keyCode", 123456u);
+		Harness.Set(form, "fileName", "REV B");
 		BaseForm report = Harness.Draw(form, Context.Report);
 		string[] lines = Harness.Get<RichTextBox>(report, "reportBox").Lines;
 		Assert.Contains("1125053739: JANE", lines);

@@ -26,8 +26,8 @@ public class ScreenFrameworkTests
 		BaseForm next = Harness.Current(form);
 		Assert.IsType<MessageForm>(next);
 		Assert.Equal(Context.ConnectMessage, next.GetCurrentContext());
-		Assert.Equal("1234567", Harness.Get<string>(form, "configDiagProjName"));
-		Assert.Equal("AB1", Harness.Get<string>(form, "configDiagSiteName"));
+		Assert.Equal("1234567", Harness.Get<string>(form, "projectName"));
+		Assert.Equal("AB1", Harness.Get<string>(form, "siteName"));
 	}
 
 	[Fact]
@@ -59,7 +59,7 @@ public class ScreenFrameworkTests
 		Harness.Click(entry, "okButton");
 		Assert.IsType<MessageForm>(Harness.Current(form));
 		Assert.Equal(Context.CodeMessage, Harness.Current(form).GetCurrentContext());
-		Assert.Equal("000000000001", Harness.Get<string>(form, "configDiagScreenName"));
+		Assert.Equal("000000000001", Harness.Get<string>(form, "screenName"));
 	}
 
 	[Fact]

@@ -27,22 +27,22 @@ public sealed class MainForm : System.Windows.Forms.Form
     private RecordHeader[] itemsUpToDate;
     private ProfileSettings[] saveConfigurationSettings;
     private StatusInfo[] configurationReports;
-    private Frame configDiagSelectedDevice;        // Selected Device Data
-    private uint configDiagKeyCode;             // KeyCode selected
-    private DeviceCommands.DeviceType configDiagConnectionType;
-    private ushort configDiagJobNo;                // Selected Job ID No
-    private ushort configDiagItemNo;               // Selected ID No
-    private ushort configDiagDeviceFormGUID;
-    private string configDiagProjName;          // Current project name
-    private string configDiagSiteName;
-    private string configDiagLocName;
-    private string configDiagFileName;
-    private string configDiagScreenName;
-    private SessionState configDiagTransmitter;
-    private System.DateTime configDiagFromDateTime;
-    private string configDiagCommID;
-    private int configDiagPortSpeed;
-    private string configDiagPortPass;
+    private Frame selectedDevice;        // Selected Device Data
+    private uint keyCode;             // KeyCode selected
+    private DeviceCommands.DeviceType connectionType;
+    private ushort jobNo;                // Selected Job ID No
+    private ushort itemNo;               // Selected ID No
+    private ushort formId;
+    private string projectName;          // Current project name
+    private string siteName;
+    private string locationName;
+    private string fileName;
+    private string screenName;
+    private SessionState session;
+    private System.DateTime fromDate;
+    private string commId;
+    private int portSpeed;
+    private string portPassword;
     private DatabaseOperations.ProfileRecord authorizationKey;
     private DataAccess.RecordState config;
     private List<DataFile> dataFiles;
@@ -182,10 +182,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, configDiagLocName, configDiagJobNo, configDiagItemNo, configDiagDeviceFormGUID, 1, 116, connectionTimeout, configDiagCommID, configDiagPortSpeed, configDiagPortPass, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, serialNumber, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, keyCode, connectionType, projectName, siteName, locationName, jobNo, itemNo, formId, 1, 116, connectionTimeout, commId, portSpeed, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, serialNumber, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
                 break;
             case Context.Configuration:
-                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, configDiagSelectedDevice, configDiagTransmitter, ref memory, configDiagCommID, configDiagKeyCode, configDiagProjName, configDiagSiteName, configurationReports, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, commId, keyCode, projectName, siteName, configurationReports, portSpeed, portPassword);
                 break;
             case Context.ItemList:
                 CurrentControl = new ItemListForm(newControlToLoad, Context.Configuration, Context.Configuration, deviceItems);
@@ -194,38 +194,38 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new ReadmeForm(newControlToLoad, Context.Connect, Context.UpgradeStart);
                 break;
             case Context.UpgradeStart:
-                if (DataAccess2.HasStoredFiles(configDiagPortSpeed))
+                if (DataAccess2.HasStoredFiles(portSpeed))
                 {
-                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, archiveRecords, oldDataFiles, configurationReports, password_id, configDiagPortSpeed, configDiagPortPass);
+                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, jobNo, itemNo, selectedDevice, session, ref memory, keyCode, projectName, siteName, commId, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, portSpeed, portPassword);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, configDiagJobNo, configDiagItemNo, configDiagSelectedDevice, configDiagDeviceFormGUID, configDiagTransmitter, ref memory, configDiagKeyCode, configDiagProjName, configDiagSiteName, configDiagCommID, configDiagConnectionType, dataFiles, configurationReports, configDiagPortSpeed, configDiagPortPass);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, jobNo, itemNo, selectedDevice, formId, session, ref memory, keyCode, projectName, siteName, commId, connectionType, dataFiles, configurationReports, portSpeed, portPassword);
 
                 break;
             case Context.UpgradeResult:
                 dataFiles.Clear();
-                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, configDiagConnectionType, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, connectionType, commId, portSpeed, portPassword);
                 break;
             case Context.UpgradeSave:
                 // Check if we need to save our settings
-                if (configDiagSelectedDevice != null)
+                if (selectedDevice != null)
                 {
-                    configDiagSelectedDevice.Reset();
-                    if (configDiagKeyCode > 0u)
+                    selectedDevice.Reset();
+                    if (keyCode > 0u)
                     {
-                        MemoryWriter.SaveSettings(configDiagKeyCode, configDiagJobNo, configDiagItemNo, configDiagProjName, configDiagSiteName);
+                        MemoryWriter.SaveSettings(keyCode, jobNo, itemNo, projectName, siteName);
                     }
                     negotiateActive = false;
                 }
-                CurrentControl = new NoticeForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, configDiagCommID);
+                CurrentControl = new NoticeForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, commId);
                 break;
             case Context.UpgradeReprogram:
-                configDiagTransmitter.Reset();
-                DataAccess3.TrySaveRecord(configDiagKeyCode, configDiagDeviceFormGUID, configDiagProjName, configDiagSiteName);
-                CurrentControl = new ConfirmationForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, configDiagCommID);
+                session.Reset();
+                DataAccess3.TrySaveRecord(keyCode, formId, projectName, siteName);
+                CurrentControl = new ConfirmationForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, commId);
                 break;
             case Context.UpgradeRestore:
-                CurrentControl = new NoticeForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, configDiagCommID, true);
+                CurrentControl = new NoticeForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, commId, true);
                 break;
             case Context.ProductionTest:
                 CurrentControl = new DiagnosticsForm(newControlToLoad, Context.Home, Context.Options, 1, 116, ref memory);
@@ -279,10 +279,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.FirmwareUpdate, Context.FirmwareMessage, ref memory, isSimulationMode);
                 break;
             case Context.FirmwareUpdate:
-                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, configDiagJobNo, configDiagItemNo, ref memory, false, configDiagCommID);
+                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, false, commId);
                 break;
             case Context.FirmwareDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, ref memory, true, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, keyCode, connectionType, projectName, siteName, ref memory, true, commId, portSpeed, portPassword);
                 break;
             case Context.CodeQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.CodeEntry, Context.CodeLogin, true);
@@ -303,7 +303,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.ScreenData, Context.CodeMessage, ref memory, isSimulationMode);
                 break;
             case Context.ScreenData:
-                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, configDiagScreenName, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, configDiagJobNo, configDiagItemNo, ref memory, false, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, false, commId, portSpeed, portPassword);
                 break;
             case Context.RegistrationMessage:
                 CurrentControl = new MessageForm(newControlToLoad, Context.RegistrationConnect, Context.Connect);
@@ -312,16 +312,16 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new ConnectForm(newControlToLoad, Context.DeviceCheck, Context.Connect, ref memory);
                 break;
             case Context.DeviceCheck:
-                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.Registration, Context.Connect, 1, 116, configDiagKeyCode, configDiagPortSpeed);
+                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.Registration, Context.Connect, 1, 116, keyCode, portSpeed);
                 break;
             case Context.Registration:
-                CurrentControl = new RegistrationForm(newControlToLoad, Context.Report, Context.Connect, configDiagKeyCode);
+                CurrentControl = new RegistrationForm(newControlToLoad, Context.Report, Context.Connect, keyCode);
                 break;
             case Context.Report:
-                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, configDiagKeyCode, configDiagFileName, configDiagFromDateTime);
+                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, keyCode, fileName, fromDate);
                 break;
             case Context.ReportDetails:
-                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, configDiagKeyCode, configDiagFileName, configDiagFromDateTime, configDiagProjName, configDiagSiteName, configDiagLocName);
+                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, keyCode, fileName, fromDate, projectName, siteName, locationName);
                 break;
             case Context.AccountSummary:
                 Context nextControl;
@@ -337,7 +337,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 {
                     nextControl = Context.DeviceConnect;
                 }
-                CurrentControl = new AccountSummaryForm(newControlToLoad, nextControl, Context.Connect, authorizationKey, config, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new AccountSummaryForm(newControlToLoad, nextControl, Context.Connect, authorizationKey, config, portSpeed, portPassword);
                 break;
             case Context.DownloadQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.DownloadMessage, Context.DownloadLogin, true);
@@ -355,7 +355,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.DataDownload, Context.DownloadMessage, ref memory, isSimulationMode);
                 break;
             case Context.DataDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, ref memory, false, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, false, commId, portSpeed, portPassword);
                 break;
             case Context.Menu:
                 CurrentControl = new MenuForm(newControlToLoad, Context.Connect, Context.Connect);
@@ -373,19 +373,19 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm(newControlToLoad, Context.Licence, Context.Connect, ref memory);
                 break;
             case Context.Licence:
-                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.LicenceBrowser, Context.Connect, 1, 116, configDiagKeyCode, configDiagPortSpeed);
+                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.LicenceBrowser, Context.Connect, 1, 116, keyCode, portSpeed);
                 break;
             case Context.LicenceBrowser:
-                CurrentControl = new BrowserForm(newControlToLoad, Context.Connect, Context.Connect, configDiagKeyCode);
+                CurrentControl = new BrowserForm(newControlToLoad, Context.Connect, Context.Connect, keyCode);
                 break;
             case Context.Password:
-                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.PasswordBrowser, Context.Options, 1, 116, configDiagPortSpeed);
+                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.PasswordBrowser, Context.Options, 1, 116, portSpeed);
                 break;
             case Context.PasswordBrowser:
                 CurrentControl = new BrowserForm2(newControlToLoad, Context.Connect, Context.Options);
                 break;
             case Context.UpdateCheck:
-                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.UpdateBrowser, Context.Connect, 1, 116, configDiagPortSpeed);
+                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.UpdateBrowser, Context.Connect, 1, 116, portSpeed);
                 break;
             case Context.UpdateBrowser:
                 CurrentControl = new BrowserForm3(newControlToLoad, Context.Connect, Context.Connect);
@@ -406,16 +406,16 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.JobLog, Context.JobMessage, ref memory, isSimulationMode);
                 break;
             case Context.JobUpdateCheck:
-                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.JobLog, Context.Connect, 1, 116, configDiagPortSpeed);
+                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.JobLog, Context.Connect, 1, 116, portSpeed);
                 break;
             case Context.JobLog:
-                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, configDiagJobNo, configDiagItemNo, ref memory, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, commId, portSpeed, portPassword);
                 break;
             case Context.TokenUpdate:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, ref memory, false, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, false, commId, portSpeed, portPassword);
                 break;
             case Context.Verify:
-                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, configDiagKeyCode, configDiagConnectionType, configDiagProjName, configDiagSiteName, ref memory, configDiagCommID, configDiagPortSpeed, configDiagPortPass);
+                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, commId, portSpeed, portPassword);
                 break;
             default:
                 CurrentControl = new StatusForm();
@@ -580,8 +580,8 @@ public sealed class MainForm : System.Windows.Forms.Form
         if (e.controlID == Context.SyncProgress)
         {
             syncItems = e.Entries;
-            configDiagSelectedDevice = e.SelectedFrame;
-            configDiagTransmitter = e.Session;
+            selectedDevice = e.SelectedFrame;
+            session = e.Session;
             saveConfigurationSettings = e.Settings;
             configurationReports = e.StatusEntries;
             password_id = e.PasswordId;
@@ -608,13 +608,13 @@ public sealed class MainForm : System.Windows.Forms.Form
             case Context.JobConnect:
                 if (!offlineMode)
                 {
-                    configDiagKeyCode = e.KeyCode;
+                    keyCode = e.KeyCode;
                 }
-                configDiagJobNo = e.JobNo;
-                configDiagItemNo = e.ItemNo;
-                configDiagDeviceFormGUID = e.FormId;
-                configDiagFileName = e.FileName;
-                configDiagFromDateTime = e.FromDate;
+                jobNo = e.JobNo;
+                itemNo = e.ItemNo;
+                formId = e.FormId;
+                fileName = e.FileName;
+                fromDate = e.FromDate;
                 eventLogRange = e.EventLogRange;
                 eventList = e.EventList;
                 importRecords = e.ImportRecords;
@@ -629,24 +629,24 @@ public sealed class MainForm : System.Windows.Forms.Form
                 break;
         }
 
-        configDiagConnectionType = e.ConnectionType;
-        configDiagCommID = e.CommId;
-        configDiagPortSpeed = e.PortSpeed;
-        configDiagPortPass = e.PortPassword;
+        connectionType = e.ConnectionType;
+        commId = e.CommId;
+        portSpeed = e.PortSpeed;
+        portPassword = e.PortPassword;
         OnControlEvent(o, (JobCompletedArgs)e);
     }
     private void OnControlEvent(object o, LoginResult e)
     {
-        configDiagProjName = e.ProjectName;
-        configDiagSiteName = e.SiteName;
-        configDiagLocName = e.LocationName;
+        projectName = e.ProjectName;
+        siteName = e.SiteName;
+        locationName = e.LocationName;
 
         DrawControl(e.controlID, e.controlToLoad);
     }
     private void OnControlEvent(object o, StatusException e)
     {
         authorizationKey = e.Owner;
-        configDiagKeyCode = e.ErrorCode;
+        keyCode = e.ErrorCode;
 
         DrawControl(e.controlID, e.controlToLoad);
     }
@@ -663,21 +663,21 @@ public sealed class MainForm : System.Windows.Forms.Form
     {
         authorizationKey = e.AuthorizationKey;
         config = e.Config;
-        configDiagProjName = e.Config.GetProjectName();
-        configDiagSiteName = e.AuthorizationKey.GetPostalCode();
-        configDiagLocName = e.AuthorizationKey.GetEmail();
+        projectName = e.Config.GetProjectName();
+        siteName = e.AuthorizationKey.GetPostalCode();
+        locationName = e.AuthorizationKey.GetEmail();
 
         DrawControl(e.controlID, e.controlToLoad);
     }
     private void OnControlEvent(object o, TextElement e)
     {
-        configDiagScreenName = e.Text;
+        screenName = e.Text;
 
         DrawControl(e.controlID, e.controlToLoad);
     }
     private void OnControlEvent(object o, PageChangeEventArgs e)
     {
-        configDiagKeyCode = e.KeyCode;
+        keyCode = e.KeyCode;
 
         DrawControl(e.controlID, e.controlToLoad);
     }
