@@ -531,7 +531,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         this.Controls.CopyTo(oldControls, 0);
         foreach (Control x in oldControls)
         {
-            if (!(x is PictureBox) && x != pb)
+            if (!(x is PictureBox) && x != overlayPanel)
             {
                 this.Controls.Remove(x);
                 x.Dispose();
@@ -728,8 +728,8 @@ public sealed class MainForm : System.Windows.Forms.Form
     public void SetOverlayVisible(bool v)
     {
         overlayVisible = v;
-        pb.Visible = v;
-        pb.BringToFront();
+        overlayPanel.Visible = v;
+        overlayPanel.BringToFront();
         this.Refresh();
     }
     private void PaintTheBackground(object sender, PaintEventArgs e)
@@ -846,17 +846,17 @@ public sealed class MainForm : System.Windows.Forms.Form
     private void InitializeComponent()
     {
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-        this.pb = new System.Windows.Forms.Panel();
+        this.overlayPanel = new System.Windows.Forms.Panel();
         this.SuspendLayout();
         // 
-        // pb
+        // overlayPanel
         // 
-        this.pb.BackColor = System.Drawing.Color.Transparent;
-        this.pb.Location = new System.Drawing.Point(0, 0);
-        this.pb.Name = StringTable.LookupString(1125026553);
-        this.pb.Size = new System.Drawing.Size(800, 600);
-        this.pb.TabIndex = 0;
-        this.pb.Paint += new System.Windows.Forms.PaintEventHandler(this.PaintTheBackground);
+        this.overlayPanel.BackColor = System.Drawing.Color.Transparent;
+        this.overlayPanel.Location = new System.Drawing.Point(0, 0);
+        this.overlayPanel.Name = StringTable.LookupString(1125026553);
+        this.overlayPanel.Size = new System.Drawing.Size(800, 600);
+        this.overlayPanel.TabIndex = 0;
+        this.overlayPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.PaintTheBackground);
         // 
         // MainForm
         // 
@@ -866,7 +866,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         this.BackgroundImage = ((System.Drawing.Image)(resources.GetObject(StringTable.LookupString(1125026507))));
         this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
         this.ClientSize = new System.Drawing.Size(800, 600);
-        this.Controls.Add(this.pb);
+        this.Controls.Add(this.overlayPanel);
         this.DoubleBuffered = true;
         this.Icon = ((System.Drawing.Icon)(resources.GetObject(StringTable.LookupString(1125027122))));
         this.MaximumSize = new System.Drawing.Size(816, 639);
@@ -906,7 +906,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 
     #region ComponentModel
     private System.ComponentModel.IContainer components = null;
-    private Panel pb;
+    private Panel overlayPanel;
     private int connectionTimeout = 1200;
     #endregion
 }
