@@ -12,13 +12,13 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 
 	public PrintBand data;
 
-	private ArrayList pages;
+	private ArrayList itemBands;
 
-	private int cpage;
+	private int nextBand;
 
-	private int cpgnum;
+	private int pageNumber;
 
-	private ArrayList objs = new ArrayList();
+	private ArrayList items = new ArrayList();
 
 	public Font bodyFont = new Font(StringTable.LookupString(1125034428), 10f);
 
@@ -49,12 +49,12 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 
 	public void AddItem(IVisitor obj)
 	{
-		objs.Add(obj);
+		items.Add(obj);
 	}
 
 	public void ClearItems()
 	{
-		objs.Clear();
+		items.Clear();
 	}
 
 	public void ShowPrintPreview()
@@ -72,13 +72,13 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 	{
 		// Rebuilt on each print run, so a preview then a print both restart at page 1 and the
 		// first item.
-		pages = new ArrayList();
-		cpgnum = 0;
-		cpage = 0;
-		foreach (IVisitor obj in objs)
+		itemBands = new ArrayList();
+		pageNumber = 0;
+		nextBand = 0;
+		foreach (IVisitor obj in items)
 		{
 			PrintBand item = new PrintBand(obj);
-			pages.Add(item);
+			itemBands.Add(item);
 			item.MakePages();
 		}
 	}
@@ -87,39 +87,39 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 	{
 		// Incremented before the bands draw, so ReplacePageNumber in header or footer text yields
 		// this page's number, starting at 1.
-		cpgnum++;
-		float num = HeaderBand.CalcPgWH(this, e.Graphics);
+		pageNumber++;
+		float headerHeight = HeaderBand.CalcPgWH(this, e.Graphics);
 		HeaderBand.DrawPage(this, e.MarginBounds.Top, e.Graphics, e.MarginBounds);
-		float num2 = FooterBand.CalcPgWH(this, e.Graphics);
-		FooterBand.DrawPage(this, e.MarginBounds.Bottom - num2, e.Graphics, e.MarginBounds);
+		float footerHeight = FooterBand.CalcPgWH(this, e.Graphics);
+		FooterBand.DrawPage(this, e.MarginBounds.Bottom - footerHeight, e.Graphics, e.MarginBounds);
 		// Body area is the margin box minus header and footer heights: margin height 900, header
 		// 50 and footer 40 leave 810.
-		Rectangle databoundry = new Rectangle(e.MarginBounds.Left, (int)((float)e.MarginBounds.Top + num), e.MarginBounds.Width, (int)((float)e.MarginBounds.Height - num2 - num));
-		float num3 = databoundry.Top;
-		bool flag = false;
-		int num4 = 0;
-		while (cpage < pages.Count)
+		Rectangle bodyBounds = new Rectangle(e.MarginBounds.Left, (int)(e.MarginBounds.Top + headerHeight), e.MarginBounds.Width, (int)(e.MarginBounds.Height - footerHeight - headerHeight));
+		float y = bodyBounds.Top;
+		bool morePages = false;
+		int itemsOnPage = 0;
+		while (nextBand < itemBands.Count)
 		{
-			PrintBand printPage = (PrintBand)pages[cpage];
-			float num5 = printPage.CalcPgWH(this, e.Graphics);
+			PrintBand band = (PrintBand)itemBands[nextBand];
+			float height = band.CalcPgWH(this, e.Graphics);
 			// An item that does not fit moves to the next page, but a page's first item is always
 			// drawn, so an oversized item cannot produce endless blank pages.
-			if (num3 + num5 > databoundry.Bottom && num4 != 0)
+			if (y + height > bodyBounds.Bottom && itemsOnPage != 0)
 			{
-				flag = true;
+				morePages = true;
 				break;
 			}
-			printPage.DrawPage(this, num3, e.Graphics, databoundry);
-			num3 += num5;
-			cpage++;
-			num4++;
+			band.DrawPage(this, y, e.Graphics, bodyBounds);
+			y += height;
+			nextBand++;
+			itemsOnPage++;
 		}
-		e.HasMorePages = flag;
+		e.HasMorePages = morePages;
 	}
 
 	public string ReplacePageNumber(string text)
 	{
-		return text.Replace(StringTable.LookupString(1125004890), cpgnum.ToString());
+		return text.Replace(StringTable.LookupString(1125004890), pageNumber.ToString());
 	}
 
 	public void ShowPageSetup()
