@@ -79,7 +79,7 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 		{
 			PrintBand item = new PrintBand(obj);
 			itemBands.Add(item);
-			item.MakePages();
+			item.Fill();
 		}
 	}
 
@@ -88,10 +88,10 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 		// Incremented before the bands draw, so ReplacePageNumber in header or footer text yields
 		// this page's number, starting at 1.
 		pageNumber++;
-		float headerHeight = HeaderBand.CalcPgWH(this, e.Graphics);
-		HeaderBand.DrawPage(this, e.MarginBounds.Top, e.Graphics, e.MarginBounds);
-		float footerHeight = FooterBand.CalcPgWH(this, e.Graphics);
-		FooterBand.DrawPage(this, e.MarginBounds.Bottom - footerHeight, e.Graphics, e.MarginBounds);
+		float headerHeight = HeaderBand.Measure(this, e.Graphics);
+		HeaderBand.Draw(this, e.MarginBounds.Top, e.Graphics, e.MarginBounds);
+		float footerHeight = FooterBand.Measure(this, e.Graphics);
+		FooterBand.Draw(this, e.MarginBounds.Bottom - footerHeight, e.Graphics, e.MarginBounds);
 		// Body area is the margin box minus header and footer heights: margin height 900, header
 		// 50 and footer 40 leave 810.
 		Rectangle bodyBounds = new Rectangle(e.MarginBounds.Left, (int)(e.MarginBounds.Top + headerHeight), e.MarginBounds.Width, (int)(e.MarginBounds.Height - footerHeight - headerHeight));
@@ -101,7 +101,7 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 		while (nextBand < itemBands.Count)
 		{
 			PrintBand band = (PrintBand)itemBands[nextBand];
-			float height = band.CalcPgWH(this, e.Graphics);
+			float height = band.Measure(this, e.Graphics);
 			// An item that does not fit moves to the next page, but a page's first item is always
 			// drawn, so an oversized item cannot produce endless blank pages.
 			if (y + height > bodyBounds.Bottom && itemsOnPage != 0)
@@ -109,7 +109,7 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 				morePages = true;
 				break;
 			}
-			band.DrawPage(this, y, e.Graphics, bodyBounds);
+			band.Draw(this, y, e.Graphics, bodyBounds);
 			y += height;
 			nextBand++;
 			itemsOnPage++;

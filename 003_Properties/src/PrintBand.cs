@@ -4,7 +4,7 @@ using System.Drawing;
 /// <summary>
 /// One block of a HeaderFooterPrintDocument: the header, the footer, or one added item. It holds
 /// the layout primitives put into it, drawn one under the other. An item's band is filled by
-/// MakePages, which hands the band to the item's Visit; the header and footer bands have no item
+/// Fill, which hands the band to the item's Visit; the header and footer bands have no item
 /// and are filled through AddItem directly.
 /// </summary>
 public sealed class PrintBand
@@ -23,7 +23,7 @@ public sealed class PrintBand
 		primitives.Add(primitive);
 	}
 
-	public void MakePages()
+	public void Fill()
 	{
 		source.Visit(this);
 	}
@@ -31,7 +31,7 @@ public sealed class PrintBand
 	/// <summary>
 	/// Height of the band: the sum of its primitives' heights, 0 when it has none.
 	/// </summary>
-	public float CalcPgWH(HeaderFooterPrintDocument document, Graphics g)
+	public float Measure(HeaderFooterPrintDocument document, Graphics g)
 	{
 		float height = 0f;
 		foreach (ILayoutEngine primitive in primitives)
@@ -44,7 +44,7 @@ public sealed class PrintBand
 	/// <summary>
 	/// Draws the primitives from y downwards, each at the height the ones above it took.
 	/// </summary>
-	public void DrawPage(HeaderFooterPrintDocument document, float y, Graphics g, Rectangle bounds)
+	public void Draw(HeaderFooterPrintDocument document, float y, Graphics g, Rectangle bounds)
 	{
 		foreach (ILayoutEngine primitive in primitives)
 		{
