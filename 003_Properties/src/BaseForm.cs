@@ -155,8 +155,8 @@ public class BaseForm : UserControl
 	/// </summary>
 	public void ApplyBaseTheme()
 	{
-		this.BackgroundImage = LocalizedResources.GetImage03();
+		this.BackgroundImage = LocalizedResources.GetScreenBackground();
 		this.titleLabel.Font = LocalizedResources.GetFont05();
-		this.titleLabel.ForeColor = Color.FromName(LocalizedResources.GetString37());
+		this.titleLabel.ForeColor = Color.FromName(LocalizedResources.GetTitleColor());
 	}
 }

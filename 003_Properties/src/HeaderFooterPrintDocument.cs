@@ -62,7 +62,7 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 		PrintPreviewDialog printPreviewDialog = new PrintPreviewDialog
 		{
 			Document = this,
-			Icon = LocalizedResources.GetIcon01()
+			Icon = LocalizedResources.GetAppIcon()
 		};
 		printPreviewDialog.ShowDialog();
 		printPreviewDialog.Dispose();

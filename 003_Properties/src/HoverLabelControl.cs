@@ -62,8 +62,8 @@ public sealed class HoverLabelControl : UserControl
     /// The label covers part of the control and raises its own enter and leave events, so both
     /// sources set the hover colour.
     /// </summary>
-    private void OnLabelMouseEnter(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetString35()); }
-    private void OnControlMouseEnter(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetString35()); }
+    private void OnLabelMouseEnter(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetButtonHoverColor()); }
+    private void OnControlMouseEnter(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetButtonHoverColor()); }
     private void OnControlMouseLeave(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetString34()); }
     private void OnLabelMouseLeave(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetString34()); }
 

@@ -62,7 +62,7 @@ public static class LocalizedResources {
     /// <summary>
     ///   Recherche une ressource localisée de type System.Drawing.Bitmap.
     /// </summary>
-    public static		System.Drawing.Bitmap GetImage01() {
+    public static		System.Drawing.Bitmap GetMainBackground() {
         object obj = GetResourceManager().GetObject(StringTable.LookupString(1125035828), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
@@ -82,7 +82,7 @@ public static class LocalizedResources {
     /// <summary>
     ///   Recherche une ressource localisée de type System.Drawing.Bitmap.
     /// </summary>
-    public static		System.Drawing.Bitmap GetImage03() {
+    public static		System.Drawing.Bitmap GetScreenBackground() {
         object obj = GetResourceManager().GetObject(StringTable.LookupString(1125035876), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
@@ -226,7 +226,7 @@ public static class LocalizedResources {
     /// <summary>
     ///   Recherche une ressource localisée de type System.Drawing.Icon.
     /// </summary>
-    public static		System.Drawing.Icon GetIcon01() {
+    public static		System.Drawing.Icon GetAppIcon() {
         object obj = GetResourceManager().GetObject(StringTable.LookupString(1125035183), resourceCulture);
         return ((System.Drawing.Icon)(obj));
     }
@@ -267,7 +267,7 @@ public static class LocalizedResources {
         return GetResourceManager().GetString(StringTable.LookupString(1125035126), resourceCulture);
     }
     
-    public static		string GetString35() {
+    public static		string GetButtonHoverColor() {
         return GetResourceManager().GetString(StringTable.LookupString(1125035080), resourceCulture);
     }
     
@@ -275,7 +275,7 @@ public static class LocalizedResources {
         return GetResourceManager().GetString(StringTable.LookupString(1125034921), resourceCulture);
     }
     
-    public static		string GetString37() {
+    public static		string GetTitleColor() {
         return GetResourceManager().GetString(StringTable.LookupString(1125034941), resourceCulture);
     }
     

@@ -880,8 +880,8 @@ public sealed class MainForm : System.Windows.Forms.Form
     }
     private void setBackground()
     {
-        BackgroundImage = LocalizedResources.GetImage01();
-        Icon = LocalizedResources.GetIcon01();
+        BackgroundImage = LocalizedResources.GetMainBackground();
+        Icon = LocalizedResources.GetAppIcon();
     }
     private bool setPermRegStatus()
     {

@@ -13,7 +13,7 @@ public sealed class SplashForm : Form
         this.InitializeComponent();
         // This runs after InitializeComponent, so it replaces the icon loaded from the form's
         // resources.
-        this.Icon = LocalizedResources.GetIcon01();
+        this.Icon = LocalizedResources.GetAppIcon();
     }
 
     private void SplashForm_Load(object sender, EventArgs e)
