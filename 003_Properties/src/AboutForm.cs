@@ -26,9 +26,9 @@ public sealed class AboutForm : BaseForm
 		ApplyBaseTheme();
 		versionLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		okButton.BackgroundImage = LocalizedResources.GetImage02();
-		okButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		backButton.BackgroundImage = LocalizedResources.GetImage02();
-		backButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 
 	private void ApplyLanguage()

@@ -48,9 +48,9 @@ public sealed class AccountSummaryForm : BaseForm
 	{
 		ApplyBaseTheme();
 		this.nextButton.BackgroundImage = LocalizedResources.GetImage02();
-		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
-		this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 
 	private void ApplyTexts()

@@ -86,7 +86,7 @@ public sealed class BrowserForm : BaseForm
 	{
 		ApplyBaseTheme();
 		closeLabel.BackgroundImage = LocalizedResources.GetImage02();
-		closeLabel.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		closeLabel.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 
 	private void ApplyLocalization()

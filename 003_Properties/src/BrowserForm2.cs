@@ -46,7 +46,7 @@ public sealed class BrowserForm2 : BaseForm
     ApplyBaseTheme();
 
     returnButton.BackgroundImage = LocalizedResources.GetImage02();
-    returnButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+    returnButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
   }
 
   private void SetupContent()

@@ -81,7 +81,7 @@ public sealed class BrowserForm3 : BaseForm
         this.ApplyBaseTheme();
 
         this.lblClose.BackgroundImage = LocalizedResources.GetImage02();
-        this.lblClose.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        this.lblClose.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     }
 
     private void SetUpLocale()

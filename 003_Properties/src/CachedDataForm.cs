@@ -107,9 +107,9 @@ public sealed class CachedDataForm : BaseForm
     {
         ApplyBaseTheme();
         resetButton.BackgroundImage = LocalizedResources.GetImage02();
-        resetButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        resetButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         backButton.BackgroundImage = LocalizedResources.GetImage02();
-        backButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         firstFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
         secondFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
         serverLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());

@@ -85,11 +85,11 @@ public sealed class CodeEntryForm : BaseForm
   {
     this.ApplyBaseTheme();
     this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
-    this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+    this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     this.auxiliaryButton.BackgroundImage = LocalizedResources.GetImage02();
-    this.auxiliaryButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+    this.auxiliaryButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     this.okButton.BackgroundImage = LocalizedResources.GetImage02();
-    this.okButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+    this.okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     this.dashLabel1.ForeColor = Color.FromName(LocalizedResources.GetString36());
     this.dashLabel2.ForeColor = Color.FromName(LocalizedResources.GetString36());
     this.promptLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());

@@ -52,7 +52,7 @@ public sealed class ConfigurationForm : BaseForm
 		foreach (HoverLabelControl button in new HoverLabelControl[] { nextButton, backButton, itemsButton })
 		{
 			button.BackgroundImage = LocalizedResources.GetImage02();
-			button.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+			button.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		}
 		deviceLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		firmwareCheckBox.ForeColor = Color.FromName(LocalizedResources.GetString36());

@@ -80,13 +80,13 @@ public sealed class DiagnosticsForm : BaseForm   // View
         ApplyBaseTheme();
 
         closeButton.BackgroundImage = LocalizedResources.GetImage02();
-        closeButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        closeButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         copyButton.BackgroundImage = LocalizedResources.GetImage02();
-        copyButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        copyButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         runButton.BackgroundImage = LocalizedResources.GetImage02();
-        runButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        runButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         resetButton.BackgroundImage = LocalizedResources.GetImage02();
-        resetButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        resetButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 
         resetLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
     }

@@ -23,7 +23,7 @@ public sealed class HoverLabelControl : UserControl
         this.BackgroundImage = LocalizedResources.GetImage02();
         // Overrides the designer's White caption with the same resource colour that MouseLeave
         // restores, so the resting colour stays consistent.
-        SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         this.Font = LocalizedResources.GetFont02();
     }
 
@@ -64,8 +64,8 @@ public sealed class HoverLabelControl : UserControl
     /// </summary>
     private void OnLabelMouseEnter(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetButtonHoverColor()); }
     private void OnControlMouseEnter(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetButtonHoverColor()); }
-    private void OnControlMouseLeave(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetString34()); }
-    private void OnLabelMouseLeave(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetString34()); }
+    private void OnControlMouseLeave(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetButtonTextColor()); }
+    private void OnLabelMouseLeave(Object sender, EventArgs e) { this.captionLabel.ForeColor = Color.FromName(LocalizedResources.GetButtonTextColor()); }
 
     private void OnControlResize(Object sender, EventArgs e) { CenterCaption(); }
 
@@ -95,7 +95,7 @@ public sealed class HoverLabelControl : UserControl
         AutoScaleMode = AutoScaleMode.None;
         BackColor = Color.Transparent;
         BackgroundImage = LocalizedResources.GetImage02();
-        ForeColor = Color.FromName(LocalizedResources.GetString34());
+        ForeColor = Color.FromName(LocalizedResources.GetButtonTextColor());
         BackgroundImageLayout = ImageLayout.Stretch;
         Controls.Add(this.captionLabel);
         Cursor = Cursors.Hand;

@@ -47,7 +47,7 @@ public sealed class InfoForm : BaseForm {
         btnBottom.BackgroundImage = LocalizedResources.GetImage02();
         // Color.FromName does not throw on an unknown name; it returns a colour whose ARGB value
         // is zero.
-        btnBottom.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        btnBottom.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     }
 
     public void ApplyFonts() {

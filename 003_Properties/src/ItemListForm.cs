@@ -34,7 +34,7 @@ public sealed class ItemListForm : BaseForm
 	{
 		ApplyBaseTheme();
 		okButton.BackgroundImage = LocalizedResources.GetImage02();
-		okButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 
 	private void ApplyLanguage()

@@ -69,7 +69,7 @@ public sealed class JobLogForm : BaseForm
         this.ApplyBaseTheme();
 
         this.lblOk.BackgroundImage = LocalizedResources.GetImage02();
-        this.lblOk.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        this.lblOk.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     }
 
     private void SetUpLocale()

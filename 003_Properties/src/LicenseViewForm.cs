@@ -73,7 +73,7 @@ public sealed class LicenseViewForm : BaseForm
         ApplyBaseTheme();
         nextButton.BackgroundImage = LocalizedResources.GetImage02();
 
-        nextButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetString34()));
+        nextButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
     }
 
     private void RefreshTextStrings()

@@ -263,7 +263,7 @@ public static class LocalizedResources {
         return GetResourceManager().GetString(StringTable.LookupString(1125035032), resourceCulture);
     }
     
-    public static		string GetString34() {
+    public static		string GetButtonTextColor() {
         return GetResourceManager().GetString(StringTable.LookupString(1125035126), resourceCulture);
     }
     

@@ -91,15 +91,15 @@ public sealed class LoginForm : BaseForm
 	{
 		this.ApplyBaseTheme();
 		this.btnCancel.BackgroundImage = LocalizedResources.GetImage02();
-		this.btnCancel.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		this.btnCancel.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		this.btnOk.BackgroundImage = LocalizedResources.GetImage02();
-		this.btnOk.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		this.btnOk.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		this.lblUserName.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.lblMessage.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.lblServer.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.lblDatabase.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.btnSelectServer.BackgroundImage = LocalizedResources.GetImage02();
-		this.btnSelectServer.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		this.btnSelectServer.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 
 	private void LoadLanguage()

@@ -33,7 +33,7 @@ public sealed class MenuForm : BaseForm
     {
         ApplyBaseTheme();
         backButton.BackgroundImage = LocalizedResources.GetImage02();
-        backButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+        backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         foreach (Label entry in entries)
         {
             entry.ForeColor = Color.FromName(LocalizedResources.GetString43());

@@ -45,7 +45,7 @@ public sealed class NoticeForm : BaseForm
         this.BackgroundImage = LocalizedResources.GetImage04();
 
         nextButton.BackgroundImage = LocalizedResources.GetImage02();
-        nextButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetString34()));
+        nextButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
 
         rmaCodeLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
         selectProceduresLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());

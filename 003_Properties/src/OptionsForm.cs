@@ -43,7 +43,7 @@ public sealed class OptionsForm : BaseForm
 		foreach (HoverLabelControl button in new HoverLabelControl[] { testButton, demoButton, passwordButton, backButton })
 		{
 			button.BackgroundImage = LocalizedResources.GetImage02();
-			button.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+			button.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		}
 	}
 

@@ -29,7 +29,7 @@ public sealed class ReadmeForm : BaseForm {
     private void ApplySkin() {
         ApplyBaseTheme();
         closeButton.BackgroundImage = LocalizedResources.GetImage02();
-        closeButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetString34()));
+        closeButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
     }
     private void ApplyLanguage() {
         SetTitle(Localizer.Localize(StringTable.LookupString(1125028564), MainForm.resourceManager, MainForm.cultureInfo));

@@ -180,9 +180,9 @@ public sealed class RegistrationForm : BaseForm
     {
         this.ApplyBaseTheme();
         this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
-        this.cancelButton.SetTextColor(global::System.Drawing.Color.FromName(LocalizedResources.GetString34()));
+        this.cancelButton.SetTextColor(global::System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
         this.submitButton.BackgroundImage = LocalizedResources.GetImage02();
-        this.submitButton.SetTextColor(global::System.Drawing.Color.FromName(LocalizedResources.GetString34()));
+        this.submitButton.SetTextColor(global::System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
         this.address1Label.ForeColor = global::System.Drawing.Color.FromName(LocalizedResources.GetString36());
         this.address2Label.ForeColor = global::System.Drawing.Color.FromName(LocalizedResources.GetString36());
         this.companyLabel.ForeColor = global::System.Drawing.Color.FromName(LocalizedResources.GetString36());

@@ -85,11 +85,11 @@ public sealed class ReportForm : BaseForm, IVisitor
 	{
 		ApplyBaseTheme();
 		this.nextButton.BackgroundImage = LocalizedResources.GetImage02();
-		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
-		this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		this.printButton.BackgroundImage = LocalizedResources.GetImage02();
-		this.printButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		this.printButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 
 	private void ApplyTexts()

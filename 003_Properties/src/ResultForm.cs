@@ -195,7 +195,7 @@ public sealed class ResultForm : BaseForm
 		ApplyBaseTheme ();
 		// Replaces the image loaded from the form resources with the localized button image.
 		panelButtonRight.BackgroundImage = LocalizedResources.GetImage02 ();
-		panelButtonRight.SetTextColor (Color.FromName (LocalizedResources.GetString34 ()));
+		panelButtonRight.SetTextColor (Color.FromName (LocalizedResources.GetButtonTextColor ()));
 		messageLabel.ForeColor = Color.FromName (LocalizedResources.GetString36 ());
 		labelPin_Created.ForeColor = Color.FromName (LocalizedResources.GetString36 ());
 		// Only owner code 17 reveals a panel. Any other value leaves both detail panels hidden, so

@@ -52,7 +52,7 @@ public sealed class ScreenDataForm : BaseForm
 	{
 		ApplyBaseTheme();
 		this.nextButton.BackgroundImage = LocalizedResources.GetImage02();
-		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		this.codeLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 	}

@@ -36,9 +36,9 @@ public sealed class SetupForm : BaseForm
 		timeoutLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		autoSaveCheckBox.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		okButton.BackgroundImage = LocalizedResources.GetImage02();
-		okButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		backButton.BackgroundImage = LocalizedResources.GetImage02();
-		backButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 
 	private void ApplyLanguage()

@@ -144,7 +144,7 @@ public sealed partial class StatusForm : BaseForm
         // Background Image
         this.BackgroundImage = LocalizedResources.GetImage08();
         cb_0017.BackgroundImage = LocalizedResources.GetImage02();
-        cb_0017.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetString34()));
+        cb_0017.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
 
         lbl_tt_custom_action_1.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
         lbl_tt_custom_action_2.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());

@@ -25,9 +25,9 @@ public sealed class ToolsForm : BaseForm
 	{
 		ApplyBaseTheme();
 		nextButton.BackgroundImage = LocalizedResources.GetImage02();
-		nextButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		backButton.BackgroundImage = LocalizedResources.GetImage02();
-		backButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+		backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 
 	private void ApplyLanguage()

@@ -79,7 +79,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 		foreach (HoverLabelControl button in new HoverLabelControl[] { upgradeButton, reprogramButton, cancelButton })
 		{
 			button.BackgroundImage = LocalizedResources.GetImage02();
-			button.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+			button.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		}
 		deviceLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());

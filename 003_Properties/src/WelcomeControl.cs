@@ -80,7 +80,7 @@ public sealed class WelcomeControl : BaseForm
     // The back button image and text colour come from the localized resources, so the button
     // matches the active language.
     this.backButton.BackgroundImage = LocalizedResources.GetImage02();
-    this.backButton.SetTextColor(Color.FromName(LocalizedResources.GetString34()));
+    this.backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
   }
 
   /// <summary>
