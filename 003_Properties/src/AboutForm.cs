@@ -25,9 +25,9 @@ public sealed class AboutForm : BaseForm
 	{
 		ApplyBaseTheme();
 		versionLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		okButton.BackgroundImage = LocalizedResources.GetImage02();
+		okButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		backButton.BackgroundImage = LocalizedResources.GetImage02();
+		backButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 

@@ -47,9 +47,9 @@ public sealed class AccountSummaryForm : BaseForm
 	private void ApplyStyle()
 	{
 		ApplyBaseTheme();
-		this.nextButton.BackgroundImage = LocalizedResources.GetImage02();
+		this.nextButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
+		this.cancelButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 

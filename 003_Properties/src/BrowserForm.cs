@@ -85,7 +85,7 @@ public sealed class BrowserForm : BaseForm
 	private void ApplyTheme()
 	{
 		ApplyBaseTheme();
-		closeLabel.BackgroundImage = LocalizedResources.GetImage02();
+		closeLabel.BackgroundImage = LocalizedResources.GetButtonImage();
 		closeLabel.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 

@@ -45,7 +45,7 @@ public sealed class BrowserForm2 : BaseForm
   {
     ApplyBaseTheme();
 
-    returnButton.BackgroundImage = LocalizedResources.GetImage02();
+    returnButton.BackgroundImage = LocalizedResources.GetButtonImage();
     returnButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
   }
 

@@ -80,7 +80,7 @@ public sealed class BrowserForm3 : BaseForm
     {
         this.ApplyBaseTheme();
 
-        this.lblClose.BackgroundImage = LocalizedResources.GetImage02();
+        this.lblClose.BackgroundImage = LocalizedResources.GetButtonImage();
         this.lblClose.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     }
 

@@ -106,9 +106,9 @@ public sealed class CachedDataForm : BaseForm
     private void ApplyColors()
     {
         ApplyBaseTheme();
-        resetButton.BackgroundImage = LocalizedResources.GetImage02();
+        resetButton.BackgroundImage = LocalizedResources.GetButtonImage();
         resetButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-        backButton.BackgroundImage = LocalizedResources.GetImage02();
+        backButton.BackgroundImage = LocalizedResources.GetButtonImage();
         backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         firstFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
         secondFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());

@@ -84,11 +84,11 @@ public sealed class CodeEntryForm : BaseForm
   private void ApplyColors()
   {
     this.ApplyBaseTheme();
-    this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
+    this.cancelButton.BackgroundImage = LocalizedResources.GetButtonImage();
     this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-    this.auxiliaryButton.BackgroundImage = LocalizedResources.GetImage02();
+    this.auxiliaryButton.BackgroundImage = LocalizedResources.GetButtonImage();
     this.auxiliaryButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-    this.okButton.BackgroundImage = LocalizedResources.GetImage02();
+    this.okButton.BackgroundImage = LocalizedResources.GetButtonImage();
     this.okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     this.dashLabel1.ForeColor = Color.FromName(LocalizedResources.GetString36());
     this.dashLabel2.ForeColor = Color.FromName(LocalizedResources.GetString36());

@@ -51,7 +51,7 @@ public sealed class ConfigurationForm : BaseForm
 		ApplyBaseTheme();
 		foreach (HoverLabelControl button in new HoverLabelControl[] { nextButton, backButton, itemsButton })
 		{
-			button.BackgroundImage = LocalizedResources.GetImage02();
+			button.BackgroundImage = LocalizedResources.GetButtonImage();
 			button.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		}
 		deviceLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());

@@ -79,13 +79,13 @@ public sealed class DiagnosticsForm : BaseForm   // View
     private void ApplyColours() {
         ApplyBaseTheme();
 
-        closeButton.BackgroundImage = LocalizedResources.GetImage02();
+        closeButton.BackgroundImage = LocalizedResources.GetButtonImage();
         closeButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-        copyButton.BackgroundImage = LocalizedResources.GetImage02();
+        copyButton.BackgroundImage = LocalizedResources.GetButtonImage();
         copyButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-        runButton.BackgroundImage = LocalizedResources.GetImage02();
+        runButton.BackgroundImage = LocalizedResources.GetButtonImage();
         runButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-        resetButton.BackgroundImage = LocalizedResources.GetImage02();
+        resetButton.BackgroundImage = LocalizedResources.GetButtonImage();
         resetButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 
         resetLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());

@@ -20,7 +20,7 @@ public sealed class HoverLabelControl : UserControl
         InitializeComponent();
 
         //输出控件基础式样
-        this.BackgroundImage = LocalizedResources.GetImage02();
+        this.BackgroundImage = LocalizedResources.GetButtonImage();
         // Overrides the designer's White caption with the same resource colour that MouseLeave
         // restores, so the resting colour stays consistent.
         SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
@@ -94,7 +94,7 @@ public sealed class HoverLabelControl : UserControl
         captionLabel.MouseEnter += new EventHandler(OnLabelMouseEnter);
         AutoScaleMode = AutoScaleMode.None;
         BackColor = Color.Transparent;
-        BackgroundImage = LocalizedResources.GetImage02();
+        BackgroundImage = LocalizedResources.GetButtonImage();
         ForeColor = Color.FromName(LocalizedResources.GetButtonTextColor());
         BackgroundImageLayout = ImageLayout.Stretch;
         Controls.Add(this.captionLabel);

@@ -44,7 +44,7 @@ public sealed class InfoForm : BaseForm {
 
     public void ApplyTheme() {
         ApplyBaseTheme();
-        btnBottom.BackgroundImage = LocalizedResources.GetImage02();
+        btnBottom.BackgroundImage = LocalizedResources.GetButtonImage();
         // Color.FromName does not throw on an unknown name; it returns a colour whose ARGB value
         // is zero.
         btnBottom.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));

@@ -33,7 +33,7 @@ public sealed class ItemListForm : BaseForm
 	private void ApplySkin()
 	{
 		ApplyBaseTheme();
-		okButton.BackgroundImage = LocalizedResources.GetImage02();
+		okButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 

@@ -68,7 +68,7 @@ public sealed class JobLogForm : BaseForm
     {
         this.ApplyBaseTheme();
 
-        this.lblOk.BackgroundImage = LocalizedResources.GetImage02();
+        this.lblOk.BackgroundImage = LocalizedResources.GetButtonImage();
         this.lblOk.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     }
 

@@ -71,7 +71,7 @@ public sealed class LicenseViewForm : BaseForm
     private void ApplyDynamicStyling()
     {
         ApplyBaseTheme();
-        nextButton.BackgroundImage = LocalizedResources.GetImage02();
+        nextButton.BackgroundImage = LocalizedResources.GetButtonImage();
 
         nextButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
     }

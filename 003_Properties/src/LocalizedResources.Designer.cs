@@ -70,7 +70,7 @@ public static class LocalizedResources {
     /// <summary>
     ///   Recherche une ressource localisée de type System.Drawing.Bitmap.
     /// </summary>
-    public static		System.Drawing.Bitmap GetImage02() {
+    public static		System.Drawing.Bitmap GetButtonImage() {
         object obj = GetResourceManager().GetObject(StringTable.LookupString(1125035787), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }

@@ -90,15 +90,15 @@ public sealed class LoginForm : BaseForm
 	private void ApplyThemes()
 	{
 		this.ApplyBaseTheme();
-		this.btnCancel.BackgroundImage = LocalizedResources.GetImage02();
+		this.btnCancel.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.btnCancel.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		this.btnOk.BackgroundImage = LocalizedResources.GetImage02();
+		this.btnOk.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.btnOk.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		this.lblUserName.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.lblMessage.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.lblServer.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.lblDatabase.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.btnSelectServer.BackgroundImage = LocalizedResources.GetImage02();
+		this.btnSelectServer.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.btnSelectServer.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 

@@ -32,7 +32,7 @@ public sealed class MenuForm : BaseForm
     private void ApplySkin()
     {
         ApplyBaseTheme();
-        backButton.BackgroundImage = LocalizedResources.GetImage02();
+        backButton.BackgroundImage = LocalizedResources.GetButtonImage();
         backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         foreach (Label entry in entries)
         {

@@ -24,9 +24,9 @@ public sealed class MessageForm : BaseForm
 	private void ApplySkin()
 	{
 		ApplyBaseTheme();
-		nextButton.BackgroundImage = LocalizedResources.GetImage02();
+		nextButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		backButton.BackgroundImage = LocalizedResources.GetImage02();
+		backButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		messageLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 	}

@@ -44,7 +44,7 @@ public sealed class NoticeForm : BaseForm
         ApplyBaseTheme();
         this.BackgroundImage = LocalizedResources.GetImage04();
 
-        nextButton.BackgroundImage = LocalizedResources.GetImage02();
+        nextButton.BackgroundImage = LocalizedResources.GetButtonImage();
         nextButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
 
         rmaCodeLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());

@@ -42,7 +42,7 @@ public sealed class OptionsForm : BaseForm
 		keyCodeLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		foreach (HoverLabelControl button in new HoverLabelControl[] { testButton, demoButton, passwordButton, backButton })
 		{
-			button.BackgroundImage = LocalizedResources.GetImage02();
+			button.BackgroundImage = LocalizedResources.GetButtonImage();
 			button.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		}
 	}

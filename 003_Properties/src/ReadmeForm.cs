@@ -28,7 +28,7 @@ public sealed class ReadmeForm : BaseForm {
     }
     private void ApplySkin() {
         ApplyBaseTheme();
-        closeButton.BackgroundImage = LocalizedResources.GetImage02();
+        closeButton.BackgroundImage = LocalizedResources.GetButtonImage();
         closeButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
     }
     private void ApplyLanguage() {

@@ -179,9 +179,9 @@ public sealed class RegistrationForm : BaseForm
     private void ApplyTheme()
     {
         this.ApplyBaseTheme();
-        this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
+        this.cancelButton.BackgroundImage = LocalizedResources.GetButtonImage();
         this.cancelButton.SetTextColor(global::System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
-        this.submitButton.BackgroundImage = LocalizedResources.GetImage02();
+        this.submitButton.BackgroundImage = LocalizedResources.GetButtonImage();
         this.submitButton.SetTextColor(global::System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
         this.address1Label.ForeColor = global::System.Drawing.Color.FromName(LocalizedResources.GetString36());
         this.address2Label.ForeColor = global::System.Drawing.Color.FromName(LocalizedResources.GetString36());

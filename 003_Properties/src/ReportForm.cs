@@ -84,11 +84,11 @@ public sealed class ReportForm : BaseForm, IVisitor
 	private void ApplyStyle()
 	{
 		ApplyBaseTheme();
-		this.nextButton.BackgroundImage = LocalizedResources.GetImage02();
+		this.nextButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		this.cancelButton.BackgroundImage = LocalizedResources.GetImage02();
+		this.cancelButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.cancelButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		this.printButton.BackgroundImage = LocalizedResources.GetImage02();
+		this.printButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.printButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 

@@ -194,7 +194,7 @@ public sealed class ResultForm : BaseForm
 	{
 		ApplyBaseTheme ();
 		// Replaces the image loaded from the form resources with the localized button image.
-		panelButtonRight.BackgroundImage = LocalizedResources.GetImage02 ();
+		panelButtonRight.BackgroundImage = LocalizedResources.GetButtonImage ();
 		panelButtonRight.SetTextColor (Color.FromName (LocalizedResources.GetButtonTextColor ()));
 		messageLabel.ForeColor = Color.FromName (LocalizedResources.GetString36 ());
 		labelPin_Created.ForeColor = Color.FromName (LocalizedResources.GetString36 ());

@@ -51,7 +51,7 @@ public sealed class ScreenDataForm : BaseForm
 	private void ApplyStyle()
 	{
 		ApplyBaseTheme();
-		this.nextButton.BackgroundImage = LocalizedResources.GetImage02();
+		this.nextButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		this.codeLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		this.statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());

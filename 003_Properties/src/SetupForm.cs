@@ -35,9 +35,9 @@ public sealed class SetupForm : BaseForm
 		languageLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		timeoutLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
 		autoSaveCheckBox.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		okButton.BackgroundImage = LocalizedResources.GetImage02();
+		okButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		backButton.BackgroundImage = LocalizedResources.GetImage02();
+		backButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}
 

@@ -143,7 +143,7 @@ public sealed partial class StatusForm : BaseForm
 
         // Background Image
         this.BackgroundImage = LocalizedResources.GetImage08();
-        cb_0017.BackgroundImage = LocalizedResources.GetImage02();
+        cb_0017.BackgroundImage = LocalizedResources.GetButtonImage();
         cb_0017.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
 
         lbl_tt_custom_action_1.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());

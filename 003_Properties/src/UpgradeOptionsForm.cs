@@ -78,7 +78,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 		ApplyBaseTheme();
 		foreach (HoverLabelControl button in new HoverLabelControl[] { upgradeButton, reprogramButton, cancelButton })
 		{
-			button.BackgroundImage = LocalizedResources.GetImage02();
+			button.BackgroundImage = LocalizedResources.GetButtonImage();
 			button.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		}
 		deviceLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());

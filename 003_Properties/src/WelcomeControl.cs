@@ -79,7 +79,7 @@ public sealed class WelcomeControl : BaseForm
     this.ApplyBaseTheme();
     // The back button image and text colour come from the localized resources, so the button
     // matches the active language.
-    this.backButton.BackgroundImage = LocalizedResources.GetImage02();
+    this.backButton.BackgroundImage = LocalizedResources.GetButtonImage();
     this.backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
   }
 
