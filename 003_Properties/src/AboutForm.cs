@@ -41,8 +41,8 @@ public sealed class AboutForm : BaseForm
 	private void ApplyFonts()
 	{
 		versionLabel.Font = LocalizedResources.GetFont03();
-		okButton.SetTextFont(LocalizedResources.GetFont02());
-		backButton.SetTextFont(LocalizedResources.GetFont02());
+		okButton.SetTextFont(LocalizedResources.GetButtonFont());
+		backButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	/// <summary>

@@ -62,8 +62,8 @@ public sealed class AccountSummaryForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		this.nextButton.SetTextFont(LocalizedResources.GetFont02());
-		this.cancelButton.SetTextFont(LocalizedResources.GetFont02());
+		this.nextButton.SetTextFont(LocalizedResources.GetButtonFont());
+		this.cancelButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	protected override void Dispose(bool disposing)

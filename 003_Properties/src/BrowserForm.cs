@@ -100,7 +100,7 @@ public sealed class BrowserForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		closeLabel.SetTextFont(LocalizedResources.GetFont02());
+		closeLabel.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	protected override void Dispose(bool disposing)

@@ -60,7 +60,7 @@ public sealed class BrowserForm2 : BaseForm
 
   private void SetupFonts()
   {
-    returnButton.SetTextFont(LocalizedResources.GetFont02());
+    returnButton.SetTextFont(LocalizedResources.GetButtonFont());
   }
 
   protected override void Dispose(bool disposing)

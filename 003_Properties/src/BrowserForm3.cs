@@ -96,7 +96,7 @@ public sealed class BrowserForm3 : BaseForm
 
     private void SetUpFonts()
     {
-        this.lblClose.SetTextFont(LocalizedResources.GetFont02());
+        this.lblClose.SetTextFont(LocalizedResources.GetButtonFont());
     }
 
     protected override void Dispose(bool disposing)

@@ -119,8 +119,8 @@ public sealed class CachedDataForm : BaseForm
 
     private void ApplyFonts()
     {
-        resetButton.SetTextFont(LocalizedResources.GetFont02());
-        backButton.SetTextFont(LocalizedResources.GetFont02());
+        resetButton.SetTextFont(LocalizedResources.GetButtonFont());
+        backButton.SetTextFont(LocalizedResources.GetButtonFont());
         firstFilterLabel.Font = LocalizedResources.GetFont04();
         secondFilterLabel.Font = LocalizedResources.GetFont04();
         serverLabel.Font = LocalizedResources.GetFont04();

@@ -107,9 +107,9 @@ public sealed class CodeEntryForm : BaseForm
   private void ApplyFonts()
   {
     this.promptLabel.Font = LocalizedResources.GetFont03();
-    this.cancelButton.SetTextFont(LocalizedResources.GetFont02());
-    this.okButton.SetTextFont(LocalizedResources.GetFont02());
-    this.auxiliaryButton.SetTextFont(LocalizedResources.GetFont02());
+    this.cancelButton.SetTextFont(LocalizedResources.GetButtonFont());
+    this.okButton.SetTextFont(LocalizedResources.GetButtonFont());
+    this.auxiliaryButton.SetTextFont(LocalizedResources.GetButtonFont());
     this.dashLabel1.Font = LocalizedResources.GetFont03();
     this.dashLabel2.Font = LocalizedResources.GetFont03();
   }

@@ -77,7 +77,7 @@ public sealed class ConfigurationForm : BaseForm
 		firmwareCheckBox.Font = LocalizedResources.GetFont05();
 		foreach (HoverLabelControl button in new HoverLabelControl[] { nextButton, backButton, itemsButton })
 		{
-			button.SetTextFont(LocalizedResources.GetFont02());
+			button.SetTextFont(LocalizedResources.GetButtonFont());
 		}
 	}
 

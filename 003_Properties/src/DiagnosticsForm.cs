@@ -102,10 +102,10 @@ public sealed class DiagnosticsForm : BaseForm   // View
     }
 
     private void ApplyFonts() {
-        closeButton.SetTextFont(LocalizedResources.GetFont02());
-        runButton.SetTextFont(LocalizedResources.GetFont02());
-        copyButton.SetTextFont(LocalizedResources.GetFont02());
-        resetButton.SetTextFont(LocalizedResources.GetFont02());
+        closeButton.SetTextFont(LocalizedResources.GetButtonFont());
+        runButton.SetTextFont(LocalizedResources.GetButtonFont());
+        copyButton.SetTextFont(LocalizedResources.GetButtonFont());
+        resetButton.SetTextFont(LocalizedResources.GetButtonFont());
         resetLabel.Font = LocalizedResources.GetFont04();
     }
 

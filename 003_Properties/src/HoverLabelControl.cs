@@ -24,7 +24,7 @@ public sealed class HoverLabelControl : UserControl
         // Overrides the designer's White caption with the same resource colour that MouseLeave
         // restores, so the resting colour stays consistent.
         SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-        this.Font = LocalizedResources.GetFont02();
+        this.Font = LocalizedResources.GetButtonFont();
     }
 
     //控件的文本

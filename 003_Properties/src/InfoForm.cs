@@ -51,7 +51,7 @@ public sealed class InfoForm : BaseForm {
     }
 
     public void ApplyFonts() {
-        btnBottom.SetTextFont(LocalizedResources.GetFont02());
+        btnBottom.SetTextFont(LocalizedResources.GetButtonFont());
     }
 
     protected override void Dispose(bool disposing) {

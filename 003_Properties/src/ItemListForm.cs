@@ -49,7 +49,7 @@ public sealed class ItemListForm : BaseForm
 	private void ApplyFonts()
 	{
 		itemList.Font = LocalizedResources.GetFont05();
-		okButton.SetTextFont(LocalizedResources.GetFont02());
+		okButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	private void okButton_Click(object sender, EventArgs e)

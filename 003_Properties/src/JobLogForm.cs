@@ -81,7 +81,7 @@ public sealed class JobLogForm : BaseForm
 
     private void SetUpSkin()
     {
-        this.lblOk.SetTextFont(LocalizedResources.GetFont02());
+        this.lblOk.SetTextFont(LocalizedResources.GetButtonFont());
     }
 
     protected override void Dispose(bool disposing)

@@ -85,7 +85,7 @@ public sealed class LicenseViewForm : BaseForm
 
     private void ApplyFonts()
     {
-        nextButton.SetTextFont(LocalizedResources.GetFont02());
+        nextButton.SetTextFont(LocalizedResources.GetButtonFont());
     }
 
     public override void OnLoad()

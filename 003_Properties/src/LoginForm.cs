@@ -120,9 +120,9 @@ public sealed class LoginForm : BaseForm
 		this.lblServer.Font = LocalizedResources.GetFont04();
 		this.lblDatabase.Font = LocalizedResources.GetFont04();
 		this.lblUserName.Font = LocalizedResources.GetFont04();
-		this.btnOk.SetTextFont(LocalizedResources.GetFont02());
-		this.btnCancel.SetTextFont(LocalizedResources.GetFont02());
-		this.btnSelectServer.SetTextFont(LocalizedResources.GetFont02());
+		this.btnOk.SetTextFont(LocalizedResources.GetButtonFont());
+		this.btnCancel.SetTextFont(LocalizedResources.GetButtonFont());
+		this.btnSelectServer.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	public override void OnLoad()

@@ -52,7 +52,7 @@ public sealed class MenuForm : BaseForm
 
     private void ApplyFonts()
     {
-        backButton.SetTextFont(LocalizedResources.GetFont02());
+        backButton.SetTextFont(LocalizedResources.GetButtonFont());
         foreach (Label entry in entries)
         {
             entry.Font = LocalizedResources.GetFont01();

@@ -43,8 +43,8 @@ public sealed class MessageForm : BaseForm
 	private void ApplyFonts()
 	{
 		messageLabel.Font = LocalizedResources.GetFont03();
-		nextButton.SetTextFont(LocalizedResources.GetFont02());
-		backButton.SetTextFont(LocalizedResources.GetFont02());
+		nextButton.SetTextFont(LocalizedResources.GetButtonFont());
+		backButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	private void nextButton_Click(object sender, EventArgs e)

@@ -62,7 +62,7 @@ public sealed class OptionsForm : BaseForm
 		keyCodeLabel.Font = LocalizedResources.GetFont04();
 		foreach (HoverLabelControl button in new HoverLabelControl[] { testButton, demoButton, passwordButton, backButton })
 		{
-			button.SetTextFont(LocalizedResources.GetFont02());
+			button.SetTextFont(LocalizedResources.GetButtonFont());
 		}
 	}
 

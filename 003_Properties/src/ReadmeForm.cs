@@ -36,7 +36,7 @@ public sealed class ReadmeForm : BaseForm {
         closeButton.SetCaption(Localizer.Localize(StringTable.LookupString(1125028637), MainForm.resourceManager, MainForm.cultureInfo));
     }
     private void ApplyFonts() {
-        closeButton.SetTextFont(LocalizedResources.GetFont02());
+        closeButton.SetTextFont(LocalizedResources.GetButtonFont());
     }
     public override void OnLoad() {
         base.OnLoad();

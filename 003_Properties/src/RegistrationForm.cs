@@ -245,8 +245,8 @@ public sealed class RegistrationForm : BaseForm
 
     private void ApplyFonts()
     {
-        this.cancelButton.SetTextFont(LocalizedResources.GetFont02());
-        this.submitButton.SetTextFont(LocalizedResources.GetFont02());
+        this.cancelButton.SetTextFont(LocalizedResources.GetButtonFont());
+        this.submitButton.SetTextFont(LocalizedResources.GetButtonFont());
         this.address1Label.Font = LocalizedResources.GetFont04();
         this.address2Label.Font = LocalizedResources.GetFont04();
         this.companyLabel.Font = LocalizedResources.GetFont04();

@@ -102,9 +102,9 @@ public sealed class ReportForm : BaseForm, IVisitor
 
 	private void ApplyFonts()
 	{
-		this.nextButton.SetTextFont(LocalizedResources.GetFont02());
-		this.cancelButton.SetTextFont(LocalizedResources.GetFont02());
-		this.printButton.SetTextFont(LocalizedResources.GetFont02());
+		this.nextButton.SetTextFont(LocalizedResources.GetButtonFont());
+		this.cancelButton.SetTextFont(LocalizedResources.GetButtonFont());
+		this.printButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	protected override void Dispose(bool disposing)

@@ -225,7 +225,7 @@ public sealed class ResultForm : BaseForm
 	private void SetFonts()
 	{
 		messageLabel.Font = LocalizedResources.GetFont03 ();
-		panelButtonRight.SetTextFont (LocalizedResources.GetFont02 ());
+		panelButtonRight.SetTextFont (LocalizedResources.GetButtonFont ());
 		labelPin_Details.Font = LocalizedResources.GetFont04 ();
 		labelTitle_Pin_Details.Font = LocalizedResources.GetFont04 ();
 		labelPin_Created.Font = LocalizedResources.GetFont04 ();

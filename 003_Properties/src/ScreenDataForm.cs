@@ -68,7 +68,7 @@ public sealed class ScreenDataForm : BaseForm
 	{
 		this.codeLabel.Font = LocalizedResources.GetFont03();
 		this.statusLabel.Font = LocalizedResources.GetFont03();
-		this.nextButton.SetTextFont(LocalizedResources.GetFont02());
+		this.nextButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	protected override void Dispose(bool disposing)

@@ -56,8 +56,8 @@ public sealed class SetupForm : BaseForm
 		languageLabel.Font = LocalizedResources.GetFont04();
 		timeoutLabel.Font = LocalizedResources.GetFont04();
 		autoSaveCheckBox.Font = LocalizedResources.GetFont04();
-		okButton.SetTextFont(LocalizedResources.GetFont02());
-		backButton.SetTextFont(LocalizedResources.GetFont02());
+		okButton.SetTextFont(LocalizedResources.GetButtonFont());
+		backButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	/// <summary>

@@ -81,7 +81,7 @@ public sealed partial class StatusForm : BaseForm
         lbl_custom_action_7.Font = LocalizedResources.GetFont01();
         lbl_txt_instalado.Font = LocalizedResources.GetFont01();
         lbl_custom_action_5.Font = LocalizedResources.GetFont01();
-        cb_0017.SetTextFont(LocalizedResources.GetFont02());
+        cb_0017.SetTextFont(LocalizedResources.GetButtonFont());
     }
 
     private void LoadTexts()

@@ -39,8 +39,8 @@ public sealed class ToolsForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		nextButton.SetTextFont(LocalizedResources.GetFont02());
-		backButton.SetTextFont(LocalizedResources.GetFont02());
+		nextButton.SetTextFont(LocalizedResources.GetButtonFont());
+		backButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 
 	private void nextButton_Click(object sender, EventArgs e)

@@ -105,7 +105,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 		statusLabel.Font = LocalizedResources.GetFont03();
 		foreach (HoverLabelControl button in new HoverLabelControl[] { upgradeButton, reprogramButton, cancelButton })
 		{
-			button.SetTextFont(LocalizedResources.GetFont02());
+			button.SetTextFont(LocalizedResources.GetButtonFont());
 		}
 	}
 
