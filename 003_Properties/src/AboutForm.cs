@@ -24,7 +24,7 @@ public sealed class AboutForm : BaseForm
 	private void ApplySkin()
 	{
 		ApplyBaseTheme();
-		versionLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		versionLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 		okButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		backButton.BackgroundImage = LocalizedResources.GetButtonImage();

@@ -110,11 +110,11 @@ public sealed class CachedDataForm : BaseForm
         resetButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         backButton.BackgroundImage = LocalizedResources.GetButtonImage();
         backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-        firstFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-        secondFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-        serverLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-        statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-        thirdFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+        firstFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+        secondFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+        serverLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+        statusLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+        thirdFilterLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
     }
 
     private void ApplyFonts()

@@ -90,9 +90,9 @@ public sealed class CodeEntryForm : BaseForm
     this.auxiliaryButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
     this.okButton.BackgroundImage = LocalizedResources.GetButtonImage();
     this.okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-    this.dashLabel1.ForeColor = Color.FromName(LocalizedResources.GetString36());
-    this.dashLabel2.ForeColor = Color.FromName(LocalizedResources.GetString36());
-    this.promptLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+    this.dashLabel1.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+    this.dashLabel2.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+    this.promptLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
   }
 
   private void LocalizeTexts()

@@ -54,8 +54,8 @@ public sealed class ConfigurationForm : BaseForm
 			button.BackgroundImage = LocalizedResources.GetButtonImage();
 			button.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		}
-		deviceLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		firmwareCheckBox.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		deviceLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		firmwareCheckBox.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 	}
 
 	private void ApplyLanguage()

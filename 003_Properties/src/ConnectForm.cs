@@ -143,7 +143,7 @@ while ((object) comparand != (object) current);
   {
 this.ApplyBaseTheme();
 
-this.busyLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+this.busyLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
   }
 
   private void SetupContent()

@@ -88,7 +88,7 @@ public sealed class DeviceCheckForm : BaseForm
     private void ApplyDynamicStyling()
     {
         ApplyBaseTheme();
-        this.loadingLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
+        this.loadingLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetLabelColor());
     }
 
     private void RefreshTextStrings()

@@ -71,7 +71,7 @@ public sealed class DeviceConnectForm : BaseForm
         this.ApplyBaseTheme();
 
         // Update hardcoded strings for this dialog only.
-        lblMessage.ForeColor = Color.FromName(LocalizedResources.GetString36());
+        lblMessage.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
     }
 
     private void InitializeDynamicText()

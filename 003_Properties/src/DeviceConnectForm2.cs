@@ -112,7 +112,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 	private void ApplyStyle()
 	{
 		ApplyBaseTheme();
-		statusLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
+		statusLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetLabelColor());
 	}
 
 	private void LocalizeTexts()

@@ -88,7 +88,7 @@ public sealed class DiagnosticsForm : BaseForm   // View
         resetButton.BackgroundImage = LocalizedResources.GetButtonImage();
         resetButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 
-        resetLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+        resetLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
     }
 
     private void ApplyText() {

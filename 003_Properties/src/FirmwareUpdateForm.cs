@@ -66,9 +66,9 @@ public sealed class FirmwareUpdateForm : BaseForm
 	private void ApplyStyle()
 	{
 		ApplyBaseTheme();
-		this.statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.bytesLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.remainingLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		this.statusLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.bytesLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.remainingLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 	}
 
 	private void ApplyTexts()

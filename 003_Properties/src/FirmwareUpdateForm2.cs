@@ -211,11 +211,11 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	{
 		ApplyBaseTheme();
 		
-		this.OperationLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.FileInfo.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.TimeRemaining.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.BytesTransferred.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.TitleLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		this.OperationLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.FileInfo.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.TimeRemaining.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.BytesTransferred.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.TitleLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 	}
 	
 	private void ResetLabels()

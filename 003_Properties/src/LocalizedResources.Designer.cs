@@ -271,7 +271,7 @@ public static class LocalizedResources {
         return GetResourceManager().GetString(StringTable.LookupString(1125035080), resourceCulture);
     }
     
-    public static		string GetString36() {
+    public static		string GetLabelColor() {
         return GetResourceManager().GetString(StringTable.LookupString(1125034921), resourceCulture);
     }
     

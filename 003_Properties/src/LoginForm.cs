@@ -94,10 +94,10 @@ public sealed class LoginForm : BaseForm
 		this.btnCancel.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		this.btnOk.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.btnOk.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		this.lblUserName.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.lblMessage.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.lblServer.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.lblDatabase.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		this.lblUserName.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.lblMessage.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.lblServer.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.lblDatabase.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 		this.btnSelectServer.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.btnSelectServer.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 	}

@@ -28,7 +28,7 @@ public sealed class MessageForm : BaseForm
 		nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		backButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		messageLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		messageLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 	}
 
 	private void ApplyLanguage()

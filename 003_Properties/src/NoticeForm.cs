@@ -47,9 +47,9 @@ public sealed class NoticeForm : BaseForm
         nextButton.BackgroundImage = LocalizedResources.GetButtonImage();
         nextButton.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
 
-        rmaCodeLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
-        selectProceduresLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
-        cartPickLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
+        rmaCodeLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetLabelColor());
+        selectProceduresLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetLabelColor());
+        cartPickLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetLabelColor());
     }
 
 

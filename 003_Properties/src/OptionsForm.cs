@@ -39,7 +39,7 @@ public sealed class OptionsForm : BaseForm
 	private void ApplySkin()
 	{
 		ApplyBaseTheme();
-		keyCodeLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		keyCodeLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 		foreach (HoverLabelControl button in new HoverLabelControl[] { testButton, demoButton, passwordButton, backButton })
 		{
 			button.BackgroundImage = LocalizedResources.GetButtonImage();

@@ -196,8 +196,8 @@ public sealed class ResultForm : BaseForm
 		// Replaces the image loaded from the form resources with the localized button image.
 		panelButtonRight.BackgroundImage = LocalizedResources.GetButtonImage ();
 		panelButtonRight.SetTextColor (Color.FromName (LocalizedResources.GetButtonTextColor ()));
-		messageLabel.ForeColor = Color.FromName (LocalizedResources.GetString36 ());
-		labelPin_Created.ForeColor = Color.FromName (LocalizedResources.GetString36 ());
+		messageLabel.ForeColor = Color.FromName (LocalizedResources.GetLabelColor ());
+		labelPin_Created.ForeColor = Color.FromName (LocalizedResources.GetLabelColor ());
 		// Only owner code 17 reveals a panel. Any other value leaves both detail panels hidden, so
 		// only the message and button show.
 		switch (pin_owner)

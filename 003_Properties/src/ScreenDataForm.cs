@@ -53,8 +53,8 @@ public sealed class ScreenDataForm : BaseForm
 		ApplyBaseTheme();
 		this.nextButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		this.nextButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
-		this.codeLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		this.statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		this.codeLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		this.statusLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 	}
 
 	private void ApplyTexts()

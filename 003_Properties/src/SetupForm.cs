@@ -32,9 +32,9 @@ public sealed class SetupForm : BaseForm
 	private void ApplySkin()
 	{
 		ApplyBaseTheme();
-		languageLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		timeoutLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		autoSaveCheckBox.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		languageLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		timeoutLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		autoSaveCheckBox.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 		okButton.BackgroundImage = LocalizedResources.GetButtonImage();
 		okButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		backButton.BackgroundImage = LocalizedResources.GetButtonImage();

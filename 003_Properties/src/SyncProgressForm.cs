@@ -71,7 +71,7 @@ public sealed class SyncProgressForm : BaseForm
 	private void ApplyStyle()
 	{
 		ApplyBaseTheme();
-		statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		statusLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 	}
 
 	private void ApplyTexts()

@@ -89,7 +89,7 @@ public sealed class TokenUpdateForm : BaseForm
         // Asigna las herramientas de trabajo para el estilo, manejo de imágenes, botones y color de letras, por defecto
         ApplyBaseTheme();
         // Color de letras del texto de estado
-        this.statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+        this.statusLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
     }
     #endregion ApplyStyle
 

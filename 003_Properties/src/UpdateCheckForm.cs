@@ -27,7 +27,7 @@ public sealed class UpdateCheckForm : BaseForm
     private void ApplyDynamicStyling()
     {
         ApplyBaseTheme();
-        this.loadingLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString36());
+        this.loadingLabel.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetLabelColor());
     }
 
     private void RefreshTextStrings()

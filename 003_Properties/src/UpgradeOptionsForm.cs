@@ -81,8 +81,8 @@ public sealed class UpgradeOptionsForm : BaseForm
 			button.BackgroundImage = LocalizedResources.GetButtonImage();
 			button.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
 		}
-		deviceLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
-		statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		deviceLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
+		statusLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 	}
 
 	private void ApplyLanguage()

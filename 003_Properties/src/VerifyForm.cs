@@ -33,7 +33,7 @@ public sealed class VerifyForm : BaseForm
 	private void ApplyStyle()
 	{
 		ApplyBaseTheme();
-		statusLabel.ForeColor = Color.FromName(LocalizedResources.GetString36());
+		statusLabel.ForeColor = Color.FromName(LocalizedResources.GetLabelColor());
 	}
 
 	private void ApplyTexts()
