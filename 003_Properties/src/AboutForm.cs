@@ -40,7 +40,7 @@ public sealed class AboutForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		versionLabel.Font = LocalizedResources.GetFont03();
+		versionLabel.Font = LocalizedResources.GetMessageFont();
 		okButton.SetTextFont(LocalizedResources.GetButtonFont());
 		backButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}

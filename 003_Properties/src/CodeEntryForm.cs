@@ -106,12 +106,12 @@ public sealed class CodeEntryForm : BaseForm
 
   private void ApplyFonts()
   {
-    this.promptLabel.Font = LocalizedResources.GetFont03();
+    this.promptLabel.Font = LocalizedResources.GetMessageFont();
     this.cancelButton.SetTextFont(LocalizedResources.GetButtonFont());
     this.okButton.SetTextFont(LocalizedResources.GetButtonFont());
     this.auxiliaryButton.SetTextFont(LocalizedResources.GetButtonFont());
-    this.dashLabel1.Font = LocalizedResources.GetFont03();
-    this.dashLabel2.Font = LocalizedResources.GetFont03();
+    this.dashLabel1.Font = LocalizedResources.GetMessageFont();
+    this.dashLabel2.Font = LocalizedResources.GetMessageFont();
   }
 
   public override void OnLoad()

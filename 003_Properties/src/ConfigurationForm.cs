@@ -72,7 +72,7 @@ public sealed class ConfigurationForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		deviceLabel.Font = LocalizedResources.GetFont03();
+		deviceLabel.Font = LocalizedResources.GetMessageFont();
 		configurationList.Font = LocalizedResources.GetFont05();
 		firmwareCheckBox.Font = LocalizedResources.GetFont05();
 		foreach (HoverLabelControl button in new HoverLabelControl[] { nextButton, backButton, itemsButton })

@@ -153,7 +153,7 @@ this.SetTitle(Localizer.Localize(StringTable.LookupString(1125055254), MainForm.
 this.busyLabel.Text = Localizer.Localize(StringTable.LookupString(1125055350), MainForm.resourceManager, MainForm.cultureInfo);
   }
 
-  private void SetupFonts() => this.busyLabel.Font = LocalizedResources.GetFont03();
+  private void SetupFonts() => this.busyLabel.Font = LocalizedResources.GetMessageFont();
 
   protected override void Dispose(bool disposing)
   {

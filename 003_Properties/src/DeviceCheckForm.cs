@@ -99,7 +99,7 @@ public sealed class DeviceCheckForm : BaseForm
 
     private void ApplyFonts()
     {
-        this.loadingLabel.Font = LocalizedResources.GetFont03();
+        this.loadingLabel.Font = LocalizedResources.GetMessageFont();
     }
 
     public override void OnLoad()

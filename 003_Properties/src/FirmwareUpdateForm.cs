@@ -78,9 +78,9 @@ public sealed class FirmwareUpdateForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		this.statusLabel.Font = LocalizedResources.GetFont03();
-		this.bytesLabel.Font = LocalizedResources.GetFont03();
-		this.remainingLabel.Font = LocalizedResources.GetFont03();
+		this.statusLabel.Font = LocalizedResources.GetMessageFont();
+		this.bytesLabel.Font = LocalizedResources.GetMessageFont();
+		this.remainingLabel.Font = LocalizedResources.GetMessageFont();
 	}
 
 	protected override void Dispose(bool disposing)

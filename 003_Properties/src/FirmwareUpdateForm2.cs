@@ -228,11 +228,11 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	
 	private void SetFonts()
 	{
-		this.OperationLabel.Font = LocalizedResources.GetFont03();
-		this.FileInfo.Font = LocalizedResources.GetFont03();
-		this.TimeRemaining.Font = LocalizedResources.GetFont03();
-		this.BytesTransferred.Font = LocalizedResources.GetFont03();
-		this.TitleLabel.Font = LocalizedResources.GetFont03();
+		this.OperationLabel.Font = LocalizedResources.GetMessageFont();
+		this.FileInfo.Font = LocalizedResources.GetMessageFont();
+		this.TimeRemaining.Font = LocalizedResources.GetMessageFont();
+		this.BytesTransferred.Font = LocalizedResources.GetMessageFont();
+		this.TitleLabel.Font = LocalizedResources.GetMessageFont();
 	}
 	
 	private void LoadAds()

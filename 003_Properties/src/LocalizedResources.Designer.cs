@@ -370,7 +370,7 @@ public static class LocalizedResources {
     /// <summary>
     ///   Recherche une ressource de la police Police de caractère localisée.
     /// </summary>
-    public static		System.Drawing.Font GetFont03() {
+    public static		System.Drawing.Font GetMessageFont() {
         global::System.Drawing.Font obj = new global::System.Drawing.Font(StringTable.LookupString(1125034428), 18F, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
         return GetFontOrDefault(StringTable.LookupString(1125034476), obj);
     }

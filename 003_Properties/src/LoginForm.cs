@@ -116,7 +116,7 @@ public sealed class LoginForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		this.lblMessage.Font = LocalizedResources.GetFont03();
+		this.lblMessage.Font = LocalizedResources.GetMessageFont();
 		this.lblServer.Font = LocalizedResources.GetFont04();
 		this.lblDatabase.Font = LocalizedResources.GetFont04();
 		this.lblUserName.Font = LocalizedResources.GetFont04();

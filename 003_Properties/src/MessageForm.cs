@@ -42,7 +42,7 @@ public sealed class MessageForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		messageLabel.Font = LocalizedResources.GetFont03();
+		messageLabel.Font = LocalizedResources.GetMessageFont();
 		nextButton.SetTextFont(LocalizedResources.GetButtonFont());
 		backButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}

@@ -224,7 +224,7 @@ public sealed class ResultForm : BaseForm
 
 	private void SetFonts()
 	{
-		messageLabel.Font = LocalizedResources.GetFont03 ();
+		messageLabel.Font = LocalizedResources.GetMessageFont ();
 		panelButtonRight.SetTextFont (LocalizedResources.GetButtonFont ());
 		labelPin_Details.Font = LocalizedResources.GetFont04 ();
 		labelTitle_Pin_Details.Font = LocalizedResources.GetFont04 ();

@@ -66,8 +66,8 @@ public sealed class ScreenDataForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		this.codeLabel.Font = LocalizedResources.GetFont03();
-		this.statusLabel.Font = LocalizedResources.GetFont03();
+		this.codeLabel.Font = LocalizedResources.GetMessageFont();
+		this.statusLabel.Font = LocalizedResources.GetMessageFont();
 		this.nextButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
 

@@ -82,7 +82,7 @@ public sealed class SyncProgressForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		statusLabel.Font = LocalizedResources.GetFont03();
+		statusLabel.Font = LocalizedResources.GetMessageFont();
 	}
 
 	protected override void Dispose(bool disposing)

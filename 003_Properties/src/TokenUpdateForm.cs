@@ -105,7 +105,7 @@ public sealed class TokenUpdateForm : BaseForm
     private void ApplyFonts()
     {
         // Fuente de textos utilizada por la pantalla
-        statusLabel.Font = LocalizedResources.GetFont03();
+        statusLabel.Font = LocalizedResources.GetMessageFont();
     }
     #endregion ApplyFonts
     //------------------------------------------------------------------------------------------

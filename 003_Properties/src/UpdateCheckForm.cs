@@ -38,7 +38,7 @@ public sealed class UpdateCheckForm : BaseForm
 
     private void ApplyFonts()
     {
-        this.loadingLabel.Font = LocalizedResources.GetFont03();
+        this.loadingLabel.Font = LocalizedResources.GetMessageFont();
     }
 
     public UpdateCheckForm(Context fromPage, Context to, Context back, int inSMMUniqueID, int inCurrCode, int inRMA)

@@ -100,9 +100,9 @@ public sealed class UpgradeOptionsForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		deviceLabel.Font = LocalizedResources.GetFont03();
+		deviceLabel.Font = LocalizedResources.GetMessageFont();
 		upgradeList.Font = LocalizedResources.GetFont05();
-		statusLabel.Font = LocalizedResources.GetFont03();
+		statusLabel.Font = LocalizedResources.GetMessageFont();
 		foreach (HoverLabelControl button in new HoverLabelControl[] { upgradeButton, reprogramButton, cancelButton })
 		{
 			button.SetTextFont(LocalizedResources.GetButtonFont());

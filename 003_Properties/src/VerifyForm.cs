@@ -44,7 +44,7 @@ public sealed class VerifyForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		statusLabel.Font = LocalizedResources.GetFont03();
+		statusLabel.Font = LocalizedResources.GetMessageFont();
 	}
 
 	protected override void Dispose(bool disposing)
