@@ -121,11 +121,11 @@ public sealed class CachedDataForm : BaseForm
     {
         resetButton.SetTextFont(LocalizedResources.GetButtonFont());
         backButton.SetTextFont(LocalizedResources.GetButtonFont());
-        firstFilterLabel.Font = LocalizedResources.GetFont04();
-        secondFilterLabel.Font = LocalizedResources.GetFont04();
-        serverLabel.Font = LocalizedResources.GetFont04();
-        statusLabel.Font = LocalizedResources.GetFont04();
-        thirdFilterLabel.Font = LocalizedResources.GetFont04();
+        firstFilterLabel.Font = LocalizedResources.GetLabelFont();
+        secondFilterLabel.Font = LocalizedResources.GetLabelFont();
+        serverLabel.Font = LocalizedResources.GetLabelFont();
+        statusLabel.Font = LocalizedResources.GetLabelFont();
+        thirdFilterLabel.Font = LocalizedResources.GetLabelFont();
     }
 
     private void ChangeContext(Context context)

@@ -106,7 +106,7 @@ public sealed class DiagnosticsForm : BaseForm   // View
         runButton.SetTextFont(LocalizedResources.GetButtonFont());
         copyButton.SetTextFont(LocalizedResources.GetButtonFont());
         resetButton.SetTextFont(LocalizedResources.GetButtonFont());
-        resetLabel.Font = LocalizedResources.GetFont04();
+        resetLabel.Font = LocalizedResources.GetLabelFont();
     }
 
     private void CloseButton_Click(object sender, System.EventArgs e) {

@@ -378,7 +378,7 @@ public static class LocalizedResources {
     /// <summary>
     ///   Recherche une ressource de la police Police de caractère localisée.
     /// </summary>
-    public static		System.Drawing.Font GetFont04() {
+    public static		System.Drawing.Font GetLabelFont() {
         global::System.Drawing.Font obj = new global::System.Drawing.Font(StringTable.LookupString(1125034428), 12F, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
         return GetFontOrDefault(StringTable.LookupString(1125034436), obj);
     }

@@ -117,9 +117,9 @@ public sealed class LoginForm : BaseForm
 	private void ApplyFonts()
 	{
 		this.lblMessage.Font = LocalizedResources.GetMessageFont();
-		this.lblServer.Font = LocalizedResources.GetFont04();
-		this.lblDatabase.Font = LocalizedResources.GetFont04();
-		this.lblUserName.Font = LocalizedResources.GetFont04();
+		this.lblServer.Font = LocalizedResources.GetLabelFont();
+		this.lblDatabase.Font = LocalizedResources.GetLabelFont();
+		this.lblUserName.Font = LocalizedResources.GetLabelFont();
 		this.btnOk.SetTextFont(LocalizedResources.GetButtonFont());
 		this.btnCancel.SetTextFont(LocalizedResources.GetButtonFont());
 		this.btnSelectServer.SetTextFont(LocalizedResources.GetButtonFont());

@@ -59,7 +59,7 @@ public sealed class OptionsForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		keyCodeLabel.Font = LocalizedResources.GetFont04();
+		keyCodeLabel.Font = LocalizedResources.GetLabelFont();
 		foreach (HoverLabelControl button in new HoverLabelControl[] { testButton, demoButton, passwordButton, backButton })
 		{
 			button.SetTextFont(LocalizedResources.GetButtonFont());

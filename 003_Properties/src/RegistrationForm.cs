@@ -247,32 +247,32 @@ public sealed class RegistrationForm : BaseForm
     {
         this.cancelButton.SetTextFont(LocalizedResources.GetButtonFont());
         this.submitButton.SetTextFont(LocalizedResources.GetButtonFont());
-        this.address1Label.Font = LocalizedResources.GetFont04();
-        this.address2Label.Font = LocalizedResources.GetFont04();
-        this.companyLabel.Font = LocalizedResources.GetFont04();
-        this.languageLabel.Font = LocalizedResources.GetFont04();
-        this.stateLabel.Font = LocalizedResources.GetFont04();
-        this.emailLabel.Font = LocalizedResources.GetFont04();
-        this.firstNameLabel.Font = LocalizedResources.GetFont04();
-        this.titleLabel.Font = LocalizedResources.GetFont04();
-        this.postalCodeLabel.Font = LocalizedResources.GetFont04();
-        this.categoryLabel.Font = LocalizedResources.GetFont04();
-        this.lastNameLabel.Font = LocalizedResources.GetFont04();
-        this.designationMarkLabel.Font = LocalizedResources.GetFont04();
-        this.designationLabel.Font = LocalizedResources.GetFont04();
-        this.cityLabel.Font = LocalizedResources.GetFont04();
-        this.regionLabel.Font = LocalizedResources.GetFont04();
-        this.firstNameMarkLabel.Font = LocalizedResources.GetFont04();
-        this.lastNameMarkLabel.Font = LocalizedResources.GetFont04();
-        this.address1MarkLabel.Font = LocalizedResources.GetFont04();
-        this.languageMarkLabel.Font = LocalizedResources.GetFont04();
-        this.emailMarkLabel.Font = LocalizedResources.GetFont04();
-        this.postalCodeMarkLabel.Font = LocalizedResources.GetFont04();
-        this.cityMarkLabel.Font = LocalizedResources.GetFont04();
-        this.regionMarkLabel.Font = LocalizedResources.GetFont04();
-        this.companyMarkLabel.Font = LocalizedResources.GetFont04();
-        this.requiredNoteLabel.Font = LocalizedResources.GetFont04();
-        this.requiredNoteMarkLabel.Font = LocalizedResources.GetFont04();
+        this.address1Label.Font = LocalizedResources.GetLabelFont();
+        this.address2Label.Font = LocalizedResources.GetLabelFont();
+        this.companyLabel.Font = LocalizedResources.GetLabelFont();
+        this.languageLabel.Font = LocalizedResources.GetLabelFont();
+        this.stateLabel.Font = LocalizedResources.GetLabelFont();
+        this.emailLabel.Font = LocalizedResources.GetLabelFont();
+        this.firstNameLabel.Font = LocalizedResources.GetLabelFont();
+        this.titleLabel.Font = LocalizedResources.GetLabelFont();
+        this.postalCodeLabel.Font = LocalizedResources.GetLabelFont();
+        this.categoryLabel.Font = LocalizedResources.GetLabelFont();
+        this.lastNameLabel.Font = LocalizedResources.GetLabelFont();
+        this.designationMarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.designationLabel.Font = LocalizedResources.GetLabelFont();
+        this.cityLabel.Font = LocalizedResources.GetLabelFont();
+        this.regionLabel.Font = LocalizedResources.GetLabelFont();
+        this.firstNameMarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.lastNameMarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.address1MarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.languageMarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.emailMarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.postalCodeMarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.cityMarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.regionMarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.companyMarkLabel.Font = LocalizedResources.GetLabelFont();
+        this.requiredNoteLabel.Font = LocalizedResources.GetLabelFont();
+        this.requiredNoteMarkLabel.Font = LocalizedResources.GetLabelFont();
     }
 
     /// <summary>

@@ -226,9 +226,9 @@ public sealed class ResultForm : BaseForm
 	{
 		messageLabel.Font = LocalizedResources.GetMessageFont ();
 		panelButtonRight.SetTextFont (LocalizedResources.GetButtonFont ());
-		labelPin_Details.Font = LocalizedResources.GetFont04 ();
-		labelTitle_Pin_Details.Font = LocalizedResources.GetFont04 ();
-		labelPin_Created.Font = LocalizedResources.GetFont04 ();
+		labelPin_Details.Font = LocalizedResources.GetLabelFont ();
+		labelTitle_Pin_Details.Font = LocalizedResources.GetLabelFont ();
+		labelPin_Created.Font = LocalizedResources.GetLabelFont ();
 	}
 
 	private void panelButtonRight_Click (object sender, EventArgs e)

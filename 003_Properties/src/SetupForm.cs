@@ -53,9 +53,9 @@ public sealed class SetupForm : BaseForm
 
 	private void ApplyFonts()
 	{
-		languageLabel.Font = LocalizedResources.GetFont04();
-		timeoutLabel.Font = LocalizedResources.GetFont04();
-		autoSaveCheckBox.Font = LocalizedResources.GetFont04();
+		languageLabel.Font = LocalizedResources.GetLabelFont();
+		timeoutLabel.Font = LocalizedResources.GetLabelFont();
+		autoSaveCheckBox.Font = LocalizedResources.GetLabelFont();
 		okButton.SetTextFont(LocalizedResources.GetButtonFont());
 		backButton.SetTextFont(LocalizedResources.GetButtonFont());
 	}
