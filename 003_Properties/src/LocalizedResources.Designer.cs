@@ -354,7 +354,7 @@ public static class LocalizedResources {
     /// <summary>
     ///   Recherche une ressource de la police Police de caractère localisée.
     /// </summary>
-    public static		System.Drawing.Font GetFont01() {
+    public static		System.Drawing.Font GetMenuFont() {
         global::System.Drawing.Font obj = new global::System.Drawing.Font(StringTable.LookupString(1125034428), 24F, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
         return GetFontOrDefault(StringTable.LookupString(1125034376), obj);
     }

@@ -55,7 +55,7 @@ public sealed class MenuForm : BaseForm
         backButton.SetTextFont(LocalizedResources.GetButtonFont());
         foreach (Label entry in entries)
         {
-            entry.Font = LocalizedResources.GetFont01();
+            entry.Font = LocalizedResources.GetMenuFont();
         }
     }
 

@@ -73,14 +73,14 @@ public sealed partial class StatusForm : BaseForm
     private void LoadFonts()
     {
         // Custom Actions
-        lbl_tt_custom_action_1.Font = LocalizedResources.GetFont01();
-        lbl_tt_custom_action_2.Font = LocalizedResources.GetFont01();
-        lbl_tt_custom_action_3.Font = LocalizedResources.GetFont01();
-        lbl_action_4.Font = LocalizedResources.GetFont01();
-        lbl_custom_action_6.Font = LocalizedResources.GetFont01();
-        lbl_custom_action_7.Font = LocalizedResources.GetFont01();
-        lbl_txt_instalado.Font = LocalizedResources.GetFont01();
-        lbl_custom_action_5.Font = LocalizedResources.GetFont01();
+        lbl_tt_custom_action_1.Font = LocalizedResources.GetMenuFont();
+        lbl_tt_custom_action_2.Font = LocalizedResources.GetMenuFont();
+        lbl_tt_custom_action_3.Font = LocalizedResources.GetMenuFont();
+        lbl_action_4.Font = LocalizedResources.GetMenuFont();
+        lbl_custom_action_6.Font = LocalizedResources.GetMenuFont();
+        lbl_custom_action_7.Font = LocalizedResources.GetMenuFont();
+        lbl_txt_instalado.Font = LocalizedResources.GetMenuFont();
+        lbl_custom_action_5.Font = LocalizedResources.GetMenuFont();
         cb_0017.SetTextFont(LocalizedResources.GetButtonFont());
     }
 
