@@ -299,7 +299,7 @@ public static class LocalizedResources {
         return GetResourceManager().GetString(StringTable.LookupString(1125034754), resourceCulture);
     }
     
-    public static		string GetString43() {
+    public static		string GetMenuColor() {
         return GetResourceManager().GetString(StringTable.LookupString(1125034780), resourceCulture);
     }
     

@@ -36,7 +36,7 @@ public sealed class MenuForm : BaseForm
         backButton.SetTextColor(Color.FromName(LocalizedResources.GetButtonTextColor()));
         foreach (Label entry in entries)
         {
-            entry.ForeColor = Color.FromName(LocalizedResources.GetString43());
+            entry.ForeColor = Color.FromName(LocalizedResources.GetMenuColor());
         }
     }
 
@@ -74,7 +74,7 @@ public sealed class MenuForm : BaseForm
 
     private void entry_MouseLeave(object sender, EventArgs e)
     {
-        ((Label)sender).ForeColor = Color.FromName(LocalizedResources.GetString43());
+        ((Label)sender).ForeColor = Color.FromName(LocalizedResources.GetMenuColor());
     }
 
     private void backButton_Click(object sender, EventArgs e)

@@ -146,13 +146,13 @@ public sealed partial class StatusForm : BaseForm
         cb_0017.BackgroundImage = LocalizedResources.GetButtonImage();
         cb_0017.SetTextColor(System.Drawing.Color.FromName(LocalizedResources.GetButtonTextColor()));
 
-        lbl_tt_custom_action_1.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
-        lbl_tt_custom_action_2.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
-        lbl_action_4.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
-        lbl_custom_action_5.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
-        lbl_tt_custom_action_3.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
-        lbl_custom_action_6.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
-        lbl_custom_action_7.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
+        lbl_tt_custom_action_1.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
+        lbl_tt_custom_action_2.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
+        lbl_action_4.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
+        lbl_custom_action_5.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
+        lbl_tt_custom_action_3.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
+        lbl_custom_action_6.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
+        lbl_custom_action_7.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
 
         string idRepositorio = LocalizedResources.GetString32();
 
@@ -277,7 +277,7 @@ public sealed partial class StatusForm : BaseForm
     }
 
     /// <summary>
-    /// Enter uses GetString44 and Leave goes back to GetString43, the colour LoadImages set. Keep
+    /// Enter uses GetString44 and Leave goes back to GetMenuColor, the colour LoadImages set. Keep
     /// both in step with LoadImages. Color.FromName gives an all-zero colour for a name it does not
     /// know.
     /// </summary>
@@ -288,7 +288,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_tt_custom_action_1_MouseLeave(object sender, System.EventArgs e)
     {
-        lbl_tt_custom_action_1.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
+        lbl_tt_custom_action_1.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
     }
 
     private void lbl_custom_action_6_MouseEnter(object sender, System.EventArgs e)
@@ -298,7 +298,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_custom_action_6_MouseLeave(object sender, System.EventArgs e)
     {
-        lbl_custom_action_6.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
+        lbl_custom_action_6.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
     }
 
     private void lbl_custom_action_7_MouseEnter(object sender, System.EventArgs e)
@@ -308,7 +308,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_custom_action_7_MouseLeave(object sender, System.EventArgs e)
     {
-        lbl_custom_action_7.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
+        lbl_custom_action_7.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
     }
 
     private void lbl_tt_custom_action_3_MouseEnter(object sender, System.EventArgs e)
@@ -318,7 +318,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_tt_custom_action_3_MouseLeave(object sender, System.EventArgs e)
     {
-        lbl_tt_custom_action_3.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
+        lbl_tt_custom_action_3.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
     }
 
     private void lbl_action_4_MouseEnter(object sender, System.EventArgs e)
@@ -328,7 +328,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_action_4_MouseLeave(object sender, System.EventArgs e)
     {
-        lbl_action_4.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
+        lbl_action_4.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
     }
 
     private void lbl_custom_action_5_MouseEnter(object sender, System.EventArgs e)
@@ -338,7 +338,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_custom_action_5_MouseLeave(object sender, System.EventArgs e)
     {
-        lbl_custom_action_5.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
+        lbl_custom_action_5.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
     }
 
     private void lbl_tt_custom_action_2_MouseEnter(object sender, System.EventArgs e)
@@ -348,7 +348,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_tt_custom_action_2_MouseLeave(object sender, System.EventArgs e)
     {
-        lbl_tt_custom_action_2.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString43());
+        lbl_tt_custom_action_2.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuColor());
     }
 
     #endregion Private Methods
