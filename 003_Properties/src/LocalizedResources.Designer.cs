@@ -303,7 +303,7 @@ public static class LocalizedResources {
         return GetResourceManager().GetString(StringTable.LookupString(1125034780), resourceCulture);
     }
     
-    public static		string GetString44() {
+    public static		string GetMenuHoverColor() {
         return GetResourceManager().GetString(StringTable.LookupString(1125034864), resourceCulture);
     }
     

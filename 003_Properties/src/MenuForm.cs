@@ -69,7 +69,7 @@ public sealed class MenuForm : BaseForm
 
     private void entry_MouseEnter(object sender, EventArgs e)
     {
-        ((Label)sender).ForeColor = Color.FromName(LocalizedResources.GetString44());
+        ((Label)sender).ForeColor = Color.FromName(LocalizedResources.GetMenuHoverColor());
     }
 
     private void entry_MouseLeave(object sender, EventArgs e)

@@ -277,13 +277,13 @@ public sealed partial class StatusForm : BaseForm
     }
 
     /// <summary>
-    /// Enter uses GetString44 and Leave goes back to GetMenuColor, the colour LoadImages set. Keep
+    /// Enter uses GetMenuHoverColor and Leave goes back to GetMenuColor, the colour LoadImages set. Keep
     /// both in step with LoadImages. Color.FromName gives an all-zero colour for a name it does not
     /// know.
     /// </summary>
     private void lbl_tt_custom_action_1_MouseEnter(object sender, System.EventArgs e)
     {
-        lbl_tt_custom_action_1.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString44());
+        lbl_tt_custom_action_1.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuHoverColor());
     }
 
     private void lbl_tt_custom_action_1_MouseLeave(object sender, System.EventArgs e)
@@ -293,7 +293,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_custom_action_6_MouseEnter(object sender, System.EventArgs e)
     {
-        lbl_custom_action_6.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString44());
+        lbl_custom_action_6.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuHoverColor());
     }
 
     private void lbl_custom_action_6_MouseLeave(object sender, System.EventArgs e)
@@ -303,7 +303,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_custom_action_7_MouseEnter(object sender, System.EventArgs e)
     {
-        lbl_custom_action_7.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString44());
+        lbl_custom_action_7.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuHoverColor());
     }
 
     private void lbl_custom_action_7_MouseLeave(object sender, System.EventArgs e)
@@ -313,7 +313,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_tt_custom_action_3_MouseEnter(object sender, System.EventArgs e)
     {
-        lbl_tt_custom_action_3.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString44());
+        lbl_tt_custom_action_3.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuHoverColor());
     }
 
     private void lbl_tt_custom_action_3_MouseLeave(object sender, System.EventArgs e)
@@ -323,7 +323,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_action_4_MouseEnter(object sender, System.EventArgs e)
     {
-        lbl_action_4.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString44());
+        lbl_action_4.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuHoverColor());
     }
 
     private void lbl_action_4_MouseLeave(object sender, System.EventArgs e)
@@ -333,7 +333,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_custom_action_5_MouseEnter(object sender, System.EventArgs e)
     {
-        lbl_custom_action_5.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString44());
+        lbl_custom_action_5.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuHoverColor());
     }
 
     private void lbl_custom_action_5_MouseLeave(object sender, System.EventArgs e)
@@ -343,7 +343,7 @@ public sealed partial class StatusForm : BaseForm
 
     private void lbl_tt_custom_action_2_MouseEnter(object sender, System.EventArgs e)
     {
-        lbl_tt_custom_action_2.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetString44());
+        lbl_tt_custom_action_2.ForeColor = System.Drawing.Color.FromName(LocalizedResources.GetMenuHoverColor());
     }
 
     private void lbl_tt_custom_action_2_MouseLeave(object sender, System.EventArgs e)
