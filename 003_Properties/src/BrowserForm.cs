@@ -201,7 +201,7 @@ public sealed class BrowserForm : BaseForm
 
 	private void BackButton_MouseLeave(object sender, EventArgs e)
 	{
-		backButton.Image = ImageResources.GetBitmap01();
+		backButton.Image = ImageResources.GetBackImage();
 	}
 
 	private void ForwardButton_MouseEnter(object sender, EventArgs e)
@@ -332,7 +332,7 @@ public sealed class BrowserForm : BaseForm
 		pageButton.Size = new Size(23, 22);
 		pageButton.Text = StringTable.LookupString(1125023856);
 		backButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-		backButton.Image = ImageResources.GetBitmap01();
+		backButton.Image = ImageResources.GetBackImage();
 		backButton.ImageTransparentColor = Color.Magenta;
 		backButton.Name = StringTable.LookupString(1125023822);
 		backButton.Size = new Size(23, 22);

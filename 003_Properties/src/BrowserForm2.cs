@@ -209,7 +209,7 @@ public sealed class BrowserForm2 : BaseForm
 
   private void previousButton_MouseLeave(object sender, EventArgs e)
   {
-    previousButton.Image = ImageResources.GetBitmap01();
+    previousButton.Image = ImageResources.GetBackImage();
   }
 
   private void nextButton_MouseEnter(object sender, EventArgs e)
@@ -372,7 +372,7 @@ public sealed class BrowserForm2 : BaseForm
     securityButton.Click += new EventHandler(securityButton_Click);
 
     previousButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-    previousButton.Image = ImageResources.GetBitmap01();
+    previousButton.Image = ImageResources.GetBackImage();
     previousButton.ImageTransparentColor = Color.Magenta;
     previousButton.Name = StringTable.LookupString(1125023822);
     previousButton.Size = new Size(23, 22);

@@ -202,7 +202,7 @@ public sealed class BrowserForm3 : BaseForm
 
     private void btnGoBack_MouseLeave(object sender, EventArgs e)
     {
-        this.btnGoBack.Image = ImageResources.GetBitmap01();
+        this.btnGoBack.Image = ImageResources.GetBackImage();
     }
 
     private void btnGoForward_MouseEnter(object sender, EventArgs e)
@@ -314,7 +314,7 @@ public sealed class BrowserForm3 : BaseForm
         // GoBack
         // 
         this.btnGoBack.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        this.btnGoBack.Image        = ImageResources.GetBitmap01();
+        this.btnGoBack.Image        = ImageResources.GetBackImage();
         this.btnGoBack.ImageTransparentColor = Color.Magenta;
         this.btnGoBack.Name                  = StringTable.LookupString(1125023822);
         this.btnGoBack.Size                  = new Size(23, 22);

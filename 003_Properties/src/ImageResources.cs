@@ -22,7 +22,7 @@ public static class ImageResources {
         return resourceManager;
     }
     
-    public static		System.Drawing.Bitmap GetBitmap01() {
+    public static		System.Drawing.Bitmap GetBackImage() {
         object obj = GetResourceManager().GetObject("Bitmap01", resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
