@@ -196,7 +196,7 @@ public sealed class BrowserForm : BaseForm
 
 	private void BackButton_MouseEnter(object sender, EventArgs e)
 	{
-		backButton.Image = ImageResources.GetBitmap02();
+		backButton.Image = ImageResources.GetBackHoverImage();
 	}
 
 	private void BackButton_MouseLeave(object sender, EventArgs e)

@@ -204,7 +204,7 @@ public sealed class BrowserForm2 : BaseForm
 
   private void previousButton_MouseEnter(object sender, EventArgs e)
   {
-    previousButton.Image = ImageResources.GetBitmap02();
+    previousButton.Image = ImageResources.GetBackHoverImage();
   }
 
   private void previousButton_MouseLeave(object sender, EventArgs e)

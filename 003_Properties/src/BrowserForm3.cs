@@ -197,7 +197,7 @@ public sealed class BrowserForm3 : BaseForm
 
     private void btnGoBack_MouseEnter(object sender, EventArgs e)
     {
-        this.btnGoBack.Image = ImageResources.GetBitmap02();
+        this.btnGoBack.Image = ImageResources.GetBackHoverImage();
     }
 
     private void btnGoBack_MouseLeave(object sender, EventArgs e)

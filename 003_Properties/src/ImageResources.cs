@@ -27,7 +27,7 @@ public static class ImageResources {
         return ((System.Drawing.Bitmap)(obj));
     }
     
-    public static		System.Drawing.Bitmap GetBitmap02() {
+    public static		System.Drawing.Bitmap GetBackHoverImage() {
         object obj = GetResourceManager().GetObject("Bitmap02", resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
