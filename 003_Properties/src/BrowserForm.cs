@@ -211,7 +211,7 @@ public sealed class BrowserForm : BaseForm
 
 	private void ForwardButton_MouseLeave(object sender, EventArgs e)
 	{
-		forwardButton.Image = ImageResources.GetBitmap03();
+		forwardButton.Image = ImageResources.GetForwardImage();
 	}
 
 	private void WebView_Error(object sender, HtmlElementErrorEventArgs e)
@@ -341,7 +341,7 @@ public sealed class BrowserForm : BaseForm
 		backButton.MouseEnter += BackButton_MouseEnter;
 		backButton.MouseLeave += BackButton_MouseLeave;
 		forwardButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-		forwardButton.Image = ImageResources.GetBitmap03();
+		forwardButton.Image = ImageResources.GetForwardImage();
 		forwardButton.ImageTransparentColor = Color.Magenta;
 		forwardButton.Name = StringTable.LookupString(1125031847);
 		forwardButton.Size = new Size(23, 22);

@@ -219,7 +219,7 @@ public sealed class BrowserForm2 : BaseForm
 
   private void nextButton_MouseLeave(object sender, EventArgs e)
   {
-    nextButton.Image = ImageResources.GetBitmap03();
+    nextButton.Image = ImageResources.GetForwardImage();
   }
 
   private void webBrowser_ProgressChanged(object sender, WebBrowserProgressChangedEventArgs e)
@@ -382,7 +382,7 @@ public sealed class BrowserForm2 : BaseForm
     previousButton.MouseLeave += new EventHandler(previousButton_MouseLeave);
 
     nextButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-    nextButton.Image = ImageResources.GetBitmap03();
+    nextButton.Image = ImageResources.GetForwardImage();
     nextButton.ImageTransparentColor = Color.Magenta;
     nextButton.Name = StringTable.LookupString(1125031847);
     nextButton.Size = new Size(23, 22);

@@ -212,7 +212,7 @@ public sealed class BrowserForm3 : BaseForm
 
     private void btnGoForward_MouseLeave(object sender, EventArgs e)
     {
-        this.btnGoForward.Image = ImageResources.GetBitmap03();
+        this.btnGoForward.Image = ImageResources.GetForwardImage();
     }
 
     /// <summary>
@@ -326,7 +326,7 @@ public sealed class BrowserForm3 : BaseForm
         // GoForward
         // 
         this.btnGoForward.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        this.btnGoForward.Image        = ImageResources.GetBitmap03();
+        this.btnGoForward.Image        = ImageResources.GetForwardImage();
         this.btnGoForward.ImageTransparentColor = Color.Magenta;
         this.btnGoForward.Name                  = StringTable.LookupString(1125031847);
         this.btnGoForward.Size                  = new Size(23, 22);

@@ -32,7 +32,7 @@ public static class ImageResources {
         return ((System.Drawing.Bitmap)(obj));
     }
     
-    public static		System.Drawing.Bitmap GetBitmap03() {
+    public static		System.Drawing.Bitmap GetForwardImage() {
         object obj = GetResourceManager().GetObject("Bitmap03", resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
