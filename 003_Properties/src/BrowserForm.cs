@@ -206,7 +206,7 @@ public sealed class BrowserForm : BaseForm
 
 	private void ForwardButton_MouseEnter(object sender, EventArgs e)
 	{
-		forwardButton.Image = ImageResources.GetBitmap04();
+		forwardButton.Image = ImageResources.GetForwardHoverImage();
 	}
 
 	private void ForwardButton_MouseLeave(object sender, EventArgs e)

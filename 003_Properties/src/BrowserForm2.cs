@@ -214,7 +214,7 @@ public sealed class BrowserForm2 : BaseForm
 
   private void nextButton_MouseEnter(object sender, EventArgs e)
   {
-    nextButton.Image = ImageResources.GetBitmap04();
+    nextButton.Image = ImageResources.GetForwardHoverImage();
   }
 
   private void nextButton_MouseLeave(object sender, EventArgs e)

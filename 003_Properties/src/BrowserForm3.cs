@@ -207,7 +207,7 @@ public sealed class BrowserForm3 : BaseForm
 
     private void btnGoForward_MouseEnter(object sender, EventArgs e)
     {
-        this.btnGoForward.Image = ImageResources.GetBitmap04();
+        this.btnGoForward.Image = ImageResources.GetForwardHoverImage();
     }
 
     private void btnGoForward_MouseLeave(object sender, EventArgs e)

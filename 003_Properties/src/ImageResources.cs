@@ -37,7 +37,7 @@ public static class ImageResources {
         return ((System.Drawing.Bitmap)(obj));
     }
     
-    public static		System.Drawing.Bitmap GetBitmap04() {
+    public static		System.Drawing.Bitmap GetForwardHoverImage() {
         object obj = GetResourceManager().GetObject("Bitmap04", resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
