@@ -350,7 +350,7 @@ public sealed class BrowserForm : BaseForm
 		forwardButton.MouseEnter += ForwardButton_MouseEnter;
 		forwardButton.MouseLeave += ForwardButton_MouseLeave;
 		refreshButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-		refreshButton.Image = ImageResources.GetBitmap17();
+		refreshButton.Image = ImageResources.GetRefreshImage();
 		refreshButton.ImageTransparentColor = Color.Magenta;
 		refreshButton.Name = StringTable.LookupString(1125031823);
 		refreshButton.Size = new Size(23, 22);

@@ -392,7 +392,7 @@ public sealed class BrowserForm2 : BaseForm
     nextButton.MouseLeave += new EventHandler(nextButton_MouseLeave);
 
     refreshButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-    refreshButton.Image = ImageResources.GetBitmap17();
+    refreshButton.Image = ImageResources.GetRefreshImage();
     refreshButton.ImageTransparentColor = Color.Magenta;
     refreshButton.Name = StringTable.LookupString(1125031823);
     refreshButton.Size = new Size(23, 22);

@@ -338,7 +338,7 @@ public sealed class BrowserForm3 : BaseForm
         // GoRefresh
         // 
         this.btnGoRefresh.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        this.btnGoRefresh.Image     = ImageResources.GetBitmap17();
+        this.btnGoRefresh.Image     = ImageResources.GetRefreshImage();
         this.btnGoRefresh.ImageTransparentColor = Color.Magenta;
         this.btnGoRefresh.Name                  = StringTable.LookupString(1125031823);
         this.btnGoRefresh.Size                  = new Size(23, 22);

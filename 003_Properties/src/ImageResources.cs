@@ -52,7 +52,7 @@ public static class ImageResources {
         return ((System.Drawing.Bitmap)(obj));
     }
     
-    public static		System.Drawing.Bitmap GetBitmap17() {
+    public static		System.Drawing.Bitmap GetRefreshImage() {
         object obj = GetResourceManager().GetObject("Bitmap17", resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
