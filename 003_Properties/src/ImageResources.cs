@@ -4,7 +4,7 @@ using System;
 /// <summary>
 ///   Toolbar bitmaps of the browser screens, read from the embedded ImageResources.resources
 ///   (compiled from ImageResources.resx by Resources.targets). Only the numbers the screens use
-///   exist; the keys are named after the getters.
+///   exist; the keys keep their numbers.
 /// </summary>
 public static class ImageResources {
     
