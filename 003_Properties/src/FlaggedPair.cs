@@ -2,7 +2,7 @@ public sealed class FlaggedPair : BaseRecord
 {
 	public bool IsFlagged;
 
-	public FlaggedPair(Context first, Context second, bool isFlagged) : base(first, second)
+	public FlaggedPair(Context controlID, Context controlToLoad, bool isFlagged) : base(controlID, controlToLoad)
 	{
 		this.IsFlagged = isFlagged;
 	}

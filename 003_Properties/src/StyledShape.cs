@@ -6,8 +6,8 @@ public class StyledShape : BaseRecord
 
 	public Frame Style;
 
-	public StyledShape(Context x, Context y)
-		: base(x, y)
+	public StyledShape(Context controlID, Context controlToLoad)
+		: base(controlID, controlToLoad)
 	{
 		// Defaults to empty arrays, not null, so both arrays are always set.
 		Strokes = new ProfileSettings[0];
@@ -15,8 +15,8 @@ public class StyledShape : BaseRecord
 		Style = new Frame();
 	}
 
-	public StyledShape(Context x, Context y, ProfileSettings[] strokes, Frame style)
-		: base(x, y)
+	public StyledShape(Context controlID, Context controlToLoad, ProfileSettings[] strokes, Frame style)
+		: base(controlID, controlToLoad)
 	{
 		Strokes = strokes;
 		// No fills are given here, so Fills starts empty.
@@ -24,8 +24,8 @@ public class StyledShape : BaseRecord
 		Style = style;
 	}
 
-	public StyledShape(Context x, Context y, ProfileSettings[] strokes, ProfileSettings[] fills, Frame style)
-		: base(x, y)
+	public StyledShape(Context controlID, Context controlToLoad, ProfileSettings[] strokes, ProfileSettings[] fills, Frame style)
+		: base(controlID, controlToLoad)
 	{
 		Strokes = strokes;
 		Fills = fills;

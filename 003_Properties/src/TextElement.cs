@@ -2,10 +2,10 @@ public sealed class TextElement : BaseRecord
 {
 	public string Text;
 
-	public TextElement(Context x, Context y, string Text)
-		: base(x, y)
+	public TextElement(Context controlID, Context controlToLoad, string text)
+		: base(controlID, controlToLoad)
 	{
 		// Text is stored as given; null is not rejected.
-		this.Text = Text;
+		this.Text = text;
 	}
 }
