@@ -646,7 +646,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private void OnControlEvent(object o, StatusException e)
     {
         authorizationKey = e.Owner;
-        keyCode = e.ErrorCode;
+        keyCode = e.KeyCode;
 
         DrawControl(e.controlID, e.controlToLoad);
     }

@@ -3,14 +3,14 @@
 /// </summary>
 public sealed class StatusException : BaseRecord
 {
-	public uint ErrorCode;
+	public uint KeyCode;
 
 	public DatabaseOperations.ProfileRecord Owner;
 
-	public StatusException(Context controlID, Context controlToLoad, uint errorCode, DatabaseOperations.ProfileRecord owner)
+	public StatusException(Context controlID, Context controlToLoad, uint keyCode, DatabaseOperations.ProfileRecord owner)
 		: base(controlID, controlToLoad)
 	{
-		this.ErrorCode = errorCode;
+		this.KeyCode = keyCode;
 		this.Owner = owner;
 	}
 }
