@@ -49,7 +49,7 @@ public sealed class HoverLabelControl : UserControl
     public void SetTextFont(Font font) { this.captionLabel.Font = font; }
     
     //内部方法
-    private void CenterCaption() { this.captionLabel.Left = (Int32)(Math.Floor(((Single)(this.Width - this.captionLabel.Size.Width) / 2.1f))); }
+    private void CenterCaption() { this.captionLabel.Left = (Int32)(Math.Floor(((this.Width - this.captionLabel.Size.Width) / 2.1f))); }
 
     //控件事件
     private void OnControlPaint(Object sender, PaintEventArgs e) { }
