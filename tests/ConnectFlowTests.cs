@@ -79,7 +79,7 @@ public class ConnectFlowTests
 		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "jobNo"));
 		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "itemNo"));
 		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "connectionType"));
-		Assert.Equal(18, Harness.Get<int>(form, "portSpeed"));
+		Assert.Equal(18, Harness.Get<int>(form, "deviceModel"));
 		RecordHeader item = Harness.Get<RecordHeader[]>(form, "deviceItems").Single();
 		Assert.Equal(Harness.Get<string>(form, "commId"), item.Name);
 		Assert.Equal(19, item.Major);
@@ -121,7 +121,7 @@ public class ConnectFlowTests
 		string settings = File.ReadAllText(Path.Combine(folder, "device.ini"));
 		MainForm form = Harness.NewMainForm();
 		Connect(form);
-		Harness.Set(form, "portSpeed", 18);
+		Harness.Set(form, "deviceModel", 18);
 		Harness.Set(form, "keyCode", 123456u);
 		using (Dialogs dialogs = new Dialogs())
 		{
@@ -141,7 +141,7 @@ public class ConnectFlowTests
 		string folder = Harness.NewDevice("serial=123456", "model=17");
 		MainForm form = Harness.NewMainForm();
 		Connect(form);
-		Harness.Set(form, "portSpeed", 17);
+		Harness.Set(form, "deviceModel", 17);
 		Harness.Set(form, "selectedDevice", new Frame());
 		Harness.Set(form, "session", new SessionState());
 		Harness.Set(form, "itemsToUpdate", new[] { Item("device", "NEWITEM", 20, 1) });
@@ -180,7 +180,7 @@ public class ConnectFlowTests
 		firmware.MajorVersion = 2;
 		firmware.MinorVersion = 5;
 		firmware.Payload = new byte[] { 1, 2, 3 };
-		Harness.Set(form, "portSpeed", 17);
+		Harness.Set(form, "deviceModel", 17);
 		Harness.Set(form, "selectedDevice", firmware);
 		Harness.Set(form, "session", new SessionState());
 		Harness.Set(form, "deviceItems", new[] { Item("device", "ONDEVICE", 1, 2) });

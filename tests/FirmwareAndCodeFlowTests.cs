@@ -98,7 +98,7 @@ public class FirmwareAndCodeFlowTests
 		string device = Harness.NewDevice("serial=123456", "model=15", "towbar_tokens=3");
 		string settings = File.ReadAllText(Path.Combine(device, "device.ini"));
 		MainForm form = ConnectedMainForm();
-		Harness.Set(form, "portSpeed", 15);
+		Harness.Set(form, "deviceModel", 15);
 		using (Dialogs dialogs = new Dialogs())
 		{
 			BaseForm screen = Harness.Draw(form, Context.DataDownload);

@@ -17,7 +17,7 @@ public sealed class AccountSummaryForm : BaseForm
 	private HoverLabelControl nextButton;
 	private HoverLabelControl cancelButton;
 
-	public AccountSummaryForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, DataAccess.RecordState config, int portSpeed, string portPassword) : base(current, next, previous)
+	public AccountSummaryForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, DataAccess.RecordState config, int deviceModel, string portPassword) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();

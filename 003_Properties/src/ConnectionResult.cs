@@ -18,7 +18,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public string CommId;
 
-	public int PortSpeed;
+	public int DeviceModel;
 
 	public string PortPassword;
 
@@ -57,7 +57,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 		this.ItemNo = firmwareMinor;
 		this.FormId = firmwareBuild;
 		this.CommId = deviceName;
-		this.PortSpeed = deviceModel;
+		this.DeviceModel = deviceModel;
 		this.PortPassword = deviceInfo;
 		this.FileName = extraInfo;
 		this.FromDate = date;

@@ -41,7 +41,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private SessionState session;
     private System.DateTime fromDate;
     private string commId;
-    private int portSpeed;
+    private int deviceModel;
     private string portPassword;
     private DatabaseOperations.ProfileRecord authorizationKey;
     private DataAccess.RecordState config;
@@ -182,10 +182,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, keyCode, connectionType, projectName, siteName, locationName, jobNo, itemNo, formId, 1, 116, connectionTimeout, commId, portSpeed, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, serialNumber, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, keyCode, connectionType, projectName, siteName, locationName, jobNo, itemNo, formId, 1, 116, connectionTimeout, commId, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, serialNumber, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
                 break;
             case Context.Configuration:
-                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, commId, keyCode, projectName, siteName, configurationReports, portSpeed, portPassword);
+                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, commId, keyCode, projectName, siteName, configurationReports, deviceModel, portPassword);
                 break;
             case Context.ItemList:
                 CurrentControl = new ItemListForm(newControlToLoad, Context.Configuration, Context.Configuration, deviceItems);
@@ -194,17 +194,17 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new ReadmeForm(newControlToLoad, Context.Connect, Context.UpgradeStart);
                 break;
             case Context.UpgradeStart:
-                if (DataAccess2.HasStoredFiles(portSpeed))
+                if (DataAccess2.HasStoredFiles(deviceModel))
                 {
-                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, jobNo, itemNo, selectedDevice, session, ref memory, keyCode, projectName, siteName, commId, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, portSpeed, portPassword);
+                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, jobNo, itemNo, selectedDevice, session, ref memory, keyCode, projectName, siteName, commId, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, portPassword);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, jobNo, itemNo, selectedDevice, formId, session, ref memory, keyCode, projectName, siteName, commId, connectionType, dataFiles, configurationReports, portSpeed, portPassword);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, jobNo, itemNo, selectedDevice, formId, session, ref memory, keyCode, projectName, siteName, commId, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
 
                 break;
             case Context.UpgradeResult:
                 dataFiles.Clear();
-                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, connectionType, commId, portSpeed, portPassword);
+                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, connectionType, commId, deviceModel, portPassword);
                 break;
             case Context.UpgradeSave:
                 // Check if we need to save our settings
@@ -282,7 +282,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, false, commId);
                 break;
             case Context.FirmwareDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, keyCode, connectionType, projectName, siteName, ref memory, true, commId, portSpeed, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, keyCode, connectionType, projectName, siteName, ref memory, true, commId, deviceModel, portPassword);
                 break;
             case Context.CodeQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.CodeEntry, Context.CodeLogin, true);
@@ -303,7 +303,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.ScreenData, Context.CodeMessage, ref memory, isSimulationMode);
                 break;
             case Context.ScreenData:
-                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, false, commId, portSpeed, portPassword);
+                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, false, commId, deviceModel, portPassword);
                 break;
             case Context.RegistrationMessage:
                 CurrentControl = new MessageForm(newControlToLoad, Context.RegistrationConnect, Context.Connect);
@@ -312,7 +312,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new ConnectForm(newControlToLoad, Context.DeviceCheck, Context.Connect, ref memory);
                 break;
             case Context.DeviceCheck:
-                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.Registration, Context.Connect, 1, 116, keyCode, portSpeed);
+                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.Registration, Context.Connect, 1, 116, keyCode, deviceModel);
                 break;
             case Context.Registration:
                 CurrentControl = new RegistrationForm(newControlToLoad, Context.Report, Context.Connect, keyCode);
@@ -337,7 +337,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 {
                     nextControl = Context.DeviceConnect;
                 }
-                CurrentControl = new AccountSummaryForm(newControlToLoad, nextControl, Context.Connect, authorizationKey, config, portSpeed, portPassword);
+                CurrentControl = new AccountSummaryForm(newControlToLoad, nextControl, Context.Connect, authorizationKey, config, deviceModel, portPassword);
                 break;
             case Context.DownloadQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.DownloadMessage, Context.DownloadLogin, true);
@@ -355,7 +355,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.DataDownload, Context.DownloadMessage, ref memory, isSimulationMode);
                 break;
             case Context.DataDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, false, commId, portSpeed, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, false, commId, deviceModel, portPassword);
                 break;
             case Context.Menu:
                 CurrentControl = new MenuForm(newControlToLoad, Context.Connect, Context.Connect);
@@ -373,19 +373,19 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm(newControlToLoad, Context.Licence, Context.Connect, ref memory);
                 break;
             case Context.Licence:
-                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.LicenceBrowser, Context.Connect, 1, 116, keyCode, portSpeed);
+                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.LicenceBrowser, Context.Connect, 1, 116, keyCode, deviceModel);
                 break;
             case Context.LicenceBrowser:
                 CurrentControl = new BrowserForm(newControlToLoad, Context.Connect, Context.Connect, keyCode);
                 break;
             case Context.Password:
-                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.PasswordBrowser, Context.Options, 1, 116, portSpeed);
+                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.PasswordBrowser, Context.Options, 1, 116, deviceModel);
                 break;
             case Context.PasswordBrowser:
                 CurrentControl = new BrowserForm2(newControlToLoad, Context.Connect, Context.Options);
                 break;
             case Context.UpdateCheck:
-                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.UpdateBrowser, Context.Connect, 1, 116, portSpeed);
+                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.UpdateBrowser, Context.Connect, 1, 116, deviceModel);
                 break;
             case Context.UpdateBrowser:
                 CurrentControl = new BrowserForm3(newControlToLoad, Context.Connect, Context.Connect);
@@ -406,16 +406,16 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.JobLog, Context.JobMessage, ref memory, isSimulationMode);
                 break;
             case Context.JobUpdateCheck:
-                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.JobLog, Context.Connect, 1, 116, portSpeed);
+                CurrentControl = new UpdateCheckForm(newControlToLoad, Context.JobLog, Context.Connect, 1, 116, deviceModel);
                 break;
             case Context.JobLog:
-                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, commId, portSpeed, portPassword);
+                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, commId, deviceModel, portPassword);
                 break;
             case Context.TokenUpdate:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, false, commId, portSpeed, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, false, commId, deviceModel, portPassword);
                 break;
             case Context.Verify:
-                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, commId, portSpeed, portPassword);
+                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, commId, deviceModel, portPassword);
                 break;
             default:
                 CurrentControl = new StatusForm();
@@ -631,7 +631,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 
         connectionType = e.ConnectionType;
         commId = e.CommId;
-        portSpeed = e.PortSpeed;
+        deviceModel = e.DeviceModel;
         portPassword = e.PortPassword;
         OnControlEvent(o, (JobCompletedArgs)e);
     }
