@@ -36,7 +36,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public List<DataFile> DataFiles;
 
-	public uint SerialNumber;
+	public uint NetworkState;
 
 	public ProfileSettings[] SpectralSettings;
 
@@ -48,7 +48,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public string Passcode;
 
-	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort firmwareBuild, string deviceName, int deviceModel, string deviceInfo, string extraInfo, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint state, ProfileSettings[] storedFiles, int reserved, byte accessLevel, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
+	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort firmwareBuild, string deviceName, int deviceModel, string deviceInfo, string extraInfo, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessLevel, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
 		: base(controlID, controlToLoad, entries, null, null)
 	{
 		this.KeyCode = serialNumber;
@@ -66,7 +66,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 		this.ImportRecords = imports;
 		this.ArchiveRecords = archives;
 		this.DataFiles = dataFiles;
-		this.SerialNumber = state;
+		this.NetworkState = networkState;
 		this.SpectralSettings = storedFiles;
 		this.StandardType = accessLevel;
 		this.AcuType = hasAccessToken;

@@ -119,8 +119,8 @@ public sealed class DeviceConnectForm : BaseForm
             if (this.stateChanged != null)
             {
                 // Fields this form never sets go out with their initial values: empty lists,
-                // DateTime.MaxValue, 65535 for the result code and for the revision.
-                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetNextContext(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.deviceRevision, this.deviceName, this.deviceModel, this.deviceDescription, this.mediaId, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.resultCode, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
+                // DateTime.MaxValue, 65535 for the network state and for the revision.
+                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetNextContext(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.deviceRevision, this.deviceName, this.deviceModel, this.deviceDescription, this.mediaId, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.networkState, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
             }
         }
         catch { }
@@ -133,7 +133,7 @@ public sealed class DeviceConnectForm : BaseForm
             if (this.stateChanged != null)
             {
                 // Failure clears the device identity: serial 0, type UNKNOWN, firmware 0.0, empty
-                // media id, result code 65535.
+                // media id, network state 65535.
                 this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetPreviousContext(), this.headers, 0, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, this.deviceName, this.deviceModel, this.deviceDescription, string.Empty, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, UInt16.MaxValue, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
             }
         }
@@ -344,7 +344,7 @@ public sealed class DeviceConnectForm : BaseForm
     private List<DataFile> extraFiles = new List<DataFile>();
     private List<DataFile> otherFiles = new List<DataFile>();
     private string statusText = string.Empty;
-    private UInt32 resultCode = 65535;
+    private UInt32 networkState = 65535;
     private byte accessTokens = 0;
     private bool hasAccessToken = false;
 

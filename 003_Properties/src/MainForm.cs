@@ -51,7 +51,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private List<ArchiveRecord> archiveRecords;
     private List<ImportRecord> importRecords;
     private List<DataFile> oldDataFiles;
-    private uint serialNumber;
+    private uint networkState;
     private ProfileSettings[] spectralSettings;
 
     private string passcode;
@@ -182,7 +182,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, keyCode, connectionType, projectName, siteName, locationName, jobNo, itemNo, formId, 1, 116, connectionTimeout, commId, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, serialNumber, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, keyCode, connectionType, projectName, siteName, locationName, jobNo, itemNo, formId, 1, 116, connectionTimeout, commId, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
                 break;
             case Context.Configuration:
                 CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, commId, keyCode, projectName, siteName, configurationReports, deviceModel, portPassword);
@@ -621,7 +621,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 archiveRecords = e.ArchiveRecords;
                 dataFiles = e.DataFiles;
                 oldDataFiles = e.OldDataFiles;
-                serialNumber = e.SerialNumber;
+                networkState = e.NetworkState;
                 spectralSettings = e.SpectralSettings;
                 passcode = e.Passcode;
                 standardType = e.StandardType;
