@@ -10,7 +10,7 @@ public class BrowserTests
 		MainForm form = Harness.NewMainForm();
 		RegistrySettings.SaveServerName("1234567");
 		RegistrySettings.SaveDatabaseName("AB1");
-		Harness.Set(form, "keyCode", 4711u);
+		Harness.Set(form, "serialNumber", 4711u);
 		BaseForm browser = Harness.Draw(form, Context.LicenceBrowser);
 		WebView2 webView = Harness.Get<WebView2>(browser, "webView");
 		Assert.True(Harness.WaitFor(() => webView.Text.Length > 0));

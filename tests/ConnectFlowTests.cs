@@ -75,7 +75,7 @@ public class ConnectFlowTests
 		}
 		// Trial mode's fixed device: serial 12345, firmware 1.90, the first allowed type (15),
 		// model 18 from the resources, and its item at version 19.3.
-		Assert.Equal(12345u, Harness.Get<uint>(form, "keyCode"));
+		Assert.Equal(12345u, Harness.Get<uint>(form, "serialNumber"));
 		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "jobNo"));
 		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "itemNo"));
 		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "connectionType"));
@@ -122,7 +122,7 @@ public class ConnectFlowTests
 		MainForm form = Harness.NewMainForm();
 		Connect(form);
 		Harness.Set(form, "deviceModel", 18);
-		Harness.Set(form, "keyCode", 123456u);
+		Harness.Set(form, "serialNumber", 123456u);
 		using (Dialogs dialogs = new Dialogs())
 		{
 			BaseForm screen = Harness.Draw(form, Context.TokenUpdate);
@@ -222,7 +222,7 @@ public class ConnectFlowTests
 			Assert.Equal("Synchronisation failed", dialogs.Titles.Last());
 
 			// The device has gone by the time it is checked, and by the time it is upgraded.
-			Harness.Set(form, "keyCode", 123456u);
+			Harness.Set(form, "serialNumber", 123456u);
 			Connect(form);
 			File.Delete(Path.Combine(folder, "device.ini"));
 			Harness.Draw(form, Context.Verify);

@@ -134,7 +134,7 @@ public class FirmwareAndCodeFlowTests
 	{
 		string device = Harness.NewDevice("serial=305419896", "model=17");
 		MainForm form = ConnectedMainForm();
-		Harness.Set(form, "keyCode", 0x12345678u);
+		Harness.Set(form, "serialNumber", 0x12345678u);
 		Harness.Set(form, "screenName", "000000000001");
 		BaseForm screen = Harness.Draw(form, Context.ScreenData);
 		string file = Path.Combine(device, "storage", "SCREEN.DAT");
@@ -234,7 +234,7 @@ public class FirmwareAndCodeFlowTests
 		profile.SetCompany("ACME");
 		profile.SetEmail("JANE@HOST");
 		Harness.Set(form, "authorizationKey", profile);
-		Harness.Set(form, "keyCode", 123456u);
+		Harness.Set(form, "serialNumber", 123456u);
 		Harness.Set(form, "fileName", "REV B");
 		BaseForm report = Harness.Draw(form, Context.Report);
 		string[] lines = Harness.Get<RichTextBox>(report, "reportBox").Lines;

@@ -161,7 +161,7 @@ public class HomeTests
 		Harness.Click(options, "testButton");
 		Assert.Equal(Context.ProductionTest, raised.controlToLoad);
 		Assert.Equal(123456u, raised.KeyCode);
-		Assert.Equal(123456u, Harness.Get<uint>(form, "keyCode"));
+		Assert.Equal(123456u, Harness.Get<uint>(form, "serialNumber"));
 		Assert.IsType<DiagnosticsForm>(Harness.Current(form));
 	}
 

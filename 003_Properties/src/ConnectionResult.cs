@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public sealed class ConnectionResult : JobCompletedArgs
 {
-	public uint KeyCode;
+	public uint SerialNumber;
 
 	public DeviceCommands.DeviceType ConnectionType;
 
@@ -51,7 +51,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort firmwareBuild, string deviceName, int deviceModel, string deviceInfo, string extraInfo, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessLevel, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
 		: base(controlID, controlToLoad, entries, null, null)
 	{
-		this.KeyCode = serialNumber;
+		this.SerialNumber = serialNumber;
 		this.ConnectionType = deviceType;
 		this.JobNo = firmwareMajor;
 		this.ItemNo = firmwareMinor;

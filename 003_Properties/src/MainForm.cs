@@ -28,7 +28,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private ProfileSettings[] saveConfigurationSettings;
     private StatusInfo[] configurationReports;
     private Frame selectedDevice;        // Selected Device Data
-    private uint keyCode;             // KeyCode selected
+    private uint serialNumber;        // Serial number selected
     private DeviceCommands.DeviceType connectionType;
     private ushort jobNo;                // Selected Job ID No
     private ushort itemNo;               // Selected ID No
@@ -182,10 +182,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, keyCode, connectionType, projectName, siteName, locationName, jobNo, itemNo, formId, 1, 116, connectionTimeout, commId, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, jobNo, itemNo, formId, 1, 116, connectionTimeout, commId, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
                 break;
             case Context.Configuration:
-                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, commId, keyCode, projectName, siteName, configurationReports, deviceModel, portPassword);
+                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, commId, serialNumber, projectName, siteName, configurationReports, deviceModel, portPassword);
                 break;
             case Context.ItemList:
                 CurrentControl = new ItemListForm(newControlToLoad, Context.Configuration, Context.Configuration, deviceItems);
@@ -196,10 +196,10 @@ public sealed class MainForm : System.Windows.Forms.Form
             case Context.UpgradeStart:
                 if (DataAccess2.HasStoredFiles(deviceModel))
                 {
-                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, jobNo, itemNo, selectedDevice, session, ref memory, keyCode, projectName, siteName, commId, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, portPassword);
+                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, jobNo, itemNo, selectedDevice, session, ref memory, serialNumber, projectName, siteName, commId, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, portPassword);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, jobNo, itemNo, selectedDevice, formId, session, ref memory, keyCode, projectName, siteName, commId, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, jobNo, itemNo, selectedDevice, formId, session, ref memory, serialNumber, projectName, siteName, commId, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
 
                 break;
             case Context.UpgradeResult:
@@ -211,9 +211,9 @@ public sealed class MainForm : System.Windows.Forms.Form
                 if (selectedDevice != null)
                 {
                     selectedDevice.Reset();
-                    if (keyCode > 0u)
+                    if (serialNumber > 0u)
                     {
-                        MemoryWriter.SaveSettings(keyCode, jobNo, itemNo, projectName, siteName);
+                        MemoryWriter.SaveSettings(serialNumber, jobNo, itemNo, projectName, siteName);
                     }
                     negotiateActive = false;
                 }
@@ -221,7 +221,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 break;
             case Context.UpgradeReprogram:
                 session.Reset();
-                DataAccess3.TrySaveRecord(keyCode, formId, projectName, siteName);
+                DataAccess3.TrySaveRecord(serialNumber, formId, projectName, siteName);
                 CurrentControl = new ConfirmationForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, commId);
                 break;
             case Context.UpgradeRestore:
@@ -279,10 +279,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.FirmwareUpdate, Context.FirmwareMessage, ref memory, isSimulationMode);
                 break;
             case Context.FirmwareUpdate:
-                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, false, commId);
+                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, jobNo, itemNo, ref memory, false, commId);
                 break;
             case Context.FirmwareDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, keyCode, connectionType, projectName, siteName, ref memory, true, commId, deviceModel, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, ref memory, true, commId, deviceModel, portPassword);
                 break;
             case Context.CodeQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.CodeEntry, Context.CodeLogin, true);
@@ -303,7 +303,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.ScreenData, Context.CodeMessage, ref memory, isSimulationMode);
                 break;
             case Context.ScreenData:
-                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, false, commId, deviceModel, portPassword);
+                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, serialNumber, connectionType, projectName, siteName, jobNo, itemNo, ref memory, false, commId, deviceModel, portPassword);
                 break;
             case Context.RegistrationMessage:
                 CurrentControl = new MessageForm(newControlToLoad, Context.RegistrationConnect, Context.Connect);
@@ -312,16 +312,16 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new ConnectForm(newControlToLoad, Context.DeviceCheck, Context.Connect, ref memory);
                 break;
             case Context.DeviceCheck:
-                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.Registration, Context.Connect, 1, 116, keyCode, deviceModel);
+                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.Registration, Context.Connect, 1, 116, serialNumber, deviceModel);
                 break;
             case Context.Registration:
-                CurrentControl = new RegistrationForm(newControlToLoad, Context.Report, Context.Connect, keyCode);
+                CurrentControl = new RegistrationForm(newControlToLoad, Context.Report, Context.Connect, serialNumber);
                 break;
             case Context.Report:
-                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, keyCode, fileName, fromDate);
+                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, serialNumber, fileName, fromDate);
                 break;
             case Context.ReportDetails:
-                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, keyCode, fileName, fromDate, projectName, siteName, locationName);
+                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, serialNumber, fileName, fromDate, projectName, siteName, locationName);
                 break;
             case Context.AccountSummary:
                 Context nextControl;
@@ -355,7 +355,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.DataDownload, Context.DownloadMessage, ref memory, isSimulationMode);
                 break;
             case Context.DataDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, false, commId, deviceModel, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, commId, deviceModel, portPassword);
                 break;
             case Context.Menu:
                 CurrentControl = new MenuForm(newControlToLoad, Context.Connect, Context.Connect);
@@ -373,10 +373,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm(newControlToLoad, Context.Licence, Context.Connect, ref memory);
                 break;
             case Context.Licence:
-                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.LicenceBrowser, Context.Connect, 1, 116, keyCode, deviceModel);
+                CurrentControl = new DeviceCheckForm(newControlToLoad, Context.LicenceBrowser, Context.Connect, 1, 116, serialNumber, deviceModel);
                 break;
             case Context.LicenceBrowser:
-                CurrentControl = new BrowserForm(newControlToLoad, Context.Connect, Context.Connect, keyCode);
+                CurrentControl = new BrowserForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber);
                 break;
             case Context.Password:
                 CurrentControl = new UpdateCheckForm(newControlToLoad, Context.PasswordBrowser, Context.Options, 1, 116, deviceModel);
@@ -409,13 +409,13 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new UpdateCheckForm(newControlToLoad, Context.JobLog, Context.Connect, 1, 116, deviceModel);
                 break;
             case Context.JobLog:
-                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, keyCode, connectionType, projectName, siteName, jobNo, itemNo, ref memory, commId, deviceModel, portPassword);
+                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, jobNo, itemNo, ref memory, commId, deviceModel, portPassword);
                 break;
             case Context.TokenUpdate:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, false, commId, deviceModel, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, commId, deviceModel, portPassword);
                 break;
             case Context.Verify:
-                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, keyCode, connectionType, projectName, siteName, ref memory, commId, deviceModel, portPassword);
+                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, commId, deviceModel, portPassword);
                 break;
             default:
                 CurrentControl = new StatusForm();
@@ -608,7 +608,7 @@ public sealed class MainForm : System.Windows.Forms.Form
             case Context.JobConnect:
                 if (!offlineMode)
                 {
-                    keyCode = e.KeyCode;
+                    serialNumber = e.SerialNumber;
                 }
                 jobNo = e.JobNo;
                 itemNo = e.ItemNo;
@@ -646,7 +646,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private void OnControlEvent(object o, StatusException e)
     {
         authorizationKey = e.Owner;
-        keyCode = e.KeyCode;
+        serialNumber = e.KeyCode;
 
         DrawControl(e.controlID, e.controlToLoad);
     }
@@ -677,7 +677,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     }
     private void OnControlEvent(object o, PageChangeEventArgs e)
     {
-        keyCode = e.KeyCode;
+        serialNumber = e.KeyCode;
 
         DrawControl(e.controlID, e.controlToLoad);
     }

@@ -28,7 +28,7 @@ public sealed class ReportForm : BaseForm, IVisitor
 	private HoverLabelControl cancelButton;
 	private HoverLabelControl printButton;
 
-	public ReportForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, uint keyCode, string fileName, DateTime fromDate) : base(current, next, previous)
+	public ReportForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, uint serialNumber, string fileName, DateTime fromDate) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();
@@ -36,7 +36,7 @@ public sealed class ReportForm : BaseForm, IVisitor
 		ApplyFonts();
 
 		this.profile = authorizationKey;
-		this.record.ReferenceNumber = keyCode;
+		this.record.ReferenceNumber = serialNumber;
 
 		// The labels are RegistrationForm's for the same fields.
 		AddLine(StringTable.LookupString(1125053895), profile.GetCategory());
@@ -51,13 +51,13 @@ public sealed class ReportForm : BaseForm, IVisitor
 		AddLine(StringTable.LookupString(1125053501), profile.GetState());
 		AddLine(StringTable.LookupString(1125053564), profile.GetPostalCode());
 		lines.Add(string.Empty);
-		AddLine("Serial number", keyCode.ToString());
+		AddLine("Serial number", serialNumber.ToString());
 		AddLine("Revision", fileName);
 		AddLine("Date", fromDate.ToShortDateString());
 		this.reportBox.Text = string.Join(Environment.NewLine, lines.ToArray());
 	}
 
-	public ReportForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, uint keyCode, string fileName, DateTime fromDate, string projectName, string siteName, string locationName) : this(current, next, previous, authorizationKey, keyCode, fileName, fromDate)
+	public ReportForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, uint serialNumber, string fileName, DateTime fromDate, string projectName, string siteName, string locationName) : this(current, next, previous, authorizationKey, serialNumber, fileName, fromDate)
 	{
 		this.projectName = projectName;
 		this.siteName = siteName;

@@ -16,7 +16,7 @@ public sealed class SyncProgressForm : BaseForm
 	private ProgressHandler handler;
 
 	private MemoryManagement memoryManagement;
-	private uint keyCode;
+	private uint serialNumber;
 	private DeviceCommands.DeviceType connectionType;
 	private string projectName;
 	private string siteName;
@@ -41,7 +41,7 @@ public sealed class SyncProgressForm : BaseForm
 	private Label statusLabel;
 	private ProgressBar progressBar;
 
-	public SyncProgressForm(Context current, Context next, Context previous, uint keyCode, DeviceCommands.DeviceType connectionType, string projectName, string siteName, string locationName, ushort jobNo, ushort itemNo, ushort formId, int versionMajor, int versionMinor, int connectionTimeout, string commId, int deviceModel, string portPassword, List<TextRecord> eventLogRange, List<TextRecord> eventList, List<ImportRecord> importRecords, List<ArchiveRecord> archiveRecords, List<DataFile> oldDataFiles, uint networkState, bool negotiateActive, ProfileSettings[] spectralSettings, byte standardType, bool acuType, string passcode, MemoryManagement memory) : base(current, next, previous)
+	public SyncProgressForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, string locationName, ushort jobNo, ushort itemNo, ushort formId, int versionMajor, int versionMinor, int connectionTimeout, string commId, int deviceModel, string portPassword, List<TextRecord> eventLogRange, List<TextRecord> eventList, List<ImportRecord> importRecords, List<ArchiveRecord> archiveRecords, List<DataFile> oldDataFiles, uint networkState, bool negotiateActive, ProfileSettings[] spectralSettings, byte standardType, bool acuType, string passcode, MemoryManagement memory) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();
@@ -49,7 +49,7 @@ public sealed class SyncProgressForm : BaseForm
 		ApplyFonts();
 		// The screen works with the device until it raises its event.
 		SetNavigationEnabled(false);
-		this.keyCode = keyCode;
+		this.serialNumber = serialNumber;
 		this.connectionType = connectionType;
 		this.projectName = projectName;
 		this.siteName = siteName;
@@ -190,22 +190,22 @@ public sealed class SyncProgressForm : BaseForm
 		{
 			return false;
 		}
-		if (!ImportRecord.SaveAll(importRecords, keyCode, connectionType, projectName, siteName, locationName, connectionTimeout))
+		if (!ImportRecord.SaveAll(importRecords, serialNumber, connectionType, projectName, siteName, locationName, connectionTimeout))
 		{
 			return false;
 		}
-		if (!ArchiveRecord.SaveAll(archiveRecords, keyCode, connectionType, projectName, siteName, locationName, connectionTimeout))
+		if (!ArchiveRecord.SaveAll(archiveRecords, serialNumber, connectionType, projectName, siteName, locationName, connectionTimeout))
 		{
 			return false;
 		}
 		int errorCode;
-		if (!TextRecord.SaveRecord(ref previousDataFiles, keyCode, connectionType, projectName, siteName, locationName, connectionTimeout, out errorCode))
+		if (!TextRecord.SaveRecord(ref previousDataFiles, serialNumber, connectionType, projectName, siteName, locationName, connectionTimeout, out errorCode))
 		{
 			return false;
 		}
 		string errorMessage;
 		byte statusCode;
-		return DatabaseFileSync.SyncStoredFileWithDatabase(ref memoryManagement, keyCode, connectionType, projectName, siteName, locationName, out errorCode, out errorMessage, out statusCode) && errorCode == 0;
+		return DatabaseFileSync.SyncStoredFileWithDatabase(ref memoryManagement, serialNumber, connectionType, projectName, siteName, locationName, out errorCode, out errorMessage, out statusCode) && errorCode == 0;
 	}
 
 	private void ShowSyncingStatus()

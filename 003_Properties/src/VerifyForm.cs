@@ -19,14 +19,14 @@ public sealed class VerifyForm : BaseForm
 	private Label statusLabel;
 	private ProgressBar progressBar;
 
-	public VerifyForm(Context current, Context next, Context previous, uint keyCode, DeviceCommands.DeviceType connectionType, string projectName, string siteName, ref MemoryManagement memory, string commId, int deviceModel, string portPassword) : base(current, next, previous)
+	public VerifyForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, ref MemoryManagement memory, string commId, int deviceModel, string portPassword) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();
 		ApplyTexts();
 		ApplyFonts();
 		SetNavigationEnabled(false);
-		serialNumber = keyCode;
+		this.serialNumber = serialNumber;
 		memoryManagement = memory;
 	}
 
