@@ -76,7 +76,7 @@ public class ConnectFlowTests
 		// Trial mode's fixed device: serial 12345, firmware 1.90, the first allowed type (15),
 		// model 18 from the resources, and its item at version 19.3.
 		Assert.Equal(12345u, Harness.Get<uint>(form, "serialNumber"));
-		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "jobNo"));
+		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "firmwareMajor"));
 		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "itemNo"));
 		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "connectionType"));
 		Assert.Equal(18, Harness.Get<int>(form, "deviceModel"));

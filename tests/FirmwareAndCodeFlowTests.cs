@@ -40,7 +40,7 @@ public class FirmwareAndCodeFlowTests
 	{
 		string device = Harness.NewDevice("serial=123456", "model=17", "firmware_major=1", "firmware_minor=9");
 		MainForm form = ConnectedMainForm();
-		Harness.Set(form, "jobNo", (ushort)1);
+		Harness.Set(form, "firmwareMajor", (ushort)1);
 		Harness.Set(form, "itemNo", (ushort)9);
 		byte[] payload = new byte[10000];
 		new Random(8).NextBytes(payload);
@@ -73,7 +73,7 @@ public class FirmwareAndCodeFlowTests
 			foreach (string expected in new[] { "The firmware for this device could not be downloaded.", "The device's firmware is up to date." })
 			{
 				MainForm form = ConnectedMainForm();
-				Harness.Set(form, "jobNo", (ushort)1);
+				Harness.Set(form, "firmwareMajor", (ushort)1);
 				Harness.Set(form, "itemNo", (ushort)9);
 				using (Dialogs dialogs = new Dialogs())
 				{

@@ -10,7 +10,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public DeviceCommands.DeviceType ConnectionType;
 
-	public ushort JobNo;
+	public ushort FirmwareMajor;
 
 	public ushort ItemNo;
 
@@ -53,7 +53,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 	{
 		this.SerialNumber = serialNumber;
 		this.ConnectionType = deviceType;
-		this.JobNo = firmwareMajor;
+		this.FirmwareMajor = firmwareMajor;
 		this.ItemNo = firmwareMinor;
 		this.FormId = firmwareBuild;
 		this.CommId = deviceName;

@@ -24,7 +24,7 @@ public sealed class JobLogForm : BaseForm
     private readonly string                     activeUsername;
     private readonly string                     productionPath;
     private readonly string                     cpiUrl;
-    private readonly ushort                     port;
+    private readonly ushort                     firmwareMajor;
     private readonly ushort                     webServicePort;
     private          string                     logText;
     private          IContainer                 components;
@@ -37,7 +37,7 @@ public sealed class JobLogForm : BaseForm
     #region Constructor
 
     public JobLogForm(Context current, Context next, Context previous, uint prmTerminalID, DeviceCommands.DeviceType prmDeviceType, string prmProductionPath
-             , string prmCPIURL, ushort prmPort, ushort prmPortWebService, ref MemoryManagement memManager, string prmActiveFileName, int prmDeviceModel, string prmActiveUsername
+             , string prmCPIURL, ushort prmFirmwareMajor, ushort prmPortWebService, ref MemoryManagement memManager, string prmActiveFileName, int prmDeviceModel, string prmActiveUsername
              ) : base(current, next, previous)
     {
         this.InitializeComponent();
@@ -45,7 +45,7 @@ public sealed class JobLogForm : BaseForm
         this.deviceType     = prmDeviceType;
         this.productionPath = prmProductionPath;
         this.cpiUrl         = prmCPIURL;
-        this.port           = prmPort;
+        this.firmwareMajor  = prmFirmwareMajor;
         this.webServicePort = prmPortWebService;
         // The reference is copied into the field, so later calls that pass ref this.memoryManager
         // update the field and not the caller's variable.
