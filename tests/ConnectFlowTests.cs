@@ -77,7 +77,7 @@ public class ConnectFlowTests
 		// model 18 from the resources, and its item at version 19.3.
 		Assert.Equal(12345u, Harness.Get<uint>(form, "serialNumber"));
 		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "firmwareMajor"));
-		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "itemNo"));
+		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "firmwareMinor"));
 		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "connectionType"));
 		Assert.Equal(18, Harness.Get<int>(form, "deviceModel"));
 		RecordHeader item = Harness.Get<RecordHeader[]>(form, "deviceItems").Single();

@@ -41,7 +41,7 @@ public class FirmwareAndCodeFlowTests
 		string device = Harness.NewDevice("serial=123456", "model=17", "firmware_major=1", "firmware_minor=9");
 		MainForm form = ConnectedMainForm();
 		Harness.Set(form, "firmwareMajor", (ushort)1);
-		Harness.Set(form, "itemNo", (ushort)9);
+		Harness.Set(form, "firmwareMinor", (ushort)9);
 		byte[] payload = new byte[10000];
 		new Random(8).NextBytes(payload);
 		SaveImage(2, 0, payload);
@@ -74,7 +74,7 @@ public class FirmwareAndCodeFlowTests
 			{
 				MainForm form = ConnectedMainForm();
 				Harness.Set(form, "firmwareMajor", (ushort)1);
-				Harness.Set(form, "itemNo", (ushort)9);
+				Harness.Set(form, "firmwareMinor", (ushort)9);
 				using (Dialogs dialogs = new Dialogs())
 				{
 					Harness.Draw(form, Context.FirmwareUpdate);

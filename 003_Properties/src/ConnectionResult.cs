@@ -12,7 +12,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public ushort FirmwareMajor;
 
-	public ushort ItemNo;
+	public ushort FirmwareMinor;
 
 	public ushort FormId;
 
@@ -54,7 +54,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 		this.SerialNumber = serialNumber;
 		this.ConnectionType = deviceType;
 		this.FirmwareMajor = firmwareMajor;
-		this.ItemNo = firmwareMinor;
+		this.FirmwareMinor = firmwareMinor;
 		this.FormId = firmwareBuild;
 		this.CommId = deviceName;
 		this.DeviceModel = deviceModel;

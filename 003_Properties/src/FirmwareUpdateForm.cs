@@ -41,7 +41,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 	/// close leads to its third context, the third is where the flow goes on, so it becomes next and
 	/// home becomes the way back.
 	/// </summary>
-	public FirmwareUpdateForm(Context current, Context home, Context download, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, ushort firmwareMajor, ushort itemNo, ref MemoryManagement memory, bool flag, string commId) : base(current, download, home)
+	public FirmwareUpdateForm(Context current, Context home, Context download, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, ushort firmwareMajor, ushort firmwareMinor, ref MemoryManagement memory, bool flag, string commId) : base(current, download, home)
 	{
 		InitializeComponent();
 		ApplyStyle();
@@ -51,7 +51,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 
 		this.deviceType = connectionType;
 		this.firmwareMajor = firmwareMajor;
-		this.firmwareMinor = itemNo;
+		this.firmwareMinor = firmwareMinor;
 		this.deviceName = commId;
 		this.memory = memory;
 

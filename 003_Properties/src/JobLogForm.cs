@@ -25,7 +25,7 @@ public sealed class JobLogForm : BaseForm
     private readonly string                     productionPath;
     private readonly string                     cpiUrl;
     private readonly ushort                     firmwareMajor;
-    private readonly ushort                     webServicePort;
+    private readonly ushort                     firmwareMinor;
     private          string                     logText;
     private          IContainer                 components;
     private          Panel                      pnlMain;
@@ -37,7 +37,7 @@ public sealed class JobLogForm : BaseForm
     #region Constructor
 
     public JobLogForm(Context current, Context next, Context previous, uint prmTerminalID, DeviceCommands.DeviceType prmDeviceType, string prmProductionPath
-             , string prmCPIURL, ushort prmFirmwareMajor, ushort prmPortWebService, ref MemoryManagement memManager, string prmActiveFileName, int prmDeviceModel, string prmActiveUsername
+             , string prmCPIURL, ushort prmFirmwareMajor, ushort prmFirmwareMinor, ref MemoryManagement memManager, string prmActiveFileName, int prmDeviceModel, string prmActiveUsername
              ) : base(current, next, previous)
     {
         this.InitializeComponent();
@@ -46,7 +46,7 @@ public sealed class JobLogForm : BaseForm
         this.productionPath = prmProductionPath;
         this.cpiUrl         = prmCPIURL;
         this.firmwareMajor  = prmFirmwareMajor;
-        this.webServicePort = prmPortWebService;
+        this.firmwareMinor  = prmFirmwareMinor;
         // The reference is copied into the field, so later calls that pass ref this.memoryManager
         // update the field and not the caller's variable.
         this.memoryManager  = memManager;

@@ -31,7 +31,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private uint serialNumber;        // Serial number selected
     private DeviceCommands.DeviceType connectionType;
     private ushort firmwareMajor;        // Firmware major version
-    private ushort itemNo;               // Selected ID No
+    private ushort firmwareMinor;        // Firmware minor version
     private ushort formId;
     private string projectName;          // Current project name
     private string siteName;
@@ -182,7 +182,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, itemNo, formId, 1, 116, connectionTimeout, commId, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, formId, 1, 116, connectionTimeout, commId, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
                 break;
             case Context.Configuration:
                 CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, commId, serialNumber, projectName, siteName, configurationReports, deviceModel, portPassword);
@@ -196,10 +196,10 @@ public sealed class MainForm : System.Windows.Forms.Form
             case Context.UpgradeStart:
                 if (DataAccess2.HasStoredFiles(deviceModel))
                 {
-                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, firmwareMajor, itemNo, selectedDevice, session, ref memory, serialNumber, projectName, siteName, commId, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, portPassword);
+                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, firmwareMajor, firmwareMinor, selectedDevice, session, ref memory, serialNumber, projectName, siteName, commId, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, portPassword);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, itemNo, selectedDevice, formId, session, ref memory, serialNumber, projectName, siteName, commId, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, firmwareMinor, selectedDevice, formId, session, ref memory, serialNumber, projectName, siteName, commId, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
 
                 break;
             case Context.UpgradeResult:
@@ -213,7 +213,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                     selectedDevice.Reset();
                     if (serialNumber > 0u)
                     {
-                        MemoryWriter.SaveSettings(serialNumber, firmwareMajor, itemNo, projectName, siteName);
+                        MemoryWriter.SaveSettings(serialNumber, firmwareMajor, firmwareMinor, projectName, siteName);
                     }
                     negotiateActive = false;
                 }
@@ -279,7 +279,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.FirmwareUpdate, Context.FirmwareMessage, ref memory, isSimulationMode);
                 break;
             case Context.FirmwareUpdate:
-                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, firmwareMajor, itemNo, ref memory, false, commId);
+                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, commId);
                 break;
             case Context.FirmwareDownload:
                 CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, ref memory, true, commId, deviceModel, portPassword);
@@ -303,7 +303,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.ScreenData, Context.CodeMessage, ref memory, isSimulationMode);
                 break;
             case Context.ScreenData:
-                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, serialNumber, connectionType, projectName, siteName, firmwareMajor, itemNo, ref memory, false, commId, deviceModel, portPassword);
+                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, commId, deviceModel, portPassword);
                 break;
             case Context.RegistrationMessage:
                 CurrentControl = new MessageForm(newControlToLoad, Context.RegistrationConnect, Context.Connect);
@@ -409,7 +409,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new UpdateCheckForm(newControlToLoad, Context.JobLog, Context.Connect, 1, 116, deviceModel);
                 break;
             case Context.JobLog:
-                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, firmwareMajor, itemNo, ref memory, commId, deviceModel, portPassword);
+                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, commId, deviceModel, portPassword);
                 break;
             case Context.TokenUpdate:
                 CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, commId, deviceModel, portPassword);
@@ -611,7 +611,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                     serialNumber = e.SerialNumber;
                 }
                 firmwareMajor = e.FirmwareMajor;
-                itemNo = e.ItemNo;
+                firmwareMinor = e.FirmwareMinor;
                 formId = e.FormId;
                 fileName = e.FileName;
                 fromDate = e.FromDate;
