@@ -81,7 +81,7 @@ public class ConnectFlowTests
 		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "connectionType"));
 		Assert.Equal(18, Harness.Get<int>(form, "deviceModel"));
 		RecordHeader item = Harness.Get<RecordHeader[]>(form, "deviceItems").Single();
-		Assert.Equal(Harness.Get<string>(form, "commId"), item.Name);
+		Assert.Equal(Harness.Get<string>(form, "deviceName"), item.Name);
 		Assert.Equal(19, item.Major);
 		Assert.Equal(3, item.Minor);
 	}
@@ -93,7 +93,7 @@ public class ConnectFlowTests
 		File.WriteAllBytes(Path.Combine(folder, "storage", VersionFile), VersionRecord("ITEMNAME", 19, 3));
 		MainForm form = Harness.NewMainForm();
 		Connect(form);
-		Harness.Set(form, "commId", "device");
+		Harness.Set(form, "deviceName", "device");
 		// Trial mode has no server, so the sync raises what it read.
 		MainForm.trialMode = true;
 		try

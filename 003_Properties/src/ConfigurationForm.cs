@@ -26,14 +26,14 @@ public sealed class ConfigurationForm : BaseForm
 	private HoverLabelControl backButton;
 	private HoverLabelControl itemsButton;
 
-	public ConfigurationForm(Context current, Context next, Context previous, RecordHeader[] itemsToUpdate, RecordHeader[] items, ProfileSettings[] settings, Frame firmware, SessionState transmitter, ref MemoryManagement memory, string commId, uint serialNumber, string projectName, string siteName, StatusInfo[] groups, int deviceModel, string portPassword) : base(current, next, previous)
+	public ConfigurationForm(Context current, Context next, Context previous, RecordHeader[] itemsToUpdate, RecordHeader[] items, ProfileSettings[] settings, Frame firmware, SessionState transmitter, ref MemoryManagement memory, string deviceName, uint serialNumber, string projectName, string siteName, StatusInfo[] groups, int deviceModel, string portPassword) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplySkin();
 		ApplyLanguage();
 		ApplyFonts();
 		this.firmware = firmware;
-		deviceLabel.Text = commId + "  " + serialNumber.ToString();
+		deviceLabel.Text = deviceName + "  " + serialNumber.ToString();
 		ListItems(itemsToUpdate ?? new RecordHeader[0], items ?? new RecordHeader[0]);
 		ListFiles(settings ?? new ProfileSettings[0]);
 		ListGroups(groups ?? new StatusInfo[0]);

@@ -16,7 +16,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public ushort FormId;
 
-	public string CommId;
+	public string DeviceName;
 
 	public int DeviceModel;
 
@@ -56,7 +56,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 		this.FirmwareMajor = firmwareMajor;
 		this.FirmwareMinor = firmwareMinor;
 		this.FormId = firmwareBuild;
-		this.CommId = deviceName;
+		this.DeviceName = deviceName;
 		this.DeviceModel = deviceModel;
 		this.PortPassword = deviceInfo;
 		this.FileName = extraInfo;

@@ -41,7 +41,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 	/// close leads to its third context, the third is where the flow goes on, so it becomes next and
 	/// home becomes the way back.
 	/// </summary>
-	public FirmwareUpdateForm(Context current, Context home, Context download, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, ushort firmwareMajor, ushort firmwareMinor, ref MemoryManagement memory, bool flag, string commId) : base(current, download, home)
+	public FirmwareUpdateForm(Context current, Context home, Context download, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, ushort firmwareMajor, ushort firmwareMinor, ref MemoryManagement memory, bool flag, string deviceName) : base(current, download, home)
 	{
 		InitializeComponent();
 		ApplyStyle();
@@ -52,7 +52,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 		this.deviceType = connectionType;
 		this.firmwareMajor = firmwareMajor;
 		this.firmwareMinor = firmwareMinor;
-		this.deviceName = commId;
+		this.deviceName = deviceName;
 		this.memory = memory;
 
 		SetTitle(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125001636), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName));

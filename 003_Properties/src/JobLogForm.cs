@@ -17,7 +17,7 @@ public sealed class JobLogForm : BaseForm
     private          bool                       unsavedChanges;
     private readonly uint                       terminalId;
     private readonly DeviceCommands.DeviceType  deviceType;
-    private readonly string                     activeFileName;
+    private readonly string                     deviceName;
     private          Thread                     syncThread;
     private          MemoryManagement           memoryManager;
     private readonly int                        deviceModel;
@@ -37,7 +37,7 @@ public sealed class JobLogForm : BaseForm
     #region Constructor
 
     public JobLogForm(Context current, Context next, Context previous, uint prmTerminalID, DeviceCommands.DeviceType prmDeviceType, string prmProductionPath
-             , string prmCPIURL, ushort prmFirmwareMajor, ushort prmFirmwareMinor, ref MemoryManagement memManager, string prmActiveFileName, int prmDeviceModel, string prmActiveUsername
+             , string prmCPIURL, ushort prmFirmwareMajor, ushort prmFirmwareMinor, ref MemoryManagement memManager, string prmDeviceName, int prmDeviceModel, string prmActiveUsername
              ) : base(current, next, previous)
     {
         this.InitializeComponent();
@@ -50,7 +50,7 @@ public sealed class JobLogForm : BaseForm
         // The reference is copied into the field, so later calls that pass ref this.memoryManager
         // update the field and not the caller's variable.
         this.memoryManager  = memManager;
-        this.activeFileName = prmActiveFileName;
+        this.deviceName     = prmDeviceName;
         this.deviceModel    = prmDeviceModel;
         this.activeUsername = prmActiveUsername;
 
@@ -260,10 +260,10 @@ public sealed class JobLogForm : BaseForm
                             switch (errnum)
                             {
                                 case 1: errdetail = Localizer.Localize(StringTable.LookupString(1125046455), MainForm.resourceManager, MainForm.cultureInfo); break;
-                                case 2: errdetail = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046422), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), this.activeFileName); break;
-                                case 3: errdetail = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046517), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), this.activeFileName); break;
-                                case 4: errdetail = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046484), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), this.activeFileName); break;
-                                case 8: errdetail = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046365), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), this.activeFileName); break;
+                                case 2: errdetail = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046422), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), this.deviceName); break;
+                                case 3: errdetail = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046517), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), this.deviceName); break;
+                                case 4: errdetail = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046484), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), this.deviceName); break;
+                                case 8: errdetail = Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125046365), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), this.deviceName); break;
                             }
 
                             // The detail is appended only for the codes above, so an unknown code

@@ -40,7 +40,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private string screenName;
     private SessionState session;
     private System.DateTime fromDate;
-    private string commId;
+    private string deviceName;
     private int deviceModel;
     private string portPassword;
     private DatabaseOperations.ProfileRecord authorizationKey;
@@ -182,10 +182,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, formId, 1, 116, connectionTimeout, commId, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, formId, 1, 116, connectionTimeout, deviceName, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
                 break;
             case Context.Configuration:
-                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, commId, serialNumber, projectName, siteName, configurationReports, deviceModel, portPassword);
+                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, deviceName, serialNumber, projectName, siteName, configurationReports, deviceModel, portPassword);
                 break;
             case Context.ItemList:
                 CurrentControl = new ItemListForm(newControlToLoad, Context.Configuration, Context.Configuration, deviceItems);
@@ -196,15 +196,15 @@ public sealed class MainForm : System.Windows.Forms.Form
             case Context.UpgradeStart:
                 if (DataAccess2.HasStoredFiles(deviceModel))
                 {
-                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, firmwareMajor, firmwareMinor, selectedDevice, session, ref memory, serialNumber, projectName, siteName, commId, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, portPassword);
+                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, firmwareMajor, firmwareMinor, selectedDevice, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, portPassword);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, firmwareMinor, selectedDevice, formId, session, ref memory, serialNumber, projectName, siteName, commId, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, firmwareMinor, selectedDevice, formId, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
 
                 break;
             case Context.UpgradeResult:
                 dataFiles.Clear();
-                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, connectionType, commId, deviceModel, portPassword);
+                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, connectionType, deviceName, deviceModel, portPassword);
                 break;
             case Context.UpgradeSave:
                 // Check if we need to save our settings
@@ -217,15 +217,15 @@ public sealed class MainForm : System.Windows.Forms.Form
                     }
                     negotiateActive = false;
                 }
-                CurrentControl = new NoticeForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, commId);
+                CurrentControl = new NoticeForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, deviceName);
                 break;
             case Context.UpgradeReprogram:
                 session.Reset();
                 DataAccess3.TrySaveRecord(serialNumber, formId, projectName, siteName);
-                CurrentControl = new ConfirmationForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, commId);
+                CurrentControl = new ConfirmationForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, deviceName);
                 break;
             case Context.UpgradeRestore:
-                CurrentControl = new NoticeForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, commId, true);
+                CurrentControl = new NoticeForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, deviceName, true);
                 break;
             case Context.ProductionTest:
                 CurrentControl = new DiagnosticsForm(newControlToLoad, Context.Home, Context.Options, 1, 116, ref memory);
@@ -279,10 +279,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.FirmwareUpdate, Context.FirmwareMessage, ref memory, isSimulationMode);
                 break;
             case Context.FirmwareUpdate:
-                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, commId);
+                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, deviceName);
                 break;
             case Context.FirmwareDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, ref memory, true, commId, deviceModel, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, ref memory, true, deviceName, deviceModel, portPassword);
                 break;
             case Context.CodeQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.CodeEntry, Context.CodeLogin, true);
@@ -303,7 +303,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.ScreenData, Context.CodeMessage, ref memory, isSimulationMode);
                 break;
             case Context.ScreenData:
-                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, commId, deviceModel, portPassword);
+                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, deviceName, deviceModel, portPassword);
                 break;
             case Context.RegistrationMessage:
                 CurrentControl = new MessageForm(newControlToLoad, Context.RegistrationConnect, Context.Connect);
@@ -355,7 +355,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.DataDownload, Context.DownloadMessage, ref memory, isSimulationMode);
                 break;
             case Context.DataDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, commId, deviceModel, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, deviceName, deviceModel, portPassword);
                 break;
             case Context.Menu:
                 CurrentControl = new MenuForm(newControlToLoad, Context.Connect, Context.Connect);
@@ -409,13 +409,13 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new UpdateCheckForm(newControlToLoad, Context.JobLog, Context.Connect, 1, 116, deviceModel);
                 break;
             case Context.JobLog:
-                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, commId, deviceModel, portPassword);
+                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, deviceName, deviceModel, portPassword);
                 break;
             case Context.TokenUpdate:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, commId, deviceModel, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, deviceName, deviceModel, portPassword);
                 break;
             case Context.Verify:
-                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, commId, deviceModel, portPassword);
+                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, deviceName, deviceModel, portPassword);
                 break;
             default:
                 CurrentControl = new StatusForm();
@@ -630,7 +630,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         }
 
         connectionType = e.ConnectionType;
-        commId = e.CommId;
+        deviceName = e.DeviceName;
         deviceModel = e.DeviceModel;
         portPassword = e.PortPassword;
         OnControlEvent(o, (JobCompletedArgs)e);

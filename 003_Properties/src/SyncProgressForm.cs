@@ -22,7 +22,7 @@ public sealed class SyncProgressForm : BaseForm
 	private string siteName;
 	private string locationName;
 	private int connectionTimeout;
-	private string commId;
+	private string deviceName;
 	private List<ImportRecord> importRecords;
 	private List<ArchiveRecord> archiveRecords;
 
@@ -41,7 +41,7 @@ public sealed class SyncProgressForm : BaseForm
 	private Label statusLabel;
 	private ProgressBar progressBar;
 
-	public SyncProgressForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, string locationName, ushort firmwareMajor, ushort firmwareMinor, ushort formId, int versionMajor, int versionMinor, int connectionTimeout, string commId, int deviceModel, string portPassword, List<TextRecord> eventLogRange, List<TextRecord> eventList, List<ImportRecord> importRecords, List<ArchiveRecord> archiveRecords, List<DataFile> oldDataFiles, uint networkState, bool negotiateActive, ProfileSettings[] spectralSettings, byte standardType, bool acuType, string passcode, MemoryManagement memory) : base(current, next, previous)
+	public SyncProgressForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, string locationName, ushort firmwareMajor, ushort firmwareMinor, ushort formId, int versionMajor, int versionMinor, int connectionTimeout, string deviceName, int deviceModel, string portPassword, List<TextRecord> eventLogRange, List<TextRecord> eventList, List<ImportRecord> importRecords, List<ArchiveRecord> archiveRecords, List<DataFile> oldDataFiles, uint networkState, bool negotiateActive, ProfileSettings[] spectralSettings, byte standardType, bool acuType, string passcode, MemoryManagement memory) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();
@@ -55,7 +55,7 @@ public sealed class SyncProgressForm : BaseForm
 		this.siteName = siteName;
 		this.locationName = locationName;
 		this.connectionTimeout = connectionTimeout;
-		this.commId = commId;
+		this.deviceName = deviceName;
 		// The lists are unset when the connect screen raised none.
 		this.importRecords = importRecords ?? new List<ImportRecord>();
 		this.archiveRecords = archiveRecords ?? new List<ArchiveRecord>();
@@ -173,7 +173,7 @@ public sealed class SyncProgressForm : BaseForm
 		}
 		int offset = data.Length - 4;
 		RecordHeader entry = default(RecordHeader);
-		entry.Name = commId;
+		entry.Name = deviceName;
 		entry.Path = (offset == 8) ? new string(Array.ConvertAll(data, b => (char)b), 0, 8) : LocalizedResources.GetString25();
 		entry.Major = (short)((data[offset + 1] << 8) + data[offset]);
 		entry.Minor = (short)((data[offset + 3] << 8) + data[offset + 2]);

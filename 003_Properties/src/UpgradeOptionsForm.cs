@@ -41,7 +41,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 	private HoverLabelControl reprogramButton;
 	private HoverLabelControl cancelButton;
 
-	public UpgradeOptionsForm(Context current, Context resultContext, Context saveContext, Context reprogramContext, Context homeContext, RecordHeader[] itemsToUpdate, RecordHeader[] itemsUpToDate, ushort firmwareMajor, ushort firmwareMinor, Frame firmware, ushort formId, SessionState transmitter, ref MemoryManagement memory, uint serialNumber, string projectName, string siteName, string commId, DeviceCommands.DeviceType connectionType, List<DataFile> dataFiles, StatusInfo[] groups, int deviceModel, string portPassword) : base(current, resultContext, homeContext)
+	public UpgradeOptionsForm(Context current, Context resultContext, Context saveContext, Context reprogramContext, Context homeContext, RecordHeader[] itemsToUpdate, RecordHeader[] itemsUpToDate, ushort firmwareMajor, ushort firmwareMinor, Frame firmware, ushort formId, SessionState transmitter, ref MemoryManagement memory, uint serialNumber, string projectName, string siteName, string deviceName, DeviceCommands.DeviceType connectionType, List<DataFile> dataFiles, StatusInfo[] groups, int deviceModel, string portPassword) : base(current, resultContext, homeContext)
 	{
 		InitializeComponent();
 		ApplySkin();
@@ -54,7 +54,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 		this.firmware = firmware;
 		this.groups = groups ?? new StatusInfo[0];
 		memoryManagement = memory;
-		deviceLabel.Text = commId + "  " + serialNumber.ToString();
+		deviceLabel.Text = deviceName + "  " + serialNumber.ToString();
 		foreach (RecordHeader item in this.itemsToUpdate)
 		{
 			AddRow(item.Name + "  " + item.Path, item.Major.ToString() + "." + item.Minor.ToString(), "Update");
