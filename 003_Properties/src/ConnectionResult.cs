@@ -40,7 +40,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public ProfileSettings[] SpectralSettings;
 
-	public byte StandardType;
+	public byte AccessTokens;
 
 	public bool AcuType;
 
@@ -48,7 +48,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public string Passcode;
 
-	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort firmwareBuild, string deviceName, int deviceModel, string deviceInfo, string extraInfo, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessLevel, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
+	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort firmwareBuild, string deviceName, int deviceModel, string deviceInfo, string extraInfo, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessTokens, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
 		: base(controlID, controlToLoad, entries, null, null)
 	{
 		this.SerialNumber = serialNumber;
@@ -68,7 +68,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 		this.DataFiles = dataFiles;
 		this.NetworkState = networkState;
 		this.SpectralSettings = storedFiles;
-		this.StandardType = accessLevel;
+		this.AccessTokens = accessTokens;
 		this.AcuType = hasAccessToken;
 		this.OldDataFiles = extraFiles;
 		this.Passcode = text;

@@ -56,7 +56,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 
     private string passcode;
     private int password_id;
-    private byte standardType;
+    private byte accessTokens;
     private bool acuType;
     private bool overlayVisible;
     private bool isSimulationMode;
@@ -182,7 +182,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, formId, 1, 116, connectionTimeout, deviceName, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, standardType, acuType, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, formId, 1, 116, connectionTimeout, deviceName, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, accessTokens, acuType, passcode, memory);
                 break;
             case Context.Configuration:
                 CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, deviceName, serialNumber, projectName, siteName, configurationReports, deviceModel, portPassword);
@@ -624,7 +624,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 networkState = e.NetworkState;
                 spectralSettings = e.SpectralSettings;
                 passcode = e.Passcode;
-                standardType = e.StandardType;
+                accessTokens = e.AccessTokens;
                 acuType = e.AcuType;
                 break;
         }
