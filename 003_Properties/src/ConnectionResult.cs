@@ -42,7 +42,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public byte AccessTokens;
 
-	public bool AcuType;
+	public bool HasAccessToken;
 
 	public List<DataFile> OldDataFiles;
 
@@ -69,7 +69,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 		this.NetworkState = networkState;
 		this.SpectralSettings = storedFiles;
 		this.AccessTokens = accessTokens;
-		this.AcuType = hasAccessToken;
+		this.HasAccessToken = hasAccessToken;
 		this.OldDataFiles = extraFiles;
 		this.Passcode = text;
 	}

@@ -57,7 +57,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private string passcode;
     private int password_id;
     private byte accessTokens;
-    private bool acuType;
+    private bool hasAccessToken;
     private bool overlayVisible;
     private bool isSimulationMode;
     private bool negotiateActive;
@@ -182,7 +182,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, formId, 1, 116, connectionTimeout, deviceName, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, accessTokens, acuType, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, formId, 1, 116, connectionTimeout, deviceName, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, accessTokens, hasAccessToken, passcode, memory);
                 break;
             case Context.Configuration:
                 CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, deviceName, serialNumber, projectName, siteName, configurationReports, deviceModel, portPassword);
@@ -625,7 +625,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 spectralSettings = e.SpectralSettings;
                 passcode = e.Passcode;
                 accessTokens = e.AccessTokens;
-                acuType = e.AcuType;
+                hasAccessToken = e.HasAccessToken;
                 break;
         }
 
