@@ -50,7 +50,7 @@ public sealed class ConnectForm : BaseForm
 
   private ProgressBar busyProgressBar;
 
-  private ushort handset_fw_build = 65535;
+  private ushort handset_fpga_version = 65535;
 
   private RecordHeader[] EODVersions = new RecordHeader[0];
 
@@ -216,7 +216,7 @@ try
 {
   if (this.device_connected != null)
 
-    this.device_connected(this, new ConnectionResult(this.GetCurrentContext(), this.GetNextContext(), this.EODVersions, this.handset_serial_number, this.handset_type, this.handset_fw_major, this.handset_fw_minor, this.handset_fw_build, this.handset_name, this.handset_model, this.handset_description, this.handset_revision, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, this.network_state, null, 0, this.access_tokens, this.has_access_token, this.update_menu_states, this.source_menu_states, this.extra_information));
+    this.device_connected(this, new ConnectionResult(this.GetCurrentContext(), this.GetNextContext(), this.EODVersions, this.handset_serial_number, this.handset_type, this.handset_fw_major, this.handset_fw_minor, this.handset_fpga_version, this.handset_name, this.handset_model, this.handset_description, this.handset_revision, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, this.network_state, null, 0, this.access_tokens, this.has_access_token, this.update_menu_states, this.source_menu_states, this.extra_information));
 }
 catch (Exception ex)
 {
@@ -230,7 +230,7 @@ try
   if (this.device_connected == null)
     return;
 
-  // A failure result carries serial 0, version 0.0.0, UNKNOWN type, an empty revision and network state
+  // A failure result carries serial 0, version 0.0, FPGA version 0, UNKNOWN type, an empty revision and network state
   // 65535, and it returns to the previous context.
   this.device_connected(this, new ConnectionResult(this.GetCurrentContext(), this.GetPreviousContext(), this.EODVersions, 0U, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, this.handset_name, this.handset_model, this.handset_description, string.Empty, this.manufacture_date, this.sdOdomFITs, this.sdEodFITs, this.rb_odom_fits, this.rb_eod_fits, this.media_clusters, 65535U, null, 0, this.access_tokens, this.has_access_token, this.update_menu_states, this.source_menu_states, this.extra_information));
 }

@@ -14,7 +14,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public ushort FirmwareMinor;
 
-	public ushort FormId;
+	public ushort FpgaVersion;
 
 	public string DeviceName;
 
@@ -48,14 +48,14 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public string Passcode;
 
-	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort firmwareBuild, string deviceName, int deviceModel, string deviceInfo, string extraInfo, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessTokens, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
+	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort fpgaVersion, string deviceName, int deviceModel, string deviceInfo, string extraInfo, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessTokens, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
 		: base(controlID, controlToLoad, entries, null, null)
 	{
 		this.SerialNumber = serialNumber;
 		this.ConnectionType = deviceType;
 		this.FirmwareMajor = firmwareMajor;
 		this.FirmwareMinor = firmwareMinor;
-		this.FormId = firmwareBuild;
+		this.FpgaVersion = fpgaVersion;
 		this.DeviceName = deviceName;
 		this.DeviceModel = deviceModel;
 		this.PortPassword = deviceInfo;

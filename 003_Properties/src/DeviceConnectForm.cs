@@ -119,8 +119,8 @@ public sealed class DeviceConnectForm : BaseForm
             if (this.stateChanged != null)
             {
                 // Fields this form never sets go out with their initial values: empty lists,
-                // DateTime.MaxValue, 65535 for the network state and for the revision.
-                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetNextContext(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.deviceRevision, this.deviceName, this.deviceModel, this.deviceDescription, this.mediaId, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.networkState, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
+                // DateTime.MaxValue, 65535 for the network state and for the FPGA version.
+                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetNextContext(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.fpgaVersion, this.deviceName, this.deviceModel, this.deviceDescription, this.mediaId, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.networkState, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
             }
         }
         catch { }
@@ -326,7 +326,7 @@ public sealed class DeviceConnectForm : BaseForm
     /// <summary>
     /// Never assigned here, so 65535 is always reported.
     /// </summary>
-    private UInt16 deviceRevision = 65535;
+    private UInt16 fpgaVersion = 65535;
     private string mediaId;
     private DateTime recordDate = DateTime.MaxValue;
     private RecordHeader[] headers = new RecordHeader[0];

@@ -32,7 +32,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private DeviceCommands.DeviceType connectionType;
     private ushort firmwareMajor;        // Firmware major version
     private ushort firmwareMinor;        // Firmware minor version
-    private ushort formId;
+    private ushort fpgaVersion;
     private string projectName;          // Current project name
     private string siteName;
     private string locationName;
@@ -182,7 +182,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, formId, 1, 116, connectionTimeout, deviceName, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, accessTokens, hasAccessToken, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, fpgaVersion, 1, 116, connectionTimeout, deviceName, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, accessTokens, hasAccessToken, passcode, memory);
                 break;
             case Context.Configuration:
                 CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, deviceName, serialNumber, projectName, siteName, configurationReports, deviceModel, portPassword);
@@ -199,7 +199,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                     CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, firmwareMajor, firmwareMinor, selectedDevice, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, portPassword);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, firmwareMinor, selectedDevice, formId, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, firmwareMinor, selectedDevice, fpgaVersion, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
 
                 break;
             case Context.UpgradeResult:
@@ -221,7 +221,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 break;
             case Context.UpgradeReprogram:
                 session.Reset();
-                DataAccess3.TrySaveRecord(serialNumber, formId, projectName, siteName);
+                DataAccess3.TrySaveRecord(serialNumber, fpgaVersion, projectName, siteName);
                 CurrentControl = new ConfirmationForm(newControlToLoad, Context.ConnectMessage, Context.Home, ref memory, deviceName);
                 break;
             case Context.UpgradeRestore:
@@ -612,7 +612,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 }
                 firmwareMajor = e.FirmwareMajor;
                 firmwareMinor = e.FirmwareMinor;
-                formId = e.FormId;
+                fpgaVersion = e.FpgaVersion;
                 fileName = e.FileName;
                 fromDate = e.FromDate;
                 eventLogRange = e.EventLogRange;
