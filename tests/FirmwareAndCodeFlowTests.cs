@@ -235,7 +235,7 @@ public class FirmwareAndCodeFlowTests
 		profile.SetEmail("JANE@HOST");
 		Harness.Set(form, "authorizationKey", profile);
 		Harness.Set(form, "serialNumber", 123456u);
-		Harness.Set(form, "fileName", "REV B");
+		Harness.Set(form, "revision", "REV B");
 		BaseForm report = Harness.Draw(form, Context.Report);
 		string[] lines = Harness.Get<RichTextBox>(report, "reportBox").Lines;
 		Assert.Contains("1125053739: JANE", lines);

@@ -22,7 +22,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public string PortPassword;
 
-	public string FileName;
+	public string Revision;
 
 	public DateTime FromDate;
 
@@ -48,7 +48,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public string Passcode;
 
-	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort fpgaVersion, string deviceName, int deviceModel, string deviceInfo, string extraInfo, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessTokens, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
+	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort fpgaVersion, string deviceName, int deviceModel, string deviceInfo, string revision, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessTokens, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
 		: base(controlID, controlToLoad, entries, null, null)
 	{
 		this.SerialNumber = serialNumber;
@@ -59,7 +59,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 		this.DeviceName = deviceName;
 		this.DeviceModel = deviceModel;
 		this.PortPassword = deviceInfo;
-		this.FileName = extraInfo;
+		this.Revision = revision;
 		this.FromDate = date;
 		this.EventLogRange = entries1;
 		this.EventList = entries2;

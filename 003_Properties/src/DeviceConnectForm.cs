@@ -120,7 +120,7 @@ public sealed class DeviceConnectForm : BaseForm
             {
                 // Fields this form never sets go out with their initial values: empty lists,
                 // DateTime.MaxValue, 65535 for the network state and for the FPGA version.
-                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetNextContext(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.fpgaVersion, this.deviceName, this.deviceModel, this.deviceDescription, this.mediaId, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.networkState, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
+                this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetNextContext(), this.headers, this.serialNumber, this.deviceType, this.firmwareMajor, this.firmwareMinor, this.fpgaVersion, this.deviceName, this.deviceModel, this.deviceDescription, this.revision, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, this.networkState, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
             }
         }
         catch { }
@@ -133,7 +133,7 @@ public sealed class DeviceConnectForm : BaseForm
             if (this.stateChanged != null)
             {
                 // Failure clears the device identity: serial 0, type UNKNOWN, firmware 0.0, empty
-                // media id, network state 65535.
+                // revision, network state 65535.
                 this.stateChanged(this, new ConnectionResult(base.GetCurrentContext(), base.GetPreviousContext(), this.headers, 0, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, this.deviceName, this.deviceModel, this.deviceDescription, string.Empty, this.recordDate, this.entries, this.otherEntries, this.imports, this.archives, this.dataFiles, UInt16.MaxValue, null, 0, this.accessTokens, this.hasAccessToken, this.extraFiles, this.otherFiles, this.statusText));
             }
         }
@@ -194,7 +194,7 @@ public sealed class DeviceConnectForm : BaseForm
     /// first 8 bytes are read, each widened to one char with no text decoding: bytes 0x41 0x42 give
     /// "AB". The last 4 bytes are ignored.
     /// </summary>
-    private string ReadMediaId()
+    private string ReadRevision()
     {
         string result = LocalizedResources.GetString25();
 
@@ -234,7 +234,7 @@ public sealed class DeviceConnectForm : BaseForm
             this.firmwareMajor = this.commsDevice.GetFirmwareVersionMajor();
             this.firmwareMinor = this.commsDevice.GetFirmwareVersionMinor();
 
-            this.mediaId = ReadMediaId();
+            this.revision = ReadRevision();
 
             if (DeviceCommands.GetDeviceDetails(this.serialNumber, out this.deviceName, out this.deviceType, out this.deviceModel, out this.deviceDescription) == false)
             {
@@ -327,7 +327,7 @@ public sealed class DeviceConnectForm : BaseForm
     /// Never assigned here, so 65535 is always reported.
     /// </summary>
     private UInt16 fpgaVersion = 65535;
-    private string mediaId;
+    private string revision;
     private DateTime recordDate = DateTime.MaxValue;
     private RecordHeader[] headers = new RecordHeader[0];
     private Thread workerThread;

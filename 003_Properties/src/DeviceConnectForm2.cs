@@ -11,7 +11,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 
 	private ushort firmwareMinor;
 
-	private string extraInfo;
+	private string revision;
 
 	private ushort fpgaVersion;
 
@@ -77,7 +77,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 		allowedDeviceTypes.Clear();
 		memoryManagement = memory;
 		resetRegistry = resetRegistryOnConnect;
-		extraInfo = string.Empty;
+		revision = string.Empty;
 		connectDate = System.DateTime.Today;
 	}
 
@@ -180,7 +180,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			// thread.
 			if (validatingHandler != null)
 			{
-				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetNextContext(), recordHeaders, serialNumber, deviceType, firmwareMajor, firmwareMinor, fpgaVersion, deviceName, deviceModel, deviceInfo, extraInfo, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, networkState, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
+				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetNextContext(), recordHeaders, serialNumber, deviceType, firmwareMajor, firmwareMinor, fpgaVersion, deviceName, deviceModel, deviceInfo, revision, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, networkState, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
 			}
 		}
 		catch
@@ -196,7 +196,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			{
 				// Cancel reports serial 0, type UNKNOWN, firmware and FPGA 0 and network 65535,
 				// and goes to the previous context.
-				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetPreviousContext(), recordHeaders, 0u, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, deviceName, deviceModel, deviceInfo, extraInfo, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, 65535u, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
+				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetPreviousContext(), recordHeaders, 0u, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, deviceName, deviceModel, deviceInfo, revision, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, 65535u, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
 			}
 		}
 		catch

@@ -36,7 +36,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private string projectName;          // Current project name
     private string siteName;
     private string locationName;
-    private string fileName;
+    private string revision;
     private string screenName;
     private SessionState session;
     private System.DateTime fromDate;
@@ -318,10 +318,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new RegistrationForm(newControlToLoad, Context.Report, Context.Connect, serialNumber);
                 break;
             case Context.Report:
-                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, serialNumber, fileName, fromDate);
+                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, serialNumber, revision, fromDate);
                 break;
             case Context.ReportDetails:
-                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, serialNumber, fileName, fromDate, projectName, siteName, locationName);
+                CurrentControl = new ReportForm(newControlToLoad, Context.AccountSummary, Context.Connect, authorizationKey, serialNumber, revision, fromDate, projectName, siteName, locationName);
                 break;
             case Context.AccountSummary:
                 Context nextControl;
@@ -613,7 +613,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 firmwareMajor = e.FirmwareMajor;
                 firmwareMinor = e.FirmwareMinor;
                 fpgaVersion = e.FpgaVersion;
-                fileName = e.FileName;
+                revision = e.Revision;
                 fromDate = e.FromDate;
                 eventLogRange = e.EventLogRange;
                 eventList = e.EventList;

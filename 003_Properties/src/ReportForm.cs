@@ -28,7 +28,7 @@ public sealed class ReportForm : BaseForm, IVisitor
 	private HoverLabelControl cancelButton;
 	private HoverLabelControl printButton;
 
-	public ReportForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, uint serialNumber, string fileName, DateTime fromDate) : base(current, next, previous)
+	public ReportForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, uint serialNumber, string revision, DateTime fromDate) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();
@@ -52,12 +52,12 @@ public sealed class ReportForm : BaseForm, IVisitor
 		AddLine(StringTable.LookupString(1125053564), profile.GetPostalCode());
 		lines.Add(string.Empty);
 		AddLine("Serial number", serialNumber.ToString());
-		AddLine("Revision", fileName);
+		AddLine("Revision", revision);
 		AddLine("Date", fromDate.ToShortDateString());
 		this.reportBox.Text = string.Join(Environment.NewLine, lines.ToArray());
 	}
 
-	public ReportForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, uint serialNumber, string fileName, DateTime fromDate, string projectName, string siteName, string locationName) : this(current, next, previous, authorizationKey, serialNumber, fileName, fromDate)
+	public ReportForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, uint serialNumber, string revision, DateTime fromDate, string projectName, string siteName, string locationName) : this(current, next, previous, authorizationKey, serialNumber, revision, fromDate)
 	{
 		this.projectName = projectName;
 		this.siteName = siteName;
