@@ -17,7 +17,7 @@ public sealed class AccountSummaryForm : BaseForm
 	private HoverLabelControl nextButton;
 	private HoverLabelControl cancelButton;
 
-	public AccountSummaryForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, DataAccess.RecordState config, int deviceModel, string portPassword) : base(current, next, previous)
+	public AccountSummaryForm(Context current, Context next, Context previous, DatabaseOperations.ProfileRecord authorizationKey, DataAccess.RecordState config, int deviceModel, string deviceDescription) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();
@@ -35,7 +35,7 @@ public sealed class AccountSummaryForm : BaseForm
 		lines.Add(Line("Serial number", config.ReferenceNumber.ToString()));
 		lines.Add(Line("From", config.GetStartTime().ToShortDateString()));
 		lines.Add(Line("To", config.GetEndTime().ToShortDateString()));
-		lines.Add(Line("Device", portPassword));
+		lines.Add(Line("Device", deviceDescription));
 		this.summaryBox.Text = string.Join(Environment.NewLine, lines.ToArray());
 	}
 

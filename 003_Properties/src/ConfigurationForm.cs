@@ -26,7 +26,7 @@ public sealed class ConfigurationForm : BaseForm
 	private HoverLabelControl backButton;
 	private HoverLabelControl itemsButton;
 
-	public ConfigurationForm(Context current, Context next, Context previous, RecordHeader[] itemsToUpdate, RecordHeader[] items, ProfileSettings[] settings, Frame firmware, SessionState transmitter, ref MemoryManagement memory, string deviceName, uint serialNumber, string projectName, string siteName, StatusInfo[] groups, int deviceModel, string portPassword) : base(current, next, previous)
+	public ConfigurationForm(Context current, Context next, Context previous, RecordHeader[] itemsToUpdate, RecordHeader[] items, ProfileSettings[] settings, Frame firmware, SessionState transmitter, ref MemoryManagement memory, string deviceName, uint serialNumber, string projectName, string siteName, StatusInfo[] groups, int deviceModel, string deviceDescription) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplySkin();

@@ -20,7 +20,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public int DeviceModel;
 
-	public string PortPassword;
+	public string DeviceDescription;
 
 	public string Revision;
 
@@ -48,7 +48,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 
 	public string Passcode;
 
-	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort fpgaVersion, string deviceName, int deviceModel, string deviceInfo, string revision, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessTokens, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
+	public ConnectionResult(Context controlID, Context controlToLoad, RecordHeader[] entries, uint serialNumber, DeviceCommands.DeviceType deviceType, ushort firmwareMajor, ushort firmwareMinor, ushort fpgaVersion, string deviceName, int deviceModel, string deviceDescription, string revision, DateTime date, List<TextRecord> entries1, List<TextRecord> entries2, List<ImportRecord> imports, List<ArchiveRecord> archives, List<DataFile> dataFiles, uint networkState, ProfileSettings[] storedFiles, int reserved, byte accessTokens, bool hasAccessToken, List<DataFile> extraFiles, List<DataFile> otherFiles, string text)
 		: base(controlID, controlToLoad, entries, null, null)
 	{
 		this.SerialNumber = serialNumber;
@@ -58,7 +58,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 		this.FpgaVersion = fpgaVersion;
 		this.DeviceName = deviceName;
 		this.DeviceModel = deviceModel;
-		this.PortPassword = deviceInfo;
+		this.DeviceDescription = deviceDescription;
 		this.Revision = revision;
 		this.FromDate = date;
 		this.EventLogRange = entries1;

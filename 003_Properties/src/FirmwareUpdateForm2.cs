@@ -45,7 +45,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	private DeviceCommands.DeviceType m_DeviceType;
 	private string m_DeviceName;
 	private int m_DeviceModel;
-	private string m_LocalUpdateFilename;
+	private string m_DeviceDescription;
 	private int m_AutoUpdateMinsInterval;
 	private System.ComponentModel.IContainer components;
 	private Font	HighlightedFontBig = new Font(FontFamily.GenericSerif, 11, FontStyle.Bold);
@@ -106,14 +106,14 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 
 	private Thread m_ProcessThread;		
 	
-	public FirmwareUpdateForm2(Context current, Context next, Context saveContext, Context previous, ProfileSettings[] NewFilesToCopy, ProfileSettings[] PresetFilesToCopy, ushort FirmwareMajor, ushort FirmwareMinor, Frame firmware, SessionState presetPacket, ref SPiComms.MemoryManagement CommsEngine, uint ThemeID, string ThemeName, string ThemeArtist, string DeviceName, DeviceCommands.DeviceType DeviceType, List<ArchiveRecord> Tiles, List<DataFile> TilesToCopyToDevice, StatusInfo[] GroupsToActivate, int AutoUpdateMinsInterval, int DeviceModel, string sLocalCopyFilename) : base(current, next, previous)
+	public FirmwareUpdateForm2(Context current, Context next, Context saveContext, Context previous, ProfileSettings[] NewFilesToCopy, ProfileSettings[] PresetFilesToCopy, ushort FirmwareMajor, ushort FirmwareMinor, Frame firmware, SessionState presetPacket, ref SPiComms.MemoryManagement CommsEngine, uint ThemeID, string ThemeName, string ThemeArtist, string DeviceName, DeviceCommands.DeviceType DeviceType, List<ArchiveRecord> Tiles, List<DataFile> TilesToCopyToDevice, StatusInfo[] GroupsToActivate, int AutoUpdateMinsInterval, int DeviceModel, string DeviceDescription) : base(current, next, previous)
 	{
 		InitializeComponent();
 
 		m_DeviceType = DeviceType;
 		m_DeviceName = DeviceName;
 		m_DeviceModel = DeviceModel;
-		m_LocalUpdateFilename = sLocalCopyFilename;
+		m_DeviceDescription = DeviceDescription;
 		
 		SetNavigationEnabled(false);
 		

@@ -21,7 +21,7 @@ public sealed class JobLogForm : BaseForm
     private          Thread                     syncThread;
     private          MemoryManagement           memoryManager;
     private readonly int                        deviceModel;
-    private readonly string                     activeUsername;
+    private readonly string                     deviceDescription;
     private readonly string                     productionPath;
     private readonly string                     cpiUrl;
     private readonly ushort                     firmwareMajor;
@@ -37,7 +37,7 @@ public sealed class JobLogForm : BaseForm
     #region Constructor
 
     public JobLogForm(Context current, Context next, Context previous, uint prmTerminalID, DeviceCommands.DeviceType prmDeviceType, string prmProductionPath
-             , string prmCPIURL, ushort prmFirmwareMajor, ushort prmFirmwareMinor, ref MemoryManagement memManager, string prmDeviceName, int prmDeviceModel, string prmActiveUsername
+             , string prmCPIURL, ushort prmFirmwareMajor, ushort prmFirmwareMinor, ref MemoryManagement memManager, string prmDeviceName, int prmDeviceModel, string prmDeviceDescription
              ) : base(current, next, previous)
     {
         this.InitializeComponent();
@@ -52,7 +52,7 @@ public sealed class JobLogForm : BaseForm
         this.memoryManager  = memManager;
         this.deviceName     = prmDeviceName;
         this.deviceModel    = prmDeviceModel;
-        this.activeUsername = prmActiveUsername;
+        this.deviceDescription = prmDeviceDescription;
 
         // Runs after InitializeComponent so these settings replace the designer defaults.
         this.SetUpControls(); // Set-up Form Module Controls

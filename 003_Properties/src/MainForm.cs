@@ -42,7 +42,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private System.DateTime fromDate;
     private string deviceName;
     private int deviceModel;
-    private string portPassword;
+    private string deviceDescription;
     private DatabaseOperations.ProfileRecord authorizationKey;
     private DataAccess.RecordState config;
     private List<DataFile> dataFiles;
@@ -182,10 +182,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, fpgaVersion, 1, 116, connectionTimeout, deviceName, deviceModel, portPassword, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, accessTokens, hasAccessToken, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, fpgaVersion, 1, 116, connectionTimeout, deviceName, deviceModel, deviceDescription, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, accessTokens, hasAccessToken, passcode, memory);
                 break;
             case Context.Configuration:
-                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, deviceName, serialNumber, projectName, siteName, configurationReports, deviceModel, portPassword);
+                CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, deviceName, serialNumber, projectName, siteName, configurationReports, deviceModel, deviceDescription);
                 break;
             case Context.ItemList:
                 CurrentControl = new ItemListForm(newControlToLoad, Context.Configuration, Context.Configuration, deviceItems);
@@ -196,15 +196,15 @@ public sealed class MainForm : System.Windows.Forms.Form
             case Context.UpgradeStart:
                 if (DataAccess2.HasStoredFiles(deviceModel))
                 {
-                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, firmwareMajor, firmwareMinor, selectedDevice, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, portPassword);
+                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, firmwareMajor, firmwareMinor, selectedDevice, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, deviceDescription);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, firmwareMinor, selectedDevice, fpgaVersion, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, dataFiles, configurationReports, deviceModel, portPassword);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, firmwareMinor, selectedDevice, fpgaVersion, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, dataFiles, configurationReports, deviceModel, deviceDescription);
 
                 break;
             case Context.UpgradeResult:
                 dataFiles.Clear();
-                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, connectionType, deviceName, deviceModel, portPassword);
+                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, connectionType, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.UpgradeSave:
                 // Check if we need to save our settings
@@ -282,7 +282,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, deviceName);
                 break;
             case Context.FirmwareDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, ref memory, true, deviceName, deviceModel, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, ref memory, true, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.CodeQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.CodeEntry, Context.CodeLogin, true);
@@ -303,7 +303,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.ScreenData, Context.CodeMessage, ref memory, isSimulationMode);
                 break;
             case Context.ScreenData:
-                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, deviceName, deviceModel, portPassword);
+                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.RegistrationMessage:
                 CurrentControl = new MessageForm(newControlToLoad, Context.RegistrationConnect, Context.Connect);
@@ -337,7 +337,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 {
                     nextControl = Context.DeviceConnect;
                 }
-                CurrentControl = new AccountSummaryForm(newControlToLoad, nextControl, Context.Connect, authorizationKey, config, deviceModel, portPassword);
+                CurrentControl = new AccountSummaryForm(newControlToLoad, nextControl, Context.Connect, authorizationKey, config, deviceModel, deviceDescription);
                 break;
             case Context.DownloadQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.DownloadMessage, Context.DownloadLogin, true);
@@ -355,7 +355,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.DataDownload, Context.DownloadMessage, ref memory, isSimulationMode);
                 break;
             case Context.DataDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, deviceName, deviceModel, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.Menu:
                 CurrentControl = new MenuForm(newControlToLoad, Context.Connect, Context.Connect);
@@ -409,13 +409,13 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new UpdateCheckForm(newControlToLoad, Context.JobLog, Context.Connect, 1, 116, deviceModel);
                 break;
             case Context.JobLog:
-                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, deviceName, deviceModel, portPassword);
+                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.TokenUpdate:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, deviceName, deviceModel, portPassword);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.Verify:
-                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, deviceName, deviceModel, portPassword);
+                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, deviceName, deviceModel, deviceDescription);
                 break;
             default:
                 CurrentControl = new StatusForm();
@@ -632,7 +632,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         connectionType = e.ConnectionType;
         deviceName = e.DeviceName;
         deviceModel = e.DeviceModel;
-        portPassword = e.PortPassword;
+        deviceDescription = e.DeviceDescription;
         OnControlEvent(o, (JobCompletedArgs)e);
     }
     private void OnControlEvent(object o, LoginResult e)

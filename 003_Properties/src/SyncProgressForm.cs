@@ -41,7 +41,7 @@ public sealed class SyncProgressForm : BaseForm
 	private Label statusLabel;
 	private ProgressBar progressBar;
 
-	public SyncProgressForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, string locationName, ushort firmwareMajor, ushort firmwareMinor, ushort fpgaVersion, int versionMajor, int versionMinor, int connectionTimeout, string deviceName, int deviceModel, string portPassword, List<TextRecord> eventLogRange, List<TextRecord> eventList, List<ImportRecord> importRecords, List<ArchiveRecord> archiveRecords, List<DataFile> oldDataFiles, uint networkState, bool negotiateActive, ProfileSettings[] spectralSettings, byte accessTokens, bool hasAccessToken, string passcode, MemoryManagement memory) : base(current, next, previous)
+	public SyncProgressForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, string locationName, ushort firmwareMajor, ushort firmwareMinor, ushort fpgaVersion, int versionMajor, int versionMinor, int connectionTimeout, string deviceName, int deviceModel, string deviceDescription, List<TextRecord> eventLogRange, List<TextRecord> eventList, List<ImportRecord> importRecords, List<ArchiveRecord> archiveRecords, List<DataFile> oldDataFiles, uint networkState, bool negotiateActive, ProfileSettings[] spectralSettings, byte accessTokens, bool hasAccessToken, string passcode, MemoryManagement memory) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();

@@ -25,7 +25,7 @@ public sealed class TokenUpdateForm : BaseForm
     private DeviceCommands.DeviceType deviceType;
     private string deviceName;
     private int deviceModel;
-    private string programVersion;
+    private string deviceDescription;
     private string oapCode;
     private string overrideCode;
     private Thread workerThread;
@@ -52,7 +52,7 @@ public sealed class TokenUpdateForm : BaseForm
     #region Constructors
     //------------------------------------------------------------------------------------------
 
-    public TokenUpdateForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType deviceType, string oap, string @override, ref MemoryManagement memoryManagement, bool usage, string deviceName, int deviceModel, string programVersion)
+    public TokenUpdateForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType deviceType, string oap, string @override, ref MemoryManagement memoryManagement, bool usage, string deviceName, int deviceModel, string deviceDescription)
         : base(current, next, previous)
     {
         // Must run first, because the Apply calls below use the controls it creates. Their texts
@@ -70,7 +70,7 @@ public sealed class TokenUpdateForm : BaseForm
         this.deviceType = deviceType;
         this.deviceName = deviceName;
         this.deviceModel = deviceModel;
-        this.programVersion = programVersion;
+        this.deviceDescription = deviceDescription;
         oapCode = oap;
         overrideCode = @override;
         this.memoryManagement = memoryManagement;
