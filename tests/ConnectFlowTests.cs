@@ -78,7 +78,7 @@ public class ConnectFlowTests
 		Assert.Equal(12345u, Harness.Get<uint>(form, "serialNumber"));
 		Assert.Equal((ushort)1, Harness.Get<ushort>(form, "firmwareMajor"));
 		Assert.Equal((ushort)90, Harness.Get<ushort>(form, "firmwareMinor"));
-		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "connectionType"));
+		Assert.Equal((DeviceCommands.DeviceType)15, Harness.Get<DeviceCommands.DeviceType>(form, "deviceType"));
 		Assert.Equal(18, Harness.Get<int>(form, "deviceModel"));
 		RecordHeader item = Harness.Get<RecordHeader[]>(form, "deviceItems").Single();
 		Assert.Equal(Harness.Get<string>(form, "deviceName"), item.Name);

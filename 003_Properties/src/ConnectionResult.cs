@@ -8,7 +8,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 {
 	public uint SerialNumber;
 
-	public DeviceCommands.DeviceType ConnectionType;
+	public DeviceCommands.DeviceType DeviceType;
 
 	public ushort FirmwareMajor;
 
@@ -52,7 +52,7 @@ public sealed class ConnectionResult : JobCompletedArgs
 		: base(controlID, controlToLoad, entries, null, null)
 	{
 		this.SerialNumber = serialNumber;
-		this.ConnectionType = deviceType;
+		this.DeviceType = deviceType;
 		this.FirmwareMajor = firmwareMajor;
 		this.FirmwareMinor = firmwareMinor;
 		this.FpgaVersion = fpgaVersion;

@@ -41,7 +41,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 	/// close leads to its third context, the third is where the flow goes on, so it becomes next and
 	/// home becomes the way back.
 	/// </summary>
-	public FirmwareUpdateForm(Context current, Context home, Context download, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, ushort firmwareMajor, ushort firmwareMinor, ref MemoryManagement memory, bool flag, string deviceName) : base(current, download, home)
+	public FirmwareUpdateForm(Context current, Context home, Context download, uint serialNumber, DeviceCommands.DeviceType deviceType, string projectName, string siteName, ushort firmwareMajor, ushort firmwareMinor, ref MemoryManagement memory, bool flag, string deviceName) : base(current, download, home)
 	{
 		InitializeComponent();
 		ApplyStyle();
@@ -49,7 +49,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 		ApplyFonts();
 		SetNavigationEnabled(false);
 
-		this.deviceType = connectionType;
+		this.deviceType = deviceType;
 		this.firmwareMajor = firmwareMajor;
 		this.firmwareMinor = firmwareMinor;
 		this.deviceName = deviceName;

@@ -29,7 +29,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private StatusInfo[] configurationReports;
     private Frame selectedDevice;        // Selected Device Data
     private uint serialNumber;        // Serial number selected
-    private DeviceCommands.DeviceType connectionType;
+    private DeviceCommands.DeviceType deviceType;
     private ushort firmwareMajor;        // Firmware major version
     private ushort firmwareMinor;        // Firmware minor version
     private ushort fpgaVersion;
@@ -182,7 +182,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.SyncProgress, Context.ConnectMessage, ref memory, isSimulationMode);
                 break;
             case Context.SyncProgress:
-                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, connectionType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, fpgaVersion, 1, 116, connectionTimeout, deviceName, deviceModel, deviceDescription, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, accessTokens, hasAccessToken, passcode, memory);
+                CurrentControl = new SyncProgressForm(newControlToLoad, Context.TokenUpdate, Context.Connect, serialNumber, deviceType, projectName, siteName, locationName, firmwareMajor, firmwareMinor, fpgaVersion, 1, 116, connectionTimeout, deviceName, deviceModel, deviceDescription, eventLogRange, eventList, importRecords, archiveRecords, oldDataFiles, networkState, negotiateActive, spectralSettings, accessTokens, hasAccessToken, passcode, memory);
                 break;
             case Context.Configuration:
                 CurrentControl = new ConfigurationForm(newControlToLoad, Context.Readme, Context.ConnectMessage, itemsToUpdate, syncItems, saveConfigurationSettings, selectedDevice, session, ref memory, deviceName, serialNumber, projectName, siteName, configurationReports, deviceModel, deviceDescription);
@@ -196,15 +196,15 @@ public sealed class MainForm : System.Windows.Forms.Form
             case Context.UpgradeStart:
                 if (DataAccess2.HasStoredFiles(deviceModel))
                 {
-                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, firmwareMajor, firmwareMinor, selectedDevice, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, deviceDescription);
+                    CurrentControl = new FirmwareUpdateForm2(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.Home, saveConfigurationSettings, spectralSettings, firmwareMajor, firmwareMinor, selectedDevice, session, ref memory, serialNumber, projectName, siteName, deviceName, deviceType, archiveRecords, oldDataFiles, configurationReports, password_id, deviceModel, deviceDescription);
                 }
                 else
-                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, firmwareMinor, selectedDevice, fpgaVersion, session, ref memory, serialNumber, projectName, siteName, deviceName, connectionType, dataFiles, configurationReports, deviceModel, deviceDescription);
+                    CurrentControl = new UpgradeOptionsForm(newControlToLoad, Context.UpgradeResult, Context.UpgradeSave, Context.UpgradeReprogram, Context.Home, itemsToUpdate, itemsUpToDate, firmwareMajor, firmwareMinor, selectedDevice, fpgaVersion, session, ref memory, serialNumber, projectName, siteName, deviceName, deviceType, dataFiles, configurationReports, deviceModel, deviceDescription);
 
                 break;
             case Context.UpgradeResult:
                 dataFiles.Clear();
-                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, connectionType, deviceName, deviceModel, deviceDescription);
+                CurrentControl = new ResultForm(newControlToLoad, Context.ConnectMessage, Context.Home, deviceType, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.UpgradeSave:
                 // Check if we need to save our settings
@@ -279,10 +279,10 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.FirmwareUpdate, Context.FirmwareMessage, ref memory, isSimulationMode);
                 break;
             case Context.FirmwareUpdate:
-                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, deviceName);
+                CurrentControl = new FirmwareUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, deviceType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, deviceName);
                 break;
             case Context.FirmwareDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, connectionType, projectName, siteName, ref memory, true, deviceName, deviceModel, deviceDescription);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.FirmwareDownload, serialNumber, deviceType, projectName, siteName, ref memory, true, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.CodeQuickLogin:
                 CurrentControl = new LoginForm(newControlToLoad, Context.CodeEntry, Context.CodeLogin, true);
@@ -303,7 +303,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.ScreenData, Context.CodeMessage, ref memory, isSimulationMode);
                 break;
             case Context.ScreenData:
-                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, deviceName, deviceModel, deviceDescription);
+                CurrentControl = new ScreenDataForm(newControlToLoad, Context.Connect, Context.Connect, screenName, serialNumber, deviceType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, false, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.RegistrationMessage:
                 CurrentControl = new MessageForm(newControlToLoad, Context.RegistrationConnect, Context.Connect);
@@ -355,7 +355,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new DeviceConnectForm2(newControlToLoad, Context.DataDownload, Context.DownloadMessage, ref memory, isSimulationMode);
                 break;
             case Context.DataDownload:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, deviceName, deviceModel, deviceDescription);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, deviceType, projectName, siteName, ref memory, false, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.Menu:
                 CurrentControl = new MenuForm(newControlToLoad, Context.Connect, Context.Connect);
@@ -409,13 +409,13 @@ public sealed class MainForm : System.Windows.Forms.Form
                 CurrentControl = new UpdateCheckForm(newControlToLoad, Context.JobLog, Context.Connect, 1, 116, deviceModel);
                 break;
             case Context.JobLog:
-                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, connectionType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, deviceName, deviceModel, deviceDescription);
+                CurrentControl = new JobLogForm(newControlToLoad, Context.Connect, Context.Connect, serialNumber, deviceType, projectName, siteName, firmwareMajor, firmwareMinor, ref memory, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.TokenUpdate:
-                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, false, deviceName, deviceModel, deviceDescription);
+                CurrentControl = new TokenUpdateForm(newControlToLoad, Context.Verify, Context.Connect, serialNumber, deviceType, projectName, siteName, ref memory, false, deviceName, deviceModel, deviceDescription);
                 break;
             case Context.Verify:
-                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, serialNumber, connectionType, projectName, siteName, ref memory, deviceName, deviceModel, deviceDescription);
+                CurrentControl = new VerifyForm(newControlToLoad, Context.Configuration, Context.Connect, serialNumber, deviceType, projectName, siteName, ref memory, deviceName, deviceModel, deviceDescription);
                 break;
             default:
                 CurrentControl = new StatusForm();
@@ -629,7 +629,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 break;
         }
 
-        connectionType = e.ConnectionType;
+        deviceType = e.DeviceType;
         deviceName = e.DeviceName;
         deviceModel = e.DeviceModel;
         deviceDescription = e.DeviceDescription;

@@ -27,7 +27,7 @@ public sealed class ScreenDataForm : BaseForm
 	private ProgressBar progressBar;
 	private HoverLabelControl nextButton;
 
-	public ScreenDataForm(Context current, Context next, Context previous, string screenName, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, ushort firmwareMajor, ushort firmwareMinor, ref MemoryManagement memory, bool flag, string deviceName, int deviceModel, string deviceDescription) : base(current, next, previous)
+	public ScreenDataForm(Context current, Context next, Context previous, string screenName, uint serialNumber, DeviceCommands.DeviceType deviceType, string projectName, string siteName, ushort firmwareMajor, ushort firmwareMinor, ref MemoryManagement memory, bool flag, string deviceName, int deviceModel, string deviceDescription) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();

@@ -17,7 +17,7 @@ public sealed class SyncProgressForm : BaseForm
 
 	private MemoryManagement memoryManagement;
 	private uint serialNumber;
-	private DeviceCommands.DeviceType connectionType;
+	private DeviceCommands.DeviceType deviceType;
 	private string projectName;
 	private string siteName;
 	private string locationName;
@@ -41,7 +41,7 @@ public sealed class SyncProgressForm : BaseForm
 	private Label statusLabel;
 	private ProgressBar progressBar;
 
-	public SyncProgressForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, string locationName, ushort firmwareMajor, ushort firmwareMinor, ushort fpgaVersion, int versionMajor, int versionMinor, int connectionTimeout, string deviceName, int deviceModel, string deviceDescription, List<TextRecord> eventLogRange, List<TextRecord> eventList, List<ImportRecord> importRecords, List<ArchiveRecord> archiveRecords, List<DataFile> oldDataFiles, uint networkState, bool negotiateActive, ProfileSettings[] spectralSettings, byte accessTokens, bool hasAccessToken, string passcode, MemoryManagement memory) : base(current, next, previous)
+	public SyncProgressForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType deviceType, string projectName, string siteName, string locationName, ushort firmwareMajor, ushort firmwareMinor, ushort fpgaVersion, int versionMajor, int versionMinor, int connectionTimeout, string deviceName, int deviceModel, string deviceDescription, List<TextRecord> eventLogRange, List<TextRecord> eventList, List<ImportRecord> importRecords, List<ArchiveRecord> archiveRecords, List<DataFile> oldDataFiles, uint networkState, bool negotiateActive, ProfileSettings[] spectralSettings, byte accessTokens, bool hasAccessToken, string passcode, MemoryManagement memory) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();
@@ -50,7 +50,7 @@ public sealed class SyncProgressForm : BaseForm
 		// The screen works with the device until it raises its event.
 		SetNavigationEnabled(false);
 		this.serialNumber = serialNumber;
-		this.connectionType = connectionType;
+		this.deviceType = deviceType;
 		this.projectName = projectName;
 		this.siteName = siteName;
 		this.locationName = locationName;
@@ -190,22 +190,22 @@ public sealed class SyncProgressForm : BaseForm
 		{
 			return false;
 		}
-		if (!ImportRecord.SaveAll(importRecords, serialNumber, connectionType, projectName, siteName, locationName, connectionTimeout))
+		if (!ImportRecord.SaveAll(importRecords, serialNumber, deviceType, projectName, siteName, locationName, connectionTimeout))
 		{
 			return false;
 		}
-		if (!ArchiveRecord.SaveAll(archiveRecords, serialNumber, connectionType, projectName, siteName, locationName, connectionTimeout))
+		if (!ArchiveRecord.SaveAll(archiveRecords, serialNumber, deviceType, projectName, siteName, locationName, connectionTimeout))
 		{
 			return false;
 		}
 		int errorCode;
-		if (!TextRecord.SaveRecord(ref previousDataFiles, serialNumber, connectionType, projectName, siteName, locationName, connectionTimeout, out errorCode))
+		if (!TextRecord.SaveRecord(ref previousDataFiles, serialNumber, deviceType, projectName, siteName, locationName, connectionTimeout, out errorCode))
 		{
 			return false;
 		}
 		string errorMessage;
 		byte statusCode;
-		return DatabaseFileSync.SyncStoredFileWithDatabase(ref memoryManagement, serialNumber, connectionType, projectName, siteName, locationName, out errorCode, out errorMessage, out statusCode) && errorCode == 0;
+		return DatabaseFileSync.SyncStoredFileWithDatabase(ref memoryManagement, serialNumber, deviceType, projectName, siteName, locationName, out errorCode, out errorMessage, out statusCode) && errorCode == 0;
 	}
 
 	private void ShowSyncingStatus()

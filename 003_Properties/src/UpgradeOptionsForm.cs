@@ -41,7 +41,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 	private HoverLabelControl reprogramButton;
 	private HoverLabelControl cancelButton;
 
-	public UpgradeOptionsForm(Context current, Context resultContext, Context saveContext, Context reprogramContext, Context homeContext, RecordHeader[] itemsToUpdate, RecordHeader[] itemsUpToDate, ushort firmwareMajor, ushort firmwareMinor, Frame firmware, ushort fpgaVersion, SessionState transmitter, ref MemoryManagement memory, uint serialNumber, string projectName, string siteName, string deviceName, DeviceCommands.DeviceType connectionType, List<DataFile> dataFiles, StatusInfo[] groups, int deviceModel, string deviceDescription) : base(current, resultContext, homeContext)
+	public UpgradeOptionsForm(Context current, Context resultContext, Context saveContext, Context reprogramContext, Context homeContext, RecordHeader[] itemsToUpdate, RecordHeader[] itemsUpToDate, ushort firmwareMajor, ushort firmwareMinor, Frame firmware, ushort fpgaVersion, SessionState transmitter, ref MemoryManagement memory, uint serialNumber, string projectName, string siteName, string deviceName, DeviceCommands.DeviceType deviceType, List<DataFile> dataFiles, StatusInfo[] groups, int deviceModel, string deviceDescription) : base(current, resultContext, homeContext)
 	{
 		InitializeComponent();
 		ApplySkin();

@@ -19,7 +19,7 @@ public sealed class VerifyForm : BaseForm
 	private Label statusLabel;
 	private ProgressBar progressBar;
 
-	public VerifyForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType connectionType, string projectName, string siteName, ref MemoryManagement memory, string deviceName, int deviceModel, string deviceDescription) : base(current, next, previous)
+	public VerifyForm(Context current, Context next, Context previous, uint serialNumber, DeviceCommands.DeviceType deviceType, string projectName, string siteName, ref MemoryManagement memory, string deviceName, int deviceModel, string deviceDescription) : base(current, next, previous)
 	{
 		InitializeComponent();
 		ApplyStyle();
