@@ -39,7 +39,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 	private ushort m_FirmwareMajor;
 	private Frame m_Firmware;
 	private SessionState m_PresetPacket;
-	private uint m_ThemeID;
+	private uint m_SerialNumber;
 	private string m_ThemeName;
 	private string m_ThemeArtist;
 	private DeviceCommands.DeviceType m_DeviceType;
@@ -106,7 +106,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 
 	private Thread m_ProcessThread;		
 	
-	public FirmwareUpdateForm2(Context current, Context next, Context saveContext, Context previous, ProfileSettings[] NewFilesToCopy, ProfileSettings[] PresetFilesToCopy, ushort FirmwareMajor, ushort FirmwareMinor, Frame firmware, SessionState presetPacket, ref SPiComms.MemoryManagement CommsEngine, uint ThemeID, string ThemeName, string ThemeArtist, string DeviceName, DeviceCommands.DeviceType DeviceType, List<ArchiveRecord> Tiles, List<DataFile> TilesToCopyToDevice, StatusInfo[] GroupsToActivate, int AutoUpdateMinsInterval, int DeviceModel, string DeviceDescription) : base(current, next, previous)
+	public FirmwareUpdateForm2(Context current, Context next, Context saveContext, Context previous, ProfileSettings[] NewFilesToCopy, ProfileSettings[] PresetFilesToCopy, ushort FirmwareMajor, ushort FirmwareMinor, Frame firmware, SessionState presetPacket, ref SPiComms.MemoryManagement CommsEngine, uint SerialNumber, string ThemeName, string ThemeArtist, string DeviceName, DeviceCommands.DeviceType DeviceType, List<ArchiveRecord> Tiles, List<DataFile> TilesToCopyToDevice, StatusInfo[] GroupsToActivate, int AutoUpdateMinsInterval, int DeviceModel, string DeviceDescription) : base(current, next, previous)
 	{
 		InitializeComponent();
 
@@ -148,7 +148,7 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 		m_PresetPacket = presetPacket;
 		m_FirmwareMajor = FirmwareMajor;
 		m_ArtworkToCopy = Tiles;
-		m_ThemeID = ThemeID;
+		m_SerialNumber = SerialNumber;
 		m_ThemeName = ThemeName;
 		m_ThemeArtist = ThemeArtist;
 		m_AutoUpdateMinsInterval = AutoUpdateMinsInterval;
@@ -759,14 +759,14 @@ public sealed class FirmwareUpdateForm2 : BaseForm
 			
 			int iRecordCount;
 			// The date record is written only when the theme record loads.
-			if (!MainForm.trialMode && DataAccess.TryLoadRecord(m_ThemeID, m_ThemeName, m_ThemeArtist, out dtLastSync, out iRecordCount))
+			if (!MainForm.trialMode && DataAccess.TryLoadRecord(m_SerialNumber, m_ThemeName, m_ThemeArtist, out dtLastSync, out iRecordCount))
 			{
 				DataAccess2.WriteDateRecord(ref m_CommsEngine, DateTime.Now, dtLastSync, RecordHeader.StorageArea.Device);
 			}
 			
 			if (!MainForm.trialMode)
 			{
-				DataAccess2.ApplyStatusChange(m_ThemeID, m_ThemeName, m_ThemeArtist, m_AutoUpdateMinsInterval);
+				DataAccess2.ApplyStatusChange(m_SerialNumber, m_ThemeName, m_ThemeArtist, m_AutoUpdateMinsInterval);
 			}
 		}
 		
