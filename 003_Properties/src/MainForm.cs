@@ -646,7 +646,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     private void OnControlEvent(object o, StatusException e)
     {
         authorizationKey = e.Owner;
-        serialNumber = e.KeyCode;
+        serialNumber = e.SerialNumber;
 
         DrawControl(e.controlID, e.controlToLoad);
     }

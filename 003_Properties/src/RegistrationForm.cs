@@ -6,7 +6,7 @@ public sealed class RegistrationForm : BaseForm
 {
     private ItemChangedHandler completedHandler;
 
-    private uint recordId;
+    private uint serialNumber;
 
     private DatabaseOperations.ProfileRecord profile;
 
@@ -102,7 +102,7 @@ public sealed class RegistrationForm : BaseForm
 
     private global::System.Windows.Forms.ComboBox categoryComboBox;
 
-    public RegistrationForm(Context current, Context next, Context previous, uint recordId) : base(current, next, previous)
+    public RegistrationForm(Context current, Context next, Context previous, uint serialNumber) : base(current, next, previous)
     {
         this.InitializeComponent();
         // Binding has to come before ApplyTheme and FillSampleValues, because both set
@@ -117,19 +117,19 @@ public sealed class RegistrationForm : BaseForm
         this.ApplyTheme();
         // These fonts override the ones InitializeComponent gave the same labels and buttons.
         this.ApplyFonts();
-        // Both branches leave recordId, profile and customCategoryText in the same state. The
+        // Both branches leave serialNumber, profile and customCategoryText in the same state. The
         // registry flag only adds FillSampleValues, which runs after binding so its SelectedValue
         // assignments find items.
         if (!RegistrySettings.IsTopMostEnabled())
         {
-            this.recordId = recordId;
+            this.serialNumber = serialNumber;
             this.profile = default(DatabaseOperations.ProfileRecord);
             this.customCategoryText = string.Empty;
         }
         else
         {
             this.FillSampleValues();
-            this.recordId = recordId;
+            this.serialNumber = serialNumber;
             this.profile = default(DatabaseOperations.ProfileRecord);
             this.customCategoryText = string.Empty;
         }
@@ -283,19 +283,19 @@ public sealed class RegistrationForm : BaseForm
     {
         if (this.completedHandler != null)
         {
-            this.completedHandler(this, new StatusException(this.GetCurrentContext(), this.GetNextContext(), this.recordId, this.profile));
+            this.completedHandler(this, new StatusException(this.GetCurrentContext(), this.GetNextContext(), this.serialNumber, this.profile));
         }
     }
 
     /// <summary>
-    /// Sends the same recordId and profile as RaiseCompleted. The profile stays at its default unless
+    /// Sends the same serialNumber and profile as RaiseCompleted. The profile stays at its default unless
     /// an earlier submit filled it.
     /// </summary>
     public override void RaiseFailed()
     {
         if (this.completedHandler != null)
         {
-            this.completedHandler(this, new StatusException(this.GetCurrentContext(), this.GetPreviousContext(), this.recordId, this.profile));
+            this.completedHandler(this, new StatusException(this.GetCurrentContext(), this.GetPreviousContext(), this.serialNumber, this.profile));
         }
     }
 

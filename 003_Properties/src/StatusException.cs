@@ -3,14 +3,14 @@
 /// </summary>
 public sealed class StatusException : BaseRecord
 {
-	public uint KeyCode;
+	public uint SerialNumber;
 
 	public DatabaseOperations.ProfileRecord Owner;
 
-	public StatusException(Context controlID, Context controlToLoad, uint keyCode, DatabaseOperations.ProfileRecord owner)
+	public StatusException(Context controlID, Context controlToLoad, uint serialNumber, DatabaseOperations.ProfileRecord owner)
 		: base(controlID, controlToLoad)
 	{
-		this.KeyCode = keyCode;
+		this.SerialNumber = serialNumber;
 		this.Owner = owner;
 	}
 }
