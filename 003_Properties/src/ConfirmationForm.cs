@@ -13,8 +13,8 @@ public sealed class ConfirmationForm : BaseForm
 	private System.ComponentModel.IContainer components;
 	private Label labelTitle;
 	private HoverLabelControl panelButtonRight;
-	private Label alertLabel;
-	private Label pinLabel;
+	private Label label2;
+	private Label label3;
 
 	/// <summary>
 	/// This constructor leaves pin, memoryManagement and all localized texts unset, so only the
@@ -32,10 +32,10 @@ public sealed class ConfirmationForm : BaseForm
 		pin = pinText;
 		labelTitle.Text = Localizer.Localize ("BlockPin", MainForm.resourceManager, MainForm.cultureInfo);
 		panelButtonRight.SetCaption (Localizer.Localize ("OK", MainForm.resourceManager, MainForm.cultureInfo));
-		alertLabel.Text = Localizer.Localize ("AlertText", MainForm.resourceManager, MainForm.cultureInfo);
+		label2.Text = Localizer.Localize ("AlertText", MainForm.resourceManager, MainForm.cultureInfo);
 		// The "Text" template is localized first, then handed back to Localize with the PIN to
 		// build the message.
-		pinLabel.Text = Localizer.Localize (Localizer.Localize ("Text", MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString (1125039631), pin);
+		label3.Text = Localizer.Localize (Localizer.Localize ("Text", MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString (1125039631), pin);
 		SetTitle (Localizer.Localize ("Help", MainForm.resourceManager, MainForm.cultureInfo));
 		memoryManagement = memory;
 
@@ -62,8 +62,8 @@ public sealed class ConfirmationForm : BaseForm
 		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager (typeof (ConfirmationForm));
 		labelTitle = new Label ();
 		panelButtonRight = new HoverLabelControl ();
-		alertLabel = new Label ();
-		pinLabel = new Label ();
+		label2 = new Label ();
+		label3 = new Label ();
 		this.SuspendLayout ();
 		// 
 		// labelTitle
@@ -90,40 +90,40 @@ public sealed class ConfirmationForm : BaseForm
 		panelButtonRight.SetCaption (StringTable.LookupString (1125054062));
 		panelButtonRight.Click += new EventHandler (panelButtonRight_Click);
 		// 
-		// alertLabel
+		// label2
 		// 
-		alertLabel.AutoSize = true;
-		alertLabel.Font = new Font (StringTable.LookupString (1125034125), 20F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
-		alertLabel.Location = new Point (273, 493);
-		alertLabel.Name = StringTable.LookupString (1125007034);
-		alertLabel.Size = new Size (418, 25);
-		alertLabel.TabIndex = 4;
-		alertLabel.Text = StringTable.LookupString (1125006995);
+		label2.AutoSize = true;
+		label2.Font = new Font (StringTable.LookupString (1125034125), 20F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
+		label2.Location = new Point (273, 493);
+		label2.Name = StringTable.LookupString (1125007034);
+		label2.Size = new Size (418, 25);
+		label2.TabIndex = 4;
+		label2.Text = StringTable.LookupString (1125006995);
 		// 
-		// pinLabel
+		// label3
 		// 
-		pinLabel.Font = new Font (StringTable.LookupString (1125034125), 18F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
-		pinLabel.Location = new Point (444, 325);
-		pinLabel.Name = StringTable.LookupString (1125007041);
-		pinLabel.Size = new Size (330, 134);
-		pinLabel.TabIndex = 6;
-		pinLabel.Text = StringTable.LookupString (1125007066);
+		label3.Font = new Font (StringTable.LookupString (1125034125), 18F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
+		label3.Location = new Point (444, 325);
+		label3.Name = StringTable.LookupString (1125007041);
+		label3.Size = new Size (330, 134);
+		label3.TabIndex = 6;
+		label3.Text = StringTable.LookupString (1125007066);
 		// 
 		// ConfirmationForm
 		// 
 		this.BackgroundImage = LocalizedResources.GetImage04 ();
-		this.Controls.Add (pinLabel);
-		this.Controls.Add (alertLabel);
+		this.Controls.Add (label3);
+		this.Controls.Add (label2);
 		this.Controls.Add (panelButtonRight);
 		this.Controls.Add (labelTitle);
 		this.Name = StringTable.LookupString (1125006861);
 		SetTitle (StringTable.LookupString (1125006957));
-		// Each call puts a control at index 0, the front of the z-order; pinLabel, set last, ends on
+		// Each call puts a control at index 0, the front of the z-order; label3, set last, ends on
 		// top.
 		this.Controls.SetChildIndex (labelTitle, 0);
 		this.Controls.SetChildIndex (panelButtonRight, 0);
-		this.Controls.SetChildIndex (alertLabel, 0);
-		this.Controls.SetChildIndex (pinLabel, 0);
+		this.Controls.SetChildIndex (label2, 0);
+		this.Controls.SetChildIndex (label3, 0);
 		this.ResumeLayout (false);
 		this.PerformLayout ();
 	}

@@ -9,14 +9,14 @@ using System.Windows.Forms;
 public sealed class ResultForm : BaseForm
 {
 	private System.ComponentModel.IContainer components;
-	private Label messageLabel;
+	private Label panelMsg;
 	private HoverLabelControl panelButtonRight;
 	private Label labelPin_Details;
 	private LinkLabel linkLabelHelp;
 	private Label labelTitle_Pin_Details;
 	private Panel panelPin_Details;
 	private Panel panelPin_Created;
-	private Label labelPin_Created;
+	private Label label1;
 	DeviceCommands.DeviceType deviceType;
 	string player;
 	int pin_owner;
@@ -55,27 +55,27 @@ public sealed class ResultForm : BaseForm
 	private void InitializeComponent ()
 	{
 		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager (typeof (ResultForm));
-		messageLabel = new Label ();
+		panelMsg = new Label ();
 		panelButtonRight = new HoverLabelControl ();
 		labelPin_Details = new Label ();
 		linkLabelHelp = new LinkLabel ();
 		labelTitle_Pin_Details = new Label ();
 		panelPin_Details = new Panel ();
 		panelPin_Created = new Panel ();
-		labelPin_Created = new Label ();
+		label1 = new Label ();
 		panelPin_Details.SuspendLayout ();
 		panelPin_Created.SuspendLayout ();
 		this.SuspendLayout ();
 		// 
-		// messageLabel
+		// panelMsg
 		// 
-		messageLabel.Font = new Font (StringTable.LookupString (1125034125), 20F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
-		messageLabel.Location = new Point (17, 238);
-		messageLabel.Name = StringTable.LookupString (1125002972);
-		messageLabel.Size = new Size (763, 56);
-		messageLabel.TabIndex = 0;
-		messageLabel.Text = StringTable.LookupString (1125002811);
-		messageLabel.TextAlign = ContentAlignment.TopCenter;
+		panelMsg.Font = new Font (StringTable.LookupString (1125034125), 20F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
+		panelMsg.Location = new Point (17, 238);
+		panelMsg.Name = StringTable.LookupString (1125002972);
+		panelMsg.Size = new Size (763, 56);
+		panelMsg.TabIndex = 0;
+		panelMsg.Text = StringTable.LookupString (1125002811);
+		panelMsg.TextAlign = ContentAlignment.TopCenter;
 		// 
 		// panelButtonRight
 		// 
@@ -148,7 +148,7 @@ public sealed class ResultForm : BaseForm
 		// 
 		panelPin_Created.BackColor = Color.Transparent;
 		panelPin_Created.BorderStyle = BorderStyle.Fixed3D;
-		panelPin_Created.Controls.Add (labelPin_Created);
+		panelPin_Created.Controls.Add (label1);
 		panelPin_Created.ForeColor = Color.White;
 		// This panel is one pixel above panelPin_Details and the same size, so the two cover
 		// almost the same area.
@@ -158,29 +158,29 @@ public sealed class ResultForm : BaseForm
 		panelPin_Created.TabIndex = 9;
 		panelPin_Created.Visible = false;
 		// 
-		// labelPin_Created
+		// label1
 		// 
-		labelPin_Created.Font = new Font (StringTable.LookupString (1125034125), 16F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
-		labelPin_Created.ForeColor = Color.White;
-		labelPin_Created.Location = new Point (-2, 34);
-		labelPin_Created.Name = StringTable.LookupString (1125002524);
-		labelPin_Created.Size = new Size (635, 55);
-		labelPin_Created.TabIndex = 4;
-		labelPin_Created.Text = StringTable.LookupString (1125002619);
-		labelPin_Created.TextAlign = ContentAlignment.MiddleCenter;
+		label1.Font = new Font (StringTable.LookupString (1125034125), 16F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
+		label1.ForeColor = Color.White;
+		label1.Location = new Point (-2, 34);
+		label1.Name = StringTable.LookupString (1125002524);
+		label1.Size = new Size (635, 55);
+		label1.TabIndex = 4;
+		label1.Text = StringTable.LookupString (1125002619);
+		label1.TextAlign = ContentAlignment.MiddleCenter;
 		// 
 		// ResultForm
 		// 
 		this.Controls.Add (panelPin_Created);
 		this.Controls.Add (panelPin_Details);
 		this.Controls.Add (panelButtonRight);
-		this.Controls.Add (messageLabel);
+		this.Controls.Add (panelMsg);
 		this.Name = StringTable.LookupString (1125055273);
 		SetTitle (StringTable.LookupString (1125002394));
 		// Each call moves a control to index 0, the front of the z-order, so later calls end above
 		// earlier ones: panelPin_Created draws above panelPin_Details, which is above the button
 		// and the message.
-		this.Controls.SetChildIndex (messageLabel, 0);
+		this.Controls.SetChildIndex (panelMsg, 0);
 		this.Controls.SetChildIndex (panelButtonRight, 0);
 		this.Controls.SetChildIndex (panelPin_Details, 0);
 		this.Controls.SetChildIndex (panelPin_Created, 0);
@@ -196,8 +196,8 @@ public sealed class ResultForm : BaseForm
 		// Replaces the image loaded from the form resources with the localized button image.
 		panelButtonRight.BackgroundImage = LocalizedResources.GetButtonImage ();
 		panelButtonRight.SetTextColor (Color.FromName (LocalizedResources.GetButtonTextColor ()));
-		messageLabel.ForeColor = Color.FromName (LocalizedResources.GetLabelColor ());
-		labelPin_Created.ForeColor = Color.FromName (LocalizedResources.GetLabelColor ());
+		panelMsg.ForeColor = Color.FromName (LocalizedResources.GetLabelColor ());
+		label1.ForeColor = Color.FromName (LocalizedResources.GetLabelColor ());
 		// Only owner code 17 reveals a panel. Any other value leaves both detail panels hidden, so
 		// only the message and button show.
 		switch (pin_owner)
@@ -214,21 +214,21 @@ public sealed class ResultForm : BaseForm
 	{
 		// The "PinSetMsg" template is localized first, then handed back to Localize with the
 		// player name to build the final message.
-		messageLabel.Text = Localizer.Localize (Localizer.Localize ("PinSetMsg", MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString (1125039631), player);
+		panelMsg.Text = Localizer.Localize (Localizer.Localize ("PinSetMsg", MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString (1125039631), player);
 		panelButtonRight.SetCaption (Localizer.Localize ("OK", MainForm.resourceManager, MainForm.cultureInfo));
 		labelPin_Details.Text = Localizer.Localize ("Help", MainForm.resourceManager, MainForm.cultureInfo);
 		labelTitle_Pin_Details.Text = Localizer.Localize ("Pin_Created", MainForm.resourceManager, MainForm.cultureInfo);
-		labelPin_Created.Text = Localizer.Localize ("PinDetails", MainForm.resourceManager, MainForm.cultureInfo);
+		label1.Text = Localizer.Localize ("PinDetails", MainForm.resourceManager, MainForm.cultureInfo);
 		SetTitle (Localizer.Localize ("Title_Msg_Pin", MainForm.resourceManager, MainForm.cultureInfo));
 	}
 
 	private void SetFonts()
 	{
-		messageLabel.Font = LocalizedResources.GetMessageFont ();
+		panelMsg.Font = LocalizedResources.GetMessageFont ();
 		panelButtonRight.SetTextFont (LocalizedResources.GetButtonFont ());
 		labelPin_Details.Font = LocalizedResources.GetLabelFont ();
 		labelTitle_Pin_Details.Font = LocalizedResources.GetLabelFont ();
-		labelPin_Created.Font = LocalizedResources.GetLabelFont ();
+		label1.Font = LocalizedResources.GetLabelFont ();
 	}
 
 	private void panelButtonRight_Click (object sender, EventArgs e)
