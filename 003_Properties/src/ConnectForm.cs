@@ -14,7 +14,7 @@ public sealed class ConnectForm : BaseForm
 {
   private ValidatingHandler device_connected;
 
-  private MemoryManagement memoryManagement;
+  private MemoryManagement mcPtr;
 
   private uint handset_serial_number;
 
@@ -80,7 +80,7 @@ public sealed class ConnectForm : BaseForm
     Context current,
     Context next,
     Context previous,
-    ref MemoryManagement memoryManagement) : base(current, next, previous)
+    ref MemoryManagement mcPtr) : base(current, next, previous)
   {
 InitializeComponent();
 
@@ -94,7 +94,7 @@ this.SetNavigationEnabled(false);
 
 this.allowedDeviceTypes.Clear();
 
-this.memoryManagement = memoryManagement;
+this.mcPtr = mcPtr;
   }
 
   /// <summary>
@@ -257,7 +257,7 @@ while (!connected && attempts < 5)
   }
   else
   {
-    connected = this.memoryManagement.Connect(out this.connection_error);
+    connected = this.mcPtr.Connect(out this.connection_error);
   }
 
   if (connected)
@@ -301,9 +301,9 @@ char[] chars = new char[8];
 
 // The revision is read only when the file exists and is exactly 12 bytes long. Otherwise the
 // default text is returned.
-if (this.memoryManagement.OpenFile(StringTable.LookupString(1125055319)) && this.memoryManagement.FileSize() == 12U)
+if (this.mcPtr.OpenFile(StringTable.LookupString(1125055319)) && this.mcPtr.FileSize() == 12U)
 {
-  byte[] data = this.memoryManagement.ReadFile(0U, 8U);
+  byte[] data = this.mcPtr.ReadFile(0U, 8U);
 
   // Each byte becomes the char with the same code, so 0x41 becomes 'A'.
   chars[0] = (char) data[0];
@@ -336,7 +336,7 @@ try
 {
   // Low byte is the year after 2000 and high byte is the month. The day is the last day of that
   // month. For example 0x0315 gives year 2021, month 3, day 31.
-  ushort dateCode = (ushort) this.memoryManagement.ReadDebugFunction(8);
+  ushort dateCode = (ushort) this.mcPtr.ReadDebugFunction(8);
 
   int year = (dateCode & byte.MaxValue) + 2000;
 
@@ -377,9 +377,9 @@ new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(11250
 
 this.busyLabel.Text = Localizer.Localize(StringTable.LookupString(1125054998), MainForm.resourceManager, MainForm.cultureInfo);
 
-    this.memoryManagement.RebootHandset();
+    this.mcPtr.RebootHandset();
 
-    this.memoryManagement.Disconnect_Unplug();
+    this.mcPtr.Disconnect_Unplug();
   }
 
   private void ShowNotSupportedReboot()
@@ -417,15 +417,15 @@ try
   }
   else
   {
-    this.memoryManagement.GetSerialNumber(out this.handset_serial_number);
+    this.mcPtr.GetSerialNumber(out this.handset_serial_number);
 
-    this.handset_fw_major = this.memoryManagement.GetFirmwareVersionMajor();
+    this.handset_fw_major = this.mcPtr.GetFirmwareVersionMajor();
 
-    this.handset_fw_minor = this.memoryManagement.GetFirmwareVersionMinor();
+    this.handset_fw_minor = this.mcPtr.GetFirmwareVersionMinor();
 
     // The revision is read only while bit 15 (0x8000) of debug function 3 is clear. When it is
     // set, handset_revision keeps its previous value.
-    if ((this.memoryManagement.ReadDebugFunction(3) & 32768) == 0)
+    if ((this.mcPtr.ReadDebugFunction(3) & 32768) == 0)
 
       this.handset_revision = this.GetHandsetRevision();
 
@@ -435,13 +435,13 @@ try
   // An unknown serial number disconnects and reports an invalid handset, which raises Failed.
   if (!DeviceCommands.GetDeviceDetails(this.handset_serial_number, out this.handset_name, out this.handset_type, out this.handset_model, out this.handset_description))
   {
-    this.memoryManagement.Disconnect();
+    this.mcPtr.Disconnect();
 
     this.Invoke(new MethodInvoker(this.ShowInvalidHandset));
   }
   else
   {
-    if (this.handset_model == 18 && this.memoryManagement.ReadDebugFunction(0) == 1U)
+    if (this.handset_model == 18 && this.mcPtr.ReadDebugFunction(0) == 1U)
     {
       this.Invoke(new MethodInvoker(this.ShowNotSupported));
 
@@ -462,9 +462,9 @@ try
     else
     {
       // The access token is read over the open connection, so this must come before Disconnect.
-      this.has_access_token = AccessTokenService.ReadAccessToken(ref this.memoryManagement, this.handset_model, out this.access_tokens);
+      this.has_access_token = AccessTokenService.ReadAccessToken(ref this.mcPtr, this.handset_model, out this.access_tokens);
 
-      this.memoryManagement.Disconnect();
+      this.mcPtr.Disconnect();
     }
     // An UNKNOWN type is treated as the first supported type, so it always passes the check
     // below.

@@ -12,13 +12,13 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 
 	public PrintBand data;
 
-	private ArrayList itemBands;
+	private ArrayList pages;
 
-	private int nextBand;
+	private int cpage;
 
-	private int pageNumber;
+	private int cpgnum;
 
-	private ArrayList items = new ArrayList();
+	private ArrayList objs = new ArrayList();
 
 	public Font bodyFont = new Font(StringTable.LookupString(1125034428), 10f);
 
@@ -49,12 +49,12 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 
 	public void AddItem(IVisitor obj)
 	{
-		items.Add(obj);
+		objs.Add(obj);
 	}
 
 	public void ClearItems()
 	{
-		items.Clear();
+		objs.Clear();
 	}
 
 	public void ShowPrintPreview()
@@ -72,13 +72,13 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 	{
 		// Rebuilt on each print run, so a preview then a print both restart at page 1 and the
 		// first item.
-		itemBands = new ArrayList();
-		pageNumber = 0;
-		nextBand = 0;
-		foreach (IVisitor obj in items)
+		pages = new ArrayList();
+		cpgnum = 0;
+		cpage = 0;
+		foreach (IVisitor obj in objs)
 		{
 			PrintBand item = new PrintBand(obj);
-			itemBands.Add(item);
+			pages.Add(item);
 			item.Fill();
 		}
 	}
@@ -87,7 +87,7 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 	{
 		// Incremented before the bands draw, so ReplacePageNumber in header or footer text yields
 		// this page's number, starting at 1.
-		pageNumber++;
+		cpgnum++;
 		float headerHeight = HeaderBand.Measure(this, e.Graphics);
 		HeaderBand.Draw(this, e.MarginBounds.Top, e.Graphics, e.MarginBounds);
 		float footerHeight = FooterBand.Measure(this, e.Graphics);
@@ -98,9 +98,9 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 		float y = bodyBounds.Top;
 		bool morePages = false;
 		int itemsOnPage = 0;
-		while (nextBand < itemBands.Count)
+		while (cpage < pages.Count)
 		{
-			PrintBand band = (PrintBand)itemBands[nextBand];
+			PrintBand band = (PrintBand)pages[cpage];
 			float height = band.Measure(this, e.Graphics);
 			// An item that does not fit moves to the next page, but a page's first item is always
 			// drawn, so an oversized item cannot produce endless blank pages.
@@ -111,7 +111,7 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 			}
 			band.Draw(this, y, e.Graphics, bodyBounds);
 			y += height;
-			nextBand++;
+			cpage++;
 			itemsOnPage++;
 		}
 		e.HasMorePages = morePages;
@@ -119,7 +119,7 @@ public sealed class HeaderFooterPrintDocument : PrintDocument
 
 	public string ReplacePageNumber(string text)
 	{
-		return text.Replace(StringTable.LookupString(1125004890), pageNumber.ToString());
+		return text.Replace(StringTable.LookupString(1125004890), cpgnum.ToString());
 	}
 
 	public void ShowPageSetup()

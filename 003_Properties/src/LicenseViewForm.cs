@@ -12,7 +12,7 @@ public sealed class LicenseViewForm : BaseForm
 
     private System.ComponentModel.IContainer components;
     private HoverLabelControl nextButton;
-    private System.Windows.Forms.RichTextBox changeLogBox;
+    private System.Windows.Forms.RichTextBox richTextBox1;
 
     public LicenseViewForm(Context fromPage, Context to, Context back)
         : base(fromPage, to, back)
@@ -29,17 +29,17 @@ public sealed class LicenseViewForm : BaseForm
             {
                 using (StreamReader sr = File.OpenText(changeLogPath))
                 {
-                    changeLogBox.Rtf = sr.ReadToEnd();
+                    richTextBox1.Rtf = sr.ReadToEnd();
                 }
             }
             catch (Exception exc)
             {
-                changeLogBox.Text = exc.ToString();
+                richTextBox1.Text = exc.ToString();
             }
         }
         else
         {
-            changeLogBox.Text = Localizer.Localize("(No change log found)", MainForm.resourceManager, MainForm.cultureInfo);
+            richTextBox1.Text = Localizer.Localize("(No change log found)", MainForm.resourceManager, MainForm.cultureInfo);
         }
 
     }
@@ -112,7 +112,7 @@ public sealed class LicenseViewForm : BaseForm
         RaiseCompleted();
     }
 
-    private void changeLogBox_LinkClicked(object sender, LinkClickedEventArgs e)
+    private void richTextBox1_LinkClicked(object sender, LinkClickedEventArgs e)
     {
         System.Diagnostics.Process.Start(e.LinkText);
     }
@@ -132,7 +132,7 @@ public sealed class LicenseViewForm : BaseForm
     {
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LicenseViewForm));
         this.nextButton = new HoverLabelControl();
-        this.changeLogBox = new System.Windows.Forms.RichTextBox();
+        this.richTextBox1 = new System.Windows.Forms.RichTextBox();
         this.SuspendLayout();
         // 
         // nextButton
@@ -151,24 +151,24 @@ public sealed class LicenseViewForm : BaseForm
         this.nextButton.SetCaption(StringTable.LookupString(1125028514));
         this.nextButton.Click += new System.EventHandler(this.nextButton_Click);
         // 
-        // changeLogBox
+        // richTextBox1
         // 
-        this.changeLogBox.Font = new System.Drawing.Font(StringTable.LookupString(1125034125), 20F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
-        this.changeLogBox.Location = new System.Drawing.Point(33, 75);
-        this.changeLogBox.Name = StringTable.LookupString(1125028525);
-        this.changeLogBox.Size = new System.Drawing.Size(724, 400);
-        this.changeLogBox.TabIndex = 7;
-        this.changeLogBox.Text = string.Empty;
-        this.changeLogBox.LinkClicked += new System.Windows.Forms.LinkClickedEventHandler(this.changeLogBox_LinkClicked);
+        this.richTextBox1.Font = new System.Drawing.Font(StringTable.LookupString(1125034125), 20F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
+        this.richTextBox1.Location = new System.Drawing.Point(33, 75);
+        this.richTextBox1.Name = StringTable.LookupString(1125028525);
+        this.richTextBox1.Size = new System.Drawing.Size(724, 400);
+        this.richTextBox1.TabIndex = 7;
+        this.richTextBox1.Text = string.Empty;
+        this.richTextBox1.LinkClicked += new System.Windows.Forms.LinkClickedEventHandler(this.richTextBox1_LinkClicked);
         // 
         // LicenseViewForm
         // 
-        this.Controls.Add(this.changeLogBox);
+        this.Controls.Add(this.richTextBox1);
         this.Controls.Add(this.nextButton);
         this.Name = StringTable.LookupString(1125028480);
         SetTitle(StringTable.LookupString(1125028511));
         this.Controls.SetChildIndex(this.nextButton, 0);
-        this.Controls.SetChildIndex(this.changeLogBox, 0);
+        this.Controls.SetChildIndex(this.richTextBox1, 0);
         this.ResumeLayout(false);
         this.PerformLayout();
     }
