@@ -43,13 +43,13 @@ internal static partial class StringDecryptor {
         {
             key ^= ~-~-(-~~-~(-767744434 - seedA - seedB));
         }
-        System.Type declaringType = (method != null ? method.DeclaringType : null);
-        if (declaringType == typeof (System.RuntimeMethodHandle))
+        System.Type declaringType = ((object) method != null ? method.DeclaringType : null);
+        if ((object) declaringType == (object) typeof (System.RuntimeMethodHandle))
         {
             key ^= ((seedA ^ 469315566) + seedB + skipFrames);
             flags |= StringDecryptor.DecoderFlags.Reflected;
         }
-        else if (declaringType == null)
+        else if ((object) declaringType == null)
         {
             if (IsTrustedCaller(trace, frameIndex))
             {
@@ -131,15 +131,15 @@ internal static partial class StringDecryptor {
                     frame = trace.GetFrame(frameIndex);
                 }
                 method = (frame != null ? frame.GetMethod() : null); integrityState ^= (skipFrames + ((seedA ^ 510946726) + seedB));
-                declaringType = (method != null ? method.DeclaringType : null);
+                declaringType = ((object) method != null ? method.DeclaringType : null);
                 if (frame == null)
                 {
                     integrityState ^= (1635207001 + seedA ^ seedB);
                 }
-                suspicious = declaringType == typeof (System.RuntimeMethodHandle); integrityState ^= ((-510946952 ^ seedA) - seedB);
+                suspicious = (object) declaringType == (object) typeof (System.RuntimeMethodHandle); integrityState ^= ((-510946952 ^ seedA) - seedB);
                 if (!suspicious)
                 {
-                    suspicious = declaringType == null;
+                    suspicious = (object) declaringType == null;
                     if (suspicious)
                     {
                         if (IsTrustedCaller(trace, frameIndex))
@@ -383,7 +383,7 @@ internal static partial class StringDecryptor {
         // first byte is 183 and last is 137; the middle bytes are not checked.
         System.Diagnostics.StackFrame callerFrame = trace.GetFrame(frameIndex + 1);
         System.Reflection.Assembly callerAssembly = (callerFrame != null ? callerFrame.GetMethod()?.DeclaringType?.Assembly : null);
-        if (callerAssembly != null)
+        if ((object) callerAssembly != null)
         {
             System.Reflection.AssemblyName callerName = GetAssemblyName (callerAssembly);
             byte[] token = GetPublicKeyToken (callerName);
