@@ -7,7 +7,7 @@ public sealed class DeviceCheckForm : BaseForm
 {
     ProgressHandler completedHandler;
     uint cartSerial;
-    int resultCode;
+    int deviceModel;
     int currCode;
     DeviceCommands.DeviceType deviceType;
     String deviceName;
@@ -27,14 +27,14 @@ public sealed class DeviceCheckForm : BaseForm
     private System.Windows.Forms.ProgressBar loadingProgressBar;
     private System.Windows.Forms.Label loadingLabel;
 
-    public DeviceCheckForm(Context fromPage, Context to, Context back, int inSMMUniqueID, int inCurrCode, uint inSerialNum, int inResultCode) : base(fromPage, to, back)
+    public DeviceCheckForm(Context fromPage, Context to, Context back, int inSMMUniqueID, int inCurrCode, uint inSerialNum, int inDeviceModel) : base(fromPage, to, back)
     {
         InitializeComponent();
         ApplyDynamicStyling();
         RefreshTextStrings();
         ApplyFonts();
         SetCancelled(false);
-        resultCode = inResultCode;
+        deviceModel = inDeviceModel;
         smmUniqueID = inSMMUniqueID;
         currCode = inCurrCode;
         cartSerial = inSerialNum;
@@ -129,7 +129,7 @@ public sealed class DeviceCheckForm : BaseForm
         {
             authToken = RegistrySettings.LoadAuthToken();
 
-            if (ProcedureRunner.TryExecuteWithMessage(resultCode, smmUniqueID, currCode, authToken, out exePath))
+            if (ProcedureRunner.TryExecuteWithMessage(deviceModel, smmUniqueID, currCode, authToken, out exePath))
             {
                 this.Invoke(new MethodInvoker(CartUpdateChoice));
             }//update exists, show the update messages

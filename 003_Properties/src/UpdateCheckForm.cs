@@ -11,11 +11,11 @@ public sealed class UpdateCheckForm : BaseForm
     Frame selectedFrame = new Frame();
     SessionState session = new SessionState();
 
-    Thread thr;
+    Thread updateThread;
 
     int smmUniqueID;
     int currCode;
-    int RMA;
+    int deviceModel;
 
     private ProgressHandler onLoadComplete;
 
@@ -41,7 +41,7 @@ public sealed class UpdateCheckForm : BaseForm
         this.loadingLabel.Font = LocalizedResources.GetMessageFont();
     }
 
-    public UpdateCheckForm(Context fromPage, Context to, Context back, int inSMMUniqueID, int inCurrCode, int inRMA)
+    public UpdateCheckForm(Context fromPage, Context to, Context back, int inSMMUniqueID, int inCurrCode, int inDeviceModel)
         : base(fromPage, to, back)
     {
         InitializeComponent();
@@ -49,7 +49,7 @@ public sealed class UpdateCheckForm : BaseForm
         RefreshTextStrings();
         ApplyFonts();
         SetCancelled(false);
-        RMA = inRMA;
+        deviceModel = inDeviceModel;
         smmUniqueID = inSMMUniqueID;
         currCode = inCurrCode;
     }
@@ -58,8 +58,8 @@ public sealed class UpdateCheckForm : BaseForm
     {
         base.OnLoad();
 
-        thr = new Thread(FetchUpdate);
-        thr.Start();
+        updateThread = new Thread(FetchUpdate);
+        updateThread.Start();
     }
 
     public override void RaiseCompleted()
@@ -182,12 +182,12 @@ public sealed class UpdateCheckForm : BaseForm
             components.Dispose();
         }
         base.Dispose(disposing);
-        if (thr != null)
+        if (updateThread != null)
         {
             try
             {
-                thr.Abort();
-                thr = null;
+                updateThread.Abort();
+                updateThread = null;
             }
             catch
             {
