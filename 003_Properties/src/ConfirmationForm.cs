@@ -8,7 +8,7 @@ using SPiComms;
 /// </summary>
 public sealed class ConfirmationForm : BaseForm
 {
-	MemoryManagement memoryManagement;
+	MemoryManagement mm;
 	string pin;
 	private System.ComponentModel.IContainer components;
 	private Label labelTitle;
@@ -17,8 +17,8 @@ public sealed class ConfirmationForm : BaseForm
 	private Label label3;
 
 	/// <summary>
-	/// This constructor leaves pin, memoryManagement and all localized texts unset, so only the
-	/// design-time values from InitializeComponent show.
+	/// This constructor leaves pin, mm and all localized texts unset, so only the design-time
+	/// values from InitializeComponent show.
 	/// </summary>
 	public ConfirmationForm ()
 	{
@@ -37,7 +37,7 @@ public sealed class ConfirmationForm : BaseForm
 		// build the message.
 		label3.Text = Localizer.Localize (Localizer.Localize ("Text", MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString (1125039631), pin);
 		SetTitle (Localizer.Localize ("Help", MainForm.resourceManager, MainForm.cultureInfo));
-		memoryManagement = memory;
+		mm = memory;
 
 	}
 

@@ -5,7 +5,7 @@ using SPiComms;
 
 public sealed class NoticeForm : BaseForm
 {
-    SPiComms.MemoryManagement memoryManagement;
+    SPiComms.MemoryManagement mm;
     String rmaCode;
     bool onlyRMAMode;
 
@@ -15,7 +15,7 @@ public sealed class NoticeForm : BaseForm
     private System.Windows.Forms.Label cartPickLabel;
     private System.Windows.Forms.Label rmaCodeLabel;
 
-    public NoticeForm(Context fromPage, Context to, Context back, ref SPiComms.MemoryManagement memory, String inRMACode)
+    public NoticeForm(Context fromPage, Context to, Context back, ref SPiComms.MemoryManagement refmm, String inRMACode)
         : base(fromPage, to, back)
     {
         InitializeComponent();
@@ -24,10 +24,10 @@ public sealed class NoticeForm : BaseForm
         onlyRMAMode = false;
         RefreshTextStrings();
 
-        memoryManagement = memory;
+        mm = refmm;
     }
 
-    public NoticeForm(Context fromPage, Context to, Context back, ref SPiComms.MemoryManagement memory, String inRMACode, bool inOnlyRMAMode)
+    public NoticeForm(Context fromPage, Context to, Context back, ref SPiComms.MemoryManagement refmm, String inRMACode, bool inOnlyRMAMode)
         : base(fromPage, to, back)
     {
         InitializeComponent();
@@ -36,7 +36,7 @@ public sealed class NoticeForm : BaseForm
         onlyRMAMode = inOnlyRMAMode;
         RefreshTextStrings();
 
-        memoryManagement = memory;
+        mm = refmm;
     }
 
     private void ApplyDynamicStyling()
