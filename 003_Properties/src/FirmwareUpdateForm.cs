@@ -55,7 +55,7 @@ public sealed class FirmwareUpdateForm : BaseForm
 		this.deviceName = deviceName;
 		this.memory = memory;
 
-		SetTitle(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125001636), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), deviceName));
+		SetTitle(Localizer.Localize(Localizer.Localize(StringTable.LookupString(1125001636), MainForm.resourceManager, MainForm.cultureInfo), StringTable.LookupString(1125039631), this.deviceName));
 
 		// Raised on the worker thread while the image is installed; removed in Dispose.
 		this.memory.SetProgressBytes += new SetProgressBytesEventHandler(OnSetProgressBytes);
