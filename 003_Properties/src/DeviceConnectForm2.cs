@@ -25,7 +25,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 
 	private int deviceModel;
 
-	private string deviceInfo;
+	private string deviceDescription;
 
 	private System.Threading.Thread connectThread;
 
@@ -180,7 +180,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			// thread.
 			if (validatingHandler != null)
 			{
-				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetNextContext(), recordHeaders, serialNumber, deviceType, firmwareMajor, firmwareMinor, fpgaVersion, deviceName, deviceModel, deviceInfo, revision, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, networkState, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
+				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetNextContext(), recordHeaders, serialNumber, deviceType, firmwareMajor, firmwareMinor, fpgaVersion, deviceName, deviceModel, deviceDescription, revision, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, networkState, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
 			}
 		}
 		catch
@@ -196,7 +196,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 			{
 				// Cancel reports serial 0, type UNKNOWN, firmware and FPGA 0 and network 65535,
 				// and goes to the previous context.
-				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetPreviousContext(), recordHeaders, 0u, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, deviceName, deviceModel, deviceInfo, revision, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, 65535u, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
+				validatingHandler(this, new ConnectionResult(GetCurrentContext(), GetPreviousContext(), recordHeaders, 0u, DeviceCommands.DeviceType.UNKNOWN, 0, 0, 0, deviceName, deviceModel, deviceDescription, revision, connectDate, recordEntries, secondaryEntries, importRecords, archiveRecords, dataFiles, 65535u, storedFiles, 0, accessTokens, hasAccessToken, extraDataFiles, backupDataFiles, settingsText));
 			}
 		}
 		catch
@@ -365,7 +365,7 @@ public sealed class DeviceConnectForm2 : BaseForm {
 				firmwareMajor = memoryManagement.GetFirmwareVersionMajor();
 				firmwareMinor = memoryManagement.GetFirmwareVersionMinor();
 			}
-			if (!DeviceCommands.GetDeviceDetails(serialNumber, out deviceName, out deviceType, out deviceModel, out deviceInfo))
+			if (!DeviceCommands.GetDeviceDetails(serialNumber, out deviceName, out deviceType, out deviceModel, out deviceDescription))
 			{
 				this.Invoke(new System.Windows.Forms.MethodInvoker(ShowUnknownDeviceError));
 				return;

@@ -15,7 +15,7 @@ public sealed class JobLogForm : BaseForm
     #region Fields
 
     private          bool                       unsavedChanges;
-    private readonly uint                       terminalId;
+    private readonly uint                       serialNumber;
     private readonly DeviceCommands.DeviceType  deviceType;
     private readonly string                     deviceName;
     private          Thread                     syncThread;
@@ -36,12 +36,12 @@ public sealed class JobLogForm : BaseForm
 
     #region Constructor
 
-    public JobLogForm(Context current, Context next, Context previous, uint prmTerminalID, DeviceCommands.DeviceType prmDeviceType, string prmProductionPath
+    public JobLogForm(Context current, Context next, Context previous, uint prmSerialNumber, DeviceCommands.DeviceType prmDeviceType, string prmProductionPath
              , string prmCPIURL, ushort prmFirmwareMajor, ushort prmFirmwareMinor, ref MemoryManagement memManager, string prmDeviceName, int prmDeviceModel, string prmDeviceDescription
              ) : base(current, next, previous)
     {
         this.InitializeComponent();
-        this.terminalId     = prmTerminalID;
+        this.serialNumber     = prmSerialNumber;
         this.deviceType     = prmDeviceType;
         this.productionPath = prmProductionPath;
         this.cpiUrl         = prmCPIURL;
@@ -182,7 +182,7 @@ public sealed class JobLogForm : BaseForm
                     // A true result only means the call completed; errnum then separates a stored
                     // result (0) from a reported error. client_data becomes the local file contents
                     // and client_name its name.
-                    if (FilePathRecord.SaveRecord(this.terminalId, this.productionPath, this.cpiUrl, AppCleanup.GetMachineName(), sw_active, accessTokenValid, newFileInfo.FilePath, newFileInfo.Data.ToArray()
+                    if (FilePathRecord.SaveRecord(this.serialNumber, this.productionPath, this.cpiUrl, AppCleanup.GetMachineName(), sw_active, accessTokenValid, newFileInfo.FilePath, newFileInfo.Data.ToArray()
                                , out errnum, out errmsg, out client_name, out client_data))
                     {
                         if (errnum == 0)
@@ -201,7 +201,7 @@ public sealed class JobLogForm : BaseForm
                                     this.logText += Environment.NewLine;
                                     this.Invoke(new MethodInvoker(this.AppendSuccess));
 
-                                    AuditWriter.WriteAuditEntry(this.terminalId, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125006450) + newFileInfo.FilePath, -1, sw_active, accessTokenValid);
+                                    AuditWriter.WriteAuditEntry(this.serialNumber, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125006450) + newFileInfo.FilePath, -1, sw_active, accessTokenValid);
 
                                     var source_file = new DataFile();
 
@@ -219,7 +219,7 @@ public sealed class JobLogForm : BaseForm
                                         this.logText += Environment.NewLine;
                                         this.Invoke(new MethodInvoker(this.AppendWarning));
 
-                                        AuditWriter.WriteAuditEntry(this.terminalId, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125006235) + this.logText, -1, sw_active, accessTokenValid);
+                                        AuditWriter.WriteAuditEntry(this.serialNumber, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125006235) + this.logText, -1, sw_active, accessTokenValid);
                                     }
                                 }
                                 else
@@ -232,7 +232,7 @@ public sealed class JobLogForm : BaseForm
                                     this.logText += Environment.NewLine;
                                     this.Invoke(new MethodInvoker(this.AppendError));
 
-                                    AuditWriter.WriteAuditEntry(this.terminalId, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125006126) + dataFile.FileName() + StringTable.LookupString(1125039954), -1, sw_active, accessTokenValid);
+                                    AuditWriter.WriteAuditEntry(this.serialNumber, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125006126) + dataFile.FileName() + StringTable.LookupString(1125039954), -1, sw_active, accessTokenValid);
                                     SYNC_OK = false;
                                 }
                             }
@@ -244,7 +244,7 @@ public sealed class JobLogForm : BaseForm
                                 this.logText += Environment.NewLine;
                                 this.Invoke(new MethodInvoker(this.AppendError));
 
-                                AuditWriter.WriteAuditEntry(this.terminalId, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125006235) + this.logText, -1, sw_active, accessTokenValid);
+                                AuditWriter.WriteAuditEntry(this.serialNumber, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125006235) + this.logText, -1, sw_active, accessTokenValid);
                                 SYNC_OK = false;
                             }
                         }
@@ -256,7 +256,7 @@ public sealed class JobLogForm : BaseForm
                             var errdetail = string.Empty;
 
                             // Codes 1, 2, 3, 4 and 8 get a readable detail, and all but 1 name the
-                            // active file. Any other code shows only the number.
+                            // device. Any other code shows only the number.
                             switch (errnum)
                             {
                                 case 1: errdetail = Localizer.Localize(StringTable.LookupString(1125046455), MainForm.resourceManager, MainForm.cultureInfo); break;
@@ -290,11 +290,11 @@ public sealed class JobLogForm : BaseForm
                             if (errmsg.StartsWith(StringTable.LookupString(1125030805), StringComparison.InvariantCulture))
                                 AddStr += Localizer.Localize(StringTable.LookupString(1125046331), MainForm.resourceManager, MainForm.cultureInfo);
 
-                            AuditWriter.WriteAuditEntry(this.terminalId, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125005997) + errmsg, -1, sw_active, accessTokenValid);
+                            AuditWriter.WriteAuditEntry(this.serialNumber, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125005997) + errmsg, -1, sw_active, accessTokenValid);
                         }
                         else
                         {
-                            AuditWriter.WriteAuditEntry(this.terminalId, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125005976) + errnum.ToString(CultureInfo.InvariantCulture) + StringTable.LookupString(1125048199) + errmsg + StringTable.LookupString(1125039954), -1, sw_active, accessTokenValid);
+                            AuditWriter.WriteAuditEntry(this.serialNumber, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125005976) + errnum.ToString(CultureInfo.InvariantCulture) + StringTable.LookupString(1125048199) + errmsg + StringTable.LookupString(1125039954), -1, sw_active, accessTokenValid);
                             AddStr = errnum.ToString(CultureInfo.InvariantCulture);
                         }
 
@@ -311,7 +311,7 @@ public sealed class JobLogForm : BaseForm
                     this.logText += Environment.NewLine;
                     this.Invoke(new MethodInvoker(this.AppendError));
 
-                    AuditWriter.WriteAuditEntry(this.terminalId, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125005865) + this.logText, -1, sw_active, accessTokenValid);
+                    AuditWriter.WriteAuditEntry(this.serialNumber, this.deviceType, this.productionPath, this.cpiUrl, StringTable.LookupString(1125005865) + this.logText, -1, sw_active, accessTokenValid);
                     SYNC_OK = false;
                 }
             }
