@@ -201,26 +201,26 @@ public sealed class LoginForm : BaseForm
 	{
 		if (this.txtServer.Text.Length == 0 || this.txtDatabase.Text.Length == 0)
 		{
-			var dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125045220), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125045195), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
-			dialog.ShowDialog();
+			var mwb = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125045220), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125045195), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
+			mwb.ShowDialog();
 			return;
 		}
 		if (this.txtServer.Text.Length < 7)
 		{
-			var dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125045035), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125045003), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
-			dialog.ShowDialog();
+			var mwb = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125045035), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125045003), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
+			mwb.ShowDialog();
 			return;
 		}
 		if (this.txtUserName.Text.Length < 5)
 		{
-			var dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053207), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
-			dialog.ShowDialog();
+			var mwb = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053207), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
+			mwb.ShowDialog();
 			return;
 		}
 		if (!this.txtUserName.Text.Contains(StringTable.LookupString(1125050922)) || !this.txtUserName.Text.Contains(StringTable.LookupString(1125033602)))
 		{
-			var dialog = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053303), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
-			dialog.ShowDialog();
+			var mwb = new MessageDialog(this.Parent, Localizer.Localize(StringTable.LookupString(1125053529), MainForm.resourceManager, MainForm.cultureInfo), Localizer.Localize(StringTable.LookupString(1125053303), MainForm.resourceManager, MainForm.cultureInfo), MessageBoxButtons.OK);
+			mwb.ShowDialog();
 			return;
 		}
 		this.SaveSettings();
