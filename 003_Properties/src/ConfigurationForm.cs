@@ -38,10 +38,10 @@ public sealed class ConfigurationForm : BaseForm
 		ListFiles(settings ?? new ProfileSettings[0]);
 		ListGroups(groups ?? new StatusInfo[0]);
 		// Only a firmware image the synchronisation brought can be installed.
-		if (firmware != null && firmware.Payload != null && firmware.Payload.Length != 0)
+		if (this.firmware != null && this.firmware.Payload != null && this.firmware.Payload.Length != 0)
 		{
-			firmwareCheckBox.Text = Localizer.Localize(Localizer.Localize("Install firmware {0}", MainForm.resourceManager, MainForm.cultureInfo), "{0}", firmware.MajorVersion.ToString() + "." + firmware.MinorVersion.ToString());
-			firmwareCheckBox.Checked = firmware.IsEnabled();
+			firmwareCheckBox.Text = Localizer.Localize(Localizer.Localize("Install firmware {0}", MainForm.resourceManager, MainForm.cultureInfo), "{0}", this.firmware.MajorVersion.ToString() + "." + this.firmware.MinorVersion.ToString());
+			firmwareCheckBox.Checked = this.firmware.IsEnabled();
 			firmwareCheckBox.Visible = true;
 		}
 	}

@@ -65,7 +65,7 @@ public sealed class UpgradeOptionsForm : BaseForm
 		}
 		if (HasFirmware())
 		{
-			AddRow(Localizer.Localize("Firmware", MainForm.resourceManager, MainForm.cultureInfo), firmware.MajorVersion.ToString() + "." + firmware.MinorVersion.ToString(), "Install");
+			AddRow(Localizer.Localize("Firmware", MainForm.resourceManager, MainForm.cultureInfo), this.firmware.MajorVersion.ToString() + "." + this.firmware.MinorVersion.ToString(), "Install");
 		}
 		foreach (StatusInfo group in this.groups)
 		{
